@@ -1,0 +1,10 @@
+namespace Elvizo.IXNEDEX.ProcessFlows.Transitions.Conditions
+{
+	public interface ITransitionCondition
+	{
+		string Label
+		{
+			get;
+		}
+	}
+}
