@@ -1,0 +1,7 @@
+namespace Elvizo.IXNEDEX.ApplicationShell.Events.Framework
+{
+	/// <summary>
+	/// Application event fired handler.
+	/// </summary>
+	public delegate void EventFiredHandler(IApplicationEvent applicationEvent);
+}

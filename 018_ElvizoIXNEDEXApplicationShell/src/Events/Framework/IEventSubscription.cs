@@ -1,0 +1,11 @@
+using System;
+
+namespace Elvizo.IXNEDEX.ApplicationShell.Events.Framework
+{
+	public interface IEventSubscription
+	{
+		Type EventType { get; }
+
+		EventFiredHandler EventFiredHandler { get; }
+	}
+}

@@ -1,0 +1,27 @@
+// Stand-in for the server: where its data lives, the folder named by the ServerDataFolder setting.
+using System;
+using System.Configuration;
+using System.IO;
+using System.Xml.Linq;
+
+namespace Elvizo.IXNEDEX.SAL
+{
+    internal static class ServerData
+    {
+        /// <summary>The data folder, relative to the program's folder unless the setting gives a full path.</summary>
+        public static string Folder
+        {
+            get
+            {
+                string folder = ConfigurationManager.AppSettings["ServerDataFolder"] ?? "server-data";
+                return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
+            }
+        }
+
+        /// <summary>The server's own description: its version and its users.</summary>
+        public static XElement Server
+        {
+            get { return XDocument.Load(Path.Combine(Folder, "server.xml")).Root; }
+        }
+    }
+}

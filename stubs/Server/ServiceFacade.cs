@@ -1,0 +1,44 @@
+// Stand-in for the server: the client's entry to the server's services, signed in against the users of its data folder.
+using System;
+using System.Linq;
+using System.Security.Authentication;
+using System.Xml.Linq;
+
+namespace Elvizo.IXNEDEX.SAL
+{
+    public class ServiceFacade
+    {
+        private static readonly ServiceFacade instance = new ServiceFacade();
+
+        public static ServiceFacade Instance
+        {
+            get { return instance; }
+        }
+
+        /// <summary>The connection of the signed-in session; null before sign-in.</summary>
+        public Connection Connection { get; private set; }
+
+        /// <summary>Signs in, or throws AuthenticationException when the server doesn't know the user and password.</summary>
+        public void SignIn(string host, string port, string username, string password, bool secureConnection)
+        {
+            bool known = ServerData.Server.Elements("user").Any(u => (string)u.Attribute("name") == username && (string)u.Attribute("password") == password);
+            if (!known)
+            {
+                throw new AuthenticationException("Unknown user name or bad password.");
+            }
+            Connection = new Connection { ConfigurationHost = host, ConfigurationPort = port, UserName = username, SecureConnection = secureConnection };
+        }
+    }
+
+    /// <summary>The address and user of the signed-in session.</summary>
+    public class Connection
+    {
+        public string ConfigurationHost { get; set; }
+
+        public string ConfigurationPort { get; set; }
+
+        public string UserName { get; set; }
+
+        public bool SecureConnection { get; set; }
+    }
+}
