@@ -60,11 +60,16 @@ namespace Elvizo.IXNEDEX.Managers.Authentication
             get { return port.Text; }
         }
 
-        /// <summary>The server's refusal of the last try, shown in the dialog.</summary>
+        /// <summary>The server's refusal of the last try, shown in the dialog, with the password selected for another try.</summary>
         public string Error
         {
             get { return error.Text.Length == 0 ? null : error.Text; }
-            set { error.Text = value ?? string.Empty; }
+            set
+            {
+                error.Text = value ?? string.Empty;
+                password.SelectAll();
+                ActiveControl = password;
+            }
         }
     }
 }
