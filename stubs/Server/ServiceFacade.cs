@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using System.Security.Authentication;
 using System.Xml.Linq;
+using Elvizo.IXNEDEX.SAL.Services;
 
 namespace Elvizo.IXNEDEX.SAL
 {
@@ -14,6 +15,8 @@ namespace Elvizo.IXNEDEX.SAL
         {
             get { return instance; }
         }
+
+        public ServerService ServerService { get; } = new ServerService();
 
         /// <summary>The connection of the signed-in session; null before sign-in.</summary>
         public Connection Connection { get; private set; }

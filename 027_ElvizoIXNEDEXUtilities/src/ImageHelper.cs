@@ -1,0 +1,16 @@
+using System.Drawing;
+
+namespace Elvizo.IXNEDEX.Utilities
+{
+    /// <summary>
+    /// Images that the windows share.
+    /// </summary>
+    public static class ImageHelper
+    {
+        /// <summary>The program's icon, for a window's title bar.</summary>
+        public static Icon GetAppIcon()
+        {
+            return ImageManager.GetAppIcon();
+        }
+    }
+}
