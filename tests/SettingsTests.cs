@@ -1,4 +1,3 @@
-using System;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base;
 using Xunit;
 
@@ -10,9 +9,9 @@ namespace Elvizo.IXNEDEX.Tests
         [Fact]
         public void SavedValuesAreReadBackAndMissingOnesGiveTheDefault()
         {
-            string key = "Test" + Guid.NewGuid().ToString("N");
-            Assert.False(Settings.ContainsSetting(key));
-            Assert.Equal(7, Settings.LoadIntSetting(key, 7));
+            const string key = "SettingsTestsKey";
+            Assert.False(Settings.ContainsSetting("SettingsTestsNeverSaved"));
+            Assert.Equal(7, Settings.LoadIntSetting("SettingsTestsNeverSaved", 7));
 
             Settings.SaveSetting(key, 42);
             Assert.Equal(42, Settings.LoadIntSetting(key, 7));
