@@ -13,6 +13,7 @@ namespace Infragistics.Win.UltraWinToolbars
     public enum ToolDisplayStyle { DefaultForToolType, ImageAndText }
     public enum StateButtonMenuDisplayStyle { DisplayToolImage, DisplayCheckmark }
     public enum ToolbarEventIds { ToolValueChanged }
+    public enum DropDownArrowStyle { Default, Segmented }
 
     public delegate void ToolEventHandler(object sender, ToolEventArgs e);
     public delegate void ToolClickEventHandler(object sender, ToolClickEventArgs e);
@@ -121,6 +122,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public bool Enabled { get { return enabled; } set { enabled = value; Changed(); } }
         public bool Visible { get { return visible; } set { visible = value; Changed(); } }
         public Shortcut Shortcut { get { return shortcut; } set { shortcut = value; Changed(); } }
+        public object Tag { get; set; }
         public ToolAppearances AppearancesSmall { get; private set; }
         public ToolAppearances AppearancesLarge { get; private set; }
 
@@ -210,6 +212,10 @@ namespace Infragistics.Win.UltraWinToolbars
         public PopupMenuTool(string key) : base(key) { Tools = new ToolsCollection(this); }
 
         public ToolsCollection Tools { get; private set; }
+        public DropDownArrowStyle DropDownArrowStyle { get; set; }
+
+        /// <summary>Shows the menu's tools as a context menu at a point of the screen; a click raises the manager's ToolClick.</summary>
+        public void ShowPopup(Point location, Control owner) { Manager?.ShowPopup(this, location, owner); }
     }
 
     public class ToolbarSettings
@@ -327,6 +333,7 @@ namespace Infragistics.Win.UltraWinToolbars
         internal readonly List<UltraToolbarsDockArea> Areas = new List<UltraToolbarsDockArea>();
         private readonly List<Item> items = new List<Item>();
         private readonly List<ToolStrip> strips = new List<ToolStrip>();
+        private ContextMenuStrip popupStrip;
         private Control container;
         private bool initializing, pending;
         private int busy;
@@ -436,6 +443,16 @@ namespace Infragistics.Win.UltraWinToolbars
                 Apply(item);
                 target.Add(strip);
             }
+        }
+
+        internal void ShowPopup(PopupMenuTool popup, Point location, Control owner)
+        {
+            popupStrip?.Dispose();
+            popupStrip = new ContextMenuStrip();
+            int first = items.Count;
+            AddItems(popupStrip.Items, popup.Tools, false, 0);
+            items.RemoveRange(first, items.Count - first);
+            popupStrip.Show(owner, owner.PointToClient(location));
         }
 
         private void ClickTool(ToolBase tool)
