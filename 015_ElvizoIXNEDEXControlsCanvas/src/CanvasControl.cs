@@ -38,7 +38,7 @@ namespace Elvizo.IXNEDEX.Controls.Canvas
         #region MEMBERS
 
         // StatusBar for displaying messages
-        private StatusBar statusBar;
+        private System.Windows.Forms.StatusBar statusBar;
         
         // Internal diagram used for doing all drawing operations
         private Diagram internalDiagram;

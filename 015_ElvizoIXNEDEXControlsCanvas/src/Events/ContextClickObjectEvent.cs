@@ -1,5 +1,4 @@
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
-using Elvizo.IXNEDEX.Core.Common.Events;
 using Elvizo.IXNEDEX.Controls.Canvas;
 using Elvizo.IXNEDEX.Controls.Canvas.Events;
 using Elvizo.IXNEDEX.Controls.Canvas.Objects;

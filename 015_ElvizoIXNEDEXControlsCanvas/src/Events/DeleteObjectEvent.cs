@@ -1,6 +1,5 @@
 using Elvizo.IXNEDEX.ApplicationShell;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
-using Elvizo.IXNEDEX.Core.Common.Events;
 using Elvizo.IXNEDEX.Controls.Canvas;
 using Elvizo.IXNEDEX.Controls.Canvas.Events;
 using Elvizo.IXNEDEX.Controls.Canvas.Objects;

@@ -1,7 +1,5 @@
 using Elvizo.IXNEDEX.Controls.Canvas.Objects;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
-using Elvizo.IXNEDEX.Core.Common.Events;
-using Elvizo.IXNEDEX.Core.Common;
 using System.Drawing;
 
 namespace Elvizo.IXNEDEX.Controls.Canvas.Events

@@ -1,7 +1,6 @@
 using System;
 using Elvizo.IXNEDEX.ApplicationShell;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
-using Elvizo.IXNEDEX.Core.Common.Events;
 using Elvizo.IXNEDEX.Controls.Canvas;
 using Elvizo.IXNEDEX.Controls.Canvas.Events;
 using Elvizo.IXNEDEX.Controls.Canvas.Objects;

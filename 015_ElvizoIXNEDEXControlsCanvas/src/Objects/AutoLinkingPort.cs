@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Northwoods.Go;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
-using Elvizo.IXNEDEX.Common.Canvas;
 using Elvizo.IXNEDEX.Controls.Canvas.Events;
 
 namespace Elvizo.IXNEDEX.Controls.Canvas.Objects

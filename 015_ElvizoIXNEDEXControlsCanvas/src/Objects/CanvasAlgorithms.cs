@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Elvizo.IXNEDEX.Common.Util;
 using log4net;
 
 namespace Elvizo.IXNEDEX.Controls.Canvas.Objects

@@ -2,7 +2,6 @@ using System;
 using Northwoods.Go;
 using System.Windows.Forms;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
-using Elvizo.IXNEDEX.Common.Canvas;
 using Elvizo.IXNEDEX.Controls.Canvas.Events;
 using c = Elvizo.IXNEDEX.Controls.Canvas.Objects;
 

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Northwoods.Go;
-using Elvizo.IXNEDEX.Common.Canvas;
 
 namespace Elvizo.IXNEDEX.Controls.Canvas.Tools
 {

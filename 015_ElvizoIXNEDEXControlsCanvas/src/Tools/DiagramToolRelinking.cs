@@ -1,6 +1,5 @@
 using Northwoods.Go;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
-using Elvizo.IXNEDEX.Common.Canvas;
 using Elvizo.IXNEDEX.Controls.Canvas.Events;
 
 namespace Elvizo.IXNEDEX.Controls.Canvas.Tools
