@@ -107,6 +107,14 @@ namespace Elvizo.IXNEDEX.Controls.Canvas
             set 
             {
                 eventMediator = value;
+                // The view, its document and its tools fire events of their own.
+                internalDiagram.DiagramView.EventMediator = value;
+                internalDiagram.DiagramDocument.EventMediator = value;
+                Tools.DefaultToolStrategy toolStrategy = internalDiagram.DiagramView.DiagramToolStrategy as Tools.DefaultToolStrategy;
+                if (toolStrategy != null)
+                {
+                    toolStrategy.EventMediator = value;
+                }
             }
         }
 
