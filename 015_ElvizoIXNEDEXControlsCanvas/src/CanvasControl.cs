@@ -38,7 +38,7 @@ namespace Elvizo.IXNEDEX.Controls.Canvas
         #region MEMBERS
 
         // StatusBar for displaying messages
-        private StatusBar statusBar;
+        private System.Windows.Forms.StatusBar statusBar;
         
         // Internal diagram used for doing all drawing operations
         private Diagram internalDiagram;
@@ -107,6 +107,14 @@ namespace Elvizo.IXNEDEX.Controls.Canvas
             set 
             {
                 eventMediator = value;
+                // The view, its document and its tools fire events of their own.
+                internalDiagram.DiagramView.EventMediator = value;
+                internalDiagram.DiagramDocument.EventMediator = value;
+                Tools.DefaultToolStrategy toolStrategy = internalDiagram.DiagramView.DiagramToolStrategy as Tools.DefaultToolStrategy;
+                if (toolStrategy != null)
+                {
+                    toolStrategy.EventMediator = value;
+                }
             }
         }
 
