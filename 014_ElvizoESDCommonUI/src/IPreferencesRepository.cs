@@ -1,3 +1,6 @@
+using System.Drawing;
+using System.Windows.Forms;
+
 namespace Elvizo.ESDCommonUI
 {
     /// <summary>
@@ -6,5 +9,21 @@ namespace Elvizo.ESDCommonUI
     public interface IPreferencesRepository
     {
         bool IsWarningLinkDisabled { get; }
+
+        bool IsEmpty { get; }
+
+        Point GetLocation(string key);
+
+        Size GetSize(string key);
+
+        FormWindowState GetFormWindowState(string key);
+
+        void Save(string key, Point location);
+
+        void Save(string key, Size size);
+
+        void Save(string key, FormWindowState state);
+
+        void ClearAll();
     }
 }

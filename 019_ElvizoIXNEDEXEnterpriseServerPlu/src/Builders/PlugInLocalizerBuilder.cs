@@ -5,7 +5,7 @@ using log4net;
 using Spring.Objects.Factory.Config;
 
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
-using Elvizo.IXNEDEXCommonUI;
+using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Adapters;
 

@@ -40,6 +40,26 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base
             }
         }
 
+        /// <summary>Whether any setting's key starts with the prefix.</summary>
+        internal static bool ContainsSettings(string prefix)
+        {
+            lock (fileLock)
+            {
+                return Load().Root.Elements("setting").Any(e => ((string)e.Attribute("key")).StartsWith(prefix, StringComparison.Ordinal));
+            }
+        }
+
+        /// <summary>Deletes every setting whose key starts with the prefix.</summary>
+        internal static void DeleteSettings(string prefix)
+        {
+            lock (fileLock)
+            {
+                XDocument document = Load();
+                document.Root.Elements("setting").Where(e => ((string)e.Attribute("key")).StartsWith(prefix, StringComparison.Ordinal)).Remove();
+                Save(document);
+            }
+        }
+
         public static string LoadSetting(string key)
         {
             return LoadSetting(key, null);
@@ -82,9 +102,14 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base
                     document.Root.Add(setting = new XElement("setting", new XAttribute("key", key)));
                 }
                 setting.SetAttributeValue("value", value);
-                Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-                document.Save(FilePath);
+                Save(document);
             }
+        }
+
+        private static void Save(XDocument document)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            document.Save(FilePath);
         }
 
         public static void SaveSetting(string key, bool value)

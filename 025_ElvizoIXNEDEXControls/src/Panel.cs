@@ -1,0 +1,9 @@
+namespace Elvizo.IXNEDEX.Controls
+{
+    /// <summary>
+    /// The program's panel.
+    /// </summary>
+    public class Panel : System.Windows.Forms.Panel
+    {
+    }
+}
