@@ -19,6 +19,9 @@ using Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Record;
 using Elvizo.IXNEDEX.Common.Applications.Management.Properties;
 
 
+// The separator type is named under its former root; the alias points that name at its namespace.
+using ESD = Elvizo.IXNEDEX;
+
 namespace Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Separator
 {
 
