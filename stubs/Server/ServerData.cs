@@ -23,5 +23,17 @@ namespace Elvizo.IXNEDEX.SAL
         {
             get { return XDocument.Load(Path.Combine(Folder, "server.xml")).Root; }
         }
+
+        /// <summary>A file of the data folder; an empty document with the given root when the file isn't there.</summary>
+        public static XDocument Load(string file, string root)
+        {
+            string path = Path.Combine(Folder, file);
+            return File.Exists(path) ? XDocument.Load(path) : new XDocument(new XElement(root));
+        }
+
+        public static void Save(XDocument document, string file)
+        {
+            document.Save(Path.Combine(Folder, file));
+        }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the server: the client's entry to the server's services, signed in against the users of its data folder.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Security.Authentication;
 using System.Xml.Linq;
@@ -17,6 +18,18 @@ namespace Elvizo.IXNEDEX.SAL
         }
 
         public ServerService ServerService { get; } = new ServerService();
+
+        public DataService DataService { get; } = new DataService();
+
+        /// <summary>The .NET encoding name of each file encoding of the server's clients (encodings.xml), by the server's name for it.</summary>
+        public static IDictionary<string, string> ClientCodingDictionary
+        {
+            get
+            {
+                return ServerData.Load("encodings.xml", "encodings").Root.Elements("encoding")
+                    .ToDictionary(e => (string)e.Attribute("client"), e => (string)e.Attribute("dotnet"), StringComparer.OrdinalIgnoreCase);
+            }
+        }
 
         /// <summary>The connection of the signed-in session; null before sign-in.</summary>
         public Connection Connection { get; private set; }
