@@ -21,6 +21,8 @@ namespace Elvizo.IXNEDEX.SAL
 
         public DataService DataService { get; } = new DataService();
 
+        public DataSourceService DataSourceService { get; } = new DataSourceService();
+
         /// <summary>The .NET encoding name of each file encoding of the server's clients (encodings.xml), by the server's name for it.</summary>
         public static IDictionary<string, string> ClientCodingDictionary
         {
