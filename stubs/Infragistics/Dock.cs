@@ -291,7 +291,7 @@ namespace Infragistics.Win.UltraWinDock
         {
             if (label == null) return;
             label.Text = pane.Text;
-            picture.Image = pane.Settings.Appearance.Image;
+            picture.Image = pane.Settings.Appearance.Picture;
             picture.Visible = picture.Image != null;
         }
     }

@@ -62,7 +62,7 @@ namespace Infragistics.Win.UltraWinStatusBar
             if (!Label.AutoSize) Label.Width = width;
             Label.BorderSides = style == PanelStyle.StandardEmbossed ? ToolStripStatusLabelBorderSides.All : ToolStripStatusLabelBorderSides.None;
             Label.BorderStyle = Border3DStyle.Etched;
-            Label.Image = appearance.Image;
+            Label.Image = appearance.Picture;
             Label.ImageAlign = appearance.ImageAlign;
         }
     }

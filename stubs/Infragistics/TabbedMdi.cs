@@ -255,7 +255,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
             if (e.Index < 0 || e.Index >= tabControl.TabPages.Count) return;
             TabPage page = tabControl.TabPages[e.Index];
             Appearance active = TabSettings.ActiveTabAppearance;
-            bool bold = e.Index == tabControl.SelectedIndex && active != null && active.FontData.Bold;
+            bool bold = e.Index == tabControl.SelectedIndex && active != null && active.FontData.IsBold;
             using (Font font = new Font(e.Font, bold ? FontStyle.Bold : FontStyle.Regular))
             {
                 TextRenderer.DrawText(e.Graphics, page.Text, font, e.Bounds, SystemColors.ControlText,

@@ -494,11 +494,11 @@ namespace Infragistics.Win.UltraWinToolbars
             if (item.OnToolbar)
             {
                 ToolAppearances a = UseLargeImagesOnToolbar ? props.AppearancesLarge : props.AppearancesSmall;
-                image = a.AppearanceOnToolbar.Image ?? a.Appearance.Image;
+                image = a.AppearanceOnToolbar.Picture ?? a.Appearance.Picture;
             }
             else
             {
-                image = props.AppearancesSmall.Appearance.Image ?? props.AppearancesLarge.Appearance.Image;
+                image = props.AppearancesSmall.Appearance.Picture ?? props.AppearancesLarge.Appearance.Picture;
             }
             ToolStripMenuItem menuItem = strip as ToolStripMenuItem;
             StateButtonTool state = root as StateButtonTool;

@@ -1,7 +1,10 @@
-// Stand-in for the Infragistics library: shared appearance objects, enums and the resource customizer.
+// Stand-in for the Infragistics library: shared appearance objects, value lists, enums and the resource customizer.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace Infragistics.Win
 {
@@ -9,37 +12,73 @@ namespace Infragistics.Win
     public enum HAlign { Default, Left, Center, Right }
     public enum VAlign { Default, Top, Middle, Bottom }
     public enum AlphaBlendMode { None }
-    public enum UIElementBorderStyle { Default, InsetSoft }
+    public enum UIElementBorderStyle { Default, None, Solid, Dotted, InsetSoft }
+    public enum ButtonDisplayStyle { Always, OnMouseEnter, OnMouseEnterOrFocus, Never }
+    public enum HeaderStyle { Default, Standard, WindowsXPCommand }
+    public enum GradientStyle { Default, None, Vertical, Horizontal }
+    public enum GradientAlignment { Default, Element }
+    public enum TextTrimming { Default, None, EllipsisCharacter }
 
     /// <summary>Marks an object that adjusts the elements a control creates; the stand-in controls draw plain elements.</summary>
     public interface IUIElementCreationFilter { }
 
-    /// <summary>Look of an element: its image, image alignment and font; owners listen to changes.</summary>
+    /// <summary>Look of an element: image (an Image or an index into the owner's image list), colours, alignment and font; owners listen to changes.</summary>
     public class Appearance
     {
-        private Image image;
-        private HAlign imageHAlign;
-        private VAlign imageVAlign;
+        private object image;
+        private HAlign imageHAlign, textHAlign;
+        private VAlign imageVAlign, textVAlign;
+        private Color backColor, foreColor, foreColorDisabled, borderColor;
 
         public Appearance() { FontData = new FontData(this); }
 
         internal event EventHandler Changed;
 
-        public Image Image { get { return image; } set { image = value; OnChanged(); } }
+        public object Image { get { return image; } set { image = value; OnChanged(); } }
         public HAlign ImageHAlign { get { return imageHAlign; } set { imageHAlign = value; OnChanged(); } }
         public VAlign ImageVAlign { get { return imageVAlign; } set { imageVAlign = value; OnChanged(); } }
+        public HAlign TextHAlign { get { return textHAlign; } set { textHAlign = value; OnChanged(); } }
+        public VAlign TextVAlign { get { return textVAlign; } set { textVAlign = value; OnChanged(); } }
+        public Color BackColor { get { return backColor; } set { backColor = value; OnChanged(); } }
+        public Color ForeColor { get { return foreColor; } set { foreColor = value; OnChanged(); } }
+        public Color ForeColorDisabled { get { return foreColorDisabled; } set { foreColorDisabled = value; OnChanged(); } }
+        public Color BorderColor { get { return borderColor; } set { borderColor = value; OnChanged(); } }
+        public Color BackColor2 { get; set; }
+        public GradientStyle BackGradientStyle { get; set; }
+        public GradientAlignment BackGradientAlignment { get; set; }
+        public TextTrimming TextTrimming { get; set; }
+        public string ForceApplyResources { get; set; }
         public FontData FontData { get; private set; }
 
         internal void OnChanged() { Changed?.Invoke(this, EventArgs.Empty); }
 
-        internal ContentAlignment ImageAlign
+        /// <summary>The image when it is one (not an index).</summary>
+        internal Image Picture { get { return image as Image; } }
+
+        /// <summary>The image, an index resolved against the given list.</summary>
+        internal Image GetImage(ImageList list)
         {
-            get
-            {
-                int col = imageHAlign == HAlign.Center ? 1 : imageHAlign == HAlign.Right ? 2 : 0;
-                int row = imageVAlign == VAlign.Top ? 0 : imageVAlign == VAlign.Bottom ? 2 : 1;
-                return (ContentAlignment)(1 << (row * 4 + col));
-            }
+            if (image is int && list != null && (int)image >= 0 && (int)image < list.Images.Count) return list.Images[(int)image];
+            return image as Image;
+        }
+
+        internal ContentAlignment ImageAlign { get { return Align(imageHAlign, imageVAlign); } }
+        internal ContentAlignment TextAlign { get { return Align(textHAlign, textVAlign); } }
+
+        private static ContentAlignment Align(HAlign h, VAlign v)
+        {
+            int col = h == HAlign.Center ? 1 : h == HAlign.Right ? 2 : 0;
+            int row = v == VAlign.Top ? 0 : v == VAlign.Bottom ? 2 : 1;
+            return (ContentAlignment)(1 << (row * 4 + col));
+        }
+
+        /// <summary>Colours and font of this appearance laid over a control's own.</summary>
+        internal void ApplyTo(Control control)
+        {
+            if (!backColor.IsEmpty) control.BackColor = backColor;
+            if (!foreColor.IsEmpty) control.ForeColor = foreColor;
+            if (FontData.Bold != DefaultableBoolean.Default)
+                control.Font = new Font(control.Font, FontData.IsBold ? FontStyle.Bold : FontStyle.Regular);
         }
     }
 
@@ -47,14 +86,73 @@ namespace Infragistics.Win
     public class FontData
     {
         private readonly Appearance owner;
-        private string bold = "Default";
+        private DefaultableBoolean bold;
 
         internal FontData(Appearance owner) { this.owner = owner; }
 
-        public string BoldAsString { get { return bold; } set { bold = value; owner.OnChanged(); } }
+        public DefaultableBoolean Bold { get { return bold; } set { bold = value; owner.OnChanged(); } }
 
-        internal bool Bold { get { return string.Equals(bold, "True", StringComparison.OrdinalIgnoreCase); } }
+        public string BoldAsString
+        {
+            get { return bold.ToString(); }
+            set { DefaultableBoolean b; Bold = Enum.TryParse(value, true, out b) ? b : DefaultableBoolean.Default; }
+        }
+
+        internal bool IsBold { get { return bold == DefaultableBoolean.True; } }
     }
+
+    /// <summary>One entry of a value list: the value stored and the text shown.</summary>
+    public class ValueListItem
+    {
+        public ValueListItem() { }
+        public ValueListItem(object dataValue) : this(dataValue, null) { }
+        public ValueListItem(object dataValue, string displayText) { DataValue = dataValue; DisplayText = displayText; }
+
+        public object DataValue { get; set; }
+        public string DisplayText { get { return displayText ?? Convert.ToString(DataValue); } set { displayText = value; } }
+        public object Tag { get; set; }
+        private string displayText;
+
+        public override string ToString() { return DisplayText; }
+    }
+
+    public class ValueListItemsCollection : IEnumerable<ValueListItem>
+    {
+        internal readonly BindingList<ValueListItem> List = new BindingList<ValueListItem>();
+
+        public int Count { get { return List.Count; } }
+        public ValueListItem this[int index] { get { return List[index]; } }
+
+        public ValueListItem Add(object dataValue) { return Add(new ValueListItem(dataValue)); }
+        public ValueListItem Add(object dataValue, string displayText) { return Add(new ValueListItem(dataValue, displayText)); }
+        public ValueListItem Add(ValueListItem item) { List.Add(item); return item; }
+        public void Clear() { List.Clear(); }
+
+        public IEnumerator<ValueListItem> GetEnumerator() { return List.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>Values to choose from, with their texts (the choices of a drop-down cell or combo).</summary>
+    public class ValueList
+    {
+        public ValueList() { ValueListItems = new ValueListItemsCollection(); }
+
+        public ValueListItemsCollection ValueListItems { get; private set; }
+        public string Key { get; set; }
+
+        /// <summary>The text shown for a value: the item's text, else the value itself.</summary>
+        internal string TextOf(object value)
+        {
+            foreach (ValueListItem item in ValueListItems)
+                if (Equals(item.DataValue, value) || Convert.ToString(item.DataValue) == Convert.ToString(value)) return item.DisplayText;
+            return Convert.ToString(value);
+        }
+    }
+}
+
+namespace Infragistics.Win.Layout
+{
+    public enum DefaultableFlowLayoutAlignment { Default, Near, Center, Far, Left, Right }
 }
 
 namespace Infragistics.Shared
