@@ -1,0 +1,1064 @@
+// Stand-in for the Infragistics library: grid built on a DataGridView (bands, columns, rows and cells over the bound list), and the grid combo built on a ComboBox.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinEditors;
+
+namespace Infragistics.Win.UltraWinScrollBar
+{
+    public class ScrollBarLook
+    {
+        public Appearance Appearance { get; set; }
+    }
+}
+
+namespace Infragistics.Win.UltraWinGrid
+{
+    public enum Activation { AllowEdit, ActivateOnly, NoEdit, Disabled }
+    public enum ColumnStyle { Default, Edit, CheckBox, DropDown, DropDownList }
+    public enum AutoFitStyle { None, ResizeAllColumns, ExtendLastColumn }
+    public enum AllowAddNew { Default, No, Yes }
+    public enum AllowColMoving { Default, NotAllowed, WithinBand }
+    public enum AllowColSwapping { Default, NotAllowed, WithinBand }
+    public enum AllowGroupMoving { Default, NotAllowed, WithinGroup }
+    public enum AllowGroupSwapping { Default, NotAllowed, WithinGroup }
+    public enum CellClickAction { Default, Edit, EditAndSelectText, CellSelect, RowSelect }
+    public enum TabNavigation { NextCell, NextControl, NextControlOnLastCell }
+    public enum ViewStyle { SingleBand, MultiBand }
+    public enum TipStyle { Default, Show, Hide }
+    public enum UltraComboStyle { DropDown, DropDownList }
+    public enum SortIndicator { None, Ascending, Descending, Disabled }
+    public enum HeaderClickAction { Default, Select, SortSingle, SortMulti }
+    public enum ScrollBounds { ScrollToLastItem, ScrollToFill }
+    public enum ScrollStyle { Deferred, Immediate }
+
+    public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
+    public delegate void InitializeRowEventHandler(object sender, InitializeRowEventArgs e);
+    public delegate void CellEventHandler(object sender, CellEventArgs e);
+    public delegate void BeforeCellUpdateEventHandler(object sender, BeforeCellUpdateEventArgs e);
+    public delegate void BeforeExitEditModeEventHandler(object sender, BeforeExitEditModeEventArgs e);
+    public delegate void BandEventHandler(object sender, BandEventArgs e);
+    public delegate void BeforeSortChangeEventHandler(object sender, BeforeSortChangeEventArgs e);
+    public delegate void DoubleClickCellEventHandler(object sender, DoubleClickCellEventArgs e);
+
+    public class InitializeLayoutEventArgs : EventArgs
+    {
+        internal InitializeLayoutEventArgs(UltraGridLayout layout) { Layout = layout; }
+        public UltraGridLayout Layout { get; private set; }
+    }
+
+    public class InitializeRowEventArgs : EventArgs
+    {
+        internal InitializeRowEventArgs(UltraGridRow row, bool again) { Row = row; ReInitialize = again; }
+        public UltraGridRow Row { get; private set; }
+        public bool ReInitialize { get; private set; }
+    }
+
+    public class CellEventArgs : EventArgs
+    {
+        internal CellEventArgs(UltraGridCell cell) { Cell = cell; }
+        public UltraGridCell Cell { get; private set; }
+    }
+
+    public class DoubleClickCellEventArgs : CellEventArgs
+    {
+        internal DoubleClickCellEventArgs(UltraGridCell cell) : base(cell) { }
+    }
+
+    /// <summary>A cell value about to be stored; Cancel keeps the old one.</summary>
+    public class BeforeCellUpdateEventArgs : CancelEventArgs
+    {
+        internal BeforeCellUpdateEventArgs(UltraGridCell cell, object newValue) { Cell = cell; NewValue = newValue; }
+        public UltraGridCell Cell { get; private set; }
+        public object NewValue { get; private set; }
+    }
+
+    /// <summary>A cell about to leave edit mode; Cancel keeps it in edit mode.</summary>
+    public class BeforeExitEditModeEventArgs : CancelEventArgs
+    {
+        internal BeforeExitEditModeEventArgs(bool cancelling, bool force) { CancellingEditOperation = cancelling; ForceExit = force; }
+        public bool CancellingEditOperation { get; private set; }
+        public bool ForceExit { get; private set; }
+    }
+
+    public class BandEventArgs : EventArgs
+    {
+        internal BandEventArgs(UltraGridBand band) { Band = band; }
+        public UltraGridBand Band { get; private set; }
+    }
+
+    /// <summary>A click on a column header about to sort by SortedColumns; emptying them (or Cancel) leaves the order as it is.</summary>
+    public class BeforeSortChangeEventArgs : CancelEventArgs
+    {
+        internal BeforeSortChangeEventArgs(UltraGridBand band, SortedColumnsCollection columns) { Band = band; SortedColumns = columns; }
+        public UltraGridBand Band { get; private set; }
+        public SortedColumnsCollection SortedColumns { get; private set; }
+    }
+
+    public class SortedColumnsCollection : IEnumerable<UltraGridColumn>
+    {
+        internal readonly List<UltraGridColumn> List = new List<UltraGridColumn>();
+
+        public int Count { get { return List.Count; } }
+        public UltraGridColumn this[int index] { get { return List[index]; } }
+        public void Clear() { List.Clear(); }
+        public void Add(UltraGridColumn column) { List.Add(column); }
+
+        public IEnumerator<UltraGridColumn> GetEnumerator() { return List.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    public class ColumnHeader
+    {
+        private readonly UltraGridColumn column;
+        private string caption;
+        private int position = -1;
+
+        internal ColumnHeader(UltraGridColumn column) { this.column = column; }
+
+        public string Caption { get { return caption ?? column.Key; } set { caption = value; column.Push(); } }
+        public int VisiblePosition { get { return position; } set { position = value; column.Push(); } }
+    }
+
+    /// <summary>A column of a band: key, header, width, visibility, editing, style (check box, drop-down list of a value list) and sort.</summary>
+    public class UltraGridColumn
+    {
+        private bool hidden;
+        private int width;
+        private ColumnStyle style;
+        private ValueList valueList;
+        private Activation activation;
+        private CellClickAction clickAction;
+        private SortIndicator sort;
+        internal DataGridViewColumn View;
+        internal PropertyDescriptor Property;
+
+        public UltraGridColumn(string key) { Key = key; Header = new ColumnHeader(this); CellAppearance = new Appearance(); TabStop = true; }
+
+        public UltraGridColumn(string key, int index, object valueList, int sortIndex, SortIndicator sortIndicator, bool hidden) : this(key)
+        {
+            this.valueList = valueList as ValueList;
+            sort = sortIndicator;
+            this.hidden = hidden;
+        }
+
+        public string Key { get; set; }
+        public object Tag { get; set; }
+        public UltraGridBand Band { get; internal set; }
+        public int Index { get { return Band == null ? -1 : Band.Columns.List.IndexOf(this); } }
+        public ColumnHeader Header { get; private set; }
+        public Appearance CellAppearance { get; set; }
+        public bool TabStop { get; set; }
+        public bool Hidden { get { return hidden; } set { hidden = value; Push(); } }
+        public int Width { get { return View != null ? View.Width : width; } set { width = value; Push(); } }
+        public ColumnStyle Style { get { return style; } set { style = value; Push(); } }
+        public ValueList ValueList { get { return valueList; } set { valueList = value; Push(); } }
+        public Activation CellActivation { get { return activation; } set { activation = value; Push(); } }
+        public CellClickAction CellClickAction { get { return clickAction; } set { clickAction = value; Push(); } }
+
+        /// <summary>Sorting by this column; setting it sorts the grid's rows (and clears the other columns' sort).</summary>
+        public SortIndicator SortIndicator
+        {
+            get { return sort; }
+            set { sort = value; Band?.Grid?.SortBy(this); }
+        }
+
+        internal void SetSort(SortIndicator value) { sort = value; }
+        internal int WidthSet { get { return width; } }
+
+        internal Type ViewType
+        {
+            get
+            {
+                if (style == ColumnStyle.CheckBox || (style == ColumnStyle.Default && valueList == null && Property != null && Property.PropertyType == typeof(bool))) return typeof(DataGridViewCheckBoxColumn);
+                return style == ColumnStyle.DropDownList || style == ColumnStyle.DropDown || valueList != null ? typeof(DataGridViewComboBoxColumn) : typeof(DataGridViewTextBoxColumn);
+            }
+        }
+
+        /// <summary>Shows the settings on the grid's column, replacing it by one of the type the style asks for.</summary>
+        internal void Push()
+        {
+            UltraGrid grid = Band?.Grid;
+            if (View == null || grid == null) return;
+            grid.ShowColumn(this);
+        }
+    }
+
+    public class ColumnsCollection : IEnumerable<UltraGridColumn>
+    {
+        internal readonly List<UltraGridColumn> List = new List<UltraGridColumn>();
+        private readonly UltraGridBand band;
+
+        internal ColumnsCollection(UltraGridBand band) { this.band = band; }
+
+        public int Count { get { return List.Count; } }
+        public UltraGridColumn this[int index] { get { return List[index]; } }
+
+        public UltraGridColumn this[string key]
+        {
+            get
+            {
+                UltraGridColumn column = List.FirstOrDefault(c => c.Key == key) ?? List.FirstOrDefault(c => string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase));
+                if (column == null) throw new ArgumentException("No column with the key '" + key + "'.", "key");
+                return column;
+            }
+        }
+
+        public bool Exists(string key) { return List.Any(c => string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase)); }
+
+        public UltraGridColumn Add(string key) { UltraGridColumn c = new UltraGridColumn(key); Add(c); return c; }
+
+        public void AddRange(object[] columns) { foreach (UltraGridColumn c in columns) Add(c); }
+
+        internal void Add(UltraGridColumn column) { column.Band = band; List.Add(column); }
+
+        public IEnumerator<UltraGridColumn> GetEnumerator() { return List.ToList().GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>The rows' level of a grid: its columns, taken from the bound list's properties.</summary>
+    public class UltraGridBand
+    {
+        private bool headers = true;
+        internal UltraGrid Grid;
+
+        public UltraGridBand(string key, int parentIndex) { Key = key; Columns = new ColumnsCollection(this); }
+
+        public string Key { get; private set; }
+        public int Index { get { return 0; } }
+        public ColumnsCollection Columns { get; private set; }
+
+        public bool ColHeadersVisible
+        {
+            get { return headers; }
+            set { headers = value; if (Grid != null) Grid.View.ColumnHeadersVisible = value; }
+        }
+    }
+
+    public class BandsCollection : IEnumerable<UltraGridBand>
+    {
+        internal readonly List<UltraGridBand> List = new List<UltraGridBand>();
+        private readonly UltraGridLayout layout;
+
+        internal BandsCollection(UltraGridLayout layout) { this.layout = layout; }
+
+        public int Count { get { return List.Count; } }
+
+        public UltraGridBand this[int index]
+        {
+            get
+            {
+                if (index == 0 && List.Count == 0) { Add(new UltraGridBand("Band 0", -1)); made = true; }
+                return List[index];
+            }
+        }
+
+        /// <summary>Adds a band (as the designer does); it takes the place of a first band made empty on demand.</summary>
+        public void Add(UltraGridBand band)
+        {
+            if (made && List.Count == 1 && List[0].Columns.Count == 0) List.Clear();
+            made = false;
+            band.Grid = layout.Grid;
+            List.Add(band);
+        }
+
+        private bool made;
+
+        public IEnumerator<UltraGridBand> GetEnumerator() { return List.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>The GroupBy box's look; the stand-in grid doesn't group.</summary>
+    public class GroupByBox
+    {
+        public Appearance Appearance { get; set; }
+        public Appearance BandLabelAppearance { get; set; }
+        public Appearance PromptAppearance { get; set; }
+        public UIElementBorderStyle BorderStyle { get; set; }
+    }
+
+    /// <summary>Defaults for the bands of a grid: editing, adding, deleting, row selectors, look, header clicks and column width.</summary>
+    public class UltraGridOverride
+    {
+        private readonly UltraGridLayout layout;
+        private AllowAddNew addNew;
+        private DefaultableBoolean delete, update, selectors;
+        private AllowColMoving colMoving;
+        private CellClickAction clickAction;
+        private HeaderClickAction headerClick;
+        private int colWidth;
+
+        internal UltraGridOverride(UltraGridLayout layout) { this.layout = layout; }
+
+        public AllowAddNew AllowAddNew { get { return addNew; } set { addNew = value; layout.Apply(); } }
+        public DefaultableBoolean AllowDelete { get { return delete; } set { delete = value; layout.Apply(); } }
+        public DefaultableBoolean AllowUpdate { get { return update; } set { update = value; layout.Apply(); } }
+        public DefaultableBoolean RowSelectors { get { return selectors; } set { selectors = value; layout.Apply(); } }
+        public AllowColMoving AllowColMoving { get { return colMoving; } set { colMoving = value; layout.Apply(); } }
+        public CellClickAction CellClickAction { get { return clickAction; } set { clickAction = value; layout.Apply(); } }
+        public HeaderClickAction HeaderClickAction { get { return headerClick; } set { headerClick = value; layout.Apply(); } }
+        public int DefaultColWidth { get { return colWidth; } set { colWidth = value; layout.Apply(); } }
+        public AllowColSwapping AllowColSwapping { get; set; }
+        public DefaultableBoolean AllowGroupBy { get; set; }
+        public AllowGroupMoving AllowGroupMoving { get; set; }
+        public AllowGroupSwapping AllowGroupSwapping { get; set; }
+        public DefaultableBoolean AllowRowFiltering { get; set; }
+        public Appearance CellAppearance { get; set; }
+        public Appearance RowAppearance { get; set; }
+        public Appearance SelectedRowAppearance { get; set; }
+        public Appearance ActiveRowAppearance { get; set; }
+        public Appearance ActiveCellAppearance { get; set; }
+        public Appearance HeaderAppearance { get; set; }
+        public Appearance CardAreaAppearance { get; set; }
+        public Appearance GroupByRowAppearance { get; set; }
+        public Appearance TemplateAddRowAppearance { get; set; }
+        public Appearance TemplateAddRowCellAppearance { get; set; }
+        public HeaderStyle HeaderStyle { get; set; }
+        public TipStyle TipStyleCell { get; set; }
+        public TipStyle TipStyleScroll { get; set; }
+        public UIElementBorderStyle BorderStyleCell { get; set; }
+        public UIElementBorderStyle BorderStyleRow { get; set; }
+        public int CellPadding { get; set; }
+    }
+
+    /// <summary>The layout of a grid (or of a combo's list): bands, defaults (Override), fitting of columns and look.</summary>
+    public class UltraGridLayout
+    {
+        private AutoFitStyle autoFit;
+        internal readonly UltraGrid Grid;
+
+        internal UltraGridLayout(UltraGrid grid)
+        {
+            Grid = grid;
+            Bands = new BandsCollection(this);
+            Override = new UltraGridOverride(this);
+            GroupByBox = new GroupByBox();
+        }
+
+        public BandsCollection Bands { get; private set; }
+        public BandsCollection BandsSerializer { get { return Bands; } }
+        public UltraGridOverride Override { get; private set; }
+        public GroupByBox GroupByBox { get; private set; }
+        public AutoFitStyle AutoFitStyle { get { return autoFit; } set { autoFit = value; Apply(); } }
+        public Appearance Appearance { get; set; }
+        public Appearance CaptionAppearance { get; set; }
+        public DefaultableBoolean CaptionVisible { get; set; }
+        public TabNavigation TabNavigation { get; set; }
+        public ViewStyle ViewStyle { get; set; }
+        public UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; }
+        public UIElementBorderStyle BorderStyle { get; set; }
+        public int MaxColScrollRegions { get; set; }
+        public int MaxRowScrollRegions { get; set; }
+        public ScrollBounds ScrollBounds { get; set; }
+        public ScrollStyle ScrollStyle { get; set; }
+
+        internal void Apply() { Grid?.ApplyLayout(); }
+    }
+
+    /// <summary>A cell: value through the column's property of the row's list object, its text, look, activation and editor.</summary>
+    public class UltraGridCell
+    {
+        private Appearance appearance;
+
+        internal UltraGridCell(UltraGridRow row, UltraGridColumn column) { Row = row; Column = column; }
+
+        public UltraGridRow Row { get; private set; }
+        public UltraGridColumn Column { get; private set; }
+        public object Tag { get; set; }
+        public Activation Activation { get; set; }
+        public bool HasAppearance { get { return appearance != null; } }
+        public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
+
+        /// <summary>The control that edits this cell: an UltraTextEditor's password character masks the cell.</summary>
+        public object EditorComponent { get; set; }
+
+        public object Value
+        {
+            get { return Column.Property == null || Row.ListObject == null ? null : Column.Property.GetValue(Row.ListObject); }
+            set
+            {
+                if (Column.Property == null) return;
+                Column.Property.SetValue(Row.ListObject, value ?? DBNull.Value);
+                Row.Grid?.View.InvalidateRow(Row.ViewIndex);
+            }
+        }
+
+        /// <summary>The text shown, or being typed while the cell is edited.</summary>
+        public string Text
+        {
+            get
+            {
+                DataGridViewCell cell = ViewCell;
+                if (cell != null && cell.IsInEditMode && cell.DataGridView.EditingControl != null) return cell.DataGridView.EditingControl.Text;
+                object v = Value;
+                return Column.ValueList != null ? Column.ValueList.TextOf(v) : v is DBNull ? "" : Convert.ToString(v);
+            }
+        }
+
+        public bool Selected
+        {
+            get { return ViewCell != null && ViewCell.Selected; }
+            set { if (ViewCell != null) ViewCell.Selected = value; }
+        }
+
+        public bool Activated
+        {
+            get { return Row.Grid != null && Row.Grid.ActiveCell == this; }
+            set { if (Row.Grid != null) Row.Grid.ActiveCell = value ? this : Activated ? null : Row.Grid.ActiveCell; }
+        }
+
+        public bool IsInEditMode { get { return ViewCell != null && ViewCell.IsInEditMode; } }
+
+        /// <summary>Ends the editing of this cell with its value unchanged.</summary>
+        public void CancelUpdate()
+        {
+            if (Row.Grid != null && IsInEditMode) Row.Grid.CancelRequested = true;
+        }
+
+        internal DataGridViewCell ViewCell
+        {
+            get
+            {
+                int r = Row.ViewIndex;
+                return r < 0 || Column.View == null || Column.View.DataGridView == null ? null : Column.View.DataGridView.Rows[r].Cells[Column.View.Index];
+            }
+        }
+    }
+
+    public class CellsCollection : IEnumerable<UltraGridCell>
+    {
+        private readonly UltraGridRow row;
+        private readonly Dictionary<UltraGridColumn, UltraGridCell> cells = new Dictionary<UltraGridColumn, UltraGridCell>();
+
+        internal CellsCollection(UltraGridRow row) { this.row = row; }
+
+        public int Count { get { return row.Band.Columns.Count; } }
+        public UltraGridCell this[int index] { get { return this[row.Band.Columns[index]]; } }
+        public UltraGridCell this[string key] { get { return this[row.Band.Columns[key]]; } }
+
+        public UltraGridCell this[UltraGridColumn column]
+        {
+            get
+            {
+                UltraGridCell cell;
+                if (!cells.TryGetValue(column, out cell)) cells[column] = cell = new UltraGridCell(row, column);
+                return cell;
+            }
+        }
+
+        public bool Contains(string key) { return row.Band.Columns.Exists(key); }
+
+        internal UltraGridCell Find(UltraGridColumn column)
+        {
+            UltraGridCell cell;
+            return cells.TryGetValue(column, out cell) ? cell : null;
+        }
+
+        public IEnumerator<UltraGridCell> GetEnumerator() { return row.Band.Columns.Select(c => this[c]).ToList().GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>A row: the list object it shows, its cells, look and activation; it keeps them while the grid sorts.</summary>
+    public class UltraGridRow
+    {
+        private Appearance appearance;
+        internal readonly UltraGrid Grid;
+
+        internal UltraGridRow(UltraGrid grid, UltraGridBand band, object listObject)
+        {
+            Grid = grid;
+            Band = band;
+            ListObject = listObject;
+            Cells = new CellsCollection(this);
+        }
+
+        public UltraGridBand Band { get; private set; }
+        public object ListObject { get; private set; }
+        public CellsCollection Cells { get; private set; }
+        public object Tag { get; set; }
+        public Activation Activation { get; set; }
+        public bool HasAppearance { get { return appearance != null; } }
+        public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
+        public int Index { get { return ViewIndex; } }
+
+        public bool Activated
+        {
+            get { return Grid != null && Grid.ActiveRow == this; }
+            set { if (Grid != null) Grid.ActiveRow = value ? this : Activated ? null : Grid.ActiveRow; }
+        }
+
+        public bool Selected
+        {
+            get { int i = ViewIndex; return i >= 0 && Grid.View.Rows[i].Selected; }
+            set { int i = ViewIndex; if (i >= 0) Grid.View.Rows[i].Selected = value; }
+        }
+
+        internal int ViewIndex { get { return Grid == null ? -1 : Grid.IndexOf(this); } }
+    }
+
+    public class RowsCollection : IEnumerable<UltraGridRow>
+    {
+        private readonly UltraGrid grid;
+
+        internal RowsCollection(UltraGrid grid) { this.grid = grid; }
+
+        public int Count { get { return grid.View.Rows.Count - (grid.View.AllowUserToAddRows ? 1 : 0); } }
+        public UltraGridRow this[int index] { get { return grid.RowAt(index); } }
+
+        public IEnumerator<UltraGridRow> GetEnumerator() { return Enumerable.Range(0, Count).Select(i => this[i]).ToList().GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    public class SelectedRowsCollection : IEnumerable<UltraGridRow>
+    {
+        private readonly List<UltraGridRow> list;
+
+        internal SelectedRowsCollection(IEnumerable<UltraGridRow> rows) { list = rows.ToList(); }
+
+        public int Count { get { return list.Count; } }
+        public UltraGridRow this[int index] { get { return list[index]; } }
+
+        public IEnumerator<UltraGridRow> GetEnumerator() { return list.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    public class Selected
+    {
+        internal Selected(SelectedRowsCollection rows) { Rows = rows; }
+        public SelectedRowsCollection Rows { get; private set; }
+    }
+
+    /// <summary>Compares list objects by reference (rows are kept per object).</summary>
+    internal class SameObject : IEqualityComparer<object>
+    {
+        public new bool Equals(object a, object b) { return ReferenceEquals(a, b); }
+        public int GetHashCode(object o) { return RuntimeHelpers.GetHashCode(o); }
+    }
+
+    /// <summary>A grid on a DataGridView bound to DataSource (a DataTable, DataView, DataSet's first table, UltraDataSource or list).
+    /// Its columns follow the list's properties; binding raises InitializeLayout and InitializeRow (also for rows added later);
+    /// editing raises BeforeEnterEditMode, BeforeExitEditMode, BeforeCellUpdate and AfterCellUpdate; a header click sorts, between
+    /// BeforeSortChange and AfterSortChange.</summary>
+    public class UltraGrid : Control, ISupportInitialize
+    {
+        internal readonly DataGridView View = new DataGridView();
+        private readonly Dictionary<object, UltraGridRow> rows = new Dictionary<object, UltraGridRow>(new SameObject());
+        private object dataSource;
+        private IBindingList bound;
+        private int lastRow = -1;
+        private bool binding;
+        internal bool CancelRequested;
+
+        public UltraGrid()
+        {
+            DisplayLayout = new UltraGridLayout(this);
+            View.Dock = DockStyle.Fill;
+            View.BindingContext = new BindingContext();
+            View.AutoGenerateColumns = false;
+            View.AllowUserToAddRows = false;
+            View.AllowUserToResizeRows = false;
+            View.BackgroundColor = SystemColors.Window;
+            View.RowHeadersWidth = 24;
+            Controls.Add(View);
+            View.CellBeginEdit += OnCellBeginEdit;
+            View.CellValidating += OnCellValidating;
+            View.CellValueChanged += OnCellValueChanged;
+            View.CurrentCellDirtyStateChanged += OnCheckBoxClicked;
+            View.HandleCreated += (s, e) => { if (!activatedByCode) View.CurrentCell = null; };
+            View.CurrentCellChanged += OnCurrentCellChanged;
+            View.ColumnHeaderMouseClick += OnHeaderClick;
+            View.CellClick += OnCellClick;
+            View.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && e.ColumnIndex >= 0) DoubleClickCell?.Invoke(this, new DoubleClickCellEventArgs(CellAt(e.RowIndex, e.ColumnIndex))); };
+            View.CellFormatting += OnCellFormatting;
+            View.CellPainting += OnCellPainting;
+            View.EditingControlShowing += OnEditingControlShowing;
+            View.DataError += (s, e) => e.ThrowException = false;
+            View.Click += (s, e) => OnClick(e);
+            View.DoubleClick += (s, e) => OnDoubleClick(e);
+            View.MouseDown += (s, e) => OnMouseDown(e);
+            View.MouseUp += (s, e) => OnMouseUp(e);
+            View.KeyDown += (s, e) => OnKeyDown(e);
+            ApplyLayout();
+        }
+
+        public event InitializeLayoutEventHandler InitializeLayout;
+        public event InitializeRowEventHandler InitializeRow;
+        public event EventHandler AfterRowActivate;
+        public event CancelEventHandler BeforeEnterEditMode;
+        public event BeforeExitEditModeEventHandler BeforeExitEditMode;
+        public event BeforeCellUpdateEventHandler BeforeCellUpdate;
+        public event CellEventHandler AfterCellUpdate;
+        public event BeforeSortChangeEventHandler BeforeSortChange;
+        public event BandEventHandler AfterSortChange;
+        public event DoubleClickCellEventHandler DoubleClickCell;
+
+        public UltraGridLayout DisplayLayout { get; private set; }
+        public RowsCollection Rows { get { return new RowsCollection(this); } }
+        public Selected Selected { get { return new Selected(new SelectedRowsCollection(View.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => RowAt(r.Index)))); } }
+        public ImageList ImageList { get; set; }
+        public DefaultableBoolean UseFlatMode { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
+
+        public object DataSource
+        {
+            get { return dataSource; }
+            set { dataSource = value; Bind(); }
+        }
+
+        public UltraGridRow ActiveRow
+        {
+            get { return View.CurrentCell == null ? null : RowAt(View.CurrentCell.RowIndex); }
+            set
+            {
+                int i = value == null ? -1 : value.ViewIndex;
+                activatedByCode = true;
+                if (i < 0) { View.CurrentCell = null; return; }
+                DataGridViewCell cell = View.Rows[i].Cells.Cast<DataGridViewCell>().FirstOrDefault(c => c.Visible);
+                if (cell != null) View.CurrentCell = cell;
+            }
+        }
+
+        public UltraGridCell ActiveCell
+        {
+            get { return View.CurrentCell == null ? null : CellAt(View.CurrentCell.RowIndex, View.CurrentCell.ColumnIndex); }
+            set
+            {
+                DataGridViewCell cell = value?.ViewCell;
+                if (value != null && (cell == null || !cell.Visible)) return;
+                activatedByCode = true;
+                if (!inCellChange) { View.CurrentCell = cell; return; }
+                if (IsHandleCreated) BeginInvoke((Action)(() => View.CurrentCell = cell));
+            }
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { ApplyLayout(); }
+
+        private UltraGridBand Band { get { return DisplayLayout.Bands[0]; } }
+
+        /// <summary>The list a data source shows: a table's default view, a data set's first table, a list source's list, or the list itself.</summary>
+        internal static IList ListOf(object source)
+        {
+            DataSet set = source as DataSet;
+            if (set != null) return set.Tables.Count > 0 ? set.Tables[0].DefaultView : null;
+            IListSource listSource = source as IListSource;
+            return listSource != null ? listSource.GetList() : source as IList;
+        }
+
+        /// <summary>The properties of a list's items (a typed list's own, else those of its item type or first item).</summary>
+        internal static PropertyDescriptorCollection PropertiesOf(IList list)
+        {
+            if (list == null) return new PropertyDescriptorCollection(null);
+            ITypedList typed = list as ITypedList;
+            if (typed != null) return typed.GetItemProperties(null);
+            Type item = ItemType(list);
+            return item != typeof(object) ? TypeDescriptor.GetProperties(item) : list.Count > 0 && list[0] != null ? TypeDescriptor.GetProperties(list[0]) : new PropertyDescriptorCollection(null);
+        }
+
+        internal static Type ItemType(IList list)
+        {
+            PropertyInfo indexer = list.GetType().GetProperty("Item", new[] { typeof(int) });
+            return indexer != null ? indexer.PropertyType : typeof(object);
+        }
+
+        internal UltraGridRow RowAt(int viewIndex)
+        {
+            if (viewIndex < 0 || viewIndex >= View.Rows.Count) return null;
+            object item = View.Rows[viewIndex].DataBoundItem;
+            return item == null ? null : RowOf(item);
+        }
+
+        private UltraGridRow RowOf(object item)
+        {
+            object key = (item as DataRowView)?.Row ?? item;
+            UltraGridRow row;
+            if (!rows.TryGetValue(key, out row)) rows[key] = row = new UltraGridRow(this, Band, item);
+            return row;
+        }
+
+        internal int IndexOf(UltraGridRow row)
+        {
+            object key = (row.ListObject as DataRowView)?.Row ?? row.ListObject;
+            for (int i = 0; i < View.Rows.Count; i++)
+            {
+                object item = View.Rows[i].DataBoundItem;
+                if (ReferenceEquals(item, row.ListObject) || ReferenceEquals((item as DataRowView)?.Row, key)) return i;
+            }
+            return -1;
+        }
+
+        private UltraGridCell CellAt(int row, int column)
+        {
+            UltraGridRow r = RowAt(row);
+            UltraGridColumn c = Band.Columns.List.FirstOrDefault(x => x.View == View.Columns[column]);
+            return r == null || c == null ? null : r.Cells[c];
+        }
+
+        /// <summary>Binds the view, builds the band's columns from the list's properties, then raises InitializeLayout and InitializeRow for each row.</summary>
+        private void Bind()
+        {
+            binding = true;
+            try
+            {
+                if (bound != null) bound.ListChanged -= OnListChanged;
+                rows.Clear();
+                View.DataSource = null;
+                View.Columns.Clear();
+                foreach (UltraGridColumn c in Band.Columns) c.View = null;
+                DataSet set = dataSource as DataSet;
+                string member = set != null && set.Tables.Count > 0 ? set.Tables[0].TableName : "";
+                View.DataMember = member;
+                View.DataSource = dataSource;
+                bound = ListOf(dataSource) as IBindingList;
+                if (bound != null) bound.ListChanged += OnListChanged;
+                SyncColumns();
+                ApplyLayout();
+                View.CurrentCell = null;
+            }
+            finally { binding = false; }
+            if (dataSource == null) return;
+            InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
+            ApplyLayout();
+            UltraGridColumn sorted = Band.Columns.FirstOrDefault(c => c.SortIndicator == SortIndicator.Ascending || c.SortIndicator == SortIndicator.Descending);
+            if (sorted != null) SortBy(sorted);
+            foreach (UltraGridRow row in Rows) InitializeRow?.Invoke(this, new InitializeRowEventArgs(row, false));
+        }
+
+        private void OnListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted || e.ListChangedType == ListChangedType.PropertyDescriptorChanged)
+                SyncColumns();
+            else if (e.ListChangedType == ListChangedType.ItemAdded && e.NewIndex >= 0 && e.NewIndex < bound.Count)
+                InitializeRow?.Invoke(this, new InitializeRowEventArgs(RowOf(bound[e.NewIndex]), false));
+        }
+
+        /// <summary>Gives the band one column per property of the list (keeping the settings of columns already there) and the view one column each.</summary>
+        private void SyncColumns()
+        {
+            PropertyDescriptorCollection props = PropertiesOf(ListOf(dataSource));
+            List<UltraGridColumn> old = Band.Columns.List.ToList();
+            Band.Columns.List.Clear();
+            foreach (PropertyDescriptor p in props)
+            {
+                if (typeof(IList).IsAssignableFrom(p.PropertyType) && !(p.PropertyType == typeof(byte[]))) continue;
+                UltraGridColumn c = old.FirstOrDefault(x => x.Key == p.Name) ?? new UltraGridColumn(p.Name);
+                c.Property = p;
+                Band.Columns.Add(c);
+                if (c.View == null || c.View.DataGridView == null) ShowColumn(c);
+            }
+            foreach (UltraGridColumn c in old.Where(c => !Band.Columns.List.Contains(c) && c.View != null))
+            {
+                if (c.View.DataGridView == View) View.Columns.Remove(c.View);
+                c.View = null;
+            }
+        }
+
+        /// <summary>Puts a column's settings on its view column, made of the type its style needs.</summary>
+        internal void ShowColumn(UltraGridColumn c)
+        {
+            if (c.Property == null) return;
+            Type type = c.ViewType;
+            if (c.View == null || c.View.GetType() != type || c.View.DataGridView != View)
+            {
+                DataGridViewColumn column = (DataGridViewColumn)Activator.CreateInstance(type);
+                column.Name = column.DataPropertyName = c.Property.Name;
+                int index = c.View != null && c.View.DataGridView == View ? c.View.Index : Math.Min(Band.Columns.List.IndexOf(c), View.Columns.Count);
+                if (c.View != null && c.View.DataGridView == View) View.Columns.Remove(c.View);
+                View.Columns.Insert(Math.Max(0, index), column);
+                c.View = column;
+            }
+            DataGridViewColumn v = c.View;
+            DataGridViewComboBoxColumn combo = v as DataGridViewComboBoxColumn;
+            if (combo != null && c.ValueList != null && combo.DataSource != c.ValueList.ValueListItems.List)
+            {
+                combo.DisplayMember = "DisplayText";
+                combo.ValueMember = "DataValue";
+                combo.DataSource = c.ValueList.ValueListItems.List;
+                combo.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
+            }
+            v.HeaderText = c.Header.Caption;
+            v.Visible = !c.Hidden;
+            v.ReadOnly = c.Property.IsReadOnly || c.CellActivation != Activation.AllowEdit || c.CellClickAction == CellClickAction.CellSelect || c.CellClickAction == CellClickAction.RowSelect;
+            v.SortMode = DataGridViewColumnSortMode.Programmatic;
+            int width = c.WidthSet > 0 ? c.WidthSet : DisplayLayout.Override.DefaultColWidth;
+            if (width > 0) { v.Width = width; v.FillWeight = width; }
+            if (c.Header.VisiblePosition >= 0 && c.Header.VisiblePosition < View.Columns.Count) v.DisplayIndex = c.Header.VisiblePosition;
+            v.HeaderCell.SortGlyphDirection = c.SortIndicator == SortIndicator.Ascending ? SortOrder.Ascending : c.SortIndicator == SortIndicator.Descending ? SortOrder.Descending : SortOrder.None;
+        }
+
+        /// <summary>Puts the layout's defaults on the view.</summary>
+        internal void ApplyLayout()
+        {
+            UltraGridOverride o = DisplayLayout.Override;
+            View.AllowUserToAddRows = o.AllowAddNew == AllowAddNew.Yes && bound != null && bound.AllowNew;
+            View.AllowUserToDeleteRows = o.AllowDelete != DefaultableBoolean.False;
+            View.ReadOnly = o.AllowUpdate == DefaultableBoolean.False;
+            View.AllowUserToOrderColumns = o.AllowColMoving != AllowColMoving.NotAllowed;
+            View.RowHeadersVisible = o.RowSelectors != DefaultableBoolean.False;
+            View.EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2;
+            View.SelectionMode = o.CellClickAction == CellClickAction.RowSelect ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect;
+            bool bands = DisplayLayout.Bands.Count > 0;
+            View.ColumnHeadersVisible = !bands || Band.ColHeadersVisible;
+            Appearance back = DisplayLayout.Appearance;
+            if (back != null && !back.BackColor.IsEmpty) View.BackgroundColor = back.BackColor;
+            AutoFitStyle fit = DisplayLayout.AutoFitStyle;
+            View.AutoSizeColumnsMode = fit == AutoFitStyle.ResizeAllColumns ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+            DataGridViewColumn last = View.Columns.GetLastColumn(DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+            foreach (DataGridViewColumn v in View.Columns)
+                v.AutoSizeMode = fit == AutoFitStyle.ExtendLastColumn && v == last ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.NotSet;
+            if (bands) foreach (UltraGridColumn c in Band.Columns) if (c.View != null) ShowColumn(c);
+        }
+
+        /// <summary>Sorts the rows by a column (or clears the sort when its indicator is None).</summary>
+        internal void SortBy(UltraGridColumn column)
+        {
+            foreach (UltraGridColumn c in Band.Columns) if (c != column) c.SetSort(SortIndicator.None);
+            if (bound != null && bound.SupportsSorting && column.Property != null)
+            {
+                if (column.SortIndicator == SortIndicator.Ascending || column.SortIndicator == SortIndicator.Descending)
+                    bound.ApplySort(column.Property, column.SortIndicator == SortIndicator.Ascending ? ListSortDirection.Ascending : ListSortDirection.Descending);
+                else bound.RemoveSort();
+            }
+            foreach (UltraGridColumn c in Band.Columns) if (c.View != null) ShowColumn(c);
+        }
+
+        private void OnHeaderClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Left || e.ColumnIndex < 0 || DisplayLayout.Override.HeaderClickAction == HeaderClickAction.Select) return;
+            UltraGridColumn column = Band.Columns.List.FirstOrDefault(c => c.View == View.Columns[e.ColumnIndex]);
+            if (column == null) return;
+            SortedColumnsCollection sorted = new SortedColumnsCollection();
+            sorted.Add(column);
+            BeforeSortChangeEventArgs args = new BeforeSortChangeEventArgs(Band, sorted);
+            BeforeSortChange?.Invoke(this, args);
+            if (args.Cancel) return;
+            if (sorted.Contains(column)) column.SortIndicator = column.SortIndicator == SortIndicator.Ascending ? SortIndicator.Descending : SortIndicator.Ascending;
+            AfterSortChange?.Invoke(this, new BandEventArgs(Band));
+        }
+
+        private bool inCellChange, activatedByCode;
+        private object editStart;
+
+        private void OnCurrentCellChanged(object sender, EventArgs e)
+        {
+            int row = View.CurrentCell == null ? -1 : View.CurrentCell.RowIndex;
+            if (row == lastRow) return;
+            lastRow = row;
+            if (row < 0 || binding) return;
+            inCellChange = true;
+            try { AfterRowActivate?.Invoke(this, EventArgs.Empty); }
+            finally { inCellChange = false; }
+        }
+
+        /// <summary>A click on a cell edits it, unless the click action (of the layout or column) only selects.</summary>
+        private void OnCellClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || View.IsCurrentCellInEditMode || View.CurrentCell is DataGridViewCheckBoxCell) return;
+            UltraGridColumn column = Band.Columns.List.FirstOrDefault(c => c.View == View.Columns[e.ColumnIndex]);
+            CellClickAction action = column != null && column.CellClickAction != CellClickAction.Default ? column.CellClickAction : DisplayLayout.Override.CellClickAction;
+            if (action == CellClickAction.Default || action == CellClickAction.Edit || action == CellClickAction.EditAndSelectText) View.BeginEdit(action == CellClickAction.EditAndSelectText);
+        }
+
+        private void OnCellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell != null && (cell.Row.Activation != Activation.AllowEdit || cell.Activation != Activation.AllowEdit)) { e.Cancel = true; return; }
+            CancelEventArgs args = new CancelEventArgs();
+            BeforeEnterEditMode?.Invoke(this, args);
+            e.Cancel = args.Cancel;
+            editStart = cell?.Value;
+        }
+
+        /// <summary>A click on a check box cell stores the new state at once, after BeforeCellUpdate (which can refuse it).</summary>
+        private void OnCheckBoxClicked(object sender, EventArgs e)
+        {
+            if (!View.IsCurrentCellDirty || !(View.CurrentCell is DataGridViewCheckBoxCell)) return;
+            UltraGridCell cell = ActiveCell;
+            BeforeCellUpdateEventArgs update = new BeforeCellUpdateEventArgs(cell, View.CurrentCell.EditedFormattedValue);
+            if (cell != null) BeforeCellUpdate?.Invoke(this, update);
+            if (update.Cancel) View.CancelEdit(); else View.CommitEdit(DataGridViewDataErrorContexts.Commit);
+        }
+
+        private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            if (binding || e.RowIndex < 0 || e.ColumnIndex < 0) return;
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell == null || Equals(cell.Value, editStart)) return;
+            editStart = cell.Value;
+            AfterCellUpdate?.Invoke(this, new CellEventArgs(cell));
+        }
+
+        private void OnCellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+        {
+            if (!View.IsCurrentCellInEditMode || e.RowIndex < 0) return;
+            CancelRequested = false;
+            BeforeExitEditModeEventArgs exit = new BeforeExitEditModeEventArgs(false, false);
+            BeforeExitEditMode?.Invoke(this, exit);
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (!exit.Cancel && !CancelRequested && cell != null && !(View.CurrentCell is DataGridViewCheckBoxCell) && Convert.ToString(e.FormattedValue) != Convert.ToString(View[e.ColumnIndex, e.RowIndex].FormattedValue))
+            {
+                BeforeCellUpdateEventArgs update = new BeforeCellUpdateEventArgs(cell, e.FormattedValue);
+                BeforeCellUpdate?.Invoke(this, update);
+                CancelRequested |= update.Cancel;
+            }
+            if (CancelRequested) View.CancelEdit();
+            e.Cancel = exit.Cancel || CancelRequested;
+            CancelRequested = false;
+        }
+
+        private void OnEditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            TextBox box = e.Control as TextBox;
+            if (box == null) return;
+            UltraTextEditor editor = ActiveCell?.EditorComponent as UltraTextEditor;
+            box.PasswordChar = editor != null ? editor.PasswordChar : '\0';
+        }
+
+        /// <summary>Colours from the layout, column, row and cell appearances (a disabled row or cell greyed); password cells masked.</summary>
+        private void OnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
+            UltraGridColumn column = Band.Columns.List.FirstOrDefault(c => c.View == View.Columns[e.ColumnIndex]);
+            object item = View.Rows[e.RowIndex].DataBoundItem;
+            UltraGridRow row;
+            rows.TryGetValue((item as DataRowView)?.Row ?? item ?? this, out row);
+            UltraGridCell cell = row != null && column != null ? row.Cells.Find(column) : null;
+            UltraGridOverride o = DisplayLayout.Override;
+            foreach (Appearance a in new[] { o.RowAppearance, o.CellAppearance, column?.CellAppearance, row != null && row.HasAppearance ? row.Appearance : null, cell != null && cell.HasAppearance ? cell.Appearance : null })
+            {
+                if (a == null) continue;
+                if (!a.BackColor.IsEmpty) e.CellStyle.BackColor = a.BackColor;
+                if (!a.ForeColor.IsEmpty) e.CellStyle.ForeColor = a.ForeColor;
+            }
+            foreach (Appearance a in new[] { o.SelectedRowAppearance, o.ActiveRowAppearance })
+            {
+                if (a == null) continue;
+                if (!a.BackColor.IsEmpty) e.CellStyle.SelectionBackColor = a.BackColor;
+                if (!a.ForeColor.IsEmpty) e.CellStyle.SelectionForeColor = a.ForeColor;
+            }
+            bool disabled = (row != null && row.Activation == Activation.Disabled) || (cell != null && cell.Activation == Activation.Disabled) || (column != null && column.CellActivation == Activation.Disabled);
+            if (disabled) e.CellStyle.ForeColor = column != null && !column.CellAppearance.ForeColorDisabled.IsEmpty ? column.CellAppearance.ForeColorDisabled : SystemColors.GrayText;
+            UltraTextEditor editor = cell?.EditorComponent as UltraTextEditor;
+            if (editor != null && editor.PasswordChar != '\0' && e.Value != null)
+            {
+                e.Value = new string(editor.PasswordChar, Convert.ToString(e.Value).Length);
+                e.FormattingApplied = true;
+            }
+        }
+
+        /// <summary>Draws a cell's appearance image (an Image or an index into ImageList) before its text.</summary>
+        private void OnCellPainting(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
+            object item = View.Rows[e.RowIndex].DataBoundItem;
+            UltraGridRow row;
+            if (item == null || !rows.TryGetValue((item as DataRowView)?.Row ?? item, out row)) return;
+            UltraGridColumn column = Band.Columns.List.FirstOrDefault(c => c.View == View.Columns[e.ColumnIndex]);
+            UltraGridCell cell = column == null ? null : row.Cells.Find(column);
+            Image image = cell != null && cell.HasAppearance ? cell.Appearance.GetImage(ImageList) : null;
+            if (image == null) return;
+            e.Paint(e.CellBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentForeground);
+            int size = Math.Min(image.Height, e.CellBounds.Height - 2);
+            e.Graphics.DrawImage(image, e.CellBounds.Left + 2, e.CellBounds.Top + (e.CellBounds.Height - size) / 2, size * image.Width / Math.Max(1, image.Height), size);
+            Rectangle text = new Rectangle(e.CellBounds.Left + size + 6, e.CellBounds.Top, e.CellBounds.Width - size - 6, e.CellBounds.Height);
+            bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
+            TextRenderer.DrawText(e.Graphics, Convert.ToString(e.FormattedValue), e.CellStyle.Font, text, selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+            e.Handled = true;
+        }
+    }
+
+    /// <summary>A drop-down of a list's rows on a ComboBox: Value is the selected item's ValueMember (a value-list item's DataValue, else the item);
+    /// binding raises InitializeLayout; a change of Value raises ValueChanged.</summary>
+    public class UltraCombo : ComboBox, ISupportInitialize
+    {
+        private object lastValue;
+
+        public UltraCombo()
+        {
+            BindingContext = new BindingContext();
+            DisplayLayout = new UltraGridLayout(null);
+        }
+
+        public event InitializeLayoutEventHandler InitializeLayout;
+        public event EventHandler ValueChanged;
+
+        public UltraGridLayout DisplayLayout { get; private set; }
+        public string NullText { get; set; }
+        public DefaultableBoolean UseFlatMode { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
+
+        public new UltraComboStyle DropDownStyle
+        {
+            get { return base.DropDownStyle == ComboBoxStyle.DropDownList ? UltraComboStyle.DropDownList : UltraComboStyle.DropDown; }
+            set { base.DropDownStyle = value == UltraComboStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown; }
+        }
+
+        public new object DataSource
+        {
+            get { return base.DataSource; }
+            set
+            {
+                base.DataSource = value;
+                UltraGridBand band = DisplayLayout.Bands[0];
+                band.Columns.List.Clear();
+                if (value != null)
+                {
+                    IList list = UltraGrid.ListOf(value);
+                    foreach (PropertyDescriptor p in UltraGrid.PropertiesOf(list)) band.Columns.Add(p.Name).Property = p;
+                    Type item = list == null ? typeof(object) : UltraGrid.ItemType(list);
+                    if (string.IsNullOrEmpty(DisplayMember) && band.Columns.Count > 0 && item != typeof(string) && !item.IsPrimitive) DisplayMember = band.Columns[0].Key;
+                    InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
+                }
+                RaiseValueChanged();
+            }
+        }
+
+        public object Value
+        {
+            get
+            {
+                if (SelectedIndex < 0) return DropDownStyle == UltraComboStyle.DropDown && Text.Length > 0 ? Text : null;
+                return ValueOf(SelectedItem);
+            }
+            set
+            {
+                int index = -1;
+                for (int i = 0; i < Items.Count && index < 0; i++) if (Equals(ValueOf(Items[i]), value) || (value != null && Convert.ToString(ValueOf(Items[i])) == Convert.ToString(value))) index = i;
+                SelectedIndex = index;
+                if (index < 0 && DropDownStyle == UltraComboStyle.DropDown) Text = Convert.ToString(value);
+                RaiseValueChanged();
+            }
+        }
+
+        /// <summary>The selected item as a row of the combo's list.</summary>
+        public UltraGridRow SelectedRow { get { return SelectedIndex < 0 ? null : new UltraGridRow(null, DisplayLayout.Bands[0], SelectedItem); } }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+
+        private object ValueOf(object item)
+        {
+            ValueListItem listItem = item as ValueListItem;
+            if (listItem != null) return listItem.DataValue;
+            return string.IsNullOrEmpty(ValueMember) ? item : FilterItemOnProperty(item, ValueMember);
+        }
+
+        private void RaiseValueChanged()
+        {
+            object value = Value;
+            if (Equals(value, lastValue)) return;
+            lastValue = value;
+            ValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); RaiseValueChanged(); }
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); RaiseValueChanged(); }
+    }
+}
