@@ -59,7 +59,7 @@ namespace Elvizo.IXNEDEX.CM
                 layout.Controls.Add(new PictureBox { Image = systemIcon == null ? null : systemIcon.ToBitmap(), Size = new Size(systemIcon == null ? 0 : 36, 36) }, 0, 0);
                 layout.Controls.Add(new Label { Name = "message", Text = message, AutoSize = true, MaximumSize = new Size(480, 0), Margin = new Padding(6, 6, 6, 12) }, 1, 0);
                 var buttonRow = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Fill };
-                foreach (MessageResult result in results.Reverse())
+                foreach (MessageResult result in Enumerable.Reverse(results))
                 {
                     var button = new Button { Text = result == MessageResult.ApplyToAll ? "Apply to all" : result.ToString(), Tag = result };
                     button.Click += (sender, e) => { form.Tag = ((Button)sender).Tag; form.Close(); };

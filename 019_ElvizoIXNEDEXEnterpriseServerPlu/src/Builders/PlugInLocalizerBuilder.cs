@@ -5,7 +5,7 @@ using log4net;
 using Spring.Objects.Factory.Config;
 
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
-using Elvizo.ESDCommonUI;
+using CommonEditorDialogFactory = Elvizo.ESDCommonUI.CommonEditorDialogFactory;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Adapters;
 

@@ -4,7 +4,7 @@ using log4net;
 
 using Spring.Objects.Factory.Config;
 
-using Elvizo.ESDCommonUI;
+using CommonEditorDialogFactory = Elvizo.ESDCommonUI.CommonEditorDialogFactory;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Services.Models;
 

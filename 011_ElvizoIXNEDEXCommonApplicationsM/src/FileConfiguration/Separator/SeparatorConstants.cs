@@ -1,5 +1,8 @@
 using System.Drawing;
 
+// The separator type is named under its former root; the alias points that name at its namespace.
+using ESD = Elvizo.IXNEDEX;
+
 namespace Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Separator
 {
 	/// <summary>

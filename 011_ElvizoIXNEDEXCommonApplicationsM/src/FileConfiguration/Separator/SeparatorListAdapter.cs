@@ -21,6 +21,11 @@ using Elvizo.IXNEDEX.Common.Applications.Management.Properties;
 
 // The separator type is named under its former root; the alias points that name at its namespace.
 using ESD = Elvizo.IXNEDEX;
+// The list dialog is the host's editor dialog, whose event and result types have plug-in SDK twins.
+using CommonEditorEventArg = Elvizo.ESDCommonUI.CommonEditorEventArg;
+using EditorResult = Elvizo.ESDCommonUI.EditorResult;
+using EditorButtons = Elvizo.ESDCommonUI.EditorButtons;
+using EditorButton = Elvizo.ESDCommonUI.EditorButton;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Separator
 {

@@ -7,7 +7,7 @@ using Elvizo.IXNEDEX.Common.Applications.Management.Properties;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Factory;
-using Elvizo.ESDCommonUI;
+using CommonEditorDialogFactory = Elvizo.ESDCommonUI.CommonEditorDialogFactory;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Separator
 {

@@ -50,7 +50,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Console
             foreach (EDMenuToolDefinition definition in ConsoleFileHelper.GetPlugInToolMenuDefinitions(ViewArchiveRetriever.ViewArchives))
             {
                 log.DebugFormat("Plug-in tool {0}: model {1}, view {2}", definition.Caption, definition.ModelDefinition, definition.ViewDefinition);
-                ToolsMenu.Tools.Add(new Button(new PlugInToolResponder(this, definition), definition.ViewDefinition, definition.Caption, definition.Image));
+                ToolsMenu.Tools.Add(new ApplicationShell.Tools.Button(new PlugInToolResponder(this, definition), definition.ViewDefinition, definition.Caption, definition.Image));
             }
             eventHelper.FireEvent(new RefreshToolEvent(ToolsMenu));
         }
@@ -65,7 +65,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Console
             model.Initialize(context);
             view.Initialize(context);
             view.LoadFromModel(model);
-            using (CommonEditorDialog dialog = CommonEditorDialogFactory.CreateCommonEditorDialog(view.Control, definition.Caption, EditorButtons.OKCancel))
+            using (CommonEditorDialog dialog = CommonEditorDialogFactory.CreateCommonEditorDialog(view.Control, definition.Caption, Elvizo.ESDCommonUI.EditorButtons.OKCancel))
             {
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
