@@ -63,7 +63,7 @@ namespace Elvizo.IXNEDEX.Tests
             // repeats the name ("Elvizo IXNEDEX - Elvizo IXNEDEX"); .NET shows the name alone.
             Assert.StartsWith("Elvizo IXNEDEX", shell.Text);
             Assert.True(shell.IsMdiContainer);
-            Assert.Equal(new[] { "FileMenu", "ViewMenu" }, shell.MainMenu.Tools.Select(t => t.Key));
+            Assert.Equal(new[] { "FileMenu", "ViewMenu", "ToolsMenu" }, shell.MainMenu.Tools.Select(t => t.Key));
             Assert.Equal(new[] { "Exit" }, ((IPopupTool)shell.MainMenu.Tools[0]).Tools.Cast<ITool>().Select(t => t.Key));
             Assert.Equal(new[] { "ViewAnalysis" }, shell.Toolbar.Tools.Select(t => t.Key));
             Assert.Equal(AnalysisPane.ANALYSIS_PANE_KEY, shell.FindDockPaneByKey(AnalysisPane.ANALYSIS_PANE_KEY).Key);
