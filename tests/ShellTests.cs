@@ -71,6 +71,21 @@ namespace Elvizo.IXNEDEX.Tests
         }
 
         [Fact]
+        public void ThePlugInToolsOfTheViewArchivesJoinTheToolsMenuOnceTheMainWindowHasLoaded()
+        {
+            ServiceFacade.Instance.SignIn("localhost", "8080", "admin", "ixnedex", false);
+            var context = (IApplicationContext)ConfigurationManager.GetSection("spring/context");
+            var toolsMenu = (IPopupTool)context.GetObject("ToolsMenu");
+            Assert.Equal(new[] { "Options", "HelpOptions" }, toolsMenu.Tools.Cast<ITool>().Select(t => t.Key));
+
+            ((IEventMediator)context.GetObject("EventMediator")).FireEvent(new MainFormLoadEvent());
+
+            Assert.Equal(new[] { "Options", "HelpOptions", "FieldDelimiterView", "LineSeparatorView", "TextQualifierView" }, toolsMenu.Tools.Cast<ITool>().Select(t => t.Key));
+            Assert.Equal("Field Delimiters", toolsMenu.Tools.Cast<ITool>().ElementAt(2).Caption);
+            Assert.True(context.ContainsObjectDefinition("FieldDelimiterModel"));
+        }
+
+        [Fact]
         public void ADockPaneShownFromTheViewMenuIsShownAgainAfterARestart()
         {
             Settings.SaveSetting("DockPaneAnalysisDockPaneDockPaneVisible", false);
