@@ -470,6 +470,7 @@ namespace Infragistics.Win.UltraWinGrid
     {
         private Appearance appearance;
         internal readonly UltraGrid Grid;
+        internal bool Initialized;
 
         internal UltraGridRow(UltraGrid grid, UltraGridBand band, object listObject)
         {
@@ -543,7 +544,8 @@ namespace Infragistics.Win.UltraWinGrid
     }
 
     /// <summary>A grid on a DataGridView bound to DataSource (a DataTable, DataView, DataSet's first table, UltraDataSource or list).
-    /// Its columns follow the list's properties; binding raises InitializeLayout and InitializeRow (also for rows added later);
+    /// Its columns follow the list's properties; binding raises InitializeLayout and InitializeRow, and a row added later raises
+    /// InitializeRow once it is first shown or asked for;
     /// editing raises BeforeEnterEditMode, BeforeExitEditMode, BeforeCellUpdate and AfterCellUpdate; a header click sorts, between
     /// BeforeSortChange and AfterSortChange.</summary>
     public class UltraGrid : Control, ISupportInitialize
@@ -679,7 +681,11 @@ namespace Infragistics.Win.UltraWinGrid
         {
             object key = (item as DataRowView)?.Row ?? item;
             UltraGridRow row;
-            if (!rows.TryGetValue(key, out row)) rows[key] = row = new UltraGridRow(this, Band, item);
+            if (!rows.TryGetValue(key, out row))
+            {
+                rows[key] = row = new UltraGridRow(this, Band, item);
+                if (!binding) Initialize(row);
+            }
             return row;
         }
 
@@ -728,15 +734,20 @@ namespace Infragistics.Win.UltraWinGrid
             ApplyLayout();
             UltraGridColumn sorted = Band.Columns.FirstOrDefault(c => c.SortIndicator == SortIndicator.Ascending || c.SortIndicator == SortIndicator.Descending);
             if (sorted != null) SortBy(sorted);
-            foreach (UltraGridRow row in Rows) InitializeRow?.Invoke(this, new InitializeRowEventArgs(row, false));
+            foreach (UltraGridRow row in Rows) Initialize(row);
+        }
+
+        private void Initialize(UltraGridRow row)
+        {
+            if (row.Initialized) return;
+            row.Initialized = true;
+            InitializeRow?.Invoke(this, new InitializeRowEventArgs(row, false));
         }
 
         private void OnListChanged(object sender, ListChangedEventArgs e)
         {
             if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted || e.ListChangedType == ListChangedType.PropertyDescriptorChanged)
                 SyncColumns();
-            else if (e.ListChangedType == ListChangedType.ItemAdded && e.NewIndex >= 0 && e.NewIndex < bound.Count)
-                InitializeRow?.Invoke(this, new InitializeRowEventArgs(RowOf(bound[e.NewIndex]), false));
         }
 
         /// <summary>Gives the band one column per property of the list (keeping the settings of columns already there) and the view one column each.</summary>
@@ -929,6 +940,7 @@ namespace Infragistics.Win.UltraWinGrid
             object item = View.Rows[e.RowIndex].DataBoundItem;
             UltraGridRow row;
             rows.TryGetValue((item as DataRowView)?.Row ?? item ?? this, out row);
+            if (row == null && item != null && !binding) row = RowOf(item);
             UltraGridCell cell = row != null && column != null ? row.Cells.Find(column) : null;
             UltraGridOverride o = DisplayLayout.Override;
             foreach (Appearance a in new[] { o.RowAppearance, o.CellAppearance, column?.CellAppearance, row != null && row.HasAppearance ? row.Appearance : null, cell != null && cell.HasAppearance ? cell.Appearance : null })
