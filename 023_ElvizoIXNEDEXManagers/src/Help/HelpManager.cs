@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using log4net;
 
 namespace Elvizo.IXNEDEX.Managers.Help

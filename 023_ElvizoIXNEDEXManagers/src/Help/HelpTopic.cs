@@ -1,3 +1,5 @@
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
+
 namespace Elvizo.IXNEDEX.Managers.Help
 {
     /// <summary>

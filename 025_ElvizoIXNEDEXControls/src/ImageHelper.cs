@@ -1,6 +1,7 @@
 using System.Drawing;
+using Elvizo.IXNEDEX.Utilities;
 
-namespace Elvizo.IXNEDEX.Utilities
+namespace Elvizo.IXNEDEX.Controls
 {
     /// <summary>
     /// Images that the windows share.

@@ -1,4 +1,4 @@
-namespace Elvizo.IXNEDEX.Managers.Help
+namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces
 {
     /// <summary>
     /// Something that has a page in the help: the page's name.
