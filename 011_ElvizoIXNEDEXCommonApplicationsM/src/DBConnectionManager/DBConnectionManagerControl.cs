@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Elvizo.IXNEDEX.Controls;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
-using Elvizo.IXNEDEX.Resources;
+using Button = System.Windows.Forms.Button;
 using Elvizo.IXNEDEX.SAL.DataTypes;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Management.DBConnectionManager

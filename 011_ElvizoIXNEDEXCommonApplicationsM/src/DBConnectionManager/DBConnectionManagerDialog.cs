@@ -101,7 +101,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.DBConnectionManager
         private Grid OptionsGrid;
         private Label label2;
         private BevelLabel bevelLabel1;
-        private ComboBox DatabaseCombo;
+        private System.Windows.Forms.ComboBox DatabaseCombo;
         private TableLayoutPanel tableLayoutPanel1;
         private FlowLayoutPanel flowLayoutPanel1;
         private UltraTextEditor _PasswordEditor = new UltraTextEditor();

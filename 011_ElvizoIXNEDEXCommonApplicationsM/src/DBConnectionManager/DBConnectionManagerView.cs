@@ -3,6 +3,9 @@ using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.CM;
 using Elvizo.IXNEDEX.Utilities;
+using MessageButtons = Elvizo.IXNEDEX.CM.MessageButtons;
+using MessageIcon = Elvizo.IXNEDEX.CM.MessageIcon;
+using MessageResult = Elvizo.IXNEDEX.CM.MessageResult;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Management.DBConnectionManager
 {
