@@ -80,8 +80,8 @@ namespace Elvizo.IXNEDEX.Tests
 
             ((IEventMediator)context.GetObject("EventMediator")).FireEvent(new MainFormLoadEvent());
 
-            Assert.Equal(new[] { "Options", "HelpOptions", "FieldDelimiterView", "LineSeparatorView", "TextQualifierView" }, toolsMenu.Tools.Cast<ITool>().Select(t => t.Key));
-            Assert.Equal("Field Delimiters", toolsMenu.Tools.Cast<ITool>().ElementAt(2).Caption);
+            Assert.Equal(new[] { "Options", "HelpOptions", "DBConnectionManagerView", "FieldDelimiterView", "LineSeparatorView", "TextQualifierView" }, toolsMenu.Tools.Cast<ITool>().Select(t => t.Key));
+            Assert.Equal("Field Delimiters", toolsMenu.Tools.Cast<ITool>().ElementAt(3).Caption);
             Assert.True(context.ContainsObjectDefinition("FieldDelimiterModel"));
         }
 
