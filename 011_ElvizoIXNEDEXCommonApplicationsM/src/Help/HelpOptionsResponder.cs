@@ -6,7 +6,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.Help
     /// <summary>
     /// Tools › Help options: the choice of web or local help.
     /// </summary>
-    public class HelpOptionsResponder : IToolResponder
+    public class HelpOptionsResponder : NullToolResponder
     {
         private readonly CommonEditorDialogFactory editorDialogFactory;
 
@@ -15,22 +15,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.Help
             this.editorDialogFactory = editorDialogFactory;
         }
 
-        public void OnClick(object sender)
+        public override void OnClick(object sender)
         {
             new ManageHelpOptions(editorDialogFactory).ShowOptions(new ManageHelpSettingsControl());
-        }
-
-        public void OnDoubleClick(object sender)
-        {
-        }
-
-        public bool OnBeforeActivate(object sender)
-        {
-            return false;
-        }
-
-        public void OnAfterActivate(object sender)
-        {
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.Options
     /// <summary>
     /// Tools › Options: the option pages in the editor dialog, loaded from the settings and saved on OK.
     /// </summary>
-    public class OptionsResponder : IToolResponder
+    public class OptionsResponder : NullToolResponder
     {
         private readonly CommonEditorDialogFactory editorDialogFactory;
         private readonly string title;
@@ -18,7 +18,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.Options
             this.title = title;
         }
 
-        public void OnClick(object sender)
+        public override void OnClick(object sender)
         {
             var options = new ApplicationOptionsControl(new AdvancedSettingsControl(), new ExecutionSettingsControl(), new RunServiceSettingsControl());
             options.LoadOptions();
@@ -29,19 +29,6 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.Options
                     options.SaveOptions();
                 }
             }
-        }
-
-        public void OnDoubleClick(object sender)
-        {
-        }
-
-        public bool OnBeforeActivate(object sender)
-        {
-            return false;
-        }
-
-        public void OnAfterActivate(object sender)
-        {
         }
     }
 }

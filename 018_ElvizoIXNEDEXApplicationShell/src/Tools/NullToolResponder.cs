@@ -5,7 +5,7 @@ namespace Elvizo.IXNEDEX.ApplicationShell.Tools
 	/// </summary>
     public class NullToolResponder : IToolResponder
 	{
-		public void OnClick(object sender)
+		public virtual void OnClick(object sender)
 		{
 		}
 

@@ -74,7 +74,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Console
             }
         }
 
-        private class PlugInToolResponder : IToolResponder
+        private class PlugInToolResponder : NullToolResponder
         {
             private readonly PlugInManager manager;
             private readonly EDMenuToolDefinition definition;
@@ -85,22 +85,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Console
                 this.definition = definition;
             }
 
-            public void OnClick(object sender)
+            public override void OnClick(object sender)
             {
                 manager.OpenTool(definition);
-            }
-
-            public void OnDoubleClick(object sender)
-            {
-            }
-
-            public bool OnBeforeActivate(object sender)
-            {
-                return false;
-            }
-
-            public void OnAfterActivate(object sender)
-            {
             }
         }
     }
