@@ -35,5 +35,16 @@ namespace Elvizo.IXNEDEX.SAL
         {
             document.Save(Path.Combine(Folder, file));
         }
+
+        /// <summary>The file of a flow in flows/: its ID with the kind's extension (".pflow.xml", ".dflow.xml").
+        /// Throws when the ID is empty or can't be a file name.</summary>
+        public static string FlowFile(string id, string extension)
+        {
+            if (string.IsNullOrEmpty(id) || id.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || id.Trim('.').Length == 0)
+            {
+                throw new ArgumentException("Not a flow ID: '" + id + "'.");
+            }
+            return Path.Combine(Folder, "flows", id + extension);
+        }
     }
 }

@@ -23,6 +23,14 @@ namespace Elvizo.IXNEDEX.SAL
 
         public DataSourceService DataSourceService { get; } = new DataSourceService();
 
+        public IProcessflowService ProcessflowService { get; } = new ProcessflowService();
+
+        public IDataflowService DataFlowService { get; } = new DataflowService();
+
+        public FolderServices FolderServices { get; } = new FolderServices();
+
+        public AclService AclService { get; } = new AclService();
+
         /// <summary>The .NET encoding name of each file encoding of the server's clients (encodings.xml), by the server's name for it.</summary>
         public static IDictionary<string, string> ClientCodingDictionary
         {
