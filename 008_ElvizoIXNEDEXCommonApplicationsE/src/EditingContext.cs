@@ -5,7 +5,6 @@ using Infragistics.Win.UltraWinDock;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.Controls;
 using Elvizo.IXNEDEX.Controls.Canvas;
-using Elvizo.IXNEDEX.Controls.Canvas.Nodes;
 using Elvizo.IXNEDEX.SAL.DataTypes;
 using Elvizo.IXNEDEX.SAL.DataTypes.Versioning;
 using Elvizo.IXNEDEX.SAL.Services;

@@ -3,7 +3,6 @@ using System;
 using Infragistics.Win.UltraWinDock;
 
 using Elvizo.IXNEDEX.Controls.Canvas;
-using Elvizo.IXNEDEX.Managers.Versioning;
 using Elvizo.IXNEDEX.SAL.DataTypes.Versioning;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Editing

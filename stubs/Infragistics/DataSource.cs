@@ -83,10 +83,12 @@ namespace Infragistics.Win.UltraWinDataSource
         public object this[string key] { get { return this[Owner.Source.Band.Columns[key]]; } set { this[Owner.Source.Band.Columns[key]] = value; } }
     }
 
-    /// <summary>The rows; bound controls see one property per column.</summary>
+    /// <summary>The rows; bound controls see one property per column and can sort them by one (rows added later go in their place).</summary>
     public class UltraDataRowsCollection : BindingList<UltraDataRow>, ITypedList
     {
         internal readonly UltraDataSource Source;
+        private PropertyDescriptor sortProperty;
+        private ListSortDirection sortDirection;
 
         internal UltraDataRowsCollection(UltraDataSource source) { Source = source; AllowNew = false; }
 
@@ -99,7 +101,41 @@ namespace Infragistics.Win.UltraWinDataSource
             return row;
         }
 
-        protected override void InsertItem(int index, UltraDataRow item) { item.Owner = this; base.InsertItem(index, item); }
+        protected override void InsertItem(int index, UltraDataRow item)
+        {
+            item.Owner = this;
+            if (sortProperty != null)
+            {
+                index = 0;
+                while (index < Count && Compare(Items[index], item) <= 0) index++;
+            }
+            base.InsertItem(index, item);
+        }
+
+        protected override bool SupportsSortingCore { get { return true; } }
+        protected override bool IsSortedCore { get { return sortProperty != null; } }
+        protected override PropertyDescriptor SortPropertyCore { get { return sortProperty; } }
+        protected override ListSortDirection SortDirectionCore { get { return sortDirection; } }
+
+        protected override void ApplySortCore(PropertyDescriptor property, ListSortDirection direction)
+        {
+            sortProperty = property;
+            sortDirection = direction;
+            List<UltraDataRow> sorted = Items.OrderBy(r => r, Comparer<UltraDataRow>.Create(Compare)).ToList();
+            Items.Clear();
+            sorted.ForEach(Items.Add);
+            OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
+        }
+
+        protected override void RemoveSortCore() { sortProperty = null; }
+
+        /// <summary>Order of two rows by the sort property's values (as text when they can't be compared), in the sort direction.</summary>
+        private int Compare(UltraDataRow a, UltraDataRow b)
+        {
+            object x = sortProperty.GetValue(a), y = sortProperty.GetValue(b);
+            int result = x is IComparable && y != null && x.GetType() == y.GetType() ? ((IComparable)x).CompareTo(y) : string.Compare(Convert.ToString(x), Convert.ToString(y), StringComparison.CurrentCulture);
+            return sortDirection == ListSortDirection.Descending ? -result : result;
+        }
 
         internal void SchemaChanged() { OnListChanged(new ListChangedEventArgs(ListChangedType.PropertyDescriptorChanged, null)); }
 

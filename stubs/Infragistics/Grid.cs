@@ -38,6 +38,11 @@ namespace Infragistics.Win.UltraWinGrid
     public enum HeaderClickAction { Default, Select, SortSingle, SortMulti }
     public enum ScrollBounds { ScrollToLastItem, ScrollToFill }
     public enum ScrollStyle { Deferred, Immediate }
+    public enum UltraGridAction { Copy }
+    [Flags] public enum AllowMultiCellOperation { Default = 0, Copy = 1 }
+    public enum ColumnAutoSizeMode { Default, AllRowsInBand }
+    public enum RowSizing { Default, AutoFree }
+    public enum SelectType { Default, None, Single, Extended }
 
     public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
     public delegate void InitializeRowEventHandler(object sender, InitializeRowEventArgs e);
@@ -47,6 +52,8 @@ namespace Infragistics.Win.UltraWinGrid
     public delegate void BandEventHandler(object sender, BandEventArgs e);
     public delegate void BeforeSortChangeEventHandler(object sender, BeforeSortChangeEventArgs e);
     public delegate void DoubleClickCellEventHandler(object sender, DoubleClickCellEventArgs e);
+    public delegate void DoubleClickRowEventHandler(object sender, DoubleClickRowEventArgs e);
+    public delegate void AfterSelectChangeEventHandler(object sender, AfterSelectChangeEventArgs e);
 
     public class InitializeLayoutEventArgs : EventArgs
     {
@@ -70,6 +77,19 @@ namespace Infragistics.Win.UltraWinGrid
     public class DoubleClickCellEventArgs : CellEventArgs
     {
         internal DoubleClickCellEventArgs(UltraGridCell cell) : base(cell) { }
+    }
+
+    public class DoubleClickRowEventArgs : EventArgs
+    {
+        internal DoubleClickRowEventArgs(UltraGridRow row) { Row = row; }
+        public UltraGridRow Row { get; private set; }
+    }
+
+    /// <summary>The selection changed; Type is the kind of item selected (UltraGridRow or UltraGridCell).</summary>
+    public class AfterSelectChangeEventArgs : EventArgs
+    {
+        internal AfterSelectChangeEventArgs(Type type) { Type = type; }
+        public Type Type { get; private set; }
     }
 
     /// <summary>A cell value about to be stored; Cancel keeps the old one.</summary>
@@ -111,6 +131,14 @@ namespace Infragistics.Win.UltraWinGrid
         public void Clear() { List.Clear(); }
         public void Add(UltraGridColumn column) { List.Add(column); }
 
+        /// <summary>Sorts the grid's rows by the column, descending or ascending.</summary>
+        public void Add(UltraGridColumn column, bool descending)
+        {
+            List.Remove(column);
+            List.Add(column);
+            column.SortIndicator = descending ? SortIndicator.Descending : SortIndicator.Ascending;
+        }
+
         public IEnumerator<UltraGridColumn> GetEnumerator() { return List.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
@@ -137,6 +165,7 @@ namespace Infragistics.Win.UltraWinGrid
         private Activation activation;
         private CellClickAction clickAction;
         private SortIndicator sort;
+        private bool locked;
         internal DataGridViewColumn View;
         internal PropertyDescriptor Property;
 
@@ -156,6 +185,7 @@ namespace Infragistics.Win.UltraWinGrid
         public ColumnHeader Header { get; private set; }
         public Appearance CellAppearance { get; set; }
         public bool TabStop { get; set; }
+        public bool LockedWidth { get { return locked; } set { locked = value; Push(); } }
         public bool Hidden { get { return hidden; } set { hidden = value; Push(); } }
         public int Width { get { return View != null ? View.Width : width; } set { width = value; Push(); } }
         public ColumnStyle Style { get { return style; } set { style = value; Push(); } }
@@ -229,11 +259,12 @@ namespace Infragistics.Win.UltraWinGrid
         private bool headers = true;
         internal UltraGrid Grid;
 
-        public UltraGridBand(string key, int parentIndex) { Key = key; Columns = new ColumnsCollection(this); }
+        public UltraGridBand(string key, int parentIndex) { Key = key; Columns = new ColumnsCollection(this); SortedColumns = new SortedColumnsCollection(); }
 
         public string Key { get; private set; }
         public int Index { get { return 0; } }
         public ColumnsCollection Columns { get; private set; }
+        public SortedColumnsCollection SortedColumns { get; private set; }
 
         public bool ColHeadersVisible
         {
@@ -284,6 +315,12 @@ namespace Infragistics.Win.UltraWinGrid
         public UIElementBorderStyle BorderStyle { get; set; }
     }
 
+    /// <summary>The add-new box's look; the stand-in grid shows no add-new box.</summary>
+    public class AddNewBox
+    {
+        public Appearance ButtonAppearance { get; set; }
+    }
+
     /// <summary>Defaults for the bands of a grid: editing, adding, deleting, row selectors, look, header clicks and column width.</summary>
     public class UltraGridOverride
     {
@@ -326,6 +363,16 @@ namespace Infragistics.Win.UltraWinGrid
         public UIElementBorderStyle BorderStyleCell { get; set; }
         public UIElementBorderStyle BorderStyleRow { get; set; }
         public int CellPadding { get; set; }
+        public Appearance AddRowCellAppearance { get; set; }
+        public Appearance CellButtonAppearance { get; set; }
+        public Appearance RowSelectorAppearance { get; set; }
+        public AllowMultiCellOperation AllowMultiCellOperations { get; set; }
+        public ColumnAutoSizeMode ColumnAutoSizeMode { get; set; }
+        public RowSizing RowSizing { get; set; }
+        public SelectType SelectTypeCell { get; set; }
+        public SelectType SelectTypeCol { get; set; }
+        public SelectType SelectTypeRow { get { return selectRow; } set { selectRow = value; layout.Apply(); } }
+        private SelectType selectRow;
     }
 
     /// <summary>The layout of a grid (or of a combo's list): bands, defaults (Override), fitting of columns and look.</summary>
@@ -340,12 +387,14 @@ namespace Infragistics.Win.UltraWinGrid
             Bands = new BandsCollection(this);
             Override = new UltraGridOverride(this);
             GroupByBox = new GroupByBox();
+            AddNewBox = new AddNewBox();
         }
 
         public BandsCollection Bands { get; private set; }
         public BandsCollection BandsSerializer { get { return Bands; } }
         public UltraGridOverride Override { get; private set; }
         public GroupByBox GroupByBox { get; private set; }
+        public AddNewBox AddNewBox { get; private set; }
         public AutoFitStyle AutoFitStyle { get { return autoFit; } set { autoFit = value; Apply(); } }
         public Appearance Appearance { get; set; }
         public Appearance CaptionAppearance { get; set; }
@@ -520,11 +569,18 @@ namespace Infragistics.Win.UltraWinGrid
     public class SelectedRowsCollection : IEnumerable<UltraGridRow>
     {
         private readonly List<UltraGridRow> list;
+        private readonly UltraGrid grid;
 
-        internal SelectedRowsCollection(IEnumerable<UltraGridRow> rows) { list = rows.ToList(); }
+        internal SelectedRowsCollection(IEnumerable<UltraGridRow> rows, UltraGrid grid = null) { list = rows.ToList(); this.grid = grid; }
 
         public int Count { get { return list.Count; } }
         public UltraGridRow this[int index] { get { return list[index]; } }
+
+        /// <summary>Unselects all rows of the grid.</summary>
+        public void Clear() { grid?.View.ClearSelection(); list.Clear(); }
+
+        /// <summary>Selects the row as well.</summary>
+        public void Add(UltraGridRow row) { row.Selected = true; if (!list.Contains(row)) list.Add(row); }
 
         public IEnumerator<UltraGridRow> GetEnumerator() { return list.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
@@ -578,6 +634,8 @@ namespace Infragistics.Win.UltraWinGrid
             View.ColumnHeaderMouseClick += OnHeaderClick;
             View.CellClick += OnCellClick;
             View.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && e.ColumnIndex >= 0) DoubleClickCell?.Invoke(this, new DoubleClickCellEventArgs(CellAt(e.RowIndex, e.ColumnIndex))); };
+            View.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && RowAt(e.RowIndex) != null) DoubleClickRow?.Invoke(this, new DoubleClickRowEventArgs(RowAt(e.RowIndex))); };
+            View.SelectionChanged += (s, e) => { if (!binding) AfterSelectChange?.Invoke(this, new AfterSelectChangeEventArgs(View.SelectionMode == DataGridViewSelectionMode.FullRowSelect ? typeof(UltraGridRow) : typeof(UltraGridCell))); };
             View.CellFormatting += OnCellFormatting;
             View.CellPainting += OnCellPainting;
             View.EditingControlShowing += OnEditingControlShowing;
@@ -600,18 +658,25 @@ namespace Infragistics.Win.UltraWinGrid
         public event BeforeSortChangeEventHandler BeforeSortChange;
         public event BandEventHandler AfterSortChange;
         public event DoubleClickCellEventHandler DoubleClickCell;
+        public event DoubleClickRowEventHandler DoubleClickRow;
+        public event AfterSelectChangeEventHandler AfterSelectChange;
 
         public UltraGridLayout DisplayLayout { get; private set; }
         public RowsCollection Rows { get { return new RowsCollection(this); } }
-        public Selected Selected { get { return new Selected(new SelectedRowsCollection(View.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => RowAt(r.Index)))); } }
+        public Selected Selected { get { return new Selected(new SelectedRowsCollection(View.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => RowAt(r.Index)).Where(r => r != null), this)); } }
         public ImageList ImageList { get; set; }
         public DefaultableBoolean UseFlatMode { get; set; }
         public DefaultableBoolean UseOsThemes { get; set; }
 
+        /// <summary>The list shown; set between BeginInit and EndInit, it is bound at EndInit (after the designer's handlers and bands).</summary>
         public object DataSource
         {
             get { return dataSource; }
-            set { dataSource = value; Bind(); }
+            set
+            {
+                dataSource = value;
+                if (initializing) bindPending = true; else Bind();
+            }
         }
 
         public UltraGridRow ActiveRow
@@ -640,8 +705,26 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
-        public void BeginInit() { }
-        public void EndInit() { ApplyLayout(); }
+        public void BeginInit() { initializing = true; }
+
+        public void EndInit()
+        {
+            initializing = false;
+            if (bindPending) { bindPending = false; Bind(); }
+            ApplyLayout();
+        }
+
+        private bool initializing, bindPending;
+
+        /// <summary>Does an action on the grid: Copy puts the selected cells on the clipboard as text, when the layout allows copying.</summary>
+        public bool PerformAction(UltraGridAction action)
+        {
+            if (action != UltraGridAction.Copy || (DisplayLayout.Override.AllowMultiCellOperations & AllowMultiCellOperation.Copy) == 0) return false;
+            DataObject data = View.GetClipboardContent();
+            if (data == null) return false;
+            Clipboard.SetDataObject(data);
+            return true;
+        }
 
         private UltraGridBand Band { get { return DisplayLayout.Bands[0]; } }
 
@@ -798,6 +881,7 @@ namespace Infragistics.Win.UltraWinGrid
             v.Visible = !c.Hidden;
             v.ReadOnly = c.Property.IsReadOnly || c.CellActivation != Activation.AllowEdit || c.CellClickAction == CellClickAction.CellSelect || c.CellClickAction == CellClickAction.RowSelect;
             v.SortMode = DataGridViewColumnSortMode.Programmatic;
+            v.Resizable = c.LockedWidth ? DataGridViewTriState.False : DataGridViewTriState.NotSet;
             int width = c.WidthSet > 0 ? c.WidthSet : DisplayLayout.Override.DefaultColWidth;
             if (width > 0) { v.Width = width; v.FillWeight = width; }
             if (c.Header.VisiblePosition >= 0 && c.Header.VisiblePosition < View.Columns.Count) v.DisplayIndex = c.Header.VisiblePosition;
@@ -814,6 +898,7 @@ namespace Infragistics.Win.UltraWinGrid
             View.AllowUserToOrderColumns = o.AllowColMoving != AllowColMoving.NotAllowed;
             View.RowHeadersVisible = o.RowSelectors != DefaultableBoolean.False;
             View.EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2;
+            View.MultiSelect = o.SelectTypeRow != SelectType.Single && o.SelectTypeRow != SelectType.None;
             View.SelectionMode = o.CellClickAction == CellClickAction.RowSelect ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect;
             bool bands = DisplayLayout.Bands.Count > 0;
             View.ColumnHeadersVisible = !bands || Band.ColHeadersVisible;

@@ -1,4 +1,3 @@
-using Elvizo.IXNEDEX.Flows.FlowItems;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Editing.NodeSpecs
 {

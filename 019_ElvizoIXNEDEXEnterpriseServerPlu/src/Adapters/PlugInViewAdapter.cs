@@ -344,7 +344,7 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Adapters
                         sb.AppendFormat("{0}\n", message);
                     }
 
-                    Elvizo.IXNEDEX.CM.MessageBox.Show(sb.ToString(), Properties.Resources.ValidationErrorsCaption, MessageButtons.OK, MessageIcon.Warning);
+                    Elvizo.IXNEDEX.CM.MessageBox.Show(sb.ToString(), Properties.Resources.ValidationErrorsCaption, CM.MessageButtons.OK, CM.MessageIcon.Warning);
                 }
             }
 

@@ -19,7 +19,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities
     /// A flow step. Model, view, painter, name and ID all read through its metadata. Input and
     /// output transitions are kept in separate collections.
     /// </summary>
-    public class Activity : IProcessFlowNode
+    public class Activity : IProcessFlowNode, IViewable
     {
         private ActivityMetadata metadata;
 

@@ -8,8 +8,13 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base
     /// Base of a plug-in's model: keeps the context it is initialised with and answers the
     /// permission checks from its Permission; a model without one isn't restricted.
     /// </summary>
-    public abstract class BaseModel : IPlugInModel, ICloneable
+    public abstract class BaseModel : IPlugInModel, ICloneable, IContextProvider
     {
+        /// <summary>Asks the host to mark the stage's painter with a warning or an error.</summary>
+        public delegate void ChangePainterHandler(bool isWarning, bool isError);
+
+        public event ChangePainterHandler ChangePainterEventHander;
+
         public IPlugInContext Context { get; set; }
 
         public Permission Permission { get; set; }

@@ -34,7 +34,7 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces
     }
 
     /// <summary>An editor dialog that shows a plug-in's control.</summary>
-    public interface ICommonEditorDialog
+    public interface ICommonEditorDialog : IDisposable
     {
         event CommonEditorEventHandler ButtonClicked;
 

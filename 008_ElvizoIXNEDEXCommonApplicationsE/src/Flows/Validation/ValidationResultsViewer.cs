@@ -15,7 +15,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Editing.Flows.Validation
     using SAL.DataTypes;
     using Utilities;
     using Events = ApplicationShell.Events.Framework;
-    using Resources = Properties.Resources;
+    using Resources = Elvizo.IXNEDEX.Common.Applications.Editing.Properties.Resources;
 
     /// <summary>
     /// Displays a user control that draws DataFlow validation results. 

@@ -17,6 +17,8 @@ using Elvizo.IXNEDEX.SAL.Services.Internal;
 
 namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView
 {
+    using ActivityMetadata = SAL.DataTypes.ActivityMetadata;
+
     /// <summary>
     /// Wraps a plug-in model together with the list of input and output variables taken from the
     /// activity metadata.

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.VariableControlUI;
 using Elvizo.IXNEDEX.Utilities;
 using Elvizo.ESDCommonUI;
-using Elvizo.ESDCommonUI.CommonEditorDialog;
+using static Elvizo.ESDCommonUI.CommonEditorDialog;
 using log4net;
 
 namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.Browser

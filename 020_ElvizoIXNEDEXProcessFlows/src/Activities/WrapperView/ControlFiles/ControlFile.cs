@@ -82,7 +82,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.ControlFiles
         /// <returns>The formatted string for the list items.</returns>
         public override string ToString()
         {
-            return string.Format( UI.ControlFileNameMsg, this.Name );
+            return string.Format( Resources.ControlFileNameMsg, this.Name );
         }
     }
 }

@@ -4,7 +4,6 @@ using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Services;
 using Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.Targets;
 using Elvizo.IXNEDEX.Controls.FileBrowser;
 using Elvizo.IXNEDEX.Managers.Naming;
-using Elvizo.IXNEDEX.CustomStepsSDK.Interfaces;
 using Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.VariableControlUI;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.Browser;

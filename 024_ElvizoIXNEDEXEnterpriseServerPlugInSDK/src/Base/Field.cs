@@ -1,0 +1,29 @@
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
+
+namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base
+{
+    /// <summary>A field with its name, type and whether it is required.</summary>
+    public class Field : IField
+    {
+        public Field(string name) : this(name, null)
+        {
+        }
+
+        public Field(string name, IFieldType fieldType)
+        {
+            Name = name;
+            FieldType = fieldType;
+        }
+
+        public Field(IField field) : this(field.Name, field.FieldType)
+        {
+            Required = field.Required;
+        }
+
+        public string Name { get; set; }
+
+        public IFieldType FieldType { get; set; }
+
+        public bool Required { get; set; }
+    }
+}

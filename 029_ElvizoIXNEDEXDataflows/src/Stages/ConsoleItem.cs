@@ -1,0 +1,17 @@
+namespace Elvizo.IXNEDEX.Dataflows.Stages
+{
+    /// <summary>
+    /// A plug-in item of a view archive (a stage or an activity) by name, with the type names of
+    /// its model, view and painter.
+    /// </summary>
+    public class ConsoleItem
+    {
+        public string Name { get; set; }
+
+        public string ModelDefinition { get; set; }
+
+        public string ViewDefinition { get; set; }
+
+        public string PainterDefinition { get; set; }
+    }
+}
