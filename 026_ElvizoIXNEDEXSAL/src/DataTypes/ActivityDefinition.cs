@@ -17,6 +17,11 @@ namespace Elvizo.IXNEDEX.SAL.DataTypes
 
         public string Settings { get; set; }
 
+        /// <summary>Where the activity stands on the designer's canvas.</summary>
+        public float X { get; set; }
+
+        public float Y { get; set; }
+
         public JoinDefinition Join { get; set; }
 
         public SplitDefinition Split { get; set; }

@@ -1,0 +1,53 @@
+using System.Linq;
+using System.Windows.Forms;
+using Elvizo.IXNEDEX.Common.Applications.Trees.Generators.Filter;
+using Elvizo.IXNEDEX.Common.Applications.Trees.Nodes;
+using Infragistics.Win.UltraWinTree;
+using UserControl = Elvizo.IXNEDEX.Controls.UserControl;
+
+namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Toolbox
+{
+    /// <summary>
+    /// A palette of the toolbox: a tree that its filters fill with palette nodes, whose draggable
+    /// nodes are dragged onto a canvas with their drag objects.
+    /// </summary>
+    public class ToolboxTreeControl : UserControl
+    {
+        private readonly UltraTree tree = new UltraTree { Dock = DockStyle.Fill };
+
+        public ToolboxTreeControl()
+        {
+            Controls.Add(tree);
+            tree.ItemDrag += OnItemDrag;
+        }
+
+        /// <summary>The filters that fill the palette, run in order each time the palette is filled.</summary>
+        public IChildrenNodeFilter[] Filters { get; set; }
+
+        /// <summary>Fills the palette again from its filters.</summary>
+        public void Fill()
+        {
+            var root = new G1Node();
+            foreach (IChildrenNodeFilter filter in Filters ?? new IChildrenNodeFilter[0])
+            {
+                filter.FilterNodeChildren(root);
+            }
+            tree.Nodes.Clear();
+            foreach (UltraTreeNode node in root.Nodes.ToArray())
+            {
+                root.Nodes.Remove(node);
+                tree.Nodes.Add(node);
+            }
+            tree.ExpandAll();
+        }
+
+        private void OnItemDrag(object sender, ItemDragEventArgs e)
+        {
+            var node = e.Item as G1Node;
+            if (node != null && node.IsDraggable && node.NodeStrategy.DragObject != null)
+            {
+                DoDragDrop(node.NodeStrategy.DragObject, DragDropEffects.Copy);
+            }
+        }
+    }
+}

@@ -1,0 +1,373 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.NodeSpecs;
+using Elvizo.IXNEDEX.Common.Applications.Editing;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Flows.Properties;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Flows.Validation;
+using Elvizo.IXNEDEX.Controls.Canvas;
+using Elvizo.IXNEDEX.Controls.Canvas.DragDrop;
+using Elvizo.IXNEDEX.Controls.Canvas.Events;
+using Elvizo.IXNEDEX.Controls.Canvas.Objects;
+using Elvizo.IXNEDEX.Controls.Canvas.Objects.Descriptors;
+using Elvizo.IXNEDEX.Flows.FlowAccess;
+using Elvizo.IXNEDEX.Managers.Views;
+using Elvizo.IXNEDEX.ProcessFlows;
+using Elvizo.IXNEDEX.ProcessFlows.Activities;
+using Elvizo.IXNEDEX.ProcessFlows.Conversion;
+using Elvizo.IXNEDEX.ProcessFlows.Transitions;
+using Elvizo.IXNEDEX.SAL.DataTypes;
+using Elvizo.IXNEDEX.SAL.Services;
+using Infragistics.Win.UltraWinDock;
+using Northwoods.Go;
+
+namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
+{
+    /// <summary>
+    /// One open process flow: its model and its canvas kept in step. Activities dropped from the
+    /// toolbox and links drawn between them become activities and transitions of the flow;
+    /// deleting, renaming and moving on the canvas change the flow.
+    /// </summary>
+    public class ProcessFlowEditingContext : EditingContext, IDropStrategy
+    {
+        private readonly Dictionary<ICanvasObject, IProcessFlowObject> objects = new Dictionary<ICanvasObject, IProcessFlowObject>();
+        private readonly IActivityFactory activityFactory;
+        private readonly ITransitionMetadataFactory transitionMetadataFactory;
+        private readonly ProcessFlowConverter converter;
+        private readonly EventHelper eventHelper;
+
+        public ProcessFlowEditingContext(ProcessFlow flow, ProcessFlowDefinition definition, IActivityFactory activityFactory,
+            ITransitionMetadataFactory transitionMetadataFactory, ProcessFlowConverter converter, IEventMediator eventMediator, IFlowAccessMode accessMode)
+        {
+            Flow = flow;
+            AccessMode = accessMode;
+            this.activityFactory = activityFactory;
+            this.transitionMetadataFactory = transitionMetadataFactory;
+            this.converter = converter;
+            var view = new DiagramView { DropStrategies = new IDropStrategy[] { this } };
+            Canvas = new CanvasControl(new Diagram(view)) { EventMediator = eventMediator, Dock = DockStyle.Fill };
+            eventHelper = new EventHelper(new IEventSubscription[]
+            {
+                new EventSubscription(typeof(LinkCreatedEvent), OnLinkCreated),
+                new EventSubscription(typeof(ObjectDeletedEvent), OnObjectDeleted),
+                new EventSubscription(typeof(ObjectDoubleClickedEvent), OnObjectDoubleClicked),
+                new EventSubscription(typeof(ObjectRenamedEvent), OnObjectRenamed),
+                new EventSubscription(typeof(ObjectMovedEvent), e => Changed(e, ChangeTypes.None))
+            });
+            EventMediator = eventMediator;
+            if (definition != null)
+            {
+                Build(definition);
+            }
+            Canvas.IsReadOnly = !accessMode.Allows(FlowPermissions.Modify);
+        }
+
+        public ProcessFlow Flow { get; private set; }
+
+        public CanvasControl Canvas { get; private set; }
+
+        public IFlowAccessMode AccessMode { get; private set; }
+
+        public override IEventMediator EventMediator
+        {
+            get { return eventHelper.EventMediator; }
+            set { eventHelper.EventMediator = value; }
+        }
+
+        public override IFlowEditingContextState ContextState
+        {
+            get { return null; }
+        }
+
+        public override IFlowController FlowController
+        {
+            get { return null; }
+        }
+
+        public override IFlowManager FlowManager
+        {
+            get { return null; }
+        }
+
+        public override string FlowID
+        {
+            get { return ((ProcessFlowMetadata)Flow.Metadata).ID; }
+            set { ((ProcessFlowMetadata)Flow.Metadata).ID = value; }
+        }
+
+        public override bool NewFlow { get; set; }
+
+        public override bool Dirty { get; set; }
+
+        public override ChangeTypes DirtyType { get; set; }
+
+        /// <summary>The form that shows this flow.</summary>
+        public void SetUIContainer(IFlowUIContainer container)
+        {
+            UIContainer = container;
+        }
+
+        /// <summary>Shows the flow's activities where they stood and its transitions as links.</summary>
+        private void Build(ProcessFlowDefinition definition)
+        {
+            var nodes = new Dictionary<Activity, CanvasNode>();
+            foreach (Activity activity in Flow.Structure.OfType<Activity>())
+            {
+                ActivityDefinition activityDefinition = definition.Activities.First(a => a.ID == activity.ID);
+                nodes[activity] = AddNode(activity, new PointF(activityDefinition.X, activityDefinition.Y));
+            }
+            foreach (Transition transition in Flow.Structure.OfType<Transition>())
+            {
+                ICanvasLink link = Canvas.CreateLink(nodes[transition.FromActivity].OutputCanvasPorts[0], nodes[transition.ToActivity].InputCanvasPorts[0]);
+                objects[link] = transition;
+            }
+        }
+
+        private CanvasNode AddNode(Activity activity, PointF location)
+        {
+            var descriptor = new CanvasActivityDescriptor
+            {
+                Name = activity.Name,
+                InputPortSpecifications = new[] { new CanvasPortDescriptor() },
+                OutputPortSpecifications = new[] { new CanvasPortDescriptor() }
+            };
+            var node = (CanvasNode)Canvas.CreateNode(descriptor);
+            node.Painter = activity.ActivityPainter;
+            node.Location = location;
+            Canvas.Add(node);
+            objects[node] = activity;
+            return node;
+        }
+
+        public bool CanDrop(DiagramView view, DragEventArgs dragEventArgs)
+        {
+            return dragEventArgs.Data.GetDataPresent(typeof(ActivitySpec)) && !Canvas.IsReadOnly;
+        }
+
+        /// <summary>Makes the activity of the dropped palette entry and its node where it was dropped.</summary>
+        public ICanvasObject[] Drop(DiagramView view, DragEventArgs dragEventArgs)
+        {
+            var spec = (ActivitySpec)dragEventArgs.Data.GetData(typeof(ActivitySpec));
+            PointF location = view.ConvertViewToDoc(view.PointToClient(new Point(dragEventArgs.X, dragEventArgs.Y)));
+            return new ICanvasObject[] { AddActivity(spec.Name, location) };
+        }
+
+        public CanvasNode AddActivity(string name, PointF location)
+        {
+            Activity activity = activityFactory.Create(name);
+            Flow.Structure.Add(activity);
+            SetDirty(ChangeTypes.ObjectAddedOrRemoved);
+            return AddNode(activity, location);
+        }
+
+        private bool Mine(IApplicationEvent applicationEvent)
+        {
+            return ((AbstractDiagramEvent)applicationEvent).CanvasID == Canvas.ID;
+        }
+
+        private void Changed(IApplicationEvent applicationEvent, ChangeTypes change)
+        {
+            if (Mine(applicationEvent))
+            {
+                SetDirty(change);
+            }
+        }
+
+        private void SetDirty(ChangeTypes change)
+        {
+            Dirty = true;
+            DirtyType |= change;
+            if (UIContainer != null)
+            {
+                UIContainer.Dirty = true;
+            }
+        }
+
+        /// <summary>A link drawn from one activity to another becomes a simple transition.</summary>
+        private void OnLinkCreated(IApplicationEvent applicationEvent)
+        {
+            var linkEvent = (LinkCreatedEvent)applicationEvent;
+            var link = linkEvent.CanvasLink as IGoLink;
+            if (!Mine(applicationEvent) || link == null)
+            {
+                return;
+            }
+            var from = objects[(ICanvasObject)link.FromPort.Node] as Activity;
+            var to = objects[(ICanvasObject)link.ToPort.Node] as Activity;
+            var transition = new Transition(transitionMetadataFactory.Create()) { EventMediator = EventMediator, FromActivity = from, ToActivity = to };
+            from.OutputTransitions.Add(transition);
+            to.InputTransitions.Add(transition);
+            Flow.Structure.Add(transition);
+            objects[linkEvent.CanvasLink] = transition;
+            SetDirty(ChangeTypes.LinksChanged);
+        }
+
+        private void OnObjectDeleted(IApplicationEvent applicationEvent)
+        {
+            var deleted = (ObjectDeletedEvent)applicationEvent;
+            IProcessFlowObject flowObject;
+            if (Mine(applicationEvent) && deleted.CanvasObject != null && objects.TryGetValue(deleted.CanvasObject, out flowObject))
+            {
+                objects.Remove(deleted.CanvasObject);
+                if (Flow.Structure.Contains(flowObject))
+                {
+                    Flow.Structure.Remove(flowObject);
+                }
+                SetDirty(ChangeTypes.ObjectAddedOrRemoved);
+            }
+        }
+
+        private void OnObjectDoubleClicked(IApplicationEvent applicationEvent)
+        {
+            var clicked = (ObjectDoubleClickedEvent)applicationEvent;
+            IProcessFlowObject flowObject;
+            if (Mine(applicationEvent) && clicked.CanvasObject != null && objects.TryGetValue(clicked.CanvasObject, out flowObject))
+            {
+                ShowView(flowObject);
+            }
+        }
+
+        /// <summary>Shows the settings of an activity or a transition (the editor handles the ShowNodeViewEvent).</summary>
+        public void ShowView(IProcessFlowObject flowObject)
+        {
+            if (flowObject is Activity)
+            {
+                ((Activity)flowObject).ShowView();
+            }
+            else if (flowObject is Transition)
+            {
+                ((Transition)flowObject).ShowView();
+            }
+        }
+
+        private void OnObjectRenamed(IApplicationEvent applicationEvent)
+        {
+            var renamed = (ObjectRenamedEvent)applicationEvent;
+            IProcessFlowObject flowObject;
+            if (Mine(applicationEvent) && objects.TryGetValue(renamed.CanvasObject, out flowObject) && flowObject is IViewable)
+            {
+                ((IViewable)flowObject).Name = renamed.NewName;
+                SetDirty(ChangeTypes.ObjectRenamed);
+            }
+        }
+
+        /// <summary>Whether the flow holds the viewable (an activity or transition of this flow).</summary>
+        public bool Holds(IViewable viewable)
+        {
+            return objects.Values.Contains(viewable as IProcessFlowObject);
+        }
+
+        /// <summary>Called once the settings of one of its items have been saved: the item's node shows its new state.</summary>
+        public void ViewSaved(IViewable viewable)
+        {
+            foreach (KeyValuePair<ICanvasObject, IProcessFlowObject> pair in objects.Where(p => p.Value == viewable as IProcessFlowObject).ToList())
+            {
+                var node = pair.Key as CanvasNode;
+                if (node != null)
+                {
+                    node.Painter = ((Activity)viewable).ActivityPainter;
+                    node.SetImage();
+                }
+            }
+            SetDirty(ChangeTypes.PropertiesChanged);
+        }
+
+        /// <summary>The flow as the server stores it, with each activity's place on the canvas.</summary>
+        public override IFlowDefinition ToFlowDefinition()
+        {
+            var definition = new ProcessFlowDefinition();
+            converter.ConvertToDefinition(Flow, definition);
+            foreach (KeyValuePair<ICanvasObject, IProcessFlowObject> pair in objects.Where(p => p.Value is Activity))
+            {
+                ActivityDefinition activityDefinition = definition.Activities.First(a => a.ID == pair.Value.ID);
+                PointF location = ((CanvasNode)pair.Key).Location;
+                activityDefinition.X = location.X;
+                activityDefinition.Y = location.Y;
+            }
+            return definition;
+        }
+
+        /// <summary>Lets the user choose the flow's notifications.</summary>
+        public override void EditNotifications()
+        {
+            if (NotificationsDialog.Edit(CommonEditorDialogFactory, (ProcessFlowMetadata)Flow.Metadata))
+            {
+                SetDirty(ChangeTypes.NotificationPropertiesChanged);
+            }
+        }
+
+        public override bool Validate(bool showVerifyOkDialog)
+        {
+            return true;
+        }
+
+        public override bool Validate(bool showVerifyOkDialog, string path)
+        {
+            return true;
+        }
+
+        public override RunResults Run()
+        {
+            return null;
+        }
+
+        public override void OnGainedFocus()
+        {
+        }
+
+        public override IFlowProperties GetFlowProperties()
+        {
+            return null;
+        }
+
+        public override void EditWebServiceOptions()
+        {
+        }
+
+        public override void Export()
+        {
+        }
+
+        public override DockablePaneBase AnalysisControlPane
+        {
+            set { }
+        }
+
+        public override DockablePaneBase InspectControlPane
+        {
+            set { }
+        }
+
+        public override DockablePaneBase ValidateControlPane
+        {
+            set { }
+        }
+
+        public override void UpdateVisualCue(FlowValidationResults validationResults)
+        {
+        }
+
+        public override void SelectNode(string label)
+        {
+            Canvas.SelectNode(label);
+        }
+
+        public override void ShowSelectNodeView(string label)
+        {
+            IProcessFlowObject flowObject = Flow.Structure.FindByName(label);
+            if (flowObject != null)
+            {
+                ShowView(flowObject);
+            }
+        }
+
+        public override void Dispose()
+        {
+            eventHelper.Dispose();
+            Flow.Dispose();
+            Canvas.Dispose();
+        }
+    }
+}

@@ -1,0 +1,217 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Elvizo.ESDCommonUI;
+using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
+using Elvizo.IXNEDEX.ApplicationShell.WindowManagement;
+using Elvizo.IXNEDEX.CM;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
+using Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing.Opening;
+using Elvizo.IXNEDEX.Flows.FlowAccess;
+using Elvizo.IXNEDEX.Managers.Views;
+using Elvizo.IXNEDEX.SAL;
+using Elvizo.IXNEDEX.SAL.DataTypes;
+using MessageBox = Elvizo.IXNEDEX.CM.MessageBox;
+
+namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
+{
+    /// <summary>
+    /// The process-flow designer's commands (new, open, save, close, notifications) on the
+    /// active flow window, and the settings of the flows' activities and transitions, shown in
+    /// the common editor dialog when a node asks for its view.
+    /// </summary>
+    public class ProcessFlowEditor
+    {
+        private readonly EventHelper eventHelper;
+
+        public ProcessFlowEditor(ProcessFlowOpenHelper openHelper, IWindowManager windowManager, CommonEditorDialogFactory commonEditorDialogFactory)
+        {
+            OpenHelper = openHelper;
+            WindowManager = windowManager;
+            CommonEditorDialogFactory = commonEditorDialogFactory;
+            eventHelper = new EventHelper(new IEventSubscription[] { new EventSubscription(typeof(ShowNodeViewEvent), OnShowNodeView) });
+        }
+
+        public ProcessFlowOpenHelper OpenHelper { get; private set; }
+
+        public IWindowManager WindowManager { get; private set; }
+
+        public CommonEditorDialogFactory CommonEditorDialogFactory { get; private set; }
+
+        public IEventMediator EventMediator
+        {
+            get { return eventHelper.EventMediator; }
+            set { eventHelper.EventMediator = value; }
+        }
+
+        private ProcessFlowEditorForm ActiveEditor
+        {
+            get { return WindowManager.ParentForm == null ? null : WindowManager.ParentForm.ActiveMdiChild as ProcessFlowEditorForm; }
+        }
+
+        private ProcessFlowEditorForm[] Editors
+        {
+            get { return WindowManager.ParentForm == null ? new ProcessFlowEditorForm[0] : WindowManager.ParentForm.MdiChildren.OfType<ProcessFlowEditorForm>().ToArray(); }
+        }
+
+        public ProcessFlowEditorForm New()
+        {
+            return Show(OpenHelper.NewProcessFlow());
+        }
+
+        /// <summary>Lists the server's process flows and opens the one chosen.</summary>
+        public ProcessFlowEditorForm Open()
+        {
+            var list = new ListBox { Width = 320, Height = 200 };
+            list.Items.AddRange(ServiceFacade.Instance.ProcessflowService.GetProcessFlowIDs());
+            using (CommonEditorDialog dialog = CommonEditorDialogFactory.CreateCommonEditorDialog(list, "Open", EditorButtons.OKCancel))
+            {
+                list.DoubleClick += (s, e) => { if (list.SelectedItem != null) dialog.DialogResult = DialogResult.OK; };
+                if (dialog.ShowDialog() != DialogResult.OK || list.SelectedItem == null)
+                {
+                    return null;
+                }
+            }
+            return Open((string)list.SelectedItem);
+        }
+
+        public ProcessFlowEditorForm Open(string id)
+        {
+            ProcessFlowEditorForm open = Editors.FirstOrDefault(e => e.FlowID == id);
+            if (open != null)
+            {
+                open.Activate();
+                return open;
+            }
+            ProcessFlowDefinition definition = ServiceFacade.Instance.ProcessflowService.GetProcessFlow(id);
+            return Show((ProcessFlowEditingContext)OpenHelper.OpenProcessFlow(definition, new FullAccess()));
+        }
+
+        private ProcessFlowEditorForm Show(ProcessFlowEditingContext context)
+        {
+            var form = new ProcessFlowEditorForm(context);
+            form.FormClosing += (s, e) => e.Cancel = !AskToSave(form);
+            form.FormClosed += (s, e) => context.Dispose();
+            WindowManager.ShowWindow(form);
+            return form;
+        }
+
+        /// <summary>Saves the active flow; a new flow asks for its name first.</summary>
+        public bool Save()
+        {
+            return ActiveEditor != null && Save(ActiveEditor);
+        }
+
+        public bool Save(ProcessFlowEditorForm form)
+        {
+            ProcessFlowEditingContext context = form.Context;
+            if (context.NewFlow)
+            {
+                string name = AskName();
+                if (name == null)
+                {
+                    return false;
+                }
+                context.FlowID = name;
+            }
+            try
+            {
+                ServiceFacade.Instance.ProcessflowService.SaveProcessFlow((ProcessFlowDefinition)context.ToFlowDefinition());
+            }
+            catch (ArgumentException e)
+            {
+                MessageBox.Show(e.Message, "Save", MessageButtons.OK, MessageIcon.Error);
+                return false;
+            }
+            context.NewFlow = false;
+            context.Dirty = false;
+            form.New = false;
+            form.Dirty = false;
+            EventMediator.FireEvent(new ProcessFlowSavedEvent(context.FlowID));
+            return true;
+        }
+
+        private string AskName()
+        {
+            var box = new TextBox { Width = 320 };
+            using (CommonEditorDialog dialog = CommonEditorDialogFactory.CreateCommonEditorDialog(box, "Process flow name", EditorButtons.OKCancel))
+            {
+                while (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    string name = box.Text.Trim();
+                    if (name.Length > 0 && !ServiceFacade.Instance.ProcessflowService.GetProcessFlowIDs().Contains(name, StringComparer.OrdinalIgnoreCase))
+                    {
+                        return name;
+                    }
+                    MessageBox.Show(name.Length == 0 ? "Enter a name." : "A process flow with this name already exists.", "Save", MessageButtons.OK, MessageIcon.Warning);
+                }
+            }
+            return null;
+        }
+
+        public void Close()
+        {
+            if (ActiveEditor != null)
+            {
+                ActiveEditor.Close();
+            }
+        }
+
+        /// <summary>Asks whether to save a changed flow: Yes saves, No drops the changes, Cancel keeps the window.</summary>
+        private bool AskToSave(ProcessFlowEditorForm form)
+        {
+            if (!form.Dirty)
+            {
+                return true;
+            }
+            switch (MessageBox.Show(string.Format("Save the changes to {0}?", form.Text.TrimEnd(' ', '*')), "Close", MessageButtons.YesNoCancel, MessageIcon.Question))
+            {
+                case MessageResult.Yes:
+                    return Save(form);
+                case MessageResult.No:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        public void EditNotifications()
+        {
+            if (ActiveEditor != null)
+            {
+                ActiveEditor.Context.EditNotifications();
+            }
+        }
+
+        /// <summary>
+        /// Shows the settings of an activity or transition of an open flow: OK validates and saves
+        /// through its view, Cancel reverts it.
+        /// </summary>
+        private void OnShowNodeView(IApplicationEvent applicationEvent)
+        {
+            IViewable node = ((ShowNodeViewEvent)applicationEvent).Node;
+            ProcessFlowEditorForm form = Editors.FirstOrDefault(e => e.Context.Holds(node));
+            IView view = node.View;
+            if (form == null || view == null || (view is IOptionalView && !((IOptionalView)view).ShowView))
+            {
+                return;
+            }
+            view.Initialize(node.Model);
+            view.IsReadOnly = form.Context.Canvas.IsReadOnly;
+            using (CommonEditorDialog dialog = CommonEditorDialogFactory.CreateCommonEditorDialog(view.Control, node.Name, EditorButtons.OKCancel | EditorButtons.Help))
+            {
+                dialog.ButtonClicked += (s, e) => { if (e.ButtonClicked == EditorResult.OK && !view.Validate()) e.Cancel = true; };
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    view.SaveChanges();
+                    form.Context.ViewSaved(node);
+                }
+                else
+                {
+                    view.Revert();
+                }
+                view.Control.Parent = null;
+            }
+        }
+    }
+}
