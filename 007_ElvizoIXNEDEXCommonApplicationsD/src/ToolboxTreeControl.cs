@@ -14,11 +14,14 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Toolbox
     public class ToolboxTreeControl : UserControl
     {
         private readonly UltraTree tree = new UltraTree { Dock = DockStyle.Fill };
+        private G1Node pressed;
 
         public ToolboxTreeControl()
         {
             Controls.Add(tree);
-            tree.ItemDrag += OnItemDrag;
+            tree.MouseDown += (sender, e) => pressed = e.Button == MouseButtons.Left ? tree.GetNodeFromPoint(e.Location) as G1Node : null;
+            tree.MouseMove += OnMouseMove;
+            Load += (sender, e) => Fill();
         }
 
         /// <summary>The filters that fill the palette, run in order each time the palette is filled.</summary>
@@ -41,12 +44,14 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Toolbox
             tree.ExpandAll();
         }
 
-        private void OnItemDrag(object sender, ItemDragEventArgs e)
+        /// <summary>A draggable node pressed and moved with the left button is dragged with its drag object.</summary>
+        private void OnMouseMove(object sender, MouseEventArgs e)
         {
-            var node = e.Item as G1Node;
-            if (node != null && node.IsDraggable && node.NodeStrategy.DragObject != null)
+            G1Node node = pressed;
+            if (node != null && (e.Button & MouseButtons.Left) != 0 && node.IsDraggable && node.NodeStrategy.DragObject != null)
             {
-                DoDragDrop(node.NodeStrategy.DragObject, DragDropEffects.Copy);
+                pressed = null;
+                tree.DoDragDrop(node.NodeStrategy.DragObject, DragDropEffects.Copy | DragDropEffects.Move);
             }
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for the activity plug-ins that the server installs: the "Copy File" activity, with its overwrite flag and file pattern.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -16,7 +17,29 @@ namespace Elvizo.IXNEDEX.PlugIns.Activities
     /// </summary>
     public class CopyFileActivityModel : BaseModel, IActivitySettings, IActivityVariableAware, IActivityControlFilesModel
     {
-        public string Settings { get; set; }
+        private bool? overwrite;
+        private string pattern;
+
+        /// <summary>The settings with the control files: &lt;copy-file overwrite pattern&gt;&lt;control-file name&gt;contents…; null until configured.</summary>
+        public string Settings
+        {
+            get
+            {
+                if (pattern == null)
+                {
+                    return null;
+                }
+                return new XElement("copy-file", new XAttribute("overwrite", Overwrite), new XAttribute("pattern", pattern),
+                    (ControlFiles ?? new Dictionary<string, string>()).Select(f => new XElement("control-file", new XAttribute("name", f.Key), f.Value))).ToString();
+            }
+            set
+            {
+                XElement settings = string.IsNullOrEmpty(value) ? null : XElement.Parse(value);
+                overwrite = settings == null ? null : (bool?)settings.Attribute("overwrite");
+                pattern = settings == null ? null : (string)settings.Attribute("pattern");
+                ControlFiles = settings == null ? null : settings.Elements("control-file").ToDictionary(f => (string)f.Attribute("name"), f => f.Value);
+            }
+        }
 
         public GetVariables Variables { get; set; }
 
@@ -24,22 +47,18 @@ namespace Elvizo.IXNEDEX.PlugIns.Activities
 
         public bool Overwrite
         {
-            get { return (bool?)Read("overwrite") ?? false; }
+            get { return overwrite ?? false; }
         }
 
         public string Pattern
         {
-            get { return (string)Read("pattern"); }
-        }
-
-        private XAttribute Read(string name)
-        {
-            return string.IsNullOrEmpty(Settings) ? null : XElement.Parse(Settings).Attribute(name);
+            get { return pattern; }
         }
 
         public void Store(bool overwrite, string pattern)
         {
-            Settings = new XElement("copy-file", new XAttribute("overwrite", overwrite), new XAttribute("pattern", pattern ?? string.Empty)).ToString();
+            this.overwrite = overwrite;
+            this.pattern = pattern ?? string.Empty;
         }
 
         public override object Clone()

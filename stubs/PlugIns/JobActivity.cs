@@ -15,9 +15,12 @@ namespace Elvizo.IXNEDEX.PlugIns.Activities
     /// The job's options as the host gives them; the settings text holds them, so that a saved
     /// flow gives them back.
     /// </summary>
-    public class JobActivityModel : BaseModel, IActivityOptions, IActivitySettings
+    public class JobActivityModel : BaseModel, IActivityOptions, IActivitySettings, IActivityVariableAware
     {
         public Hashtable Options { get; set; }
+
+        /// <summary>The names of the activity's variables, which the job's options may name.</summary>
+        public GetVariables Variables { get; set; }
 
         /// <summary>The options as &lt;options&gt;&lt;option name value /&gt;&lt;/options&gt;; null without options.</summary>
         public string Settings

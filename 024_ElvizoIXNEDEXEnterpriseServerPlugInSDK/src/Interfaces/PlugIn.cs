@@ -40,6 +40,16 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces
         void Terminate();
     }
 
+    /// <summary>A plug-in view of the options of a service.</summary>
+    public interface IPlugInOptionView : IPlugInView
+    {
+    }
+
+    /// <summary>A plug-in view of a tool.</summary>
+    public interface IPlugInToolView : IPlugInView
+    {
+    }
+
     /// <summary>How the host shows a plug-in: its image and texts.</summary>
     public interface IPlugInLocalizer
     {

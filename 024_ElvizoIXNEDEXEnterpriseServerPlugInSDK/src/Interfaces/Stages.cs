@@ -27,6 +27,12 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces
         NameValueCollection Options { get; set; }
     }
 
+    /// <summary>A stage model with options that it makes itself.</summary>
+    public interface IDynamicOptions
+    {
+        NameValueCollection DynamicOptions { get; }
+    }
+
     /// <summary>A stage model that gives the fields of its ports by port index.</summary>
     public interface IDynamicMetadata
     {

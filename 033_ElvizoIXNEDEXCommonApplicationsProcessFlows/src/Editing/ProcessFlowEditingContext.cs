@@ -313,8 +313,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             return null;
         }
 
+        /// <summary>The toolbox shows the activities while a process flow is edited.</summary>
         public override void OnGainedFocus()
         {
+            EventMediator.FireEvent(new Events.ToolboxControlFilterEvent());
         }
 
         public override IFlowProperties GetFlowProperties()

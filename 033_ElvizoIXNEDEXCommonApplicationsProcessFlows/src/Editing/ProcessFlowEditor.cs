@@ -23,6 +23,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
     public class ProcessFlowEditor
     {
         private readonly EventHelper eventHelper;
+        private ProcessFlowEditorForm lastActive;
 
         public ProcessFlowEditor(ProcessFlowOpenHelper openHelper, IWindowManager windowManager, CommonEditorDialogFactory commonEditorDialogFactory)
         {
@@ -44,9 +45,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             set { eventHelper.EventMediator = value; }
         }
 
+        /// <summary>The flow window last activated: the MDI parent loses its active child while a dialog is shown under Mono.</summary>
         private ProcessFlowEditorForm ActiveEditor
         {
-            get { return WindowManager.ParentForm == null ? null : WindowManager.ParentForm.ActiveMdiChild as ProcessFlowEditorForm; }
+            get { return (WindowManager.ParentForm == null ? null : WindowManager.ParentForm.ActiveMdiChild as ProcessFlowEditorForm) ?? lastActive; }
         }
 
         private ProcessFlowEditorForm[] Editors
@@ -91,8 +93,17 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
         {
             var form = new ProcessFlowEditorForm(context);
             form.FormClosing += (s, e) => e.Cancel = !AskToSave(form);
-            form.FormClosed += (s, e) => context.Dispose();
+            form.Activated += (s, e) => lastActive = form;
+            form.FormClosed += (s, e) =>
+            {
+                if (lastActive == form)
+                {
+                    lastActive = null;
+                }
+                context.Dispose();
+            };
             WindowManager.ShowWindow(form);
+            lastActive = form;
             return form;
         }
 

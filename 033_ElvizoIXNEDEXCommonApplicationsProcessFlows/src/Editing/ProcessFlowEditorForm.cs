@@ -19,6 +19,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             FlowType = "ProcessFlow";
             New = context.NewFlow;
             SetTitle();
+            Activated += (sender, e) => context.OnGainedFocus();
         }
 
         public ProcessFlowEditingContext Context { get; private set; }

@@ -29,6 +29,11 @@ namespace Elvizo.IXNEDEX.Dataflows.Stages.Models
         string GroupFieldName { get; set; }
     }
 
+    /// <summary>A stage model with options.</summary>
+    public interface IStageOptionsModel : IStageModel
+    {
+    }
+
     /// <summary>A model with a configuration kept as one string.</summary>
     public interface IStringConfigurable
     {

@@ -51,7 +51,6 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing.Opening
 
         private ProcessFlowEditingContext Create(ProcessFlowDefinition definition, IFlowAccessMode accessMode)
         {
-            ActivityInfoMap.Load();
             var flow = new ProcessFlow(new ProcessFlowMetadata(), new ProcessFlowStructure()) { FlowEventMediator = new FlowEventMediator() };
             if (definition != null)
             {
