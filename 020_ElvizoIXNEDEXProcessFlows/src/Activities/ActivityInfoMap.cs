@@ -90,15 +90,15 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities
 
         /// <summary>
         /// Each descriptor is matched by its Type to a console item, falling back to the "default"
-        /// item. Descriptors with neither are skipped. The duplicate check uses the item name while
-        /// the insert uses info.Name, so the first descriptor wins for a given item name.
+        /// item. Descriptors with neither are skipped, and the first descriptor wins for a given
+        /// descriptor name.
         /// </summary>
         private void BuildFromActivityDescriptors(StageConsoleItemCollection stageConsoleItems, IEnumerable<ActivityDescriptor> activityDescriptors)
         {
             foreach (ActivityInfo info in from activityDescriptor in activityDescriptors
                                             select new { activityDescriptor, item = stageConsoleItems.FindByName(activityDescriptor.Type) ??
                                                                                     stageConsoleItems.FindByName(DEFAULT_CONSOLE_ITEM_NAME) } into e
-                                            where e.item != null && !InnerHashtable.ContainsKey(e.item.Name)
+                                            where e.item != null && !InnerHashtable.ContainsKey(e.activityDescriptor.Name)
                                             select new ActivityInfo(e.activityDescriptor, e.item))
             {
                 InnerHashtable.Add(info.Name, info);

@@ -366,7 +366,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView
 					{
 						foreach (OptionDescriptor optionDescriptor in options.OptionDescriptor)
 						{
-							propertySet.Add(optionDescriptor.Name, optionDescriptor.GetValue(optionDescriptor));
+							propertySet.Add(optionDescriptor.Name, optionDescriptor.GetValue(options));
 						}
 					}
 				}

@@ -171,6 +171,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Conversion.Converters
                     TempFileTarget tempFile = (activityVariable.Target as TempFileTarget);
                     retVal.Location = new TempStreamDataSourceLocation()
                     {
+                        Path = tempFile.Path,
                         ID = tempFile.ID
                     };
                 }
@@ -180,6 +181,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Conversion.Converters
                     retVal.Location = new StreamDataSourceLocation()
                     {
                         Path = hadoopServerTarget.Path,
+                        Protocol = "webhdfs",
                         ID = hadoopServerTarget.ID,
                         Url = hadoopServerTarget.WebHDFSUrl
                     };

@@ -207,7 +207,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Conversion.Converters
 
         private void SetActivityInputOutputTransitions(IProcessFlowStructure structure, ProcessFlowDefinition definition)
         {
-            foreach (ActivityDefinition activityDefinition in definition.Activities)
+            foreach (ActivityDefinition activityDefinition in definition.Activities ?? new ActivityDefinition[0])
             {
                 SetActivityInputTransitions(structure, activityDefinition);
                 SetActivityOutputTransitions(structure, activityDefinition);
