@@ -13,6 +13,8 @@ using Elvizo.IXNEDEX.Controls.Canvas.Events;
 using Elvizo.IXNEDEX.Controls.Canvas.Objects;
 using Elvizo.IXNEDEX.Controls.Canvas.Objects.Descriptors;
 using Elvizo.IXNEDEX.Flows.FlowAccess;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
+using Elvizo.IXNEDEX.Managers.Painters;
 using Elvizo.IXNEDEX.Managers.Views;
 using Elvizo.IXNEDEX.ProcessFlows;
 using Elvizo.IXNEDEX.ProcessFlows.Activities;
@@ -135,6 +137,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             };
             var node = (CanvasNode)Canvas.CreateNode(descriptor);
             node.Painter = activity.ActivityPainter;
+            node.SetImage();
             node.Location = location;
             Canvas.Add(node);
             objects[node] = activity;
@@ -259,15 +262,21 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             return objects.Values.Contains(viewable as IProcessFlowObject);
         }
 
-        /// <summary>Called once the settings of one of its items have been saved: the item's node shows its new state.</summary>
+        /// <summary>
+        /// Called once the settings of one of its items have been saved: an activity that the server
+        /// requires to be configured loses its unconfigured cue once it has settings.
+        /// </summary>
         public void ViewSaved(IViewable viewable)
         {
-            foreach (KeyValuePair<ICanvasObject, IProcessFlowObject> pair in objects.Where(p => p.Value == viewable as IProcessFlowObject).ToList())
+            var activity = viewable as Activity;
+            var painter = activity == null ? null : activity.ActivityPainter as StatusPainter;
+            if (painter != null)
             {
-                var node = pair.Key as CanvasNode;
-                if (node != null)
+                var settings = activity.Metadata.ActivityWrapperModel.InnerModel as IActivitySettings;
+                painter.StageUnConfig = activity.Metadata.ActivityInfo.Descriptor.ActivityMetadata.RequireConfig && (settings == null || string.IsNullOrEmpty(settings.Settings));
+                activity.VisualCue.ActivityUnConfig = painter.StageUnConfig;
+                foreach (CanvasNode node in objects.Where(p => p.Value == activity).Select(p => p.Key).OfType<CanvasNode>())
                 {
-                    node.Painter = ((Activity)viewable).ActivityPainter;
                     node.SetImage();
                 }
             }
@@ -367,9 +376,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 
         public override void Dispose()
         {
+            // The canvas goes with the window that holds it.
             eventHelper.Dispose();
             Flow.Dispose();
-            Canvas.Dispose();
         }
     }
 }
