@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.NodeSpecs;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
@@ -56,6 +58,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
                 new EventSubscription(typeof(ObjectDeletedEvent), OnObjectDeleted),
                 new EventSubscription(typeof(ObjectDoubleClickedEvent), OnObjectDoubleClicked),
                 new EventSubscription(typeof(ObjectRenamedEvent), OnObjectRenamed),
+                new EventSubscription(typeof(ObjectContextClickedEvent), OnObjectContextClicked),
                 new EventSubscription(typeof(ObjectMovedEvent), e => Changed(e, ChangeTypes.None))
             });
             EventMediator = eventMediator;
@@ -243,6 +246,24 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             {
                 ((Transition)flowObject).ShowView();
             }
+        }
+
+        /// <summary>The context menu of an activity or transition: its settings, or deleting the selection.</summary>
+        private void OnObjectContextClicked(IApplicationEvent applicationEvent)
+        {
+            var clicked = (ObjectContextClickedEvent)applicationEvent;
+            IProcessFlowObject flowObject;
+            if (!Mine(applicationEvent) || clicked.CanvasObject == null || !objects.TryGetValue(clicked.CanvasObject, out flowObject))
+            {
+                return;
+            }
+            ICanvasObject[] selection = clicked.CanvasObjects ?? new[] { clicked.CanvasObject };
+            var items = new List<ActionItem> { new ActionItem { Key = "Settings", Label = "Settings...", ActionDelegate = () => ShowView(flowObject) } };
+            if (!Canvas.IsReadOnly)
+            {
+                items.Add(new ActionItem { Key = "Delete", Label = "Delete", ActionDelegate = () => Array.ForEach(selection, Canvas.Delete) });
+            }
+            Canvas.ShowContextMenu(items.ToArray(), clicked.ViewPoint);
         }
 
         private void OnObjectRenamed(IApplicationEvent applicationEvent)
