@@ -258,10 +258,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
                 return;
             }
             ICanvasObject[] selection = clicked.CanvasObjects ?? new[] { clicked.CanvasObject };
-            var items = new List<ActionItem> { new ActionItem { Key = "Settings", Label = "Settings...", ActionDelegate = () => ShowView(flowObject) } };
+            var items = new List<ActionItem> { new ActionItem { Key = "Settings", Label = "Settings...", Painter = new DefaultPainter("edit.png"), ActionDelegate = () => ShowView(flowObject) } };
             if (!Canvas.IsReadOnly)
             {
-                items.Add(new ActionItem { Key = "Delete", Label = "Delete", ActionDelegate = () => Array.ForEach(selection, Canvas.Delete) });
+                items.Add(new ActionItem { Key = "Delete", Label = "Delete", Painter = new DefaultPainter("environment_delete.png"), ActionDelegate = () => Array.ForEach(selection, Canvas.Delete) });
             }
             Canvas.ShowContextMenu(items.ToArray(), clicked.ViewPoint);
         }
