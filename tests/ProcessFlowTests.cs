@@ -94,6 +94,7 @@ namespace Elvizo.IXNEDEX.Tests
             Activity copyActivity = editing.Flow.Structure.OfType<Activity>().First(a => a.Name == "Copy File");
             copyActivity.Metadata.ActivityWrapperModel.ActivityVariables.Add(new InputActivityVariable { Name = "Input1", Target = new UpstreamReferenceTarget(temp) });
             copyActivity.Metadata.ActivityWrapperModel.ActivityVariables.Add(new InputActivityVariable { Name = "Input2", Target = new ConcreteFileTarget("localhost", 8080, "input/customers.csv") });
+            copyActivity.Metadata.ActivityWrapperModel.ActivityVariables.Add(new InputActivityVariable { Name = "Input3", Target = new HadoopFileServerTarget(new Uri("webhdfs://localhost:50070/data/in.csv")) });
             var copyModel = copyActivity.Metadata.ActivityWrapperModel.InnerModel;
             ((IActivitySettings)copyModel).Settings = "<copy-file overwrite=\"true\" pattern=\"*.csv\" />";
             ((IActivityControlFilesModel)copyModel).ControlFiles = new Dictionary<string, string> { { "ControlFile1", "copy ${Input1}" } };
@@ -113,6 +114,7 @@ namespace Elvizo.IXNEDEX.Tests
             List<IActivityVariable> copyVariables = openedCopy.Metadata.ActivityWrapperModel.ActivityVariables;
             Assert.Same(output, ((UpstreamReferenceTarget)copyVariables.Single(v => v.Name == "Input1").Target).ActivityVariable);
             Assert.Equal("input/customers.csv", ((ConcreteFileTarget)copyVariables.Single(v => v.Name == "Input2").Target).Path);
+            Assert.Equal("/data/in.csv", ((HadoopFileServerTarget)copyVariables.Single(v => v.Name == "Input3").Target).Path);
             Assert.Equal("copy ${Input1}", ((IActivityControlFilesModel)openedCopy.Metadata.ActivityWrapperModel.InnerModel).ControlFiles["ControlFile1"]);
             Assert.Equal("ProcessFlowStarted", ((ProcessFlowMetadata)opened.Flow.Metadata).Notifications.Single().id);
             Transition conditional = openedJob.OutputTransitions.Single(t => t.ToActivity == openedCopy);
