@@ -330,17 +330,17 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 
         public override bool Validate(bool showVerifyOkDialog)
         {
-            return true;
+            throw new NotSupportedException("Validation of a process flow is not offered yet.");
         }
 
         public override bool Validate(bool showVerifyOkDialog, string path)
         {
-            return true;
+            throw new NotSupportedException("Validation of a process flow is not offered yet.");
         }
 
         public override RunResults Run()
         {
-            return null;
+            throw new NotSupportedException("Running a process flow is not offered yet.");
         }
 
         /// <summary>The toolbox shows the activities while a process flow is edited.</summary>
@@ -351,15 +351,18 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 
         public override IFlowProperties GetFlowProperties()
         {
-            return null;
+            throw new NotSupportedException("The properties of a process flow are not offered yet.");
         }
 
+        /// <summary>Web-service options belong to dataflows.</summary>
         public override void EditWebServiceOptions()
         {
+            throw new NotSupportedException();
         }
 
         public override void Export()
         {
+            throw new NotSupportedException("Export of a process flow is not offered yet.");
         }
 
         public override DockablePaneBase AnalysisControlPane
