@@ -1,3 +1,5 @@
+using System.Collections;
+
 namespace Elvizo.IXNEDEX.ClientInterfaces
 {
     /// <summary>
@@ -5,8 +7,16 @@ namespace Elvizo.IXNEDEX.ClientInterfaces
     /// </summary>
     public interface IDataflowNode
     {
+        string ID { get; }
+
         IDataflowPort[] InputPorts { get; }
 
         IDataflowPort[] OutputPorts { get; }
+
+        /// <summary>The fields that leave the node through the output port.</summary>
+        IList GetOutputFields(string portId);
+
+        /// <summary>The fields that reach the node through the input port.</summary>
+        IList GetInputFields(string portId);
     }
 }

@@ -49,6 +49,18 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Services
             return Relative(root, Directory.GetFiles(folder));
         }
 
+        /// <summary>Opens a file of the file server, named by its '/'-separated path from the server's top, for reading.</summary>
+        public Stream OpenFile(string server, string path)
+        {
+            string root;
+            string file = FullPath(server, path, out root);
+            if (!File.Exists(file))
+            {
+                throw new FileNotFoundException("The file server '" + server + "' has no file '" + path + "'.");
+            }
+            return File.OpenRead(file);
+        }
+
         private static XElement[] Servers()
         {
             return ServerData.Load("fileservers.xml", "fileServers").Root.Elements("fileServer").ToArray();
@@ -62,6 +74,17 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Services
         /// <summary>The full path of a folder of the server; throws for an unknown server, a path outside its top or a missing folder.</summary>
         private static string Resolve(string server, string path, out string root)
         {
+            string folder = FullPath(server, path, out root);
+            if (!Directory.Exists(folder))
+            {
+                throw new DirectoryNotFoundException("The file server '" + server + "' has no folder '" + path + "'.");
+            }
+            return folder;
+        }
+
+        /// <summary>The full path of a path of the server; throws for an unknown server or a path outside its top.</summary>
+        private static string FullPath(string server, string path, out string root)
+        {
             XElement element = Servers().FirstOrDefault(s => (string)s.Attribute("name") == server);
             if (element == null)
             {
@@ -72,10 +95,6 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Services
             if (folder != root && !folder.StartsWith(root + Path.DirectorySeparatorChar))
             {
                 throw new ArgumentException("The path '" + path + "' is outside the file server '" + server + "'.");
-            }
-            if (!Directory.Exists(folder))
-            {
-                throw new DirectoryNotFoundException("The file server '" + server + "' has no folder '" + path + "'.");
             }
             return folder;
         }

@@ -13,5 +13,11 @@ namespace Elvizo.IXNEDEX.Dataflows.Stages
         public string ViewDefinition { get; set; }
 
         public string PainterDefinition { get; set; }
+
+        /// <summary>Whether the item shows a report (console-items.xml: report="true").</summary>
+        public bool IsReport { get; set; }
+
+        /// <summary>Whether the item's plug-in could not be loaded (a type it names is missing).</summary>
+        public bool HasErrors { get; set; }
     }
 }

@@ -47,7 +47,8 @@ namespace Elvizo.IXNEDEX.Dataflows.Stages
                         Name = (string)item.Attribute("name"),
                         ModelDefinition = (string)item.Attribute("model"),
                         ViewDefinition = (string)item.Attribute("view"),
-                        PainterDefinition = (string)item.Attribute("painter")
+                        PainterDefinition = (string)item.Attribute("painter"),
+                        IsReport = (bool?)item.Attribute("report") ?? false
                     });
                 }
             }

@@ -68,7 +68,6 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             list.Items.AddRange(ServiceFacade.Instance.ProcessflowService.GetProcessFlowIDs());
             using (CommonEditorDialog dialog = CommonEditorDialogFactory.CreateCommonEditorDialog(list, "Open", EditorButtons.OKCancel))
             {
-                list.DoubleClick += (s, e) => { if (list.SelectedItem != null) dialog.DialogResult = DialogResult.OK; };
                 if (dialog.ShowDialog() != DialogResult.OK || list.SelectedItem == null)
                 {
                     return null;
