@@ -36,9 +36,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Toolbox
                 var node = generator.CreateNode(descriptorName);
                 nodeList.Add(node);
             }
-            // ArrayList.Sort uses each node's IComparable, so mixed or non-comparable nodes throw
-            // here.
-            nodeList.Sort();
+            nodeList.Sort(new CommonUtils.Assist.ToolboxNodeComparer());
             return nodeList.ToArray(typeof(UltraTreeNode)) as UltraTreeNode[];
         }
     }

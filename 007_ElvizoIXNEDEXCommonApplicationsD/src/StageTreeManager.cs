@@ -181,9 +181,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Toolbox
             // If the current directory is empty or null...
             if(String.IsNullOrEmpty(currentDirectory))
             {   // ...set it.
-                // This is cached on first use, so later working-directory changes do not move the
-                // lookup location for this instance.
-                currentDirectory = Directory.GetCurrentDirectory();
+                // The program's folder, where the toolbox XML ships, whatever folder it was started from.
+                currentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             }
         addressBuilder.AppendFormat("file://{0}/{1}",currentDirectory, downloadPrefix);
 

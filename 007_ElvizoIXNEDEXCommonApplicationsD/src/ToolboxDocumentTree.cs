@@ -10,16 +10,13 @@ using Infragistics.Win.UltraWinTree;
 using log4net;
 
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
-using Elvizo.IXNEDEX.ApplicationShell.Events.ToolboxEvents;
 using Elvizo.IXNEDEX.ApplicationShell.Events.WindowEvents;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Events;
-using Elvizo.IXNEDEX.Common.Applications.Dataflows.Managers.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
 using Elvizo.IXNEDEX.Common.Applications.Trees.Nodes;
 using Elvizo.IXNEDEX.Controls;
-using Elvizo.IXNEDEX.Controls.Canvas.Diagrams;
 using Elvizo.IXNEDEX.Controls.Canvas.Events;
 using Elvizo.IXNEDEX.Controls.Canvas.Objects;
 using Elvizo.IXNEDEX.Dataflows;

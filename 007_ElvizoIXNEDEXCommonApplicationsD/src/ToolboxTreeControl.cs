@@ -8,8 +8,8 @@ using UserControl = Elvizo.IXNEDEX.Controls.UserControl;
 namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Toolbox
 {
     /// <summary>
-    /// A palette of the toolbox: a tree that its filters fill with palette nodes, whose draggable
-    /// nodes are dragged onto a canvas with their drag objects.
+    /// A palette of the toolbox: a tree that its filters or managers fill with palette nodes, whose
+    /// draggable nodes are dragged onto a canvas with their drag objects.
     /// </summary>
     public class ToolboxTreeControl : UserControl
     {
@@ -27,7 +27,13 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Toolbox
         /// <summary>The filters that fill the palette, run in order each time the palette is filled.</summary>
         public IChildrenNodeFilter[] Filters { get; set; }
 
-        /// <summary>Fills the palette again from its filters.</summary>
+        /// <summary>The manager that gives the stage palette's nodes from the toolbox XML, after the filters' nodes.</summary>
+        public StageTreeManager StageTreeManager { get; set; }
+
+        /// <summary>The manager that gives the report palette's nodes, after the filters' nodes.</summary>
+        public ReportTreeManager ReportTreeManager { get; set; }
+
+        /// <summary>Fills the palette again from its filters and managers.</summary>
         public void Fill()
         {
             var root = new G1Node();
@@ -36,9 +42,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Toolbox
                 filter.FilterNodeChildren(root);
             }
             tree.Nodes.Clear();
-            foreach (UltraTreeNode node in root.Nodes.ToArray())
+            var nodes = root.Nodes.Concat(StageTreeManager?.BuildTreeNodes() ?? new UltraTreeNode[0]).Concat(ReportTreeManager?.BuildTreeNodes() ?? new UltraTreeNode[0]);
+            foreach (UltraTreeNode node in nodes.ToArray())
             {
-                root.Nodes.Remove(node);
+                node.Parent?.Nodes.Remove(node);
                 tree.Nodes.Add(node);
             }
             tree.ExpandAll();

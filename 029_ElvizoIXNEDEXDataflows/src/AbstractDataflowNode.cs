@@ -7,6 +7,7 @@ using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
 using Elvizo.IXNEDEX.Dataflows.Fields;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.Managers.Models;
+using Elvizo.IXNEDEX.Managers.Painters;
 using Elvizo.IXNEDEX.Managers.Views;
 
 namespace Elvizo.IXNEDEX.Dataflows
@@ -35,6 +36,9 @@ namespace Elvizo.IXNEDEX.Dataflows
         public IModel Model { get; set; }
 
         public IView View { get; set; }
+
+        /// <summary>The look of a stage or built-in on the canvas and in the document tree.</summary>
+        public IPainter StagePainter { get; set; }
 
         /// <summary>Where the node stands on the canvas; kept with the flow.</summary>
         public PointF Location { get; set; }

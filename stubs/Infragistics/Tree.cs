@@ -87,6 +87,7 @@ namespace Infragistics.Win.UltraWinTree
     {
         private readonly TreeNodeCollection nodes;
         private readonly Func<UltraTree> tree;
+        private readonly List<UltraTreeNode> hidden = new List<UltraTreeNode>();
 
         internal TreeNodesCollection(TreeNodeCollection nodes, Func<UltraTree> tree)
         {
@@ -97,8 +98,8 @@ namespace Infragistics.Win.UltraWinTree
         }
 
         public Override Override { get; private set; }
-        public int Count { get { return nodes.Count; } }
-        public UltraTreeNode this[int index] { get { return (UltraTreeNode)nodes[index]; } }
+        public int Count { get { return nodes.Count + hidden.Count; } }
+        public UltraTreeNode this[int index] { get { return index < nodes.Count ? (UltraTreeNode)nodes[index] : hidden[index - nodes.Count]; } }
         public UltraTreeNode this[string key] { get { return this.FirstOrDefault(n => n.Key == key); } }
 
         public bool Exists(string key) { return this[key] != null; }
@@ -109,6 +110,12 @@ namespace Infragistics.Win.UltraWinTree
 
         public UltraTreeNode Add(UltraTreeNode node)
         {
+            node.Owner = this;
+            if (!node.Visible)
+            {
+                hidden.Add(node);
+                return node;
+            }
             nodes.Add(node);
             node.Attached();
             Sort();
@@ -116,10 +123,26 @@ namespace Infragistics.Win.UltraWinTree
         }
 
         public void AddRange(UltraTreeNode[] range) { foreach (UltraTreeNode node in range) Add(node); }
-        public void Remove(UltraTreeNode node) { nodes.Remove(node); }
-        public void Clear() { nodes.Clear(); }
+        public void Remove(UltraTreeNode node) { nodes.Remove(node); hidden.Remove(node); }
+        public void Clear() { nodes.Clear(); hidden.Clear(); }
 
-        public NodeEnumerator GetEnumerator() { return new NodeEnumerator(nodes.Cast<UltraTreeNode>()); }
+        public NodeEnumerator GetEnumerator() { return new NodeEnumerator(nodes.Cast<UltraTreeNode>().Concat(hidden)); }
+
+        /// <summary>A hidden node leaves the TreeView's nodes but stays in the collection; shown again, it goes back.</summary>
+        internal void VisibleChanged(UltraTreeNode node)
+        {
+            if (node.Visible && hidden.Remove(node))
+            {
+                nodes.Add(node);
+                node.Attached();
+                Sort();
+            }
+            else if (!node.Visible && nodes.Contains(node))
+            {
+                nodes.Remove(node);
+                hidden.Add(node);
+            }
+        }
         IEnumerator<UltraTreeNode> IEnumerable<UltraTreeNode>.GetEnumerator() { return GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
@@ -148,6 +171,7 @@ namespace Infragistics.Win.UltraWinTree
         private ImagesCollection leftImages;
         private readonly Override over = new Override();
         private bool expanded;
+        private bool visible = true;
 
         public UltraTreeNode() : this(null, null) { }
 
@@ -164,6 +188,8 @@ namespace Infragistics.Win.UltraWinTree
         public new UltraTreeNode Parent { get { return base.Parent as UltraTreeNode; } }
         public UltraTree Control { get { return TreeView as UltraTree; } }
         public bool IsRootLevelNode { get { return base.Parent == null; } }
+        public bool Visible { get { return visible; } set { if (visible == value) return; visible = value; Owner?.VisibleChanged(this); } }
+        internal TreeNodesCollection Owner { get; set; }
 
         public virtual bool IsDraggable { get { return true; } }
         public virtual bool IsSelectable { get { return true; } }
@@ -228,6 +254,12 @@ namespace Infragistics.Win.UltraWinTree
         }
 
         public new event AfterNodeSelectEventHandler AfterSelect;
+        public event UIElementEventHandler MouseEnterElement;
+        private UltraTreeNode textUnderMouse;
+
+        /// <summary>The tree's element: ElementFromPoint gives a node's text element within its selectable area.</summary>
+        public UIElement UIElement { get { return new TreeUIElement(this); } }
+        public Color ImageTransparentColor { get; set; }
 
         public Override Override { get; private set; }
         public new TreeNodesCollection Nodes { get { return roots ?? (roots = new TreeNodesCollection(base.Nodes, () => this)); } }
@@ -261,6 +293,25 @@ namespace Infragistics.Win.UltraWinTree
             return key;
         }
 
+        /// <summary>MouseEnterElement with the node text's element when the mouse comes onto a node's text, with the tree's element when it leaves it.</summary>
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            UIElement element = UIElement.ElementFromPoint(e.Location);
+            UltraTreeNode node = (element as NodeTextUIElement)?.Node;
+            if (node == textUnderMouse) return;
+            textUnderMouse = node;
+            MouseEnterElement?.Invoke(this, new UIElementEventArgs(element ?? UIElement));
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            if (textUnderMouse == null) return;
+            textUnderMouse = null;
+            MouseEnterElement?.Invoke(this, new UIElementEventArgs(UIElement));
+        }
+
         protected override void OnBeforeSelect(TreeViewCancelEventArgs e)
         {
             UltraTreeNode node = e.Node as UltraTreeNode;
@@ -278,5 +329,41 @@ namespace Infragistics.Win.UltraWinTree
             finally { selecting = false; }
             AfterSelect?.Invoke(this, new SelectEventArgs(new SelectedNodesCollection(new[] { node })));
         }
+    }
+}
+
+namespace Infragistics.Win.UltraWinTree
+{
+    /// <summary>The element of the whole tree.</summary>
+    internal class TreeUIElement : UIElement
+    {
+        private readonly UltraTree tree;
+
+        public TreeUIElement(UltraTree tree) : base(null, tree.ClientRectangle) { this.tree = tree; }
+
+        /// <summary>Over a node: its text element when on its text, else its selectable area; the tree's element elsewhere.</summary>
+        public override UIElement ElementFromPoint(Point point)
+        {
+            UltraTreeNode node = tree.GetNodeFromPoint(point);
+            if (node == null) return Rect.Contains(point) ? this : null;
+            var area = new NodeSelectableAreaUIElement(this, new Rectangle(0, node.Bounds.Y, tree.ClientSize.Width, node.Bounds.Height), node);
+            return node.Bounds.Contains(point) ? new NodeTextUIElement(area, node.Bounds, node) : (UIElement)area;
+        }
+    }
+
+    /// <summary>The row of a node, where a click selects it.</summary>
+    public class NodeSelectableAreaUIElement : UIElement
+    {
+        internal NodeSelectableAreaUIElement(UIElement parent, Rectangle rect, UltraTreeNode node) : base(parent, rect) { Node = node; }
+
+        public UltraTreeNode Node { get; private set; }
+    }
+
+    /// <summary>The text of a node.</summary>
+    public class NodeTextUIElement : UIElement
+    {
+        internal NodeTextUIElement(UIElement parent, Rectangle rect, UltraTreeNode node) : base(parent, rect) { Node = node; }
+
+        public UltraTreeNode Node { get; private set; }
     }
 }

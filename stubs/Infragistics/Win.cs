@@ -19,6 +19,33 @@ namespace Infragistics.Win
     public enum GradientAlignment { Default, Element }
     public enum TextTrimming { Default, None, EllipsisCharacter }
 
+    public enum ToolTipImage { Default, None, Info, Warning, Error, Custom }
+    public enum ToolTipDisplayStyle { Default, Standard, BalloonTip, Office2007 }
+
+    /// <summary>A part of a control on the screen: its rectangle, its parent part and the part under a point.</summary>
+    public class UIElement
+    {
+        public UIElement(UIElement parent, Rectangle rect)
+        {
+            Parent = parent;
+            Rect = rect;
+        }
+
+        public UIElement Parent { get; private set; }
+        public Rectangle Rect { get; private set; }
+
+        public virtual UIElement ElementFromPoint(Point point) { return Rect.Contains(point) ? this : null; }
+    }
+
+    public class UIElementEventArgs : EventArgs
+    {
+        public UIElementEventArgs(UIElement element) { Element = element; }
+
+        public UIElement Element { get; private set; }
+    }
+
+    public delegate void UIElementEventHandler(object sender, UIElementEventArgs e);
+
     /// <summary>Marks an object that adjusts the elements a control creates; the stand-in controls draw plain elements.</summary>
     public interface IUIElementCreationFilter { }
 

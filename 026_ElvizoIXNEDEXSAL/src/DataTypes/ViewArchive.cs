@@ -14,6 +14,9 @@ namespace Elvizo.IXNEDEX.SAL.DataTypes
 
         public bool resource;
 
+        /// <summary>The type names of the dataflow stages that the archive holds.</summary>
+        public string[] stages;
+
         /// <summary>Whether the archive holds resources only, and no tools.</summary>
         public bool IsResourceArchive()
         {

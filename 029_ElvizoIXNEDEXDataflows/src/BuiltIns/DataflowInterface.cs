@@ -10,7 +10,6 @@ namespace Elvizo.IXNEDEX.Dataflows.BuiltIns
     /// </summary>
     public abstract class DataflowInterface : AbstractDataflowNode
     {
-        public IPainter StagePainter { get; set; }
     }
 
     /// <summary>The flow's input: one output port giving the fields set on it.</summary>

@@ -31,8 +31,6 @@ namespace Elvizo.IXNEDEX.Dataflows.Stages
 
         public string Configuration { get; set; }
 
-        public IPainter StagePainter { get; set; }
-
         public string ServerId { get; set; }
 
         /// <summary>The name of the console item that shows the stage.</summary>

@@ -5,6 +5,7 @@ using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.ApplicationShell.WindowManagement;
 using Elvizo.IXNEDEX.CM;
+using Elvizo.IXNEDEX.Common.Applications.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
 using Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing.Opening;
 using Elvizo.IXNEDEX.Flows.FlowAccess;
@@ -23,7 +24,6 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
     public class ProcessFlowEditor
     {
         private readonly EventHelper eventHelper;
-        private ProcessFlowEditorForm lastActive;
 
         public ProcessFlowEditor(ProcessFlowOpenHelper openHelper, IWindowManager windowManager, CommonEditorDialogFactory commonEditorDialogFactory)
         {
@@ -45,10 +45,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             set { eventHelper.EventMediator = value; }
         }
 
-        /// <summary>The flow window last activated: the MDI parent loses its active child while a dialog is shown under Mono.</summary>
+        /// <summary>The active flow window, when it shows a process flow.</summary>
         private ProcessFlowEditorForm ActiveEditor
         {
-            get { return (WindowManager.ParentForm == null ? null : WindowManager.ParentForm.ActiveMdiChild as ProcessFlowEditorForm) ?? lastActive; }
+            get { return FlowWindows.Active(WindowManager.ParentForm) as ProcessFlowEditorForm; }
         }
 
         private ProcessFlowEditorForm[] Editors
@@ -59,21 +59,6 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
         public ProcessFlowEditorForm New()
         {
             return Show(OpenHelper.NewProcessFlow());
-        }
-
-        /// <summary>Lists the server's process flows and opens the one chosen.</summary>
-        public ProcessFlowEditorForm Open()
-        {
-            var list = new ListBox { Width = 320, Height = 200 };
-            list.Items.AddRange(ServiceFacade.Instance.ProcessflowService.GetProcessFlowIDs());
-            using (CommonEditorDialog dialog = CommonEditorDialogFactory.CreateCommonEditorDialog(list, "Open", EditorButtons.OKCancel))
-            {
-                if (dialog.ShowDialog() != DialogResult.OK || list.SelectedItem == null)
-                {
-                    return null;
-                }
-            }
-            return Open((string)list.SelectedItem);
         }
 
         public ProcessFlowEditorForm Open(string id)
@@ -92,21 +77,13 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
         {
             var form = new ProcessFlowEditorForm(context);
             form.FormClosing += (s, e) => e.Cancel = !AskToSave(form);
-            form.Activated += (s, e) => lastActive = form;
-            form.FormClosed += (s, e) =>
-            {
-                if (lastActive == form)
-                {
-                    lastActive = null;
-                }
-                context.Dispose();
-            };
+            form.FormClosed += (s, e) => context.Dispose();
+            FlowWindows.Track(form);
             WindowManager.ShowWindow(form);
-            lastActive = form;
             return form;
         }
 
-        /// <summary>Saves the active flow; a new flow asks for its name first.</summary>
+        /// <summary>Saves the active process flow; a new one asks for its name first. False when no process-flow window is active or the save didn't happen.</summary>
         public bool Save()
         {
             return ActiveEditor != null && Save(ActiveEditor);
@@ -159,12 +136,15 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             return null;
         }
 
-        public void Close()
+        /// <summary>Closes the active process-flow window; false when none is active.</summary>
+        public bool Close()
         {
-            if (ActiveEditor != null)
+            ProcessFlowEditorForm active = ActiveEditor;
+            if (active != null)
             {
-                ActiveEditor.Close();
+                active.Close();
             }
+            return active != null;
         }
 
         /// <summary>Asks whether to save a changed flow: Yes saves, No drops the changes, Cancel keeps the window.</summary>

@@ -2,7 +2,7 @@ using Elvizo.IXNEDEX.ApplicationShell.Tools;
 
 namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 {
-    /// <summary>A File-menu command of the process-flow designer: New, Open, Save, Close or Notifications.</summary>
+    /// <summary>A File-menu command of the process-flow designer: New or Notifications.</summary>
     public class ProcessFlowEditorResponder : NullToolResponder
     {
         private readonly ProcessFlowEditor editor;
@@ -20,15 +20,6 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             {
                 case "New":
                     editor.New();
-                    break;
-                case "Open":
-                    editor.Open();
-                    break;
-                case "Save":
-                    editor.Save();
-                    break;
-                case "Close":
-                    editor.Close();
                     break;
                 case "Notifications":
                     editor.EditNotifications();

@@ -44,7 +44,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu.Actio
             this.channel = dataflowChannel as Elvizo.IXNEDEX.Dataflows.Channel;
             if (this.channel == null)
             {
-                throw new System.ArgumentException(Resources.DataflowChannel, Resources.MustBeChannelType);
+                throw new System.ArgumentException(Resources.MustBeChannelType, Resources.DataflowChannel);
             }
         }
 

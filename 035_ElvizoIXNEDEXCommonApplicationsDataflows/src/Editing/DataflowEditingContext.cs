@@ -1,0 +1,390 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
+using Elvizo.IXNEDEX.ClientInterfaces;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Canvas;
+using Elvizo.IXNEDEX.Dataflows.Channels;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Events;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.NodeSpecs;
+using Elvizo.IXNEDEX.Common.Applications.Editing;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Flows.Properties;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Flows.Validation;
+using Elvizo.IXNEDEX.Controls.Canvas;
+using Elvizo.IXNEDEX.Controls.Canvas.DragDrop;
+using Elvizo.IXNEDEX.Controls.Canvas.Events;
+using Elvizo.IXNEDEX.Controls.Canvas.Objects;
+using Elvizo.IXNEDEX.Dataflows;
+using Elvizo.IXNEDEX.Dataflows.Conversion;
+using Elvizo.IXNEDEX.Dataflows.Reports;
+using Elvizo.IXNEDEX.Flows.FlowAccess;
+using Elvizo.IXNEDEX.SAL.DataTypes;
+using Elvizo.IXNEDEX.SAL.Services;
+using Infragistics.Win.UltraWinDock;
+using Northwoods.Go;
+
+namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
+{
+    /// <summary>
+    /// One open dataflow: its model and its canvas kept in step through its controller. Stages,
+    /// reports and the built-in input and output dropped from the toolbox join the flow; a link
+    /// drawn from an output port to an input port becomes a channel; deleting on the canvas
+    /// removes them from the flow.
+    /// </summary>
+    public class DataflowEditingContext : EditingContext, IDropStrategy
+    {
+        private readonly DataflowConverter converter;
+        private readonly ChannelFactory channelFactory;
+        private readonly EventHelper eventHelper;
+
+        public DataflowEditingContext(Dataflow dataflow, DataflowConverter converter, ChannelFactory channelFactory, IEventMediator eventMediator, IFlowAccessMode accessMode)
+        {
+            this.converter = converter;
+            this.channelFactory = channelFactory;
+            AccessMode = accessMode;
+            var view = new DiagramView { DropStrategies = new IDropStrategy[] { this } };
+            var canvas = new CanvasControl(new Diagram(view)) { EventMediator = eventMediator, Dock = DockStyle.Fill };
+            Controller = new DataflowController(dataflow, null, canvas);
+            eventHelper = new EventHelper(new IEventSubscription[]
+            {
+                new EventSubscription(typeof(LinkCreatedEvent), OnLinkCreated),
+                new EventSubscription(typeof(ObjectDeletedEvent), OnObjectDeleted),
+                new EventSubscription(typeof(ObjectDoubleClickedEvent), OnObjectDoubleClicked),
+                new EventSubscription(typeof(ObjectRenamedEvent), OnObjectRenamed),
+                new EventSubscription(typeof(ObjectMovedEvent), e => Changed(e, ChangeTypes.None))
+            });
+            EventMediator = eventMediator;
+            foreach (IDataflowNode node in dataflow.Structure.Nodes)
+            {
+                DataflowCanvasBuilder.AddNode(Controller, node, ((AbstractDataflowNode)node).Location);
+            }
+            foreach (Report report in dataflow.Reports.Nodes)
+            {
+                DataflowCanvasBuilder.AddNode(Controller, report, report.Location);
+            }
+            foreach (Channel channel in dataflow.Structure.Channels)
+            {
+                DataflowCanvasBuilder.AddChannel(Controller, channel);
+            }
+            canvas.IsReadOnly = !accessMode.Allows(FlowPermissions.Modify);
+        }
+
+        public DataflowController Controller { get; private set; }
+
+        public Dataflow Dataflow
+        {
+            get { return Controller.Dataflow; }
+        }
+
+        public CanvasControl Canvas
+        {
+            get { return Controller.Canvas; }
+        }
+
+        public IFlowAccessMode AccessMode { get; private set; }
+
+        public override IEventMediator EventMediator
+        {
+            get { return eventHelper.EventMediator; }
+            set { eventHelper.EventMediator = value; }
+        }
+
+        public override IFlowEditingContextState ContextState
+        {
+            get { return null; }
+        }
+
+        public override IFlowController FlowController
+        {
+            get { return null; }
+        }
+
+        public override IFlowManager FlowManager
+        {
+            get { return null; }
+        }
+
+        public override string FlowID
+        {
+            get { return Dataflow.Metadata.ID; }
+            set { Dataflow.Metadata.ID = value; }
+        }
+
+        public override bool NewFlow { get; set; }
+
+        public override bool Dirty { get; set; }
+
+        public override ChangeTypes DirtyType { get; set; }
+
+        public void SetUIContainer(IFlowUIContainer container)
+        {
+            UIContainer = container;
+        }
+
+        public bool CanDrop(DiagramView view, DragEventArgs dragEventArgs)
+        {
+            return !Canvas.IsReadOnly && (dragEventArgs.Data.GetDataPresent(typeof(StageSpec)) || dragEventArgs.Data.GetDataPresent(typeof(ReportSpec)) || dragEventArgs.Data.GetDataPresent(typeof(BuiltInSpec)));
+        }
+
+        /// <summary>Makes the stage, report or built-in of the dropped palette entry and its node where it was dropped.</summary>
+        public ICanvasObject[] Drop(DiagramView view, DragEventArgs dragEventArgs)
+        {
+            PointF location = view.ConvertViewToDoc(view.PointToClient(new Point(dragEventArgs.X, dragEventArgs.Y)));
+            var stage = dragEventArgs.Data.GetData(typeof(StageSpec)) as StageSpec;
+            var report = dragEventArgs.Data.GetData(typeof(ReportSpec)) as ReportSpec;
+            var builtIn = dragEventArgs.Data.GetData(typeof(BuiltInSpec)) as BuiltInSpec;
+            AbstractDataflowNode node = stage != null ? converter.CreateStage(stage.Name)
+                : report != null ? (AbstractDataflowNode)converter.CreateReport(report.Name)
+                : converter.CreateBuiltIn(builtIn.IsInput, builtIn.Name);
+            return new ICanvasObject[] { Add(node, location) };
+        }
+
+        /// <summary>Adds a node to the flow (a report to its reports) and draws it at the place.</summary>
+        public CanvasNode Add(AbstractDataflowNode node, PointF location)
+        {
+            if (node is Report)
+            {
+                Dataflow.Reports.Add((Report)node);
+            }
+            else
+            {
+                Dataflow.Structure.AddNode(node);
+            }
+            SetDirty(ChangeTypes.ObjectAddedOrRemoved);
+            return DataflowCanvasBuilder.AddNode(Controller, node, location);
+        }
+
+        private bool Mine(IApplicationEvent applicationEvent)
+        {
+            return ((AbstractDiagramEvent)applicationEvent).CanvasID == Canvas.ID;
+        }
+
+        private void Changed(IApplicationEvent applicationEvent, ChangeTypes change)
+        {
+            if (Mine(applicationEvent))
+            {
+                SetDirty(change);
+            }
+        }
+
+        private void SetDirty(ChangeTypes change)
+        {
+            Dirty = true;
+            DirtyType |= change;
+            if (UIContainer != null)
+            {
+                UIContainer.Dirty = true;
+            }
+        }
+
+        /// <summary>A link drawn from an output port to an input port becomes a channel between the two ports.</summary>
+        private void OnLinkCreated(IApplicationEvent applicationEvent)
+        {
+            var linkEvent = (LinkCreatedEvent)applicationEvent;
+            var link = linkEvent.CanvasLink as IGoLink;
+            if (!Mine(applicationEvent) || link == null)
+            {
+                return;
+            }
+            var from = Controller.ModelViewAssociation.GetAssociatedModelObject((ICanvasObject)link.FromPort) as IDataflowPort;
+            var to = Controller.ModelViewAssociation.GetAssociatedModelObject((ICanvasObject)link.ToPort) as IDataflowPort;
+            Channel channel = channelFactory.CreateChannel(from, to);
+            Dataflow.Structure.AddChannel(channel);
+            Controller.ModelViewAssociation.AddAssociation(linkEvent.CanvasLink, channel);
+            SetDirty(ChangeTypes.DataflowChannelAddedOrRemoved);
+        }
+
+        /// <summary>A node or link deleted on the canvas leaves the flow; a node's channels go with it.</summary>
+        private void OnObjectDeleted(IApplicationEvent applicationEvent)
+        {
+            var deleted = (ObjectDeletedEvent)applicationEvent;
+            if (!Mine(applicationEvent) || deleted.CanvasObject == null)
+            {
+                return;
+            }
+            object model = Controller.ModelViewAssociation.GetAssociatedModelObject(deleted.CanvasObject);
+            var channel = model as Channel;
+            var node = model as IDataflowNode;
+            if (channel != null)
+            {
+                RemoveChannel(channel, deleted.CanvasObject as ICanvasLink);
+            }
+            else if (node != null)
+            {
+                foreach (Channel attached in Dataflow.Structure.Channels.Where(c => node.InputPorts.Concat(node.OutputPorts).Contains(c.FromPort) || node.InputPorts.Concat(node.OutputPorts).Contains(c.ToPort)).ToList())
+                {
+                    RemoveChannel(attached, Controller.ModelViewAssociation.GetAssociatedCanvasObject(attached) as ICanvasLink);
+                }
+                if (node is Report)
+                {
+                    Dataflow.Reports.Remove((Report)node);
+                }
+                else
+                {
+                    Dataflow.Structure.RemoveNode(node);
+                }
+                Controller.ModelViewAssociation.RemoveAssociation((ICanvasNode)deleted.CanvasObject, node);
+            }
+            else
+            {
+                return;
+            }
+            SetDirty(ChangeTypes.ObjectAddedOrRemoved);
+        }
+
+        private void RemoveChannel(Channel channel, ICanvasLink link)
+        {
+            Dataflow.Structure.RemoveChannel(channel);
+            if (channel.FromPort != null && channel.FromPort.Channel == channel)
+            {
+                channel.FromPort.Channel = null;
+            }
+            if (channel.ToPort != null && channel.ToPort.Channel == channel)
+            {
+                channel.ToPort.Channel = null;
+            }
+            if (link != null)
+            {
+                Controller.ModelViewAssociation.RemoveAssociation(link, channel);
+            }
+        }
+
+        private void OnObjectDoubleClicked(IApplicationEvent applicationEvent)
+        {
+            var clicked = (ObjectDoubleClickedEvent)applicationEvent;
+            if (!Mine(applicationEvent))
+            {
+                return;
+            }
+            object model = Controller.ModelViewAssociation.GetAssociatedModelObject(clicked.CanvasObject);
+            if (model is AbstractDataflowNode)
+            {
+                ((AbstractDataflowNode)model).ShowView();
+            }
+            else if (model is Channel)
+            {
+                ((Channel)model).ShowView();
+            }
+        }
+
+        private void OnObjectRenamed(IApplicationEvent applicationEvent)
+        {
+            var renamed = (ObjectRenamedEvent)applicationEvent;
+            var node = Mine(applicationEvent) ? Controller.ModelViewAssociation.GetAssociatedModelObject(renamed.CanvasObject) as AbstractDataflowNode : null;
+            if (node != null)
+            {
+                node.Name = renamed.NewName;
+                SetDirty(ChangeTypes.ObjectRenamed);
+            }
+        }
+
+        /// <summary>Whether the node or channel belongs to this flow.</summary>
+        public bool Holds(object modelObject)
+        {
+            return Controller.ModelViewAssociation.IsAssociatedModelObject(modelObject);
+        }
+
+        /// <summary>Called once the settings of one of its nodes or channels have been saved.</summary>
+        public void ViewSaved(object modelObject)
+        {
+            SetDirty(ChangeTypes.PropertiesChanged);
+        }
+
+        /// <summary>The flow as the server stores it, with each node's place on the canvas.</summary>
+        public override IFlowDefinition ToFlowDefinition()
+        {
+            foreach (AbstractDataflowNode node in Dataflow.Structure.Nodes.OfType<AbstractDataflowNode>().Concat(Dataflow.Reports.Nodes))
+            {
+                var canvasNode = Controller.ModelViewAssociation.GetAssociatedCanvasObject(node) as CanvasNode;
+                if (canvasNode != null)
+                {
+                    node.Location = canvasNode.Location;
+                }
+            }
+            return converter.ToDefinition(Dataflow);
+        }
+
+        /// <summary>The toolbox shows the palettes of this flow's type.</summary>
+        public override void OnGainedFocus()
+        {
+            EventMediator.FireEvent(new ToolboxControlFilterEvent(Dataflow.Metadata.DataflowType));
+        }
+
+        public override void SelectNode(string label)
+        {
+            Canvas.SelectNode(label);
+        }
+
+        public override void ShowSelectNodeView(string label)
+        {
+            AbstractDataflowNode node = Dataflow.Structure.Nodes.OfType<AbstractDataflowNode>().FirstOrDefault(n => n.Name == label);
+            if (node != null)
+            {
+                node.ShowView();
+            }
+        }
+
+        public override bool Validate(bool showVerifyOkDialog)
+        {
+            throw new NotSupportedException("Validation of a dataflow is not offered yet.");
+        }
+
+        public override bool Validate(bool showVerifyOkDialog, string path)
+        {
+            throw new NotSupportedException("Validation of a dataflow is not offered yet.");
+        }
+
+        public override RunResults Run()
+        {
+            throw new NotSupportedException("Running a dataflow is not offered yet.");
+        }
+
+        public override IFlowProperties GetFlowProperties()
+        {
+            throw new NotSupportedException("The properties of a dataflow are not offered yet.");
+        }
+
+        /// <summary>Notifications belong to process flows.</summary>
+        public override void EditNotifications()
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void EditWebServiceOptions()
+        {
+            throw new NotSupportedException("The web-service options of a dataflow are not offered yet.");
+        }
+
+        public override void Export()
+        {
+            throw new NotSupportedException("Export of a dataflow is not offered yet.");
+        }
+
+        public override DockablePaneBase AnalysisControlPane
+        {
+            set { }
+        }
+
+        public override DockablePaneBase InspectControlPane
+        {
+            set { }
+        }
+
+        public override DockablePaneBase ValidateControlPane
+        {
+            set { }
+        }
+
+        public override void UpdateVisualCue(FlowValidationResults validationResults)
+        {
+        }
+
+        public override void Dispose()
+        {
+            // The canvas goes with the window that holds it.
+            eventHelper.Dispose();
+        }
+    }
+}

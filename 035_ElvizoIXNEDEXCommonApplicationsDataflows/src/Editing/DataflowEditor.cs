@@ -1,0 +1,210 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Elvizo.ESDCommonUI;
+using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
+using Elvizo.IXNEDEX.ApplicationShell.WindowManagement;
+using Elvizo.IXNEDEX.CM;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Events;
+using Elvizo.IXNEDEX.Common.Applications.Editing;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
+using Elvizo.IXNEDEX.Dataflows;
+using Elvizo.IXNEDEX.Dataflows.Channels;
+using Elvizo.IXNEDEX.Dataflows.Conversion;
+using Elvizo.IXNEDEX.Flows.FlowAccess;
+using Elvizo.IXNEDEX.Managers.Views;
+using Elvizo.IXNEDEX.SAL;
+using Elvizo.IXNEDEX.SAL.DataTypes;
+using MessageBox = Elvizo.IXNEDEX.CM.MessageBox;
+
+namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
+{
+    /// <summary>
+    /// The dataflow designer's commands (new, open, save, close) on the active dataflow window,
+    /// and the settings of its stages, reports and channels, shown in the common editor dialog
+    /// when a node asks for its view.
+    /// </summary>
+    public class DataflowEditor
+    {
+        private readonly EventHelper eventHelper;
+
+        public DataflowEditor(DataflowConverter converter, ChannelFactory channelFactory, IWindowManager windowManager, CommonEditorDialogFactory commonEditorDialogFactory)
+        {
+            Converter = converter;
+            ChannelFactory = channelFactory;
+            WindowManager = windowManager;
+            CommonEditorDialogFactory = commonEditorDialogFactory;
+            eventHelper = new EventHelper(new IEventSubscription[] { new EventSubscription(typeof(ShowNodeViewEvent), OnShowNodeView) });
+        }
+
+        public DataflowConverter Converter { get; private set; }
+
+        public ChannelFactory ChannelFactory { get; private set; }
+
+        public IWindowManager WindowManager { get; private set; }
+
+        public CommonEditorDialogFactory CommonEditorDialogFactory { get; private set; }
+
+        public IEventMediator EventMediator
+        {
+            get { return eventHelper.EventMediator; }
+            set { eventHelper.EventMediator = value; }
+        }
+
+        private DataflowEditorForm ActiveEditor
+        {
+            get { return FlowWindows.Active(WindowManager.ParentForm) as DataflowEditorForm; }
+        }
+
+        private DataflowEditorForm[] Editors
+        {
+            get { return WindowManager.ParentForm == null ? new DataflowEditorForm[0] : WindowManager.ParentForm.MdiChildren.OfType<DataflowEditorForm>().ToArray(); }
+        }
+
+        /// <summary>The editing context of a dataflow: a new one, or one of the server's by its definition.</summary>
+        public DataflowEditingContext CreateContext(DataflowDefinition definition, IFlowAccessMode accessMode)
+        {
+            Dataflow dataflow = definition == null ? new Dataflow() : Converter.ToDataflow(definition);
+            return new DataflowEditingContext(dataflow, Converter, ChannelFactory, EventMediator, accessMode)
+            {
+                CommonEditorDialogFactory = CommonEditorDialogFactory,
+                NewFlow = definition == null
+            };
+        }
+
+        public DataflowEditorForm New()
+        {
+            return Show(CreateContext(null, new FullAccess()));
+        }
+
+        public DataflowEditorForm Open(string id)
+        {
+            DataflowEditorForm open = Editors.FirstOrDefault(e => e.FlowID == id);
+            if (open != null)
+            {
+                open.Activate();
+                return open;
+            }
+            return Show(CreateContext(ServiceFacade.Instance.DataFlowService.GetDataflow(id), new FullAccess()));
+        }
+
+        private DataflowEditorForm Show(DataflowEditingContext context)
+        {
+            var form = new DataflowEditorForm(context);
+            form.FormClosing += (s, e) => e.Cancel = !AskToSave(form);
+            form.FormClosed += (s, e) => context.Dispose();
+            FlowWindows.Track(form);
+            WindowManager.ShowWindow(form);
+            return form;
+        }
+
+        /// <summary>Saves the active dataflow; a new one asks for its name first. False when no dataflow window is active or the save didn't happen.</summary>
+        public bool Save()
+        {
+            return ActiveEditor != null && Save(ActiveEditor);
+        }
+
+        public bool Save(DataflowEditorForm form)
+        {
+            DataflowEditingContext context = form.Context;
+            if (context.NewFlow)
+            {
+                string name = AskName();
+                if (name == null)
+                {
+                    return false;
+                }
+                context.FlowID = name;
+            }
+            try
+            {
+                ServiceFacade.Instance.DataFlowService.SaveDataflow((DataflowDefinition)context.ToFlowDefinition());
+            }
+            catch (ArgumentException e)
+            {
+                MessageBox.Show(e.Message, "Save", MessageButtons.OK, MessageIcon.Error);
+                return false;
+            }
+            context.NewFlow = false;
+            context.Dirty = false;
+            form.New = false;
+            form.Dirty = false;
+            EventMediator.FireEvent(new DataflowSavedEvent(context.FlowID));
+            return true;
+        }
+
+        private string AskName()
+        {
+            var box = new TextBox { Width = 320 };
+            using (CommonEditorDialog dialog = CommonEditorDialogFactory.CreateCommonEditorDialog(box, "Dataflow name", EditorButtons.OKCancel))
+            {
+                while (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    string name = box.Text.Trim();
+                    if (name.Length > 0 && !ServiceFacade.Instance.DataFlowService.GetDataflowIDs().Contains(name, StringComparer.OrdinalIgnoreCase))
+                    {
+                        return name;
+                    }
+                    MessageBox.Show(name.Length == 0 ? "Enter a name." : "A dataflow with this name already exists.", "Save", MessageButtons.OK, MessageIcon.Warning);
+                }
+            }
+            return null;
+        }
+
+        /// <summary>Closes the active dataflow window; false when none is active.</summary>
+        public bool Close()
+        {
+            DataflowEditorForm active = ActiveEditor;
+            if (active != null)
+            {
+                active.Close();
+            }
+            return active != null;
+        }
+
+        private bool AskToSave(DataflowEditorForm form)
+        {
+            if (!form.Dirty)
+            {
+                return true;
+            }
+            switch (MessageBox.Show(string.Format("Save the changes to {0}?", form.Text.TrimEnd(' ', '*')), "Close", MessageButtons.YesNoCancel, MessageIcon.Question))
+            {
+                case MessageResult.Yes:
+                    return Save(form);
+                case MessageResult.No:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>Shows the settings of a stage, report, built-in or channel of an open dataflow: OK validates and saves through its view, Cancel reverts it.</summary>
+        private void OnShowNodeView(IApplicationEvent applicationEvent)
+        {
+            IViewable node = ((ShowNodeViewEvent)applicationEvent).Node;
+            DataflowEditorForm form = Editors.FirstOrDefault(e => e.Context.Holds(node));
+            IView view = node.View;
+            if (form == null || view == null)
+            {
+                return;
+            }
+            view.Initialize(node.Model);
+            view.IsReadOnly = form.Context.Canvas.IsReadOnly;
+            using (CommonEditorDialog dialog = CommonEditorDialogFactory.CreateCommonEditorDialog(view.Control, node.Name, EditorButtons.OKCancel | EditorButtons.Help))
+            {
+                dialog.ButtonClicked += (s, e) => { if (e.ButtonClicked == EditorResult.OK && !view.Validate()) e.Cancel = true; };
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    view.SaveChanges();
+                    form.Context.ViewSaved(node);
+                }
+                else
+                {
+                    view.Revert();
+                }
+                view.Control.Parent = null;
+            }
+        }
+    }
+}
