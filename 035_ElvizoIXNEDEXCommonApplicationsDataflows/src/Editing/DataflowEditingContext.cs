@@ -3,7 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu;
+using Elvizo.IXNEDEX.Dataflows.Events;
+using Elvizo.IXNEDEX.Managers.Views;
 using Elvizo.IXNEDEX.ClientInterfaces;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Canvas;
 using Elvizo.IXNEDEX.Dataflows.Channels;
@@ -53,9 +57,15 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 new EventSubscription(typeof(ObjectDeletedEvent), OnObjectDeleted),
                 new EventSubscription(typeof(ObjectDoubleClickedEvent), OnObjectDoubleClicked),
                 new EventSubscription(typeof(ObjectRenamedEvent), OnObjectRenamed),
-                new EventSubscription(typeof(ObjectMovedEvent), e => Changed(e, ChangeTypes.None))
+                new EventSubscription(typeof(ObjectMovedEvent), e => Changed(e, ChangeTypes.None)),
+                new EventSubscription(typeof(ObjectContextClickedEvent), OnObjectContextClicked),
+                new EventSubscription(typeof(CanvasContextClickedEvent), OnCanvasContextClicked),
+                new EventSubscription(typeof(RemoveNodeEvent), e => Delete(((RemoveNodeEvent)e).Node)),
+                new EventSubscription(typeof(ReportNodeRemovedEvent), e => Delete(((ReportNodeRemovedEvent)e).ReportNode)),
+                new EventSubscription(typeof(RemoveChannelEvent), e => Delete(((RemoveChannelEvent)e).Channel))
             });
             EventMediator = eventMediator;
+            eventMediator.FireEvent(new BeforeOpenDataflowEvent());
             foreach (IDataflowNode node in dataflow.Structure.Nodes)
             {
                 DataflowCanvasBuilder.AddNode(Controller, node, ((AbstractDataflowNode)node).Location);
@@ -68,8 +78,12 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             {
                 DataflowCanvasBuilder.AddChannel(Controller, channel);
             }
+            eventMediator.FireEvent(new AfterOpenDataflowEvent());
             canvas.IsReadOnly = !accessMode.Allows(FlowPermissions.Modify);
         }
+
+        /// <summary>Gives the context menus of the canvas and its objects.</summary>
+        public ContextMenuProvider ContextMenuProvider { get; set; }
 
         public DataflowController Controller { get; private set; }
 
@@ -153,7 +167,70 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 Dataflow.Structure.AddNode(node);
             }
             SetDirty(ChangeTypes.ObjectAddedOrRemoved);
-            return DataflowCanvasBuilder.AddNode(Controller, node, location);
+            CanvasNode canvasNode = DataflowCanvasBuilder.AddNode(Controller, node, location);
+            EventMediator.FireEvent(new DocumentNodeAddedEvent(node, null));
+            return canvasNode;
+        }
+
+        /// <summary>Deletes a node, report or channel of this flow from the canvas, which takes it out of the flow.</summary>
+        private void Delete(object modelObject)
+        {
+            ICanvasObject canvasObject = Controller.ModelViewAssociation.GetAssociatedCanvasObject(modelObject);
+            if (canvasObject != null)
+            {
+                Canvas.Delete(canvasObject);
+            }
+        }
+
+        /// <summary>The context menu of a node, report, channel or of the selection; its entries may change the flow.</summary>
+        private void OnObjectContextClicked(IApplicationEvent applicationEvent)
+        {
+            var clicked = (ObjectContextClickedEvent)applicationEvent;
+            if (Mine(applicationEvent) && ContextMenuProvider != null)
+            {
+                object target = clicked.CanvasObjects != null && clicked.CanvasObjects.Length > 1
+                    ? clicked.CanvasObjects
+                    : Controller.ModelViewAssociation.GetAssociatedModelObject(clicked.CanvasObject);
+                ShowContextMenu(target, clicked.ViewPoint);
+            }
+        }
+
+        /// <summary>The context menu of the canvas itself, at the point clicked (where a paste goes).</summary>
+        private void OnCanvasContextClicked(IApplicationEvent applicationEvent)
+        {
+            var clicked = (CanvasContextClickedEvent)applicationEvent;
+            if (Mine(applicationEvent) && ContextMenuProvider != null)
+            {
+                Canvas.PointClicked = Point.Round(clicked.DocPoint);
+                ShowContextMenu(Canvas, clicked.ViewPoint);
+            }
+        }
+
+        private void ShowContextMenu(object target, Point viewPoint)
+        {
+            IActionable actionable = target == null ? null : ContextMenuProvider.GetActionable(target, Controller);
+            if (actionable != null)
+            {
+                MarkDirtyAfter(actionable.Actions);
+                Canvas.ShowContextMenu(actionable.Actions, viewPoint);
+            }
+        }
+
+        private void MarkDirtyAfter(IEnumerable<ActionItem> items)
+        {
+            foreach (ActionItem item in items ?? new ActionItem[0])
+            {
+                ActionHandler action = item.ActionDelegate;
+                if (action != null)
+                {
+                    item.ActionDelegate = () =>
+                    {
+                        action();
+                        SetDirty(ChangeTypes.ObjectAddedOrRemoved);
+                    };
+                }
+                MarkDirtyAfter(item.ActionItems);
+            }
         }
 
         private bool Mine(IApplicationEvent applicationEvent)
@@ -226,6 +303,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                     Dataflow.Structure.RemoveNode(node);
                 }
                 Controller.ModelViewAssociation.RemoveAssociation((ICanvasNode)deleted.CanvasObject, node);
+                EventMediator.FireEvent(new DocumentNodeDeletedEvent((IViewable)node, null));
             }
             else
             {
@@ -310,6 +388,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         public override void OnGainedFocus()
         {
             EventMediator.FireEvent(new ToolboxControlFilterEvent(Dataflow.Metadata.DataflowType));
+            EventMediator.FireEvent(new UpdateDocumentTreeEvent(Controller));
         }
 
         public override void SelectNode(string label)

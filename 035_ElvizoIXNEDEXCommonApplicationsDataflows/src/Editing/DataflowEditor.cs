@@ -5,6 +5,7 @@ using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.ApplicationShell.WindowManagement;
 using Elvizo.IXNEDEX.CM;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Events;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
@@ -34,7 +35,13 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             ChannelFactory = channelFactory;
             WindowManager = windowManager;
             CommonEditorDialogFactory = commonEditorDialogFactory;
-            eventHelper = new EventHelper(new IEventSubscription[] { new EventSubscription(typeof(ShowNodeViewEvent), OnShowNodeView) });
+            eventHelper = new EventHelper(new IEventSubscription[]
+            {
+                new EventSubscription(typeof(ShowNodeViewEvent), OnShowNodeView),
+                new EventSubscription(typeof(SelectNodeEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.SelectNode(((SelectNodeEvent)e).NodeName); }),
+                new EventSubscription(typeof(ShowSelectNodeViewEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.ShowSelectNodeView(((ShowSelectNodeViewEvent)e).NodeName); }),
+                new EventSubscription(typeof(OpenDataflowEvent), e => Open(((OpenDataflowEvent)e).DataflowID))
+            });
         }
 
         public DataflowConverter Converter { get; private set; }
@@ -44,6 +51,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         public IWindowManager WindowManager { get; private set; }
 
         public CommonEditorDialogFactory CommonEditorDialogFactory { get; private set; }
+
+        public ContextMenuProvider ContextMenuProvider { get; set; }
 
         public IEventMediator EventMediator
         {
@@ -68,6 +77,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             return new DataflowEditingContext(dataflow, Converter, ChannelFactory, EventMediator, accessMode)
             {
                 CommonEditorDialogFactory = CommonEditorDialogFactory,
+                ContextMenuProvider = ContextMenuProvider,
                 NewFlow = definition == null
             };
         }
