@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.EmbeddedFlow;
+using Elvizo.IXNEDEX.Dataflows.Stages;
 using Elvizo.IXNEDEX.Dataflows.Events;
 using Elvizo.IXNEDEX.Managers.Views;
 using Elvizo.IXNEDEX.ClientInterfaces;
@@ -42,15 +44,23 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         private readonly DataflowConverter converter;
         private readonly ChannelFactory channelFactory;
         private readonly EventHelper eventHelper;
+        private bool grouping;
 
         public DataflowEditingContext(Dataflow dataflow, DataflowConverter converter, ChannelFactory channelFactory, IEventMediator eventMediator, IFlowAccessMode accessMode)
+            : this(dataflow, null, converter, channelFactory, eventMediator, accessMode)
         {
+        }
+
+        /// <summary>An embedded flow's context, within the context of the flow that holds it.</summary>
+        public DataflowEditingContext(Dataflow dataflow, DataflowEditingContext root, DataflowConverter converter, ChannelFactory channelFactory, IEventMediator eventMediator, IFlowAccessMode accessMode)
+        {
+            Root = root;
             this.converter = converter;
             this.channelFactory = channelFactory;
             AccessMode = accessMode;
             var view = new DiagramView { DropStrategies = new IDropStrategy[] { this } };
             var canvas = new CanvasControl(new Diagram(view)) { EventMediator = eventMediator, Dock = DockStyle.Fill };
-            Controller = new DataflowController(dataflow, null, canvas);
+            Controller = new DataflowController(dataflow, root == null ? null : root.Dataflow, canvas);
             eventHelper = new EventHelper(new IEventSubscription[]
             {
                 new EventSubscription(typeof(LinkCreatedEvent), OnLinkCreated),
@@ -62,7 +72,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 new EventSubscription(typeof(CanvasContextClickedEvent), OnCanvasContextClicked),
                 new EventSubscription(typeof(RemoveNodeEvent), e => Delete(((RemoveNodeEvent)e).Node)),
                 new EventSubscription(typeof(ReportNodeRemovedEvent), e => Delete(((ReportNodeRemovedEvent)e).ReportNode)),
-                new EventSubscription(typeof(RemoveChannelEvent), e => Delete(((RemoveChannelEvent)e).Channel))
+                new EventSubscription(typeof(RemoveChannelEvent), e => Delete(((RemoveChannelEvent)e).Channel)),
+                new EventSubscription(typeof(NewEmbeddedFlowEvent), OnNewEmbeddedFlow)
             });
             EventMediator = eventMediator;
             eventMediator.FireEvent(new BeforeOpenDataflowEvent());
@@ -86,6 +97,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         public ContextMenuProvider ContextMenuProvider { get; set; }
 
         public DataflowController Controller { get; private set; }
+
+        /// <summary>For an embedded flow, the context of the flow that holds it, which is saved for it.</summary>
+        public DataflowEditingContext Root { get; private set; }
 
         public Dataflow Dataflow
         {
@@ -216,6 +230,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             }
         }
 
+        /// <summary>A menu entry may change the flow (paste, group, ungroup): the flow is then marked changed and the document tree drawn again.</summary>
         private void MarkDirtyAfter(IEnumerable<ActionItem> items)
         {
             foreach (ActionItem item in items ?? new ActionItem[0])
@@ -227,6 +242,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                     {
                         action();
                         SetDirty(ChangeTypes.ObjectAddedOrRemoved);
+                        EventMediator.FireEvent(new UpdateDocumentTreeEvent(Controller));
                     };
                 }
                 MarkDirtyAfter(item.ActionItems);
@@ -254,6 +270,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             {
                 UIContainer.Dirty = true;
             }
+            if (Root != null)
+            {
+                Root.SetDirty(change);
+            }
         }
 
         /// <summary>A link drawn from an output port to an input port becomes a channel between the two ports.</summary>
@@ -277,7 +297,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         private void OnObjectDeleted(IApplicationEvent applicationEvent)
         {
             var deleted = (ObjectDeletedEvent)applicationEvent;
-            if (!Mine(applicationEvent) || deleted.CanvasObject == null)
+            if (!Mine(applicationEvent) || deleted.CanvasObject == null || grouping)
             {
                 return;
             }
@@ -358,6 +378,104 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             }
         }
 
+        /// <summary>
+        /// Groups the selected stages into an embedded flow: the stages and the channels between them
+        /// move into the embedded stage's flow; each port of the group that is unlinked or linked from
+        /// outside becomes a port of the embedded stage, in the order of the group's nodes, joined to
+        /// the inner port by an internal channel, and an outside channel moves onto it.
+        /// </summary>
+        private void OnNewEmbeddedFlow(IApplicationEvent applicationEvent)
+        {
+            var grouped = (NewEmbeddedFlowEvent)applicationEvent;
+            if (grouped.CanvasId != Canvas.ID)
+            {
+                return;
+            }
+            var builder = new EmbeddedFlowBuilder();
+            List<ICanvasObject> ordered = builder.OrderCanvasObjects(grouped.CanvasObjects);
+            var inputNodes = new List<ICanvasNode>();
+            var outputNodes = new List<ICanvasNode>();
+            builder.GetInputOutput(ordered, inputNodes, outputNodes);
+            Func<ICanvasObject, AbstractDataflowNode> model = o => (AbstractDataflowNode)Controller.ModelViewAssociation.GetAssociatedModelObject(o);
+            List<CanvasNode> canvasNodes = ordered.OfType<CanvasNode>().ToList();
+            List<AbstractDataflowNode> nodes = canvasNodes.Select(model).ToList();
+            Func<IDataflowPort, bool> inside = port => port != null && nodes.Contains(port.DataflowNode as AbstractDataflowNode);
+            List<IDataflowPort> inputs = inputNodes.SelectMany(n => model(n).InputPorts).Where(p => p.Channel == null || !inside(p.Channel.FromPort)).ToList();
+            List<IDataflowPort> outputs = outputNodes.SelectMany(n => model(n).OutputPorts).Where(p => !p.IsReport && !p.IsOptional && (p.Channel == null || !inside(p.Channel.ToPort))).ToList();
+            List<Channel> inner = Dataflow.Structure.Channels.Where(c => inside(c.FromPort) && inside(c.ToPort)).ToList();
+
+            var child = new Dataflow();
+            child.Metadata.DataflowType = Dataflow.Metadata.DataflowType;
+            string name = "EmbeddedFlow";
+            for (int i = 1; Dataflow.Structure.Nodes.OfType<AbstractDataflowNode>().Any(n => n.Name == name); i++)
+            {
+                name = "EmbeddedFlow" + i;
+            }
+            Stage embedded = converter.CreateEmbeddedStage(name, child, inputs.Count, outputs.Count);
+            KeepLocations();
+            foreach (AbstractDataflowNode node in nodes)
+            {
+                Dataflow.Structure.RemoveNode(node);
+                child.Structure.AddNode(node);
+            }
+            foreach (Channel channel in inner)
+            {
+                Dataflow.Structure.RemoveChannel(channel);
+                child.Structure.AddChannel(channel);
+            }
+            var outer = new List<Channel>();
+            for (int i = 0; i < inputs.Count; i++)
+            {
+                Channel from = (Channel)inputs[i].Channel;
+                if (from != null)
+                {
+                    from.ToPort = embedded.InputPorts[i];
+                    outer.Add(from);
+                }
+                child.Structure.AddChannel(channelFactory.CreateChannel(embedded.InputPorts[i], inputs[i], true));
+            }
+            for (int i = 0; i < outputs.Count; i++)
+            {
+                Channel to = (Channel)outputs[i].Channel;
+                if (to != null)
+                {
+                    to.FromPort = embedded.OutputPorts[i];
+                    outer.Add(to);
+                }
+                child.Structure.AddChannel(channelFactory.CreateChannel(outputs[i], embedded.OutputPorts[i], true));
+            }
+
+            // The canvas is drawn again from the flow; the deletions it reports don't change the flow.
+            grouping = true;
+            try
+            {
+                Canvas.Clear();
+            }
+            finally
+            {
+                grouping = false;
+            }
+            Controller.ModelViewAssociation.Clear();
+            Dataflow.Structure.AddNode(embedded);
+            embedded.Location = new PointF(canvasNodes.Min(n => n.Location.X), canvasNodes.Min(n => n.Location.Y));
+            Redraw();
+            SetDirty(ChangeTypes.ObjectAddedOrRemoved);
+            EventMediator.FireEvent(new EmbeddedFlowCreatedEvent(name));
+        }
+
+        /// <summary>Draws the flow's nodes where they stood, its reports and its channels on the (cleared) canvas.</summary>
+        private void Redraw()
+        {
+            foreach (AbstractDataflowNode node in Dataflow.Structure.Nodes.OfType<AbstractDataflowNode>().Concat(Dataflow.Reports.Nodes))
+            {
+                DataflowCanvasBuilder.AddNode(Controller, node, node.Location);
+            }
+            foreach (Channel channel in Dataflow.Structure.Channels)
+            {
+                DataflowCanvasBuilder.AddChannel(Controller, channel);
+            }
+        }
+
         /// <summary>Whether the node or channel belongs to this flow.</summary>
         public bool Holds(object modelObject)
         {
@@ -373,6 +491,13 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         /// <summary>The flow as the server stores it, with each node's place on the canvas.</summary>
         public override IFlowDefinition ToFlowDefinition()
         {
+            KeepLocations();
+            return converter.ToDefinition(Dataflow);
+        }
+
+        /// <summary>Each node of the flow keeps the place of its node on the canvas.</summary>
+        private void KeepLocations()
+        {
             foreach (AbstractDataflowNode node in Dataflow.Structure.Nodes.OfType<AbstractDataflowNode>().Concat(Dataflow.Reports.Nodes))
             {
                 var canvasNode = Controller.ModelViewAssociation.GetAssociatedCanvasObject(node) as CanvasNode;
@@ -381,7 +506,6 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                     node.Location = canvasNode.Location;
                 }
             }
-            return converter.ToDefinition(Dataflow);
         }
 
         /// <summary>The toolbox shows the palettes of this flow's type.</summary>

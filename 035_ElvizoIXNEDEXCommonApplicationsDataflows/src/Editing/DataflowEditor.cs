@@ -6,6 +6,8 @@ using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.ApplicationShell.WindowManagement;
 using Elvizo.IXNEDEX.CM;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.EmbeddedFlow;
+using Elvizo.IXNEDEX.Dataflows.Stages;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Events;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
@@ -40,7 +42,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 new EventSubscription(typeof(ShowNodeViewEvent), OnShowNodeView),
                 new EventSubscription(typeof(SelectNodeEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.SelectNode(((SelectNodeEvent)e).NodeName); }),
                 new EventSubscription(typeof(ShowSelectNodeViewEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.ShowSelectNodeView(((ShowSelectNodeViewEvent)e).NodeName); }),
-                new EventSubscription(typeof(OpenDataflowEvent), e => Open(((OpenDataflowEvent)e).DataflowID))
+                new EventSubscription(typeof(OpenDataflowEvent), e => Open(((OpenDataflowEvent)e).DataflowID)),
+                new EventSubscription(typeof(GetEmbeddedFlowEvent), OnGetEmbeddedFlow),
+                new EventSubscription(typeof(UngroupEmbeddedFlowEvent), OnUngroupEmbeddedFlow)
             });
         }
 
@@ -53,6 +57,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         public CommonEditorDialogFactory CommonEditorDialogFactory { get; private set; }
 
         public ContextMenuProvider ContextMenuProvider { get; set; }
+
+        public EmbeddedFlowUngroupConverter EmbeddedFlowUngroupConverter { get; set; }
 
         public IEventMediator EventMediator
         {
@@ -116,6 +122,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
 
         public bool Save(DataflowEditorForm form)
         {
+            if (form.Context.Root != null)
+            {
+                form = Editors.First(e => e.Context == form.Context.Root);
+            }
             DataflowEditingContext context = form.Context;
             if (context.NewFlow)
             {
@@ -186,6 +196,43 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                     return true;
                 default:
                     return false;
+            }
+        }
+
+        private DataflowEditingContext ContextHolding(Stage stage)
+        {
+            return Editors.Select(e => e.Context).FirstOrDefault(c => c.Holds(stage));
+        }
+
+        /// <summary>Opens an embedded flow in a window of its own, saved with the flow that holds it.</summary>
+        private void OnGetEmbeddedFlow(IApplicationEvent applicationEvent)
+        {
+            Stage stage = ((GetEmbeddedFlowEvent)applicationEvent).Stage;
+            DataflowEditingContext root = ContextHolding(stage);
+            if (root != null)
+            {
+                var context = new DataflowEditingContext(stage.ChildDataflow, root, Converter, ChannelFactory, EventMediator, root.AccessMode)
+                {
+                    CommonEditorDialogFactory = CommonEditorDialogFactory,
+                    ContextMenuProvider = ContextMenuProvider
+                };
+                Show(context).Text = root.FlowID + "/" + stage.Name;
+            }
+        }
+
+        /// <summary>Puts an embedded flow's stages back into the flow that holds it, in place of its stage.</summary>
+        private void OnUngroupEmbeddedFlow(IApplicationEvent applicationEvent)
+        {
+            var ungroup = (UngroupEmbeddedFlowEvent)applicationEvent;
+            DataflowEditingContext root = ContextHolding(ungroup.Stage);
+            if (root != null)
+            {
+                using (var child = new DataflowEditingContext(ungroup.Stage.ChildDataflow, root, Converter, ChannelFactory, EventMediator, root.AccessMode))
+                {
+                    EmbeddedFlowUngroupConverter.Convert(ungroup.Stage, ungroup.Controller, child.Controller, null);
+                    child.Canvas.Dispose();
+                }
+                root.ViewSaved(ungroup.Stage);
             }
         }
 
