@@ -167,6 +167,9 @@ namespace Elvizo.IXNEDEX.Tests
             DataflowEditingContext editing = Design();
             ((IStageSettingsModel)StageOf(editing, "UppercaseField").Model).Settings = "<uppercase-field field=\"name\" />";
             ((CanvasNode)Drawn(editing, StageOf(editing, "WriteRows"))).Location = new PointF(320, 90);
+            var report = ((Elvizo.IXNEDEX.Dataflows.Conversion.DataflowConverter)context.GetObject("DataflowConverter")).CreateReport("RowCountReport");
+            ((IStageSettingsModel)report.Model).Settings = "<row-count-report title=\"Customers\" />";
+            editing.Add(report, new PointF(320, 200));
             editing.FlowID = "TestDataflowDesigned";
             saved.Add(editing.FlowID);
             ServiceFacade.Instance.DataFlowService.SaveDataflow((DataflowDefinition)editing.ToFlowDefinition());
@@ -174,7 +177,8 @@ namespace Elvizo.IXNEDEX.Tests
             DataflowEditingContext opened = editor.CreateContext(ServiceFacade.Instance.DataFlowService.GetDataflow("TestDataflowDesigned"), new FullAccess());
 
             Assert.Equal("TestDataflowDesigned", opened.FlowID);
-            Assert.Equal(new[] { new PointF(10, 20), new PointF(150, 20), new PointF(320, 90) }, opened.Canvas.CanvasObjects.OfType<CanvasNode>().Select(n => n.Location).OrderBy(p => p.X));
+            Assert.Equal(new[] { new PointF(10, 20), new PointF(150, 20), new PointF(320, 90), new PointF(320, 200) }, opened.Canvas.CanvasObjects.OfType<CanvasNode>().Select(n => n.Location).OrderBy(p => p.X).ThenBy(p => p.Y));
+            Assert.Equal("<row-count-report title=\"Customers\" />", ((IStageSettingsModel)opened.Dataflow.Reports.Nodes.Single().Model).Settings);
             Assert.Equal(new[] { "ReadSampleRows>UppercaseField", "UppercaseField>WriteRows" },
                 opened.Dataflow.Structure.Channels.Select(c => ((Stage)c.FromPort.DataflowNode).Name + ">" + ((Stage)c.ToPort.DataflowNode).Name).OrderBy(t => t));
             Assert.Equal(2, opened.Canvas.CanvasObjects.OfType<ICanvasLink>().Count());
@@ -185,7 +189,7 @@ namespace Elvizo.IXNEDEX.Tests
         }
 
         [Fact]
-        public void TheStagePaletteListsTheArchivesStagesAndTheBuiltIns()
+        public void ThePalettesListTheArchivesStagesTheBuiltInsAndTheReports()
         {
             var pane = (Elvizo.IXNEDEX.ApplicationShell.Docking.DockPane)context.GetObject("ToolboxPane");
             var toolbox = (ToolboxControl)pane.Control;
@@ -198,6 +202,9 @@ namespace Elvizo.IXNEDEX.Tests
             Assert.Equal(new[] { "Read Sample Rows", "Uppercase Field", "Write Rows" }, samples.Nodes.Cast<UltraTreeNode>().Select(n => n.Text).OrderBy(t => t));
             Assert.Contains(nodes, n => n.Text == "Input");
             Assert.Contains(nodes, n => n.Text == "Output");
+            var reports = (ToolboxTreeControl)toolbox.ReportTreeControl;
+            reports.Fill();
+            Assert.Equal(new[] { "RowCountReport" }, Flatten(ControlsOf<UltraTree>(reports).Single().Nodes).Select(n => n.Text));
         }
 
         [Fact]

@@ -134,6 +134,11 @@ namespace Elvizo.IXNEDEX.Dataflows.Conversion
             {
                 Report report = CreateReport(reportDefinition.DescriptorName);
                 report.Configuration = reportDefinition.Settings;
+                IStageSettingsModel settingsModel = report.Model as IStageSettingsModel;
+                if (settingsModel != null && reportDefinition.Settings != null)
+                {
+                    settingsModel.Settings = reportDefinition.Settings;
+                }
                 SetNode(report, reportDefinition);
                 nodes[report.ID] = report;
                 dataflow.Reports.Add(report);
