@@ -241,6 +241,20 @@ namespace Elvizo.IXNEDEX.Tests
         }
 
         [Fact]
+        public void AnInspectionPointAddedOnAChannelFromItsMenuIsDrawnOnItAndDeletedFromItsOwnMenu()
+        {
+            DataflowEditingContext editing = Design();
+
+            Run(editing, ChannelInto(editing, "WriteRows"), "Channel.AddInspectionPoint");
+            var drawn = editing.Canvas.CanvasObjects.OfType<CanvasInspectionPoint>().Single();
+            object point = editing.Controller.ModelViewAssociation.GetAssociatedModelObject(drawn);
+            Run(editing, point, Menu(editing, point).Single().Key);
+
+            Assert.Equal("Inspection Point 1", drawn.Text);
+            Assert.Empty(editing.Canvas.CanvasObjects.OfType<CanvasInspectionPoint>());
+        }
+
+        [Fact]
         public void DeletingAChannelFromItsMenuTakesItOutOfTheFlowAndOffTheCanvas()
         {
             DataflowEditingContext editing = Design();

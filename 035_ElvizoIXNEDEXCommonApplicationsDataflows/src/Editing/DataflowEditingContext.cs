@@ -7,6 +7,7 @@ using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.EmbeddedFlow;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.InspectionPoint;
 using Elvizo.IXNEDEX.Dataflows.Stages;
 using Elvizo.IXNEDEX.Dataflows.Events;
 using Elvizo.IXNEDEX.Managers.Views;
@@ -73,7 +74,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 new EventSubscription(typeof(RemoveNodeEvent), e => Delete(((RemoveNodeEvent)e).Node)),
                 new EventSubscription(typeof(ReportNodeRemovedEvent), e => Delete(((ReportNodeRemovedEvent)e).ReportNode)),
                 new EventSubscription(typeof(RemoveChannelEvent), e => Delete(((RemoveChannelEvent)e).Channel)),
-                new EventSubscription(typeof(NewEmbeddedFlowEvent), OnNewEmbeddedFlow)
+                new EventSubscription(typeof(NewEmbeddedFlowEvent), OnNewEmbeddedFlow),
+                new EventSubscription(typeof(InspectionPointAddEvent), e => AddInspectionPoint(((InspectionPointAddEvent)e).Channel)),
+                new EventSubscription(typeof(RemoveInspectionPointEvent), e => RemoveInspectionPoint(((RemoveInspectionPointEvent)e).InspectionPoint))
             });
             EventMediator = eventMediator;
             eventMediator.FireEvent(new BeforeOpenDataflowEvent());
@@ -473,6 +476,32 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             foreach (Channel channel in Dataflow.Structure.Channels)
             {
                 DataflowCanvasBuilder.AddChannel(Controller, channel);
+            }
+        }
+
+        /// <summary>Puts an inspection point on a channel of this flow, near the channel's start.</summary>
+        private void AddInspectionPoint(Channel channel)
+        {
+            var link = Controller.ModelViewAssociation.GetAssociatedCanvasObject(channel) as ICanvasLink;
+            if (link == null)
+            {
+                return;
+            }
+            int number = Canvas.CanvasObjects.OfType<CanvasInspectionPoint>().Count() + 1;
+            var point = new InspectionPoint { Name = "Inspection Point " + number };
+            var canvasPoint = new CanvasInspectionPoint(link, false, point.Name, EventMediator);
+            canvasPoint.Initialize();
+            Canvas.Add(canvasPoint);
+            Controller.ModelViewAssociation.AddAssociation(canvasPoint, point);
+        }
+
+        private void RemoveInspectionPoint(InspectionPoint point)
+        {
+            var canvasPoint = Controller.ModelViewAssociation.GetAssociatedCanvasObject(point) as CanvasInspectionPoint;
+            if (canvasPoint != null)
+            {
+                Controller.ModelViewAssociation.RemoveAssociation(canvasPoint, point);
+                Canvas.Delete(canvasPoint);
             }
         }
 
