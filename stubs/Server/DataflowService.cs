@@ -1,4 +1,4 @@
-// Stand-in for the server's dataflow service: dataflows kept as flows/<id>.dflow.xml of its data folder, stage descriptors from the view archives.
+// Stand-in for the server's dataflow service: dataflows kept as flows/<id>.dflow.xml of its data folder, stage descriptors from the view archives, validation, runs (kept as jobs) and import.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,14 +52,131 @@ namespace Elvizo.IXNEDEX.SAL.Services
             }
         }
 
+        /// <summary>Stores the flow; the stored flow's creator and creation date stay, the signed-in user and now become its last change.</summary>
         public void SaveDataflow(DataflowDefinition definition)
         {
             string file = ServerData.FlowFile(definition.ID, Extension);
+            string user = ServiceFacade.Instance.Connection?.UserName;
+            DateTime now = DateTime.Now;
+            DataflowDefinition stored = GetDataflow(definition.ID);
+            definition.CreatedBy = stored != null ? stored.CreatedBy : user;
+            definition.CreatedDate = stored != null ? stored.CreatedDate : now;
+            definition.LastModifiedBy = user;
+            definition.LastModifiedDate = now;
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             using (FileStream stream = File.Create(file))
             {
                 flowSerializer.Serialize(stream, definition);
             }
+        }
+
+        /// <summary>
+        /// Checks each stage and report: the server must offer its type, it must have settings, and
+        /// each input port that is neither optional nor a report's must have a channel; an embedded
+        /// flow's stages are checked inside it, their Flow being "/" and the embedded stages' names.
+        /// </summary>
+        public ValidationResults ValidateDataflow(DataflowDefinition definition)
+        {
+            var errors = new List<ValidationError>();
+            Validate(definition, "/", GetStageDescriptors(), errors);
+            return new ValidationResults { Success = errors.Count == 0, Errors = new string[0], ValidationErrors = errors.ToArray() };
+        }
+
+        private static void Validate(DataflowDefinition definition, string flow, List<StageDescriptor> descriptors, List<ValidationError> errors)
+        {
+            ChannelDefinition[] channels = definition.Channels ?? new ChannelDefinition[0];
+            foreach (DataflowNodeDefinition node in (definition.Nodes ?? new DataflowNodeDefinition[0]).Concat(definition.Reports ?? new ReportDefinition[0]))
+            {
+                StageDefinition stage = node as StageDefinition;
+                ReportDefinition report = node as ReportDefinition;
+                if (stage != null && stage.EmbeddedFlow != null)
+                {
+                    Validate(stage.EmbeddedFlow, (flow == "/" ? string.Empty : flow) + "/" + stage.Name, descriptors, errors);
+                }
+                else if (stage != null || report != null)
+                {
+                    string name = stage != null ? stage.StageName : report.DescriptorName;
+                    string what = stage != null ? "stage" : "report";
+                    if (!descriptors.Any(d => d.name == name || d.typeName == name))
+                    {
+                        errors.Add(StageError(node, flow, "The server offers no " + what + " '" + name + "'."));
+                    }
+                    else if (string.IsNullOrEmpty(stage != null ? stage.Settings : report.Settings))
+                    {
+                        errors.Add(StageError(node, flow, "The " + what + " is not configured."));
+                    }
+                }
+                foreach (PortDefinition port in node.InputPorts ?? new PortDefinition[0])
+                {
+                    if (!port.IsOptional && !port.IsReport && !channels.Any(c => c.ToNode == node.ID && c.ToPort == port.ID))
+                    {
+                        errors.Add(StageError(node, flow, "The input port '" + (port.Name ?? port.ID) + "' has no channel."));
+                    }
+                }
+            }
+        }
+
+        private static ValidationError StageError(DataflowNodeDefinition node, string flow, string message)
+        {
+            return new ValidationError { Label = node.Name, Flow = flow, Error = message, ErrorType = validationErrorType.Stage };
+        }
+
+        /// <summary>The errors of a failed validation as one text, a line each: the item's path and the message.</summary>
+        internal static string Describe(ValidationResults results)
+        {
+            return string.Join(Environment.NewLine, (results.Errors ?? new string[0]).Concat((results.ValidationErrors ?? new ValidationError[0])
+                .Select(e => (e.Flow == "/" ? string.Empty : e.Flow.Substring(1) + "/") + e.Label + ": " + e.Error)));
+        }
+
+        /// <summary>
+        /// Validates the dataflow, then runs it in-process and keeps the run as a job: processed are
+        /// the rows the sources read, succeeded the rows the sinks wrote, failed the rows a stage
+        /// refused. A stage that can't do its work fails the job with its message.
+        /// </summary>
+        public string RunDataflow(DataflowDefinition definition)
+        {
+            ValidationResults results = ValidateDataflow(definition);
+            if (!results.Success)
+            {
+                throw new InvalidOperationException("The dataflow '" + definition.ID + "' is not valid:" + Environment.NewLine + Describe(results));
+            }
+            JobService jobs = ServiceFacade.Instance.JobService;
+            Job job = jobs.Start(definition.ID, "Dataflow");
+            DataflowEngine engine = new DataflowEngine(GetStageDescriptors());
+            string failure = null;
+            try
+            {
+                engine.Run(definition);
+            }
+            catch (Exception ex) when (ex is InvalidOperationException || ex is IOException || ex is ArgumentException || ex is System.Xml.XmlException || ex is UnauthorizedAccessException)
+            {
+                failure = ex.Message;
+            }
+            job.Processed = engine.Read;
+            job.Succeeded = engine.Written;
+            job.Failed = engine.Refused;
+            jobs.Finish(job, failure);
+            return job.ID;
+        }
+
+        /// <summary>Stores the dataflow of an exported text under its own ID, over a stored one with that ID.</summary>
+        public string ImportDataflow(string text)
+        {
+            DataflowDefinition definition;
+            try
+            {
+                using (var reader = new StringReader(text ?? string.Empty))
+                {
+                    definition = (DataflowDefinition)flowSerializer.Deserialize(reader);
+                }
+                ServerData.FlowFile(definition.ID, Extension);
+            }
+            catch (Exception ex) when (ex is InvalidOperationException || ex is ArgumentException)
+            {
+                throw new ArgumentException("The file is not a dataflow: " + (ex.InnerException ?? ex).Message, ex);
+            }
+            SaveDataflow(definition);
+            return definition.ID;
         }
 
         /// <summary>The descriptors of every archive of archives/archives.xml that has console-inf/stage-descriptors.xml.</summary>

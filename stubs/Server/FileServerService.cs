@@ -61,6 +61,13 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Services
             return File.OpenRead(file);
         }
 
+        /// <summary>The local path of a '/'-separated path of the file server; throws for an unknown server or a path outside its top.</summary>
+        internal static string LocalPath(string server, string path)
+        {
+            string root;
+            return FullPath(server, path, out root);
+        }
+
         private static XElement[] Servers()
         {
             return ServerData.Load("fileservers.xml", "fileServers").Root.Elements("fileServer").ToArray();

@@ -31,6 +31,8 @@ namespace Elvizo.IXNEDEX.SAL
 
         public AclService AclService { get; } = new AclService();
 
+        public JobService JobService { get; } = new JobService();
+
         /// <summary>The .NET encoding name of each file encoding of the server's clients (encodings.xml), by the server's name for it.</summary>
         public static IDictionary<string, string> ClientCodingDictionary
         {

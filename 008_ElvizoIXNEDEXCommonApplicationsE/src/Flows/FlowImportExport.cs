@@ -224,8 +224,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Editing.Flows
 
       if (File.Exists(fileName))
       {
-        // Prompt only when the file already exists; otherwise Yes is returned.
-        result = MessageBox.Show(string.Format(Resources.FileExist, fileName), null, MessageButtons.YesNoCancelApplyToAll, MessageIcon.Question);
+        // Prompt only when the file already exists; otherwise Yes is returned. The text's {1} is the line break.
+        result = MessageBox.Show(string.Format(Resources.FileExist, fileName, Environment.NewLine), null, MessageButtons.YesNoCancelApplyToAll, MessageIcon.Question);
       }
 
       return result;

@@ -1,3 +1,5 @@
+using System;
+
 namespace Elvizo.IXNEDEX.SAL.DataTypes
 {
     /// <summary>
@@ -10,6 +12,17 @@ namespace Elvizo.IXNEDEX.SAL.DataTypes
         public string ID { get; set; }
 
         public string DataflowType { get; set; }
+
+        /// <summary>The version the user gave the flow.</summary>
+        public string Version { get; set; }
+
+        public string CreatedBy { get; set; }
+
+        public DateTime? CreatedDate { get; set; }
+
+        public string LastModifiedBy { get; set; }
+
+        public DateTime? LastModifiedDate { get; set; }
 
         public DataflowNodeDefinition[] Nodes { get; set; }
 

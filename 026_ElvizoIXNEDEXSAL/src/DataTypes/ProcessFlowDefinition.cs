@@ -10,6 +10,9 @@ namespace Elvizo.IXNEDEX.SAL.DataTypes
     {
         public string ID { get; set; }
 
+        /// <summary>The version the user gave the flow.</summary>
+        public string Version { get; set; }
+
         public string CreatedBy { get; set; }
 
         public DateTime? CreatedDate { get; set; }

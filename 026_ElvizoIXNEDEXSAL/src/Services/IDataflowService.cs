@@ -22,5 +22,14 @@ namespace Elvizo.IXNEDEX.SAL.Services
 
         /// <summary>The stages that the server's archives offer.</summary>
         List<StageDescriptor> GetStageDescriptors();
+
+        /// <summary>The server's check of the dataflow: unknown stages, stages not configured, required input ports without a channel.</summary>
+        ValidationResults ValidateDataflow(DataflowDefinition definition);
+
+        /// <summary>Runs the dataflow and returns its job's ID; throws InvalidOperationException when it fails validation.</summary>
+        string RunDataflow(DataflowDefinition definition);
+
+        /// <summary>Stores the dataflow of an exported text under its ID and returns the ID; throws ArgumentException when the text is not a dataflow.</summary>
+        string ImportDataflow(string text);
     }
 }

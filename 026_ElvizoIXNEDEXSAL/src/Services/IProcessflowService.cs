@@ -25,5 +25,14 @@ namespace Elvizo.IXNEDEX.SAL.Services
 
         /// <summary>The activities that the server's archives offer.</summary>
         List<ActivityDescriptor> GetActivityDescriptors();
+
+        /// <summary>The server's check of the flow: unknown activities, activities not configured, conditional transitions without a condition.</summary>
+        ValidationResults ValidateProcessFlow(ProcessFlowDefinition definition);
+
+        /// <summary>Runs the flow and returns its job's ID; throws InvalidOperationException when it fails validation.</summary>
+        string RunProcessFlow(ProcessFlowDefinition definition);
+
+        /// <summary>Stores the flow of an exported text under its ID and returns the ID; throws ArgumentException when the text is not a process flow.</summary>
+        string ImportProcessFlow(string text);
     }
 }

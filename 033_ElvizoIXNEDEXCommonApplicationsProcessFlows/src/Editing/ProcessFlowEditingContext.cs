@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Elvizo.ESDCommonUI;
+using Elvizo.IXNEDEX.ApplicationShell.Docking;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.NodeSpecs;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
@@ -22,10 +24,14 @@ using Elvizo.IXNEDEX.ProcessFlows;
 using Elvizo.IXNEDEX.ProcessFlows.Activities;
 using Elvizo.IXNEDEX.ProcessFlows.Conversion;
 using Elvizo.IXNEDEX.ProcessFlows.Transitions;
+using Elvizo.IXNEDEX.SAL;
 using Elvizo.IXNEDEX.SAL.DataTypes;
 using Elvizo.IXNEDEX.SAL.Services;
 using Infragistics.Win.UltraWinDock;
 using Northwoods.Go;
+using MessageBox = Elvizo.IXNEDEX.CM.MessageBox;
+using MessageButtons = Elvizo.IXNEDEX.CM.MessageButtons;
+using MessageIcon = Elvizo.IXNEDEX.CM.MessageIcon;
 
 namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 {
@@ -65,6 +71,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             if (definition != null)
             {
                 Build(definition);
+                ReadMetadata(definition);
             }
             Canvas.IsReadOnly = !accessMode.Allows(FlowPermissions.Modify);
         }
@@ -74,6 +81,29 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
         public CanvasControl Canvas { get; private set; }
 
         public IFlowAccessMode AccessMode { get; private set; }
+
+        /// <summary>The Validation pane, whose viewer shows the results of <see cref="Validate(bool)"/>.</summary>
+        public IDockPane ValidationPane { get; set; }
+
+        /// <summary>The flow's version and who created and changed it when.</summary>
+        public FlowProperties Properties { get; } = new FlowProperties();
+
+        /// <summary>Takes the metadata of the flow as the server stored it, into the flow's metadata and its properties.</summary>
+        public void ReadMetadata(ProcessFlowDefinition definition)
+        {
+            var metadata = (ProcessFlowMetadata)Flow.Metadata;
+            metadata.CreatedBy = definition.CreatedBy;
+            metadata.LastModifiedBy = definition.LastModifiedBy;
+            if (definition.CreatedDate.HasValue)
+            {
+                metadata.CreatedDate = definition.CreatedDate.Value;
+            }
+            if (definition.LastModifiedDate.HasValue)
+            {
+                metadata.LastModifiedDate = definition.LastModifiedDate.Value;
+            }
+            Properties.Read(definition.Version, definition.CreatedBy, definition.CreatedDate, definition.LastModifiedBy, definition.LastModifiedDate);
+        }
 
         public override IEventMediator EventMediator
         {
@@ -309,6 +339,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
         {
             var definition = new ProcessFlowDefinition();
             converter.ConvertToDefinition(Flow, definition);
+            definition.Version = Properties.Version;
             foreach (KeyValuePair<ICanvasObject, IProcessFlowObject> pair in objects.Where(p => p.Value is Activity))
             {
                 ActivityDefinition activityDefinition = definition.Activities.First(a => a.ID == pair.Value.ID);
@@ -330,17 +361,40 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 
         public override bool Validate(bool showVerifyOkDialog)
         {
-            throw new NotSupportedException("Validation of a process flow is not offered yet.");
+            return Validate(showVerifyOkDialog, null);
         }
 
+        /// <summary>
+        /// The server checks the flow: the Validation pane shows the result, with the path's row
+        /// active, and the failing activities their error cue.
+        /// </summary>
         public override bool Validate(bool showVerifyOkDialog, string path)
         {
-            throw new NotSupportedException("Validation of a process flow is not offered yet.");
+            var results = new FlowValidationResults(FlowID, ServiceFacade.Instance.ProcessflowService.ValidateProcessFlow((ProcessFlowDefinition)ToFlowDefinition()));
+            ValidationDisplay.Show(ValidationPane, results, path, showVerifyOkDialog, FlowID ?? "The process flow");
+            UpdateVisualCue(results);
+            return results.Success;
         }
 
+        /// <summary>Runs the flow on the server once it validates; a flow that doesn't is not run, and the user is told why.</summary>
         public override RunResults Run()
         {
-            throw new NotSupportedException("Running a process flow is not offered yet.");
+            var results = new RunResults { IsProcessFlow = true };
+            if (!Validate(false))
+            {
+                MessageBox.Show(string.Format("{0} is not valid and was not run: the Validation pane lists its errors.", FlowID ?? "The process flow"), "Run", MessageButtons.OK, MessageIcon.Warning);
+                return results;
+            }
+            try
+            {
+                results.ExecutionID = ServiceFacade.Instance.ProcessflowService.RunProcessFlow((ProcessFlowDefinition)ToFlowDefinition());
+                results.Success = true;
+            }
+            catch (InvalidOperationException e)
+            {
+                MessageBox.Show(e.Message, "Run", MessageButtons.OK, MessageIcon.Error);
+            }
+            return results;
         }
 
         /// <summary>The toolbox shows the activities while a process flow is edited.</summary>
@@ -351,7 +405,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 
         public override IFlowProperties GetFlowProperties()
         {
-            throw new NotSupportedException("The properties of a process flow are not offered yet.");
+            return Properties;
         }
 
         /// <summary>Web-service options belong to dataflows.</summary>
@@ -360,9 +414,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             throw new NotSupportedException();
         }
 
+        /// <summary>Asks for the editor to export the stored flow.</summary>
         public override void Export()
         {
-            throw new NotSupportedException("Export of a process flow is not offered yet.");
+            EventMediator.FireEvent(new ExportEvent(FlowID, FlowTypes.Flow.ProcessFlow));
         }
 
         public override DockablePaneBase AnalysisControlPane
@@ -380,8 +435,40 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             set { }
         }
 
+        /// <summary>Each activity with an error gets the error cue, and the others lose it.</summary>
         public override void UpdateVisualCue(FlowValidationResults validationResults)
         {
+            var failing = new HashSet<string>(validationResults.ValidationErrors.Where(e => e.ErrorType == validationErrorType.Stage).Select(e => e.Label));
+            foreach (KeyValuePair<ICanvasObject, IProcessFlowObject> pair in objects.Where(p => p.Value is Activity && p.Key is CanvasNode))
+            {
+                var painter = ((Activity)pair.Value).ActivityPainter as StatusPainter;
+                if (painter != null && painter.StageError != failing.Contains(((Activity)pair.Value).Name))
+                {
+                    painter.StageError = !painter.StageError;
+                    ((CanvasNode)pair.Key).SetImage();
+                }
+            }
+        }
+
+        /// <summary>Selects the link of the transition with the label or ID.</summary>
+        public void SelectChannel(string label)
+        {
+            ICanvasObject link = objects.Where(p => p.Value is Transition && (((IViewable)p.Value).Name == label || p.Value.ID == label)).Select(p => p.Key).FirstOrDefault();
+            if (link != null)
+            {
+                Canvas.ClearSelection();
+                Canvas.SetSelection(link);
+            }
+        }
+
+        /// <summary>Shows the settings of the transition with the label or ID.</summary>
+        public void ShowSelectChannelView(string label)
+        {
+            IProcessFlowObject transition = objects.Values.FirstOrDefault(o => o is Transition && (((IViewable)o).Name == label || o.ID == label));
+            if (transition != null)
+            {
+                ShowView(transition);
+            }
         }
 
         public override void SelectNode(string label)

@@ -2,11 +2,14 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Elvizo.ESDCommonUI;
+using Elvizo.IXNEDEX.ApplicationShell.Docking;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.ApplicationShell.WindowManagement;
 using Elvizo.IXNEDEX.CM;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Flows;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Flows.Properties;
 using Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing.Opening;
 using Elvizo.IXNEDEX.Flows.FlowAccess;
 using Elvizo.IXNEDEX.Managers.Views;
@@ -17,9 +20,10 @@ using MessageBox = Elvizo.IXNEDEX.CM.MessageBox;
 namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 {
     /// <summary>
-    /// The process-flow designer's commands (new, open, save, close, notifications) on the
-    /// active flow window, and the settings of the flows' activities and transitions, shown in
-    /// the common editor dialog when a node asks for its view.
+    /// The process-flow designer's commands (new, open, save, close, notifications, properties,
+    /// export) on the active flow window, and the settings of the flows' activities and
+    /// transitions, shown in the common editor dialog when a node asks for its view or its row of
+    /// the Validation pane is chosen.
     /// </summary>
     public class ProcessFlowEditor
     {
@@ -30,7 +34,16 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             OpenHelper = openHelper;
             WindowManager = windowManager;
             CommonEditorDialogFactory = commonEditorDialogFactory;
-            eventHelper = new EventHelper(new IEventSubscription[] { new EventSubscription(typeof(ShowNodeViewEvent), OnShowNodeView) });
+            eventHelper = new EventHelper(new IEventSubscription[]
+            {
+                new EventSubscription(typeof(ShowNodeViewEvent), OnShowNodeView),
+                new EventSubscription(typeof(SelectNodeEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.SelectNode(((SelectNodeEvent)e).NodeName); }),
+                new EventSubscription(typeof(ShowSelectNodeViewEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.ShowSelectNodeView(((ShowSelectNodeViewEvent)e).NodeName); }),
+                new EventSubscription(typeof(SelectChannelEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.SelectChannel(((SelectChannelEvent)e).ChannelId); }),
+                new EventSubscription(typeof(ShowSelectChannelViewEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.ShowSelectChannelView(((ShowSelectChannelViewEvent)e).ChannelId); }),
+                new EventSubscription(typeof(ViewFlowPropertiesEvent), OnViewFlowProperties),
+                new EventSubscription(typeof(ExportEvent), OnExport)
+            });
         }
 
         public ProcessFlowOpenHelper OpenHelper { get; private set; }
@@ -38,6 +51,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
         public IWindowManager WindowManager { get; private set; }
 
         public CommonEditorDialogFactory CommonEditorDialogFactory { get; private set; }
+
+        /// <summary>The Validation pane, given to each process flow's context.</summary>
+        public IDockPane ValidationPane { get; set; }
 
         public IEventMediator EventMediator
         {
@@ -75,6 +91,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 
         private ProcessFlowEditorForm Show(ProcessFlowEditingContext context)
         {
+            context.ValidationPane = ValidationPane;
             var form = new ProcessFlowEditorForm(context);
             form.FormClosing += (s, e) => e.Cancel = !AskToSave(form);
             form.FormClosed += (s, e) => context.Dispose();
@@ -112,6 +129,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             }
             context.NewFlow = false;
             context.Dirty = false;
+            context.ReadMetadata(ServiceFacade.Instance.ProcessflowService.GetProcessFlow(context.FlowID));
             form.New = false;
             form.Dirty = false;
             EventMediator.FireEvent(new ProcessFlowSavedEvent(context.FlowID));
@@ -170,6 +188,26 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             if (ActiveEditor != null)
             {
                 ActiveEditor.Context.EditNotifications();
+            }
+        }
+
+        /// <summary>Shows the active process flow's properties; an edited version marks the flow changed, to be saved with it.</summary>
+        private void OnViewFlowProperties(IApplicationEvent applicationEvent)
+        {
+            ProcessFlowEditorForm form = ActiveEditor;
+            if (form != null && FlowPropertiesDialog.Edit(CommonEditorDialogFactory, form.Context.GetFlowProperties(), form.Context.Canvas.IsReadOnly))
+            {
+                form.Context.ViewSaved(null);
+            }
+        }
+
+        /// <summary>Exports a stored process flow to the folder the user chooses.</summary>
+        private void OnExport(IApplicationEvent applicationEvent)
+        {
+            var export = (ExportEvent)applicationEvent;
+            if (export.FlowInfos == null && export.FlowType == FlowTypes.Flow.ProcessFlow)
+            {
+                new FlowFileImportExport(FlowTypes.Flow.ProcessFlow) { EventMediator = EventMediator }.Export(export.FlowId);
             }
         }
 

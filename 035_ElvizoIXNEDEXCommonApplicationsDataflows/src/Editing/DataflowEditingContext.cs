@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Elvizo.ESDCommonUI;
+using Elvizo.IXNEDEX.ApplicationShell.Docking;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.EmbeddedFlow;
@@ -27,10 +28,15 @@ using Elvizo.IXNEDEX.Dataflows;
 using Elvizo.IXNEDEX.Dataflows.Conversion;
 using Elvizo.IXNEDEX.Dataflows.Reports;
 using Elvizo.IXNEDEX.Flows.FlowAccess;
+using Elvizo.IXNEDEX.Managers.Painters;
+using Elvizo.IXNEDEX.SAL;
+using Elvizo.IXNEDEX.CM;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
 using Elvizo.IXNEDEX.SAL.DataTypes;
 using Elvizo.IXNEDEX.SAL.Services;
 using Infragistics.Win.UltraWinDock;
 using Northwoods.Go;
+using MessageBox = Elvizo.IXNEDEX.CM.MessageBox;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
 {
@@ -56,6 +62,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         public DataflowEditingContext(Dataflow dataflow, DataflowEditingContext root, DataflowConverter converter, ChannelFactory channelFactory, IEventMediator eventMediator, IFlowAccessMode accessMode)
         {
             Root = root;
+            Properties = root == null ? new FlowProperties() : root.Properties;
             this.converter = converter;
             this.channelFactory = channelFactory;
             AccessMode = accessMode;
@@ -115,6 +122,18 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         }
 
         public IFlowAccessMode AccessMode { get; private set; }
+
+        /// <summary>The Validation pane, whose viewer shows the results of <see cref="Validate(bool)"/>.</summary>
+        public IDockPane ValidationPane { get; set; }
+
+        /// <summary>The flow's version and who created and changed it when (an embedded flow's are those of the flow holding it).</summary>
+        public FlowProperties Properties { get; private set; }
+
+        /// <summary>Takes the metadata of the flow as the server stored it.</summary>
+        public void ReadMetadata(DataflowDefinition definition)
+        {
+            Properties.Read(definition.Version, definition.CreatedBy, definition.CreatedDate, definition.LastModifiedBy, definition.LastModifiedDate);
+        }
 
         public override IEventMediator EventMediator
         {
@@ -521,7 +540,12 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         public override IFlowDefinition ToFlowDefinition()
         {
             KeepLocations();
-            return converter.ToDefinition(Dataflow);
+            DataflowDefinition definition = converter.ToDefinition(Dataflow);
+            if (Root == null)
+            {
+                definition.Version = Properties.Version;
+            }
+            return definition;
         }
 
         /// <summary>Each node of the flow keeps the place of its node on the canvas.</summary>
@@ -560,22 +584,53 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
 
         public override bool Validate(bool showVerifyOkDialog)
         {
-            throw new NotSupportedException("Validation of a dataflow is not offered yet.");
+            return Validate(showVerifyOkDialog, null);
         }
 
+        /// <summary>
+        /// The server checks the flow (an embedded flow's, the flow holding it): the Validation pane
+        /// shows the result, with the path's row active, and the failing stages their error cue.
+        /// </summary>
         public override bool Validate(bool showVerifyOkDialog, string path)
         {
-            throw new NotSupportedException("Validation of a dataflow is not offered yet.");
+            if (Root != null)
+            {
+                return Root.Validate(showVerifyOkDialog, path);
+            }
+            var results = new FlowValidationResults(FlowID, ServiceFacade.Instance.DataFlowService.ValidateDataflow((DataflowDefinition)ToFlowDefinition()));
+            ValidationDisplay.Show(ValidationPane, results, path, showVerifyOkDialog, FlowID ?? "The dataflow");
+            UpdateVisualCue(results);
+            return results.Success;
         }
 
+        /// <summary>Runs the flow on the server once it validates; a flow that doesn't is not run, and the user is told why.</summary>
         public override RunResults Run()
         {
-            throw new NotSupportedException("Running a dataflow is not offered yet.");
+            if (Root != null)
+            {
+                return Root.Run();
+            }
+            var results = new RunResults();
+            if (!Validate(false))
+            {
+                MessageBox.Show(string.Format("{0} is not valid and was not run: the Validation pane lists its errors.", FlowID ?? "The dataflow"), "Run", MessageButtons.OK, MessageIcon.Warning);
+                return results;
+            }
+            try
+            {
+                results.ExecutionID = ServiceFacade.Instance.DataFlowService.RunDataflow((DataflowDefinition)ToFlowDefinition());
+                results.Success = true;
+            }
+            catch (InvalidOperationException e)
+            {
+                MessageBox.Show(e.Message, "Run", MessageButtons.OK, MessageIcon.Error);
+            }
+            return results;
         }
 
         public override IFlowProperties GetFlowProperties()
         {
-            throw new NotSupportedException("The properties of a dataflow are not offered yet.");
+            return Properties;
         }
 
         /// <summary>Notifications belong to process flows.</summary>
@@ -589,9 +644,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             throw new NotSupportedException("The web-service options of a dataflow are not offered yet.");
         }
 
+        /// <summary>Asks for the editor to export the stored flow (an embedded flow's, the flow holding it).</summary>
         public override void Export()
         {
-            throw new NotSupportedException("Export of a dataflow is not offered yet.");
+            EventMediator.FireEvent(new ExportEvent(Root == null ? FlowID : Root.FlowID, FlowTypes.Flow.Dataflow));
         }
 
         public override DockablePaneBase AnalysisControlPane
@@ -609,8 +665,51 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             set { }
         }
 
+        /// <summary>
+        /// Each stage or report with an error (an embedded flow's stage for the errors within it)
+        /// gets the error cue, and the others lose it.
+        /// </summary>
         public override void UpdateVisualCue(FlowValidationResults validationResults)
         {
+            var failing = new HashSet<string>(validationResults.ValidationErrors.Where(e => e.ErrorType == validationErrorType.Stage)
+                .Select(e => e.Flow == "/" ? e.Label : e.Flow.Split('/')[1]));
+            foreach (AbstractDataflowNode node in Dataflow.Structure.Nodes.OfType<AbstractDataflowNode>().Concat(Dataflow.Reports.Nodes))
+            {
+                var canvasNode = Controller.ModelViewAssociation.GetAssociatedCanvasObject(node) as CanvasNode;
+                var painter = canvasNode == null ? null : canvasNode.Painter as StatusPainter;
+                if (painter != null && painter.StageError != failing.Contains(node.Name))
+                {
+                    painter.StageError = !painter.StageError;
+                    canvasNode.SetImage();
+                }
+            }
+        }
+
+        /// <summary>Selects the link of the channel with the ID or name.</summary>
+        public void SelectChannel(string channelId)
+        {
+            Channel channel = ChannelBy(channelId);
+            ICanvasObject link = channel == null ? null : Controller.ModelViewAssociation.GetAssociatedCanvasObject(channel);
+            if (link != null)
+            {
+                Canvas.ClearSelection();
+                Canvas.SetSelection(link);
+            }
+        }
+
+        /// <summary>Shows the settings of the channel with the ID or name.</summary>
+        public void ShowSelectChannelView(string channelId)
+        {
+            Channel channel = ChannelBy(channelId);
+            if (channel != null)
+            {
+                channel.ShowView();
+            }
+        }
+
+        private Channel ChannelBy(string channelId)
+        {
+            return Dataflow.Structure.Channels.FirstOrDefault(c => c.ID == channelId || c.Name == channelId);
         }
 
         public override void Dispose()

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Elvizo.ESDCommonUI;
+using Elvizo.IXNEDEX.ApplicationShell.Docking;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.ApplicationShell.WindowManagement;
 using Elvizo.IXNEDEX.CM;
@@ -11,6 +12,8 @@ using Elvizo.IXNEDEX.Dataflows.Stages;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Events;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Flows;
+using Elvizo.IXNEDEX.Common.Applications.Editing.Flows.Properties;
 using Elvizo.IXNEDEX.Dataflows;
 using Elvizo.IXNEDEX.Dataflows.Channels;
 using Elvizo.IXNEDEX.Dataflows.Conversion;
@@ -23,9 +26,9 @@ using MessageBox = Elvizo.IXNEDEX.CM.MessageBox;
 namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
 {
     /// <summary>
-    /// The dataflow designer's commands (new, open, save, close) on the active dataflow window,
-    /// and the settings of its stages, reports and channels, shown in the common editor dialog
-    /// when a node asks for its view.
+    /// The dataflow designer's commands (new, open, save, close, properties, export) on the active
+    /// dataflow window, and the settings of its stages, reports and channels, shown in the common
+    /// editor dialog when a node asks for its view or its row of the Validation pane is chosen.
     /// </summary>
     public class DataflowEditor
     {
@@ -42,6 +45,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 new EventSubscription(typeof(ShowNodeViewEvent), OnShowNodeView),
                 new EventSubscription(typeof(SelectNodeEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.SelectNode(((SelectNodeEvent)e).NodeName); }),
                 new EventSubscription(typeof(ShowSelectNodeViewEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.ShowSelectNodeView(((ShowSelectNodeViewEvent)e).NodeName); }),
+                new EventSubscription(typeof(SelectChannelEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.SelectChannel(((SelectChannelEvent)e).ChannelId); }),
+                new EventSubscription(typeof(ShowSelectChannelViewEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.ShowSelectChannelView(((ShowSelectChannelViewEvent)e).ChannelId); }),
+                new EventSubscription(typeof(ViewFlowPropertiesEvent), OnViewFlowProperties),
+                new EventSubscription(typeof(ExportEvent), OnExport),
                 new EventSubscription(typeof(OpenDataflowEvent), e => Open(((OpenDataflowEvent)e).DataflowID)),
                 new EventSubscription(typeof(GetEmbeddedFlowEvent), OnGetEmbeddedFlow),
                 new EventSubscription(typeof(UngroupEmbeddedFlowEvent), OnUngroupEmbeddedFlow)
@@ -59,6 +66,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         public ContextMenuProvider ContextMenuProvider { get; set; }
 
         public EmbeddedFlowUngroupConverter EmbeddedFlowUngroupConverter { get; set; }
+
+        /// <summary>The Validation pane, given to each dataflow's context.</summary>
+        public IDockPane ValidationPane { get; set; }
 
         public IEventMediator EventMediator
         {
@@ -80,12 +90,18 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         public DataflowEditingContext CreateContext(DataflowDefinition definition, IFlowAccessMode accessMode)
         {
             Dataflow dataflow = definition == null ? new Dataflow() : Converter.ToDataflow(definition);
-            return new DataflowEditingContext(dataflow, Converter, ChannelFactory, EventMediator, accessMode)
+            var context = new DataflowEditingContext(dataflow, Converter, ChannelFactory, EventMediator, accessMode)
             {
                 CommonEditorDialogFactory = CommonEditorDialogFactory,
                 ContextMenuProvider = ContextMenuProvider,
+                ValidationPane = ValidationPane,
                 NewFlow = definition == null
             };
+            if (definition != null)
+            {
+                context.ReadMetadata(definition);
+            }
+            return context;
         }
 
         public DataflowEditorForm New()
@@ -147,6 +163,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             }
             context.NewFlow = false;
             context.Dirty = false;
+            context.ReadMetadata(ServiceFacade.Instance.DataFlowService.GetDataflow(context.FlowID));
             form.New = false;
             form.Dirty = false;
             EventMediator.FireEvent(new DataflowSavedEvent(context.FlowID));
@@ -214,7 +231,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 var context = new DataflowEditingContext(stage.ChildDataflow, root, Converter, ChannelFactory, EventMediator, root.AccessMode)
                 {
                     CommonEditorDialogFactory = CommonEditorDialogFactory,
-                    ContextMenuProvider = ContextMenuProvider
+                    ContextMenuProvider = ContextMenuProvider,
+                    ValidationPane = ValidationPane
                 };
                 Show(context).Text = root.FlowID + "/" + stage.Name;
             }
@@ -233,6 +251,31 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                     child.Canvas.Dispose();
                 }
                 root.ViewSaved(ungroup.Stage);
+            }
+        }
+
+        /// <summary>Shows the active dataflow's properties; an edited version marks the flow changed, to be saved with it.</summary>
+        private void OnViewFlowProperties(IApplicationEvent applicationEvent)
+        {
+            DataflowEditorForm form = ActiveEditor;
+            if (form != null && FlowPropertiesDialog.Edit(CommonEditorDialogFactory, form.Context.GetFlowProperties(), form.Context.Canvas.IsReadOnly))
+            {
+                form.Context.ViewSaved(null);
+            }
+        }
+
+        /// <summary>Exports a stored dataflow, or the flows chosen, to the folder the user chooses.</summary>
+        private void OnExport(IApplicationEvent applicationEvent)
+        {
+            var export = (ExportEvent)applicationEvent;
+            var importExport = new FlowFileImportExport(FlowTypes.Flow.Dataflow) { EventMediator = EventMediator };
+            if (export.FlowInfos != null)
+            {
+                importExport.Export(export.FlowInfos);
+            }
+            else if (export.FlowType == FlowTypes.Flow.Dataflow)
+            {
+                importExport.Export(export.FlowId);
             }
         }
 

@@ -194,9 +194,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Editing.Flows.Validation
                 tableLayoutPanel1.Visible = false;
                 validationStatus.Visible = true;
                 validationStatus.Dock = DockStyle.Fill;
-                // Null means validation has not run, which is a different message from a run with
-                // no errors.
-                validationStatus.Text = results == null ? Resources.NoValidationResultInfo : Resources.NoErrorHeaderForDataflow;
+                // Null means validation has not run: no text. A run with no errors shows the
+                // completion text, with no paths or nodes to list.
+                validationStatus.Text = results == null ? string.Empty : string.Format(Resources.NoValidationResultInfo, string.Empty, string.Empty, string.Empty);
                 return;
             }
 
@@ -431,8 +431,14 @@ namespace Elvizo.IXNEDEX.Common.Applications.Editing.Flows.Validation
             {
                 string path = validationGrid.Selected.Rows[0].Cells[1].Value.ToString();
                 // This passes only the name after the last "/", unlike the double-click, which
-                // passes the whole path.
+                // passes the whole path; a channel row shows its channel, as the double-click does.
                 var name = GetItemName(path); 
+                var message = ((UltraDataRow)validationGrid.Selected.Rows[0].ListObject).Tag as ValidationError;
+                if (message != null && message.ErrorType == validationErrorType.Flow)
+                {
+                    EventMediator.FireEvent(new ShowSelectChannelViewEvent(message.Label));
+                    return;
+                }
                 EventMediator.FireEvent(new ShowSelectNodeViewEvent(name));
             }
         }
