@@ -3,9 +3,12 @@ using System.Linq;
 using System.Windows.Forms;
 using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Docking;
+using Elvizo.IXNEDEX.Applications.ED.Events.Versioning;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.ApplicationShell.WindowManagement;
 using Elvizo.IXNEDEX.CM;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.Security;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Events;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Flows;
@@ -42,7 +45,11 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
                 new EventSubscription(typeof(SelectChannelEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.SelectChannel(((SelectChannelEvent)e).ChannelId); }),
                 new EventSubscription(typeof(ShowSelectChannelViewEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.ShowSelectChannelView(((ShowSelectChannelViewEvent)e).ChannelId); }),
                 new EventSubscription(typeof(ViewFlowPropertiesEvent), OnViewFlowProperties),
-                new EventSubscription(typeof(ExportEvent), OnExport)
+                new EventSubscription(typeof(ExportEvent), OnExport),
+                new EventSubscription(typeof(ToFlowDefinitionEvent), e => { if (ActiveEditor != null) ((ToFlowDefinitionEvent)e).Definition = ActiveEditor.Context.ToFlowDefinition(); }),
+                new EventSubscription(typeof(UpdateFlowDefinitionEvent), OnUpdateFlowDefinition),
+                new EventSubscription(typeof(GetFormPermissionsEvent), OnGetFormPermissions),
+                new EventSubscription(typeof(DataflowNodeVisualCueChangedEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.UpdateVisualCue(((DataflowNodeVisualCueChangedEvent)e).ValidationResults); })
             });
         }
 
@@ -74,7 +81,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 
         public ProcessFlowEditorForm New()
         {
-            return Show(OpenHelper.NewProcessFlow());
+            return Show(new ProcessFlowEditorForm(OpenHelper.NewProcessFlow()));
         }
 
         public ProcessFlowEditorForm Open(string id)
@@ -86,13 +93,13 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
                 return open;
             }
             ProcessFlowDefinition definition = ServiceFacade.Instance.ProcessflowService.GetProcessFlow(id);
-            return Show((ProcessFlowEditingContext)OpenHelper.OpenProcessFlow(definition, new FullAccess()));
+            return Show((ProcessFlowEditorForm)OpenHelper.OpenProcessFlow(definition, new FullAccess()).UIContainer);
         }
 
-        private ProcessFlowEditorForm Show(ProcessFlowEditingContext context)
+        private ProcessFlowEditorForm Show(ProcessFlowEditorForm form)
         {
+            ProcessFlowEditingContext context = form.Context;
             context.ValidationPane = ValidationPane;
-            var form = new ProcessFlowEditorForm(context);
             form.FormClosing += (s, e) => e.Cancel = !AskToSave(form);
             form.FormClosed += (s, e) => context.Dispose();
             FlowWindows.Track(form);
@@ -188,6 +195,35 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             if (ActiveEditor != null)
             {
                 ActiveEditor.Context.EditNotifications();
+            }
+        }
+
+        /// <summary>
+        /// Puts a promoted version in place of the open flow of its id: the window opens again on
+        /// the version's definition, changed until it is saved.
+        /// </summary>
+        private void OnUpdateFlowDefinition(IApplicationEvent applicationEvent)
+        {
+            var definition = ((UpdateFlowDefinitionEvent)applicationEvent).Definition as ProcessFlowDefinition;
+            ProcessFlowEditorForm form = definition == null ? null : Editors.FirstOrDefault(e => e.FlowID == definition.ID);
+            if (form != null)
+            {
+                form.Dirty = false;
+                form.Close();
+                ProcessFlowEditorForm promoted = Show((ProcessFlowEditorForm)OpenHelper.OpenProcessFlow(definition, form.Context.AccessMode).UIContainer);
+                promoted.Context.Dirty = true;
+                promoted.Dirty = true;
+            }
+        }
+
+        /// <summary>What the user may do with the process flow a window shows, from the access it was opened with.</summary>
+        private void OnGetFormPermissions(IApplicationEvent applicationEvent)
+        {
+            var permissions = (GetFormPermissionsEvent)applicationEvent;
+            var form = permissions.Form as ProcessFlowEditorForm;
+            if (form != null)
+            {
+                permissions.Permission = new Permission { Read = true, Write = form.Context.AccessMode.Allows(FlowPermissions.Write) };
             }
         }
 

@@ -1,4 +1,6 @@
+using System;
 using System.Windows.Forms;
+using Elvizo.IXNEDEX.ClientInterfaces;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
 using Elvizo.IXNEDEX.Controls.Canvas;
 using Elvizo.IXNEDEX.SAL.DataTypes.Versioning;
@@ -6,7 +8,7 @@ using Elvizo.IXNEDEX.SAL.DataTypes.Versioning;
 namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 {
     /// <summary>The window of one open process flow: its canvas, titled by the flow's name with a mark while changed.</summary>
-    public class ProcessFlowEditorForm : Form, IFlowUIContainer
+    public class ProcessFlowEditorForm : Form, IFlowUIContainer, IEditContextControl
     {
         private CanvasControl canvasControl;
         private bool dirty;
@@ -24,9 +26,38 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 
         public ProcessFlowEditingContext Context { get; private set; }
 
+        /// <summary>The window is its own edit-context control: embedded flows open in windows of their own, so it has no navigation bar.</summary>
         public IEditContextControl EditContextControl
         {
-            get { return null; }
+            get { return this; }
+        }
+
+        public string Id { get; set; }
+
+        public IDataflowNode[] DataflowNodes { get; set; }
+
+        public bool HasEmbeddedFlow { get; set; }
+
+        public string SelectedFlow { get; set; }
+
+        public BreadCrumbNode SelectedBreadCrumbNode { get; set; }
+
+        event EventHandler IEditContextControl.NavigationBarSelectedLocationChanged
+        {
+            add { }
+            remove { }
+        }
+
+        void IEditContextControl.ResetLocations()
+        {
+        }
+
+        void IEditContextControl.ResetAllLocations()
+        {
+        }
+
+        void IEditContextControl.SetNavigationBarSelection(string name)
+        {
         }
 
         public CanvasControl CanvasControl

@@ -3,9 +3,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Docking;
+using Elvizo.IXNEDEX.Applications.ED.Events.Versioning;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.ApplicationShell.WindowManagement;
 using Elvizo.IXNEDEX.CM;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.Security;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.EmbeddedFlow;
 using Elvizo.IXNEDEX.Dataflows.Stages;
@@ -49,6 +51,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 new EventSubscription(typeof(ShowSelectChannelViewEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.ShowSelectChannelView(((ShowSelectChannelViewEvent)e).ChannelId); }),
                 new EventSubscription(typeof(ViewFlowPropertiesEvent), OnViewFlowProperties),
                 new EventSubscription(typeof(ExportEvent), OnExport),
+                new EventSubscription(typeof(ToFlowDefinitionEvent), e => { if (ActiveEditor != null) ((ToFlowDefinitionEvent)e).Definition = ActiveEditor.Context.ToFlowDefinition(); }),
+                new EventSubscription(typeof(UpdateFlowDefinitionEvent), OnUpdateFlowDefinition),
+                new EventSubscription(typeof(GetFormPermissionsEvent), OnGetFormPermissions),
+                new EventSubscription(typeof(DataflowNodeVisualCueChangedEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.UpdateVisualCue(((DataflowNodeVisualCueChangedEvent)e).ValidationResults); }),
                 new EventSubscription(typeof(OpenDataflowEvent), e => Open(((OpenDataflowEvent)e).DataflowID)),
                 new EventSubscription(typeof(GetEmbeddedFlowEvent), OnGetEmbeddedFlow),
                 new EventSubscription(typeof(UngroupEmbeddedFlowEvent), OnUngroupEmbeddedFlow)
@@ -251,6 +257,35 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                     child.Canvas.Dispose();
                 }
                 root.ViewSaved(ungroup.Stage);
+            }
+        }
+
+        /// <summary>
+        /// Puts a promoted version in place of the open flow of its id: the window opens again on
+        /// the version's definition, changed until it is saved.
+        /// </summary>
+        private void OnUpdateFlowDefinition(IApplicationEvent applicationEvent)
+        {
+            var definition = ((UpdateFlowDefinitionEvent)applicationEvent).Definition as DataflowDefinition;
+            DataflowEditorForm form = definition == null ? null : Editors.FirstOrDefault(e => e.FlowID == definition.ID && e.Context.Root == null);
+            if (form != null)
+            {
+                form.Dirty = false;
+                form.Close();
+                DataflowEditorForm promoted = Show(CreateContext(definition, form.Context.AccessMode));
+                promoted.Context.Dirty = true;
+                promoted.Dirty = true;
+            }
+        }
+
+        /// <summary>What the user may do with the dataflow a window shows, from the access it was opened with.</summary>
+        private void OnGetFormPermissions(IApplicationEvent applicationEvent)
+        {
+            var permissions = (GetFormPermissionsEvent)applicationEvent;
+            var form = permissions.Form as DataflowEditorForm;
+            if (form != null)
+            {
+                permissions.Permission = new Permission { Read = true, Write = form.Context.AccessMode.Allows(FlowPermissions.Write) };
             }
         }
 

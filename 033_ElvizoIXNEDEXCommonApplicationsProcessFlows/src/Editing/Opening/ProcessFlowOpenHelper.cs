@@ -44,9 +44,15 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing.Opening
             return context;
         }
 
+        /// <summary>
+        /// The editing context of a flow of the server in its window, not shown yet: the editor
+        /// shows it, the Versions pane puts its canvas on the flow's window.
+        /// </summary>
         public IEditingContext OpenProcessFlow(ProcessFlowDefinition definition, IFlowAccessMode accessMode)
         {
-            return Create(definition, accessMode);
+            ProcessFlowEditingContext context = Create(definition, accessMode);
+            new ProcessFlowEditorForm(context);
+            return context;
         }
 
         private ProcessFlowEditingContext Create(ProcessFlowDefinition definition, IFlowAccessMode accessMode)

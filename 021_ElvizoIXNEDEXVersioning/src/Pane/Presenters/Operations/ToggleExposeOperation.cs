@@ -134,7 +134,7 @@ namespace Elvizo.IXNEDEX.Versioning.Pane.Presenters.Operations
                 EventMediator.FireEvent(toFlowDefinitionEvent);
                 flowDefinition = toFlowDefinitionEvent.Definition;
 
-                AddVersionEvent addVersionEvent = new AddVersionEvent(flowDefinition, Resources.VersionNameOnExpose);
+                AddVersionEvent addVersionEvent = new AddVersionEvent(flowDefinition, Properties.Resources.VersionNameOnExpose);
                 EventMediator.FireEvent(addVersionEvent);
                 return addVersionEvent.Version;
             }
@@ -206,11 +206,11 @@ namespace Elvizo.IXNEDEX.Versioning.Pane.Presenters.Operations
 
             if (viewModel.FlowType == "Dataflow")
             {
-                return new BeforeFlowExposedEvent<SAL.DataTypes.DataflowDefinition>((SAL.DataTypes.DataflowDefinition)flowDefinition, Common.Applications.Editing.ChangeTypes.Expose);
+                return new BeforeFlowExposedEvent<SAL.DataTypes.DataflowDefinition>((SAL.DataTypes.DataflowDefinition)flowDefinition, Common.Applications.Editing.ChangeTypes.ExposureChanged);
             }
             else
             {
-                return new BeforeFlowExposedEvent<SAL.DataTypes.ProcessFlowDefinition>((SAL.DataTypes.ProcessFlowDefinition)flowDefinition, Common.Applications.Editing.ChangeTypes.Expose);
+                return new BeforeFlowExposedEvent<SAL.DataTypes.ProcessFlowDefinition>((SAL.DataTypes.ProcessFlowDefinition)flowDefinition, Common.Applications.Editing.ChangeTypes.ExposureChanged);
             }
         }
 
@@ -222,7 +222,7 @@ namespace Elvizo.IXNEDEX.Versioning.Pane.Presenters.Operations
             if (viewModel.FlowType == "Dataflow")
             {
                 BeforeDataflowUnExposedEvent beforeDataflowUnExposedEvent =
-                    new BeforeDataflowUnExposedEvent(viewModel.FlowId, Common.Applications.Editing.ChangeTypes.Expose);
+                    new BeforeDataflowUnExposedEvent(viewModel.FlowId, Common.Applications.Editing.ChangeTypes.ExposureChanged);
                 EventMediator.FireEvent(beforeDataflowUnExposedEvent);
 
                 if (beforeDataflowUnExposedEvent.Cancel)
