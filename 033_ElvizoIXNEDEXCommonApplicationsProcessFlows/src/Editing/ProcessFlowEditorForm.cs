@@ -1,105 +1,17 @@
-using System;
-using System.Windows.Forms;
-using Elvizo.IXNEDEX.ClientInterfaces;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
-using Elvizo.IXNEDEX.Controls.Canvas;
-using Elvizo.IXNEDEX.SAL.DataTypes.Versioning;
 
 namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
 {
-    /// <summary>The window of one open process flow: its canvas, titled by the flow's name with a mark while changed.</summary>
-    public class ProcessFlowEditorForm : Form, IFlowUIContainer, IEditContextControl
+    /// <summary>The window of one open process flow.</summary>
+    public class ProcessFlowEditorForm : FlowEditorForm
     {
-        private CanvasControl canvasControl;
-        private bool dirty;
-
         public ProcessFlowEditorForm(ProcessFlowEditingContext context)
+            : base(context, context.Canvas, "ProcessFlow", "New Process Flow")
         {
             Context = context;
             context.SetUIContainer(this);
-            CanvasControl = context.Canvas;
-            FlowType = "ProcessFlow";
-            New = context.NewFlow;
-            SetTitle();
-            Activated += (sender, e) => context.OnGainedFocus();
         }
 
         public ProcessFlowEditingContext Context { get; private set; }
-
-        /// <summary>The window is its own edit-context control: embedded flows open in windows of their own, so it has no navigation bar.</summary>
-        public IEditContextControl EditContextControl
-        {
-            get { return this; }
-        }
-
-        public string Id { get; set; }
-
-        public IDataflowNode[] DataflowNodes { get; set; }
-
-        public bool HasEmbeddedFlow { get; set; }
-
-        public string SelectedFlow { get; set; }
-
-        public BreadCrumbNode SelectedBreadCrumbNode { get; set; }
-
-        event EventHandler IEditContextControl.NavigationBarSelectedLocationChanged
-        {
-            add { }
-            remove { }
-        }
-
-        void IEditContextControl.ResetLocations()
-        {
-        }
-
-        void IEditContextControl.ResetAllLocations()
-        {
-        }
-
-        void IEditContextControl.SetNavigationBarSelection(string name)
-        {
-        }
-
-        public CanvasControl CanvasControl
-        {
-            get { return canvasControl; }
-            set
-            {
-                if (canvasControl != null)
-                {
-                    Controls.Remove(canvasControl);
-                }
-                canvasControl = value;
-                canvasControl.Dock = DockStyle.Fill;
-                Controls.Add(canvasControl);
-            }
-        }
-
-        public string FlowID
-        {
-            get { return Context.FlowID; }
-            set { Context.FlowID = value; }
-        }
-
-        public string FlowType { get; set; }
-
-        public VersionHistory Version { get; set; }
-
-        public bool Dirty
-        {
-            get { return dirty; }
-            set
-            {
-                dirty = value;
-                SetTitle();
-            }
-        }
-
-        public bool New { get; set; }
-
-        public void SetTitle()
-        {
-            Text = (string.IsNullOrEmpty(Context.FlowID) ? "New Process Flow" : Context.FlowID) + (dirty ? " *" : string.Empty);
-        }
     }
 }
