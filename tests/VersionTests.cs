@@ -80,7 +80,8 @@ namespace Elvizo.IXNEDEX.Tests
                 form.Close();
                 form.Dispose();
             }
-            foreach (string file in Directory.GetFiles(Path.Combine(Data, "flows"), Prefix + "*.dflow.xml"))
+            string flows = Path.Combine(Data, "flows");
+            foreach (string file in Directory.Exists(flows) ? Directory.GetFiles(flows, Prefix + "*.dflow.xml") : new string[0])
             {
                 File.Delete(file);
             }
