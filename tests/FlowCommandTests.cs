@@ -83,13 +83,19 @@ namespace Elvizo.IXNEDEX.Tests
             return editing;
         }
 
-        private static Stage Configured(Stage stage, string settings)
+        internal static Stage Configured(Stage stage, string settings)
         {
             ((IStageSettingsModel)stage.Model).Settings = settings;
             return stage;
         }
 
         private void Link(DataflowEditingContext editing, CanvasNode from, CanvasNode to)
+        {
+            Link(mediator, editing, from, to);
+        }
+
+        /// <summary>Links an output port of a node to an input port of another as a drag on the canvas does.</summary>
+        internal static void Link(IEventMediator mediator, DataflowEditingContext editing, CanvasNode from, CanvasNode to)
         {
             ICanvasLink link = editing.Canvas.CreateLink(from.OutputCanvasPorts[0], to.InputCanvasPorts[0]);
             mediator.FireEvent(new LinkCreatedEvent(editing.Canvas.ID, link));
@@ -108,7 +114,7 @@ namespace Elvizo.IXNEDEX.Tests
         }
 
         /// <summary>Runs the action while the dialogs it shows are answered: the folder picker with OK, each message with the next answer (OK when none is left); gives the messages' texts.</summary>
-        private static List<string> Answering(Action action, params MessageResult[] answers)
+        internal static List<string> Answering(Action action, params MessageResult[] answers)
         {
             var shown = new List<string>();
             var queue = new Queue<MessageResult>(answers);

@@ -11,15 +11,13 @@ using Elvizo.IXNEDEX.SAL.AuthorizedServices;
 using Elvizo.IXNEDEX.SAL.DataTypes;
 using Elvizo.IXNEDEX.ClientInterfaces;
 using Elvizo.IXNEDEX.Common.Applications.FileProcessor;
-using Elvizo.IXNEDEX.Common.Applications.FileProcessor.Factory;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.Data;
-using Elvizo.IXNEDEX.Common.DataTypes.Internal.FileProcessor;
 using Elvizo.IXNEDEX.Common.Applications.FileProcessor.ExceptionListener;
 using Elvizo.IXNEDEX.Controls.Canvas.Objects;
 using Elvizo.IXNEDEX.WebServiceProxies.Dataflow;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Infragistics.Win.UltraWinGrid;
-using Elvizo.IXNEDEX.WebServiceProxies.Editors;
+using DataflowDefinition = Elvizo.IXNEDEX.WebServiceProxies.Dataflow.DataflowDefinition;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection
 {
@@ -51,7 +49,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection
             System.Configuration.Configuration config =ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
             // Keeps only the folder of the per-user config file; layout files are stored next to
             // it.
-            this.settingsPath = config.FilePath.Substring(0,config.FilePath.LastIndexOf("\\"));
+            this.settingsPath = Path.GetDirectoryName(config.FilePath);
         }
         public IEventMediator EventMediator
         {
@@ -499,10 +497,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection
             try
             {
                 ClearLayoutFiles();
-                // PreservedColumns has no default value, so it must be set before this is called.
                 // Any exception, including a failed file delete, is only logged, and the later
                 // steps are skipped.
-                PreservedColumns.Clear();
+                PreservedColumns?.Clear();
                 layoutStreams.Clear();
             }
             catch (Exception ex)
@@ -544,7 +541,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection
             if ((fileResources != null) && (fileResources.Length > 0))
             {
                 LocalFileManager localFileManager = new LocalFileManager();
-                ESD.SAL.DataTypes.FileResource[] fileResourceArray = ServiceFacade.Instance.ConvertArrayToOM(fileResources, typeof(WebServiceProxies.Dataflow.FileResource)) as ESD.SAL.DataTypes.FileResource[];
+                SAL.DataTypes.FileResource[] fileResourceArray = ServiceFacade.Instance.ConvertArrayToOM(fileResources, typeof(WebServiceProxies.Dataflow.FileResource)) as SAL.DataTypes.FileResource[];
                 IExceptionListener[] exceptionListeners = new IExceptionListener[] { new DisplayMessageExceptionListener(), new LogExceptionListener() };
                 localFileManager.ProcessLocalFiles(fileResourceArray, exceptionListeners);
             }
@@ -796,7 +793,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection
 
             // Example: DataflowID "df1" and key "ch7_postrename" give
             // "<settingsPath>\df1.ch7_postrename.layout.config".
-            return string.Format("{0}\\{1}.{2}.layout.config", settingsPath, DataflowID, key);
+            return Path.Combine(settingsPath, string.Format("{0}.{1}.layout.config", DataflowID, key));
         }
 
         private string GetLayoutKey(InspectionPointData inspectionPointData)

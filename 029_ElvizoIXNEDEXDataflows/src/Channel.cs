@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.ClientInterfaces;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
@@ -59,6 +60,9 @@ namespace Elvizo.IXNEDEX.Dataflows
         }
 
         public IModel Model { get; private set; }
+
+        /// <summary>The fields that the channel renames; none yet, as no view edits them.</summary>
+        public List<FieldRename> FieldRenames { get; } = new List<FieldRename>();
 
         public IView View { get; private set; }
 

@@ -45,13 +45,13 @@ namespace Infragistics.Win.UltraWinDock
     public class PaneSettings
     {
         private readonly DockablePaneBase owner;
-        private Appearance appearance;
+        private AppearanceBase appearance;
 
         internal PaneSettings(DockablePaneBase owner) { this.owner = owner; }
 
         public Appearance TabAreaAppearance { get; set; }
 
-        public Appearance Appearance
+        public AppearanceBase Appearance
         {
             get
             {

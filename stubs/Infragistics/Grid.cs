@@ -1,4 +1,5 @@
-// Stand-in for the Infragistics library: grid built on a DataGridView (bands, columns, rows and cells over the bound list), and the grid combo built on a ComboBox.
+// Stand-in for the Infragistics library: grid built on a DataGridView (bands, columns, rows and cells over the bound list), and the grid combo built on a ComboBox;
+// also the grid's selection strategies, scroll region, column chooser (a CheckedListBox) and layout saved as text.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,14 +9,59 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.IO;
 using System.Windows.Forms;
+using Infragistics.Shared;
 using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinGrid;
 
 namespace Infragistics.Win.UltraWinScrollBar
 {
     public class ScrollBarLook
     {
         public Appearance Appearance { get; set; }
+    }
+}
+
+namespace Infragistics.Win
+{
+    /// <summary>A control whose items are selected through selection strategies (the grid).</summary>
+    public interface ISelectionManager { }
+
+    /// <summary>Handles the mouse on a selectable item; the grid hands it the mouse-up on a row.</summary>
+    public interface ISelectionStrategy
+    {
+        bool OnMouseUp(ISelectableItem item, ref MouseMessageInfo msginfo);
+    }
+
+    /// <summary>Chooses the selection strategy for an item (null: the control's own).</summary>
+    public interface ISelectionStrategyFilter
+    {
+        ISelectionStrategy GetSelectionStrategy(ISelectableItem item);
+    }
+
+    /// <summary>The mouse message given to a selection strategy: the button and where it was.</summary>
+    public struct MouseMessageInfo
+    {
+        internal MouseMessageInfo(MouseButtons button, Point location) { Button = button; Location = location; }
+
+        internal readonly MouseButtons Button;
+        internal readonly Point Location;
+    }
+
+    /// <summary>Selection of several items (Ctrl adds one, Shift a range), done by the manager's view on mouse down;
+    /// a mouse-up with the left button on a row of the manager ends it, and is reported as handled when the row is selected.</summary>
+    public class SelectionStrategyExtended : ISelectionStrategy
+    {
+        private readonly ISelectionManager manager;
+
+        public SelectionStrategyExtended(ISelectionManager manager) { this.manager = manager; }
+
+        public virtual bool OnMouseUp(ISelectableItem item, ref MouseMessageInfo msginfo)
+        {
+            UltraGridRow row = item as UltraGridRow;
+            return msginfo.Button == MouseButtons.Left && row != null && ReferenceEquals(row.Grid, manager) && row.Selected;
+        }
     }
 }
 
@@ -38,11 +84,18 @@ namespace Infragistics.Win.UltraWinGrid
     public enum HeaderClickAction { Default, Select, SortSingle, SortMulti }
     public enum ScrollBounds { ScrollToLastItem, ScrollToFill }
     public enum ScrollStyle { Deferred, Immediate }
-    public enum UltraGridAction { Copy }
-    [Flags] public enum AllowMultiCellOperation { Default = 0, Copy = 1 }
+    public enum UltraGridAction { Copy, EnterEditMode }
+    [Flags] public enum AllowMultiCellOperation { Default = 0, Copy = 1, SetActiveCell = 2 }
     public enum ColumnAutoSizeMode { Default, AllRowsInBand }
     public enum RowSizing { Default, AutoFree }
     public enum SelectType { Default, None, Single, Extended }
+    public enum PosChanged { Moved, Sized, HiddenStateChanged }
+    public enum GridRowType { DataRow }
+    public enum ViewStyleBand { Vertical, Horizontal, OutlookGroupBy }
+    public enum ExcludeFromColumnChooser { Default, True, False }
+    public enum FilterUIType { Default }
+    public enum RowSelectorHeaderStyle { Default, ColumnChooserButton }
+    public enum GroupByRowInitialExpansionState { Default, Expanded, Collapsed }
 
     public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
     public delegate void InitializeRowEventHandler(object sender, InitializeRowEventArgs e);
@@ -54,6 +107,39 @@ namespace Infragistics.Win.UltraWinGrid
     public delegate void DoubleClickCellEventHandler(object sender, DoubleClickCellEventArgs e);
     public delegate void DoubleClickRowEventHandler(object sender, DoubleClickRowEventArgs e);
     public delegate void AfterSelectChangeEventHandler(object sender, AfterSelectChangeEventArgs e);
+    public delegate void RowScrollRegionEventHandler(object sender, RowScrollRegionEventArgs e);
+    public delegate void AfterCardsScrollEventHandler(object sender, AfterCardsScrollEventArgs e);
+    public delegate void AfterColPosChangedEventHandler(object sender, AfterColPosChangedEventArgs e);
+    public delegate void BeforeColumnChooserDisplayedEventHandler(object sender, BeforeColumnChooserDisplayedEventArgs e);
+
+    /// <summary>The rows scrolled (by the user) in a region.</summary>
+    public class RowScrollRegionEventArgs : EventArgs
+    {
+        internal RowScrollRegionEventArgs(RowScrollRegion region) { RowScrollRegion = region; }
+        public RowScrollRegion RowScrollRegion { get; private set; }
+    }
+
+    /// <summary>The cards scrolled (by the user); Rows gives the first one shown.</summary>
+    public class AfterCardsScrollEventArgs : EventArgs
+    {
+        internal AfterCardsScrollEventArgs(RowsCollection rows) { Rows = rows; }
+        public RowsCollection Rows { get; private set; }
+    }
+
+    /// <summary>The user moved, resized or hid (or showed) the columns of these headers.</summary>
+    public class AfterColPosChangedEventArgs : EventArgs
+    {
+        internal AfterColPosChangedEventArgs(PosChanged posChanged, ColumnHeader[] headers) { PosChanged = posChanged; ColumnHeaders = headers; }
+        public PosChanged PosChanged { get; private set; }
+        public ColumnHeader[] ColumnHeaders { get; private set; }
+    }
+
+    /// <summary>The column chooser about to be shown.</summary>
+    public class BeforeColumnChooserDisplayedEventArgs : EventArgs
+    {
+        internal BeforeColumnChooserDisplayedEventArgs(ColumnChooserDialog dialog) { Dialog = dialog; }
+        public ColumnChooserDialog Dialog { get; private set; }
+    }
 
     public class InitializeLayoutEventArgs : EventArgs
     {
@@ -122,13 +208,38 @@ namespace Infragistics.Win.UltraWinGrid
         public SortedColumnsCollection SortedColumns { get; private set; }
     }
 
+    /// <summary>The columns rows are sorted by. A band's own collection follows its columns' sort (the stand-in grid sorts by one
+    /// column at a time); clearing it unsorts them. Another collection (the one handed to BeforeSortChange) is a plain list.</summary>
     public class SortedColumnsCollection : IEnumerable<UltraGridColumn>
     {
         internal readonly List<UltraGridColumn> List = new List<UltraGridColumn>();
+        private readonly UltraGridBand band;
+
+        public SortedColumnsCollection() { }
+        internal SortedColumnsCollection(UltraGridBand band) { this.band = band; }
 
         public int Count { get { return List.Count; } }
         public UltraGridColumn this[int index] { get { return List[index]; } }
-        public void Clear() { List.Clear(); }
+
+        public UltraGridColumn this[string key]
+        {
+            get
+            {
+                UltraGridColumn column = List.FirstOrDefault(c => c.Key == key) ?? List.FirstOrDefault(c => string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase));
+                if (column == null) throw new ArgumentException("No sorted column with the key '" + key + "'.", "key");
+                return column;
+            }
+        }
+
+        public bool Exists(string key) { return List.Any(c => string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase)); }
+
+        public void Clear()
+        {
+            if (band == null) { List.Clear(); return; }
+            foreach (UltraGridColumn c in List.ToList()) c.SortIndicator = SortIndicator.None;
+            List.Clear();
+        }
+
         public void Add(UltraGridColumn column) { List.Add(column); }
 
         /// <summary>Sorts the grid's rows by the column, descending or ascending.</summary>
@@ -139,6 +250,23 @@ namespace Infragistics.Win.UltraWinGrid
             column.SortIndicator = descending ? SortIndicator.Descending : SortIndicator.Ascending;
         }
 
+        /// <summary>Sorts the grid's rows by the band's column of that key, descending or ascending.</summary>
+        public void Add(string key, bool descending)
+        {
+            if (band == null) throw new InvalidOperationException("Columns are added by key to a band's sorted columns only.");
+            Add(band.Columns[key], descending);
+        }
+
+        /// <summary>Makes the band's sorted columns follow a column whose sort changed: it alone when sorted, else none of its.</summary>
+        internal void Follow(UltraGridColumn column)
+        {
+            if (band == null) return;
+            bool sorted = column.SortIndicator == SortIndicator.Ascending || column.SortIndicator == SortIndicator.Descending;
+            foreach (UltraGridColumn c in List.ToList()) if (c != column) c.SetSort(SortIndicator.None);
+            List.Clear();
+            if (sorted) List.Add(column);
+        }
+
         public IEnumerator<UltraGridColumn> GetEnumerator() { return List.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
@@ -147,12 +275,19 @@ namespace Infragistics.Win.UltraWinGrid
     {
         private readonly UltraGridColumn column;
         private string caption;
-        private int position = -1;
+        internal int Position = -1;
 
         internal ColumnHeader(UltraGridColumn column) { this.column = column; }
 
+        public UltraGridColumn Column { get { return column; } }
         public string Caption { get { return caption ?? column.Key; } set { caption = value; column.Push(); } }
-        public int VisiblePosition { get { return position; } set { position = value; column.Push(); } }
+
+        /// <summary>The column's place among the band's columns, hidden ones included (the view's order while it is shown).</summary>
+        public int VisiblePosition
+        {
+            get { return column.View != null && column.View.DataGridView != null ? column.View.DisplayIndex : Position; }
+            set { Position = value; column.Push(); }
+        }
     }
 
     /// <summary>A column of a band: key, header, width, visibility, editing, style (check box, drop-down list of a value list) and sort.</summary>
@@ -181,6 +316,11 @@ namespace Infragistics.Win.UltraWinGrid
         public string Key { get; set; }
         public object Tag { get; set; }
         public UltraGridBand Band { get; internal set; }
+        public ExcludeFromColumnChooser ExcludeFromColumnChooser { get; set; }
+        public DefaultableBoolean HiddenWhenGroupBy { get; set; }
+
+        /// <summary>The type of the column's values.</summary>
+        public Type DataType { get { return Property != null ? Property.PropertyType : typeof(object); } }
         public int Index { get { return Band == null ? -1 : Band.Columns.List.IndexOf(this); } }
         public ColumnHeader Header { get; private set; }
         public Appearance CellAppearance { get; set; }
@@ -197,11 +337,17 @@ namespace Infragistics.Win.UltraWinGrid
         public SortIndicator SortIndicator
         {
             get { return sort; }
-            set { sort = value; Band?.Grid?.SortBy(this); }
+            set
+            {
+                sort = value;
+                Band?.SortedColumns.Follow(this);
+                if (Band != null && Band.Index == 0) Band.Grid?.SortBy(this);
+            }
         }
 
         internal void SetSort(SortIndicator value) { sort = value; }
         internal int WidthSet { get { return width; } }
+        internal void KeepWidth() { if (View != null) width = View.Width; }
 
         internal Type ViewType
         {
@@ -253,18 +399,62 @@ namespace Infragistics.Win.UltraWinGrid
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    /// <summary>The rows' level of a grid: its columns, taken from the bound list's properties.</summary>
+    /// <summary>Layout of a band's rows as cards; the stand-in grid keeps it and shows rows.</summary>
+    public class CardSettings
+    {
+        public int LabelWidth { get; set; }
+        public int MaxCardAreaRows { get; set; }
+        public bool ShowCaption { get; set; }
+        public int Width { get; set; }
+    }
+
+    /// <summary>The caption over a band's rows; the stand-in grid shows the first band's rows only, without one.</summary>
+    public class BandHeader
+    {
+        private Appearance appearance;
+
+        internal BandHeader(UltraGridBand band) { Caption = band.Key; }
+
+        public string Caption { get; set; }
+        public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
+    }
+
+    /// <summary>The rows' level of a grid: its columns, taken from the bound list's properties (a child band's from a child table).</summary>
     public class UltraGridBand
     {
         private bool headers = true;
         internal UltraGrid Grid;
+        internal UltraGridLayout Layout;
 
-        public UltraGridBand(string key, int parentIndex) { Key = key; Columns = new ColumnsCollection(this); SortedColumns = new SortedColumnsCollection(); }
+        public UltraGridBand(string key, int parentIndex)
+        {
+            Key = key;
+            Columns = new ColumnsCollection(this);
+            SortedColumns = new SortedColumnsCollection(this);
+            CardSettings = new CardSettings();
+            Header = new BandHeader(this);
+        }
 
         public string Key { get; private set; }
-        public int Index { get { return 0; } }
+        public int Index { get { return Layout == null ? 0 : Layout.Bands.List.IndexOf(this); } }
         public ColumnsCollection Columns { get; private set; }
         public SortedColumnsCollection SortedColumns { get; private set; }
+        public bool HasSortedColumns { get { return SortedColumns.Count > 0; } }
+        public CardSettings CardSettings { get; private set; }
+        public BandHeader Header { get; private set; }
+        public bool HeaderVisible { get; set; }
+
+        /// <summary>Shows the rows as cards; the stand-in grid keeps showing rows, and reports scrolling as cards scrolling.</summary>
+        public bool CardView { get; set; }
+
+        /// <summary>The band's rows in the order shown (a child band's: none, the stand-in grid shows the first band's rows only).</summary>
+        public IEnumerable<UltraGridRow> GetRowEnumerator(GridRowType type)
+        {
+            return Index == 0 && Grid != null ? Grid.Rows.ToList() : new List<UltraGridRow>();
+        }
+
+        /// <summary>Adds a new row to the first band's list and returns it.</summary>
+        public UltraGridRow AddNew() { return Index == 0 ? Grid?.AddNewRow() : null; }
 
         public bool ColHeadersVisible
         {
@@ -297,6 +487,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (made && List.Count == 1 && List[0].Columns.Count == 0) List.Clear();
             made = false;
             band.Grid = layout.Grid;
+            band.Layout = layout;
             List.Add(band);
         }
 
@@ -373,12 +564,23 @@ namespace Infragistics.Win.UltraWinGrid
         public SelectType SelectTypeCol { get; set; }
         public SelectType SelectTypeRow { get { return selectRow; } set { selectRow = value; layout.Apply(); } }
         private SelectType selectRow;
+        public SelectType SelectTypeGroupByRow { get; set; }
+        public GroupByRowInitialExpansionState GroupByRowInitialExpansionState { get; set; }
+
+        /// <summary>How rows are filtered: the stand-in grid keeps it (AllowRowFiltering) and doesn't filter.</summary>
+        public FilterUIType FilterUIType { get; set; }
+
+        /// <summary>ColumnChooserButton: a click on the corner above the row selectors shows the column chooser.</summary>
+        public RowSelectorHeaderStyle RowSelectorHeaderStyle { get { return rowSelectorHeader; } set { rowSelectorHeader = value; layout.Grid?.View.InvalidateCell(-1, -1); } }
+        private RowSelectorHeaderStyle rowSelectorHeader;
     }
 
     /// <summary>The layout of a grid (or of a combo's list): bands, defaults (Override), fitting of columns and look.</summary>
     public class UltraGridLayout
     {
+        private const string LayoutHeader = "UltraGridLayout 1";
         private AutoFitStyle autoFit;
+        private Appearance appearance;
         internal readonly UltraGrid Grid;
 
         internal UltraGridLayout(UltraGrid grid)
@@ -388,6 +590,81 @@ namespace Infragistics.Win.UltraWinGrid
             Override = new UltraGridOverride(this);
             GroupByBox = new GroupByBox();
             AddNewBox = new AddNewBox();
+            RowScrollRegions = new RowScrollRegionsCollection(grid);
+        }
+
+        /// <summary>The look of the whole grid: back colour behind the rows, fore colour of all cells (under the other appearances).</summary>
+        public Appearance Appearance
+        {
+            get { return appearance ?? (Appearance = new Appearance()); }
+            set
+            {
+                if (appearance != null) appearance.Changed -= OnAppearanceChanged;
+                appearance = value;
+                if (appearance != null) appearance.Changed += OnAppearanceChanged;
+                OnAppearanceChanged(this, EventArgs.Empty);
+            }
+        }
+
+        internal bool HasAppearance { get { return appearance != null; } }
+
+        private void OnAppearanceChanged(object sender, EventArgs e) { Apply(); Grid?.View.Invalidate(); }
+
+        /// <summary>How bands are shown (OutlookGroupBy: with a group-by box); the stand-in grid keeps it and doesn't group.</summary>
+        public ViewStyleBand ViewStyleBand { get; set; }
+
+        /// <summary>The one region the rows scroll in.</summary>
+        public RowScrollRegionsCollection RowScrollRegions { get; private set; }
+
+        /// <summary>Writes the first band's column order, widths, hidden state and sorting to the stream, as text.</summary>
+        public void Save(Stream stream)
+        {
+            using (StreamWriter writer = new StreamWriter(stream, new System.Text.UTF8Encoding(false), 1024, true))
+            {
+                writer.WriteLine(LayoutHeader);
+                if (Bands.Count == 0) return;
+                foreach (UltraGridColumn c in Bands[0].Columns)
+                    writer.WriteLine(string.Join("\t", Uri.EscapeDataString(c.Key), c.Header.VisiblePosition, c.Width, c.Hidden, c.SortIndicator));
+            }
+        }
+
+        /// <summary>Reads back what Save wrote and puts it on the first band's columns of those keys (others are left as they are).</summary>
+        public void Load(Stream stream)
+        {
+            List<string[]> lines = new List<string[]>();
+            using (StreamReader reader = new StreamReader(stream, new System.Text.UTF8Encoding(false), false, 1024, true))
+            {
+                if (reader.ReadLine() != LayoutHeader) throw new InvalidDataException("Not a grid layout.");
+                string line;
+                while ((line = reader.ReadLine()) != null)
+                {
+                    string[] parts = line.Split('\t');
+                    if (parts.Length != 5) throw new InvalidDataException("Bad grid layout line: " + line);
+                    lines.Add(parts);
+                }
+            }
+            UltraGridBand band = Bands[0];
+            UltraGridColumn sorted = null;
+            SortIndicator sort = SortIndicator.None;
+            Grid?.BeginCodeChange();
+            try
+            {
+                foreach (string[] parts in lines)
+                {
+                    string key = Uri.UnescapeDataString(parts[0]);
+                    if (!band.Columns.Exists(key)) continue;
+                    UltraGridColumn c = band.Columns[key];
+                    c.Header.Position = int.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture);
+                    c.Width = int.Parse(parts[2], System.Globalization.CultureInfo.InvariantCulture);
+                    c.Hidden = bool.Parse(parts[3]);
+                    SortIndicator s = (SortIndicator)Enum.Parse(typeof(SortIndicator), parts[4]);
+                    if (s == SortIndicator.Ascending || s == SortIndicator.Descending) { sorted = c; sort = s; }
+                }
+                Grid?.ApplyPositions();
+                if (sorted != null) sorted.SortIndicator = sort;
+                else band.SortedColumns.Clear();
+            }
+            finally { Grid?.EndCodeChange(); }
         }
 
         public BandsCollection Bands { get; private set; }
@@ -396,7 +673,6 @@ namespace Infragistics.Win.UltraWinGrid
         public GroupByBox GroupByBox { get; private set; }
         public AddNewBox AddNewBox { get; private set; }
         public AutoFitStyle AutoFitStyle { get { return autoFit; } set { autoFit = value; Apply(); } }
-        public Appearance Appearance { get; set; }
         public Appearance CaptionAppearance { get; set; }
         public DefaultableBoolean CaptionVisible { get; set; }
         public TabNavigation TabNavigation { get; set; }
@@ -420,10 +696,32 @@ namespace Infragistics.Win.UltraWinGrid
 
         public UltraGridRow Row { get; private set; }
         public UltraGridColumn Column { get; private set; }
+        public UltraGridBand Band { get { return Column.Band; } }
         public object Tag { get; set; }
         public Activation Activation { get; set; }
         public bool HasAppearance { get { return appearance != null; } }
-        public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
+
+        /// <summary>The cell's own look; a change to it repaints the grid.</summary>
+        public Appearance Appearance
+        {
+            get
+            {
+                if (appearance == null) Appearance = new Appearance();
+                return appearance;
+            }
+            set
+            {
+                if (appearance != null) appearance.Changed -= OnAppearanceChanged;
+                appearance = value;
+                if (appearance != null) appearance.Changed += OnAppearanceChanged;
+                OnAppearanceChanged(this, EventArgs.Empty);
+            }
+        }
+
+        private void OnAppearanceChanged(object sender, EventArgs e) { Row.Grid?.View.Invalidate(); }
+
+        /// <summary>Makes this the grid's active cell.</summary>
+        public void Activate() { Activated = true; }
 
         /// <summary>The control that edits this cell: an UltraTextEditor's password character masks the cell.</summary>
         public object EditorComponent { get; set; }
@@ -515,7 +813,7 @@ namespace Infragistics.Win.UltraWinGrid
     }
 
     /// <summary>A row: the list object it shows, its cells, look and activation; it keeps them while the grid sorts.</summary>
-    public class UltraGridRow
+    public class UltraGridRow : ISelectableItem
     {
         private Appearance appearance;
         internal readonly UltraGrid Grid;
@@ -535,8 +833,14 @@ namespace Infragistics.Win.UltraWinGrid
         public object Tag { get; set; }
         public Activation Activation { get; set; }
         public bool HasAppearance { get { return appearance != null; } }
-        public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
+        public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; Grid?.View.Invalidate(); } }
         public int Index { get { return ViewIndex; } }
+
+        /// <summary>Whether this is the row for adding a new one: the stand-in grid's rows all show list objects.</summary>
+        public bool IsAddRow { get { return false; } }
+
+        /// <summary>Makes this the grid's active row.</summary>
+        public void Activate() { Activated = true; }
 
         public bool Activated
         {
@@ -562,8 +866,161 @@ namespace Infragistics.Win.UltraWinGrid
         public int Count { get { return grid.View.Rows.Count - (grid.View.AllowUserToAddRows ? 1 : 0); } }
         public UltraGridRow this[int index] { get { return grid.RowAt(index); } }
 
+        /// <summary>The first card shown, in card view (the stand-in grid shows rows: the first row shown); setting it scrolls to it.</summary>
+        public UltraGridRow FirstVisibleCardRow
+        {
+            get { return grid.ActiveRowScrollRegion.FirstRow; }
+            set { grid.ActiveRowScrollRegion.FirstRow = value; }
+        }
+
+        /// <summary>Expands the rows (and with recursive their descendants); the stand-in grid shows all rows expanded already.</summary>
+        public void ExpandAll(bool recursive) { }
+
         public IEnumerator<UltraGridRow> GetEnumerator() { return Enumerable.Range(0, Count).Select(i => this[i]).ToList().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>A row heading a group of rows, in group-by view; the stand-in grid doesn't group, so shows none.</summary>
+    public class UltraGridGroupByRow : UltraGridRow
+    {
+        internal UltraGridGroupByRow(UltraGrid grid, UltraGridBand band) : base(grid, band, null) { Rows = new RowsCollection(grid); }
+
+        public RowsCollection Rows { get; private set; }
+    }
+
+    /// <summary>A row shown in a scroll region.</summary>
+    public class VisibleRow
+    {
+        internal VisibleRow(UltraGridRow row) { Row = row; }
+        public UltraGridRow Row { get; private set; }
+    }
+
+    /// <summary>The rows shown in a scroll region, from the top.</summary>
+    public class VisibleRowsCollection : IEnumerable<VisibleRow>
+    {
+        private readonly List<VisibleRow> list;
+
+        internal VisibleRowsCollection(IEnumerable<UltraGridRow> rows) { list = rows.Where(r => r != null).Select(r => new VisibleRow(r)).ToList(); }
+
+        public int Count { get { return list.Count; } }
+        public VisibleRow this[int index] { get { return list[index]; } }
+
+        public IEnumerator<VisibleRow> GetEnumerator() { return list.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>The area the rows scroll in: the grid's view.</summary>
+    public class RowScrollRegion
+    {
+        private readonly UltraGrid grid;
+
+        internal RowScrollRegion(UltraGrid grid) { this.grid = grid; }
+
+        /// <summary>The top row shown (the first row while none is shown yet); setting it scrolls the row to the top.</summary>
+        public UltraGridRow FirstRow
+        {
+            get
+            {
+                if (grid == null) return null;
+                int first = grid.View.FirstDisplayedScrollingRowIndex;
+                return grid.RowAt(first >= 0 ? first : 0);
+            }
+            set { grid?.ScrollTo(value); }
+        }
+
+        /// <summary>The rows shown, the partly shown last one included.</summary>
+        public VisibleRowsCollection VisibleRows
+        {
+            get
+            {
+                if (grid == null) return new VisibleRowsCollection(new UltraGridRow[0]);
+                DataGridView view = grid.View;
+                int first = view.FirstDisplayedScrollingRowIndex;
+                int count = first < 0 ? 0 : Math.Min(view.DisplayedRowCount(true), view.Rows.Count - first);
+                return new VisibleRowsCollection(Enumerable.Range(first, Math.Max(0, count)).Select(i => grid.RowAt(i)));
+            }
+        }
+    }
+
+    public class RowScrollRegionsCollection
+    {
+        private readonly RowScrollRegion region;
+
+        internal RowScrollRegionsCollection(UltraGrid grid) { region = new RowScrollRegion(grid); }
+
+        public int Count { get { return 1; } }
+        public RowScrollRegion this[int index] { get { if (index != 0) throw new ArgumentOutOfRangeException("index"); return region; } }
+    }
+
+    /// <summary>Lists the first band's columns (but those excluded) with a check box each: unchecking one hides it, checking shows it.</summary>
+    public class UltraGridColumnChooser : Control
+    {
+        private readonly CheckedListBox list = new CheckedListBox();
+        private readonly List<UltraGridColumn> columns = new List<UltraGridColumn>();
+        private readonly UltraGrid grid;
+        private bool filling;
+
+        internal UltraGridColumnChooser(UltraGrid grid)
+        {
+            this.grid = grid;
+            DisplayLayout = new UltraGridLayout(null);
+            DisplayLayout.Appearance = new Appearance();
+            list.Dock = DockStyle.Fill;
+            list.CheckOnClick = true;
+            list.IntegralHeight = false;
+            list.ItemCheck += OnItemCheck;
+            Controls.Add(list);
+        }
+
+        /// <summary>The look of the list (its back and fore colour).</summary>
+        public UltraGridLayout DisplayLayout { get; private set; }
+
+        internal void Fill()
+        {
+            filling = true;
+            try
+            {
+                list.Items.Clear();
+                columns.Clear();
+                DisplayLayout.Appearance.ApplyTo(list);
+                foreach (UltraGridColumn c in grid.DisplayLayout.Bands[0].Columns.OrderBy(c => c.Header.VisiblePosition))
+                {
+                    if (c.ExcludeFromColumnChooser == ExcludeFromColumnChooser.True) continue;
+                    columns.Add(c);
+                    list.Items.Add(c.Header.Caption, !c.Hidden);
+                }
+            }
+            finally { filling = false; }
+        }
+
+        private void OnItemCheck(object sender, ItemCheckEventArgs e)
+        {
+            if (filling || e.Index < 0 || e.Index >= columns.Count) return;
+            grid.SetHiddenByUser(columns[e.Index], e.NewValue != CheckState.Checked);
+        }
+    }
+
+    /// <summary>The window showing the column chooser, beside the grid.</summary>
+    public class ColumnChooserDialog : Form
+    {
+        internal ColumnChooserDialog(UltraGrid grid)
+        {
+            Text = "Column Chooser";
+            FormBorderStyle = FormBorderStyle.SizableToolWindow;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.Manual;
+            Size = new Size(200, 300);
+            ColumnChooserControl = new UltraGridColumnChooser(grid) { Dock = DockStyle.Fill };
+            Controls.Add(ColumnChooserControl);
+        }
+
+        public UltraGridColumnChooser ColumnChooserControl { get; private set; }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            ColumnChooserControl.Fill();
+            base.OnLoad(e);
+        }
     }
 
     public class SelectedRowsCollection : IEnumerable<UltraGridRow>
@@ -603,8 +1060,10 @@ namespace Infragistics.Win.UltraWinGrid
     /// Its columns follow the list's properties; binding raises InitializeLayout and InitializeRow, and a row added later raises
     /// InitializeRow once it is first shown or asked for;
     /// editing raises BeforeEnterEditMode, BeforeExitEditMode, BeforeCellUpdate and AfterCellUpdate; a header click sorts, between
-    /// BeforeSortChange and AfterSortChange.</summary>
-    public class UltraGrid : Control, ISupportInitialize
+    /// BeforeSortChange and AfterSortChange. The user moving, resizing or hiding (in the column chooser) columns raises AfterColPosChanged,
+    /// scrolling raises AfterRowRegionScroll (AfterCardsScroll in card view); a mouse-up on a row goes to the selection strategy
+    /// SelectionStrategyFilter gives for it.</summary>
+    public class UltraGrid : Control, ISupportInitialize, ISelectionManager
     {
         internal readonly DataGridView View = new DataGridView();
         private readonly Dictionary<object, UltraGridRow> rows = new Dictionary<object, UltraGridRow>(new SameObject());
@@ -645,7 +1104,195 @@ namespace Infragistics.Win.UltraWinGrid
             View.MouseDown += (s, e) => OnMouseDown(e);
             View.MouseUp += (s, e) => OnMouseUp(e);
             View.KeyDown += (s, e) => OnKeyDown(e);
+            View.CurrentCellChanged += (s, e) => { if (!binding && View.CurrentCell != null) AfterCellActivate?.Invoke(this, EventArgs.Empty); };
+            View.ColumnDisplayIndexChanged += OnColumnMoved;
+            View.ColumnWidthChanged += OnColumnResized;
+            View.Scroll += (s, e) => { if (e.ScrollOrientation == ScrollOrientation.VerticalScroll) CheckScroll(); };
+            View.MouseWheel += (s, e) => CheckScroll();
+            View.KeyUp += (s, e) => CheckScroll();
+            View.CellMouseUp += OnCellMouseUp;
+            View.MouseClick += OnViewMouseClick;
+            View.CellPainting += OnCornerPainting;
+            ActiveRowScrollRegion = DisplayLayout.RowScrollRegions[0];
             ApplyLayout();
+        }
+
+        public event RowScrollRegionEventHandler AfterRowRegionScroll;
+        public event AfterCardsScrollEventHandler AfterCardsScroll;
+        public event AfterColPosChangedEventHandler AfterColPosChanged;
+        public event BeforeColumnChooserDisplayedEventHandler BeforeColumnChooserDisplayed;
+        public event EventHandler AfterCellActivate;
+
+        /// <summary>Gives the selection strategy for a row the mouse is released on (which then handles it).</summary>
+        public ISelectionStrategyFilter SelectionStrategyFilter { get; set; }
+
+        public RowScrollRegion ActiveRowScrollRegion { get; private set; }
+
+        private int updating, codeChanges, lastFirstRow = -1;
+        private bool movePending;
+
+        /// <summary>Holds back layout and painting until EndUpdate.</summary>
+        public void BeginUpdate()
+        {
+            if (updating++ == 0) View.SuspendLayout();
+        }
+
+        public void EndUpdate()
+        {
+            if (updating == 0 || --updating > 0) return;
+            View.ResumeLayout();
+            View.Invalidate();
+        }
+
+        /// <summary>Marks changes the grid makes to its view itself, which raise no user events.</summary>
+        internal void BeginCodeChange() { codeChanges++; }
+        internal void EndCodeChange() { if (--codeChanges == 0 && !binding) KeepPositions(); }
+
+        /// <summary>Scrolls a row to the top of the view (as code: no scroll event).</summary>
+        internal void ScrollTo(UltraGridRow row)
+        {
+            int i = row == null ? -1 : row.ViewIndex;
+            if (i < 0 || !View.Rows[i].Visible || View.DisplayedRowCount(false) == 0) return;
+            BeginCodeChange();
+            try { View.FirstDisplayedScrollingRowIndex = i; }
+            finally { EndCodeChange(); }
+            lastFirstRow = View.FirstDisplayedScrollingRowIndex;
+        }
+
+        /// <summary>Raises the scroll event when the user has brought another row to the top.</summary>
+        private void CheckScroll()
+        {
+            int first = View.FirstDisplayedScrollingRowIndex;
+            if (first == lastFirstRow || binding || codeChanges > 0) return;
+            lastFirstRow = first;
+            if (Band.CardView) AfterCardsScroll?.Invoke(this, new AfterCardsScrollEventArgs(Rows));
+            else AfterRowRegionScroll?.Invoke(this, new RowScrollRegionEventArgs(ActiveRowScrollRegion));
+        }
+
+        /// <summary>Stores the view's column order as the columns' positions.</summary>
+        internal void KeepPositions()
+        {
+            foreach (UltraGridColumn c in Band.Columns) if (c.View != null && c.View.DataGridView == View) c.Header.Position = c.View.DisplayIndex;
+        }
+
+        /// <summary>Orders the view's columns by their stored positions (columns without one after the others, in their order).</summary>
+        internal void ApplyPositions()
+        {
+            List<UltraGridColumn> shown = Band.Columns.Where(c => c.View != null && c.View.DataGridView == View).ToList();
+            IEnumerable<UltraGridColumn> order = shown.Where(c => c.Header.Position >= 0).OrderBy(c => c.Header.Position).Concat(shown.Where(c => c.Header.Position < 0));
+            ShowOrder(order.Select(c => c.View).ToList());
+        }
+
+        /// <summary>Puts a column at a place in the view's order, the others keeping theirs around it.</summary>
+        private void MoveTo(UltraGridColumn c, int position)
+        {
+            if (position < 0 || c.View.DisplayIndex == position) return;
+            List<DataGridViewColumn> order = View.Columns.Cast<DataGridViewColumn>().Where(v => v != c.View).OrderBy(v => v.DisplayIndex).ToList();
+            order.Insert(Math.Min(position, order.Count), c.View);
+            ShowOrder(order);
+        }
+
+        /// <summary>Shows the view's columns in this order. They are put back into the view one by one, as Mono's DataGridView
+        /// doesn't move a column to the place set as its DisplayIndex.</summary>
+        private void ShowOrder(List<DataGridViewColumn> order)
+        {
+            if (order.Count != View.Columns.Count || order.Select((v, i) => v.DisplayIndex == i).All(x => x)) return;
+            int row = View.CurrentCell == null ? -1 : View.CurrentCell.RowIndex;
+            int first = View.FirstDisplayedScrollingRowIndex;
+            List<int> selected = View.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).ToList();
+            BeginCodeChange();
+            try
+            {
+                View.Columns.Clear();
+                for (int i = 0; i < order.Count; i++) order[i].DisplayIndex = i;
+                View.Columns.AddRange(order.ToArray());
+                if (first >= 0 && first < View.Rows.Count && View.DisplayedRowCount(false) > 0) View.FirstDisplayedScrollingRowIndex = first;
+                DataGridViewColumn current = order.FirstOrDefault(v => v.Visible);
+                if (row >= 0 && row < View.Rows.Count && current != null && !binding) View.CurrentCell = View.Rows[row].Cells[current.Index];
+                foreach (int i in selected) if (i < View.Rows.Count) View.Rows[i].Selected = true;
+            }
+            finally { EndCodeChange(); }
+        }
+
+        /// <summary>A column the user dragged elsewhere: once the view has settled, reports the columns whose place changed.</summary>
+        private void OnColumnMoved(object sender, DataGridViewColumnEventArgs e)
+        {
+            if (binding || codeChanges > 0 || movePending) return;
+            movePending = true;
+            if (IsHandleCreated) BeginInvoke((Action)ReportMove); else ReportMove();
+        }
+
+        private void ReportMove()
+        {
+            movePending = false;
+            List<UltraGridColumn> moved = Band.Columns.Where(c => c.View != null && c.View.DataGridView == View && c.View.DisplayIndex != c.Header.Position).OrderBy(c => c.View.DisplayIndex).ToList();
+            KeepPositions();
+            if (moved.Count > 0) AfterColPosChanged?.Invoke(this, new AfterColPosChangedEventArgs(PosChanged.Moved, moved.Select(c => c.Header).ToArray()));
+        }
+
+        private void OnColumnResized(object sender, DataGridViewColumnEventArgs e)
+        {
+            if (binding || codeChanges > 0) return;
+            UltraGridColumn column = Band.Columns.List.FirstOrDefault(c => c.View == e.Column);
+            if (column == null || column.WidthSet == e.Column.Width) return;
+            column.KeepWidth();
+            AfterColPosChanged?.Invoke(this, new AfterColPosChangedEventArgs(PosChanged.Sized, new[] { column.Header }));
+        }
+
+        /// <summary>The user hid or showed a column (in the column chooser).</summary>
+        internal void SetHiddenByUser(UltraGridColumn column, bool hidden)
+        {
+            if (column.Hidden == hidden) return;
+            column.Hidden = hidden;
+            AfterColPosChanged?.Invoke(this, new AfterColPosChangedEventArgs(PosChanged.HiddenStateChanged, new[] { column.Header }));
+        }
+
+        private void OnCellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            UltraGridRow row = e.RowIndex >= 0 ? RowAt(e.RowIndex) : null;
+            ISelectionStrategy strategy = row == null ? null : SelectionStrategyFilter?.GetSelectionStrategy(row);
+            if (strategy == null) return;
+            MouseMessageInfo info = new MouseMessageInfo(e.Button, e.Location);
+            strategy.OnMouseUp(row, ref info);
+        }
+
+        private bool ColumnChooserButton
+        {
+            get { return DisplayLayout.Override.RowSelectorHeaderStyle == RowSelectorHeaderStyle.ColumnChooserButton && View.RowHeadersVisible && View.ColumnHeadersVisible; }
+        }
+
+        private void OnViewMouseClick(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left && ColumnChooserButton && View.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.TopLeftHeader) ShowColumnChooser();
+        }
+
+        /// <summary>Shows the column chooser beside the grid, after BeforeColumnChooserDisplayed.</summary>
+        private void ShowColumnChooser()
+        {
+            ColumnChooserDialog dialog = new ColumnChooserDialog(this);
+            BeforeColumnChooserDisplayed?.Invoke(this, new BeforeColumnChooserDisplayedEventArgs(dialog));
+            Point corner = PointToScreen(Point.Empty);
+            dialog.Location = new Point(Math.Max(0, corner.X - dialog.Width), corner.Y);
+            dialog.FormClosed += (s, e) => dialog.Dispose();
+            dialog.Show(FindForm());
+        }
+
+        /// <summary>Draws the column chooser button in the corner above the row selectors.</summary>
+        private void OnCornerPainting(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+            if (e.RowIndex != -1 || e.ColumnIndex != -1 || !ColumnChooserButton) return;
+            e.Paint(e.CellBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentForeground);
+            TextRenderer.DrawText(e.Graphics, "...", Font, e.CellBounds, SystemColors.ControlText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+            e.Handled = true;
+        }
+
+        /// <summary>Adds a new object to the bound list and returns its row.</summary>
+        internal UltraGridRow AddNewRow()
+        {
+            if (bound == null || !bound.AllowNew) return null;
+            object item = bound.AddNew();
+            (item as IEditableObject)?.EndEdit();
+            return item == null ? null : RowOf(item);
         }
 
         public event InitializeLayoutEventHandler InitializeLayout;
@@ -716,9 +1363,10 @@ namespace Infragistics.Win.UltraWinGrid
 
         private bool initializing, bindPending;
 
-        /// <summary>Does an action on the grid: Copy puts the selected cells on the clipboard as text, when the layout allows copying.</summary>
+        /// <summary>Does an action on the grid: EnterEditMode edits the active cell; Copy puts the selected cells on the clipboard as text, when the layout allows copying.</summary>
         public bool PerformAction(UltraGridAction action)
         {
+            if (action == UltraGridAction.EnterEditMode) return View.CurrentCell != null && View.BeginEdit(true);
             if (action != UltraGridAction.Copy || (DisplayLayout.Override.AllowMultiCellOperations & AllowMultiCellOperation.Copy) == 0) return false;
             DataObject data = View.GetClipboardContent();
             if (data == null) return false;
@@ -801,17 +1449,20 @@ namespace Infragistics.Win.UltraWinGrid
                 View.DataSource = null;
                 View.Columns.Clear();
                 foreach (UltraGridColumn c in Band.Columns) c.View = null;
-                DataSet set = dataSource as DataSet;
-                string member = set != null && set.Tables.Count > 0 ? set.Tables[0].TableName : "";
-                View.DataMember = member;
-                View.DataSource = dataSource;
+                // A data set's first table is bound as its view (Mono's DataGridView shows a data set's member as one row).
+                View.DataMember = "";
+                View.DataSource = dataSource is DataSet ? ListOf(dataSource) : dataSource;
                 bound = ListOf(dataSource) as IBindingList;
                 if (bound != null) bound.ListChanged += OnListChanged;
                 SyncColumns();
+                SyncChildBands();
                 ApplyLayout();
+                ApplyPositions();
                 View.CurrentCell = null;
+                lastFirstRow = -1;
             }
             finally { binding = false; }
+            KeepPositions();
             if (dataSource == null) return;
             InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
             ApplyLayout();
@@ -836,12 +1487,15 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>Gives the band one column per property of the list (keeping the settings of columns already there) and the view one column each.</summary>
         private void SyncColumns()
         {
-            PropertyDescriptorCollection props = PropertiesOf(ListOf(dataSource));
+            IList list = ListOf(dataSource);
+            PropertyDescriptorCollection props = PropertiesOf(list);
+            DataView table = list as DataView;
             List<UltraGridColumn> old = Band.Columns.List.ToList();
             Band.Columns.List.Clear();
             foreach (PropertyDescriptor p in props)
             {
-                if (typeof(IList).IsAssignableFrom(p.PropertyType) && !(p.PropertyType == typeof(byte[]))) continue;
+                bool tableColumn = table != null && table.Table != null && table.Table.Columns.Contains(p.Name);
+                if (typeof(IList).IsAssignableFrom(p.PropertyType) && !(p.PropertyType == typeof(byte[])) && !tableColumn) continue;
                 UltraGridColumn c = old.FirstOrDefault(x => x.Key == p.Name) ?? new UltraGridColumn(p.Name);
                 c.Property = p;
                 Band.Columns.Add(c);
@@ -854,8 +1508,49 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        /// <summary>Gives the layout a band after the first for each table related below the first table (columns from the child table;
+        /// the stand-in grid shows no child rows).</summary>
+        private void SyncChildBands()
+        {
+            List<UltraGridBand> bands = DisplayLayout.Bands.List;
+            if (bands.Count == 0) return;
+            List<UltraGridBand> old = bands.Skip(1).ToList();
+            bands.RemoveRange(1, bands.Count - 1);
+            DataSet set = dataSource as DataSet;
+            if (set != null && set.Tables.Count > 0) AddChildBands(set.Tables[0], old, new HashSet<DataTable> { set.Tables[0] });
+        }
+
+        private void AddChildBands(DataTable table, List<UltraGridBand> old, HashSet<DataTable> seen)
+        {
+            foreach (DataRelation relation in table.ChildRelations)
+            {
+                if (!seen.Add(relation.ChildTable)) continue;
+                UltraGridBand band = old.FirstOrDefault(b => b.Key == relation.RelationName) ?? new UltraGridBand(relation.RelationName, DisplayLayout.Bands.Count - 1);
+                PropertyDescriptorCollection props = ((ITypedList)relation.ChildTable.DefaultView).GetItemProperties(null);
+                List<UltraGridColumn> columns = band.Columns.List.ToList();
+                band.Columns.List.Clear();
+                foreach (DataColumn dc in relation.ChildTable.Columns)
+                {
+                    UltraGridColumn c = columns.FirstOrDefault(x => x.Key == dc.ColumnName) ?? new UltraGridColumn(dc.ColumnName);
+                    c.Property = props[dc.ColumnName];
+                    band.Columns.Add(c);
+                }
+                band.Grid = this;
+                band.Layout = DisplayLayout;
+                DisplayLayout.Bands.List.Add(band);
+                AddChildBands(relation.ChildTable, old, seen);
+            }
+        }
+
         /// <summary>Puts a column's settings on its view column, made of the type its style needs.</summary>
         internal void ShowColumn(UltraGridColumn c)
+        {
+            BeginCodeChange();
+            try { ShowColumnCore(c); }
+            finally { EndCodeChange(); }
+        }
+
+        private void ShowColumnCore(UltraGridColumn c)
         {
             if (c.Property == null) return;
             Type type = c.ViewType;
@@ -884,7 +1579,7 @@ namespace Infragistics.Win.UltraWinGrid
             v.Resizable = c.LockedWidth ? DataGridViewTriState.False : DataGridViewTriState.NotSet;
             int width = c.WidthSet > 0 ? c.WidthSet : DisplayLayout.Override.DefaultColWidth;
             if (width > 0) { v.Width = width; v.FillWeight = width; }
-            if (c.Header.VisiblePosition >= 0 && c.Header.VisiblePosition < View.Columns.Count) v.DisplayIndex = c.Header.VisiblePosition;
+            MoveTo(c, c.Header.Position);
             v.HeaderCell.SortGlyphDirection = c.SortIndicator == SortIndicator.Ascending ? SortOrder.Ascending : c.SortIndicator == SortIndicator.Descending ? SortOrder.Descending : SortOrder.None;
         }
 
@@ -902,7 +1597,7 @@ namespace Infragistics.Win.UltraWinGrid
             View.SelectionMode = o.CellClickAction == CellClickAction.RowSelect ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect;
             bool bands = DisplayLayout.Bands.Count > 0;
             View.ColumnHeadersVisible = !bands || Band.ColHeadersVisible;
-            Appearance back = DisplayLayout.Appearance;
+            Appearance back = DisplayLayout.HasAppearance ? DisplayLayout.Appearance : null;
             if (back != null && !back.BackColor.IsEmpty) View.BackgroundColor = back.BackColor;
             AutoFitStyle fit = DisplayLayout.AutoFitStyle;
             View.AutoSizeColumnsMode = fit == AutoFitStyle.ResizeAllColumns ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
@@ -915,6 +1610,7 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>Sorts the rows by a column (or clears the sort when its indicator is None).</summary>
         internal void SortBy(UltraGridColumn column)
         {
+            Band.SortedColumns.Follow(column);
             foreach (UltraGridColumn c in Band.Columns) if (c != column) c.SetSort(SortIndicator.None);
             if (bound != null && bound.SupportsSorting && column.Property != null)
             {
@@ -1028,6 +1724,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (row == null && item != null && !binding) row = RowOf(item);
             UltraGridCell cell = row != null && column != null ? row.Cells.Find(column) : null;
             UltraGridOverride o = DisplayLayout.Override;
+            if (DisplayLayout.HasAppearance && !DisplayLayout.Appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = DisplayLayout.Appearance.ForeColor;
             foreach (Appearance a in new[] { o.RowAppearance, o.CellAppearance, column?.CellAppearance, row != null && row.HasAppearance ? row.Appearance : null, cell != null && cell.HasAppearance ? cell.Appearance : null })
             {
                 if (a == null) continue;

@@ -12,9 +12,9 @@ namespace Infragistics.Win
     public enum HAlign { Default, Left, Center, Right }
     public enum VAlign { Default, Top, Middle, Bottom }
     public enum AlphaBlendMode { None }
-    public enum UIElementBorderStyle { Default, None, Solid, Dotted, InsetSoft }
+    public enum UIElementBorderStyle { Default, None, Solid, Dotted, InsetSoft, Etched }
     public enum ButtonDisplayStyle { Always, OnMouseEnter, OnMouseEnterOrFocus, Never }
-    public enum HeaderStyle { Default, Standard, WindowsXPCommand }
+    public enum HeaderStyle { Default, Standard, WindowsXPCommand, WindowsVista }
     public enum GradientStyle { Default, None, Vertical, Horizontal }
     public enum GradientAlignment { Default, Element }
     public enum TextTrimming { Default, None, EllipsisCharacter }
@@ -50,14 +50,14 @@ namespace Infragistics.Win
     public interface IUIElementCreationFilter { }
 
     /// <summary>Look of an element: image (an Image or an index into the owner's image list), colours, alignment and font; owners listen to changes.</summary>
-    public class Appearance
+    public abstract class AppearanceBase
     {
         private object image;
         private HAlign imageHAlign, textHAlign;
         private VAlign imageVAlign, textVAlign;
         private Color backColor, foreColor, foreColorDisabled, borderColor;
 
-        public Appearance() { FontData = new FontData(this); }
+        protected AppearanceBase() { FontData = new FontData(this); }
 
         internal event EventHandler Changed;
 
@@ -109,13 +109,18 @@ namespace Infragistics.Win
         }
     }
 
+    /// <summary>An appearance made by the caller and given to an element.</summary>
+    public class Appearance : AppearanceBase
+    {
+    }
+
     /// <summary>Font settings of an appearance.</summary>
     public class FontData
     {
-        private readonly Appearance owner;
+        private readonly AppearanceBase owner;
         private DefaultableBoolean bold;
 
-        internal FontData(Appearance owner) { this.owner = owner; }
+        internal FontData(AppearanceBase owner) { this.owner = owner; }
 
         public DefaultableBoolean Bold { get { return bold; } set { bold = value; owner.OnChanged(); } }
 
@@ -184,6 +189,9 @@ namespace Infragistics.Win.Layout
 
 namespace Infragistics.Shared
 {
+    /// <summary>Something a control lets the user select (a grid row).</summary>
+    public interface ISelectableItem { }
+
     /// <summary>Replaces built-in texts of a control library (tooltips, captions) by name.</summary>
     public class ResourceCustomizer
     {

@@ -1,4 +1,4 @@
-// Stand-in for the stage plug-ins that the server installs: the "Read Sample Rows" source, reading a delimited file of the default file server.
+// Stand-in for the stage plug-ins that the server installs: the "Read Sample Rows" source, reading a delimited file of the default file server or of the client's machine.
 using System;
 using System.Collections;
 using System.Drawing;
@@ -16,14 +16,16 @@ using Elvizo.IXNEDEX.Utilities;
 namespace Elvizo.IXNEDEX.PlugIns.Stages
 {
     /// <summary>
-    /// The settings text is &lt;read-sample-rows file="…" delimiter="…" /&gt;, the file's path on the
-    /// default file server; it stays null until the stage is configured. The output port's fields
-    /// are the names of the file's header row, all strings.
+    /// The settings text is &lt;read-sample-rows file="…" delimiter="…" local="…" /&gt;, the file's
+    /// path on the default file server, or with local="true" on the client's machine; it stays null
+    /// until the stage is configured. The output port's fields are the names of the file's header
+    /// row, all strings.
     /// </summary>
     public class ReadSampleRowsModel : BaseModel, IStageSettings, IDynamicMetadata, IConsumableMetadata
     {
         private string file;
         private string delimiter;
+        private bool local;
 
         public string Settings
         {
@@ -33,19 +35,26 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
                 {
                     return null;
                 }
-                return new XElement("read-sample-rows", new XAttribute("file", file), new XAttribute("delimiter", Delimiter)).ToString();
+                return new XElement("read-sample-rows", new XAttribute("file", file), new XAttribute("delimiter", Delimiter), local ? new XAttribute("local", true) : null).ToString();
             }
             set
             {
                 XElement settings = string.IsNullOrEmpty(value) ? null : XElement.Parse(value);
                 file = settings == null ? null : (string)settings.Attribute("file");
                 delimiter = settings == null ? null : (string)settings.Attribute("delimiter");
+                local = settings != null && (bool?)settings.Attribute("local") == true;
             }
         }
 
         public string FilePath
         {
             get { return file; }
+        }
+
+        /// <summary>Whether the file is on this machine rather than on the file server.</summary>
+        public bool Local
+        {
+            get { return local; }
         }
 
         /// <summary>The delimiter of the file's values; a comma until another is set.</summary>
@@ -60,10 +69,11 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             get { return true; }
         }
 
-        public void Store(string file, string delimiter)
+        public void Store(string file, string delimiter, bool local)
         {
             this.file = file ?? string.Empty;
             this.delimiter = delimiter;
+            this.local = local;
         }
 
         /// <summary>The stage has no input port.</summary>
@@ -80,7 +90,7 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             {
                 try
                 {
-                    foreach (string name in ReadHeader(file, Delimiter))
+                    foreach (string name in ReadHeader(file, Delimiter, local))
                     {
                         fields.Add(new Field(name, new SimpleFieldType("string")));
                     }
@@ -95,16 +105,16 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             return fields;
         }
 
-        /// <summary>The names of the first row of a file of the default file server, trimmed and unquoted; none for an empty file.</summary>
-        public static string[] ReadHeader(string file, string delimiter)
+        /// <summary>The names of the first row of a file of the default file server or of this machine, trimmed and unquoted; none for an empty file.</summary>
+        public static string[] ReadHeader(string file, string delimiter, bool local)
         {
             FileServerService service = FileServerServiceFactory.Instance.FileServerService;
-            FileServerConnection server = service.GetDefaultFileServerConnection();
-            if (server == null)
+            FileServerConnection server = local ? null : service.GetDefaultFileServerConnection();
+            if (!local && server == null)
             {
                 throw new IOException("The server has no default file server.");
             }
-            using (StreamReader reader = new StreamReader(service.OpenFile(server.Name, file)))
+            using (StreamReader reader = new StreamReader(local ? File.OpenRead(file) : service.OpenFile(server.Name, file)))
             {
                 string header = reader.ReadLine();
                 if (header == null)
@@ -132,11 +142,14 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             DelimiterComboBox = new ComboBox { Location = new Point(100, 40), Width = 120, DropDownStyle = ComboBoxStyle.DropDownList };
             Label fieldsLabel = new Label { Text = "Fields", AutoSize = true, Location = new Point(8, 75) };
             FieldsListBox = new ListBox { Location = new Point(100, 72), Size = new Size(240, 100), SelectionMode = SelectionMode.None };
-            Controls.AddRange(new Control[] { fileLabel, FileTextBox, delimiterLabel, DelimiterComboBox, fieldsLabel, FieldsListBox });
-            Size = new Size(360, 184);
+            LocalCheckBox = new CheckBox { Text = "File on this computer", AutoSize = true, Location = new Point(100, 180) };
+            Controls.AddRange(new Control[] { fileLabel, FileTextBox, delimiterLabel, DelimiterComboBox, fieldsLabel, FieldsListBox, LocalCheckBox });
+            Size = new Size(360, 208);
         }
 
         public TextBox FileTextBox { get; private set; }
+
+        public CheckBox LocalCheckBox { get; private set; }
 
         public ComboBox DelimiterComboBox { get; private set; }
 
@@ -169,6 +182,8 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
                     control.FileTextBox.Leave += OnFileLeave;
                     control.DelimiterComboBox.SelectedIndexChanged += OnEdited;
                     control.DelimiterComboBox.SelectedIndexChanged += OnFileLeave;
+                    control.LocalCheckBox.CheckedChanged += OnEdited;
+                    control.LocalCheckBox.CheckedChanged += OnFileLeave;
                 }
                 return control;
             }
@@ -189,6 +204,7 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             loading = true;
             EditControl.FileTextBox.Text = SourceModel.FilePath ?? string.Empty;
             EditControl.DelimiterComboBox.SelectedIndex = Array.IndexOf(delimiters, SourceModel.Delimiter);
+            EditControl.LocalCheckBox.Checked = SourceModel.Local;
             loading = false;
             ShowFields();
         }
@@ -221,7 +237,7 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             }
             try
             {
-                EditControl.FieldsListBox.Items.AddRange(ReadSampleRowsModel.ReadHeader(file, SelectedDelimiter));
+                EditControl.FieldsListBox.Items.AddRange(ReadSampleRowsModel.ReadHeader(file, SelectedDelimiter, EditControl.LocalCheckBox.Checked));
             }
             catch (IOException)
             {
@@ -233,7 +249,7 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
 
         protected override void OnStoreToModel()
         {
-            SourceModel.Store(EditControl.FileTextBox.Text.Trim(), SelectedDelimiter);
+            SourceModel.Store(EditControl.FileTextBox.Text.Trim(), SelectedDelimiter, EditControl.LocalCheckBox.Checked);
         }
 
         protected override void OnReadOnlyChanged(object sender, EventArgs e)
@@ -243,6 +259,7 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             {
                 control.FileTextBox.ReadOnly = viewState.IsReadOnly;
                 control.DelimiterComboBox.Enabled = !viewState.IsReadOnly;
+                control.LocalCheckBox.Enabled = !viewState.IsReadOnly;
             }
         }
 
@@ -265,7 +282,7 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             string[] names;
             try
             {
-                names = ReadSampleRowsModel.ReadHeader(file, SelectedDelimiter);
+                names = ReadSampleRowsModel.ReadHeader(file, SelectedDelimiter, EditControl.LocalCheckBox.Checked);
             }
             catch (Exception ex) when (ex is IOException || ex is ArgumentException)
             {

@@ -32,6 +32,12 @@ namespace Elvizo.IXNEDEX.SAL.Services
         /// <summary>Rows a stage refused.</summary>
         public int Refused { get; private set; }
 
+        /// <summary>When set, the rows that went through each channel are kept here, by the channel's ID.</summary>
+        public Dictionary<string, Rows> Channels { get; set; }
+
+        /// <summary>The copies that the client sent of the files on its machine that sources read, by the source's ID.</summary>
+        public Dictionary<string, string> LocalFiles { get; set; }
+
         /// <summary>Runs the flow; throws when a stage can't do its work.</summary>
         public void Run(DataflowDefinition definition)
         {
@@ -88,7 +94,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
         }
 
         /// <summary>The rows of the channels into a port, joined; null when none come.</summary>
-        private static Rows Gather(ChannelDefinition[] channels, Dictionary<string, Rows> outputs, string nodeId, string portId)
+        private Rows Gather(ChannelDefinition[] channels, Dictionary<string, Rows> outputs, string nodeId, string portId)
         {
             Rows gathered = null;
             foreach (ChannelDefinition channel in channels.Where(c => c.ToNode == nodeId && c.ToPort == portId))
@@ -98,14 +104,18 @@ namespace Elvizo.IXNEDEX.SAL.Services
                 {
                     continue;
                 }
+                if (Channels != null)
+                {
+                    Channels[channel.ID] = rows;
+                }
                 if (gathered == null)
                 {
                     gathered = new Rows(rows.Fields);
                 }
                 int[] map = gathered.Fields.Select(f => Array.IndexOf(rows.Fields, f)).ToArray();
-                foreach (string[] row in rows.Values)
+                for (int row = 0; row < rows.Values.Count; row++)
                 {
-                    gathered.Values.Add(map.Select(i => i < 0 ? string.Empty : row[i]).ToArray());
+                    gathered.Add(map.Select(i => i < 0 ? string.Empty : rows.Values[row][i]).ToArray(), rows.Origins[row]);
                 }
             }
             return gathered;
@@ -133,7 +143,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
             switch (descriptor != null ? descriptor.typeName : name)
             {
                 case "ReadSampleRows":
-                    output = ReadSampleRows(node.Name, settings);
+                    output = ReadSampleRows(node, settings);
                     break;
                 case "UppercaseField":
                     output = UppercaseField(node.Name, settings, input);
@@ -150,17 +160,28 @@ namespace Elvizo.IXNEDEX.SAL.Services
             return (node.OutputPorts ?? new PortDefinition[0]).ToDictionary(p => p.ID, p => output);
         }
 
-        /// <summary>The rows of &lt;read-sample-rows file delimiter&gt;: the header names the fields; a line with another count of values is refused.</summary>
-        private Rows ReadSampleRows(string stageName, XElement settings)
+        /// <summary>
+        /// The rows of &lt;read-sample-rows file delimiter local&gt;, from the default file server or,
+        /// with local="true", from the copy the client sent of its file; each row comes from the
+        /// stage at its place in the file. The header names the fields; a line with another count
+        /// of values is refused.
+        /// </summary>
+        private Rows ReadSampleRows(DataflowNodeDefinition node, XElement settings)
         {
+            string stageName = node.Name;
             string file = Required(stageName, settings, "file");
             string delimiter = (string)settings.Attribute("delimiter");
             if (string.IsNullOrEmpty(delimiter))
             {
                 delimiter = ",";
             }
+            string sent = null;
+            if ((bool?)settings.Attribute("local") == true && (LocalFiles == null || !LocalFiles.TryGetValue(node.ID, out sent)))
+            {
+                throw new InvalidOperationException("The file '" + file + "' of the stage '" + stageName + "' is on the client's machine, and the client didn't send it.");
+            }
             FileServerService service = FileServerServiceFactory.Instance.FileServerService;
-            using (StreamReader reader = new StreamReader(service.OpenFile(DefaultServer(), file)))
+            using (StreamReader reader = new StreamReader(sent != null ? File.OpenRead(sent) : service.OpenFile(DefaultServer(), file)))
             {
                 string header = reader.ReadLine();
                 if (header == null)
@@ -179,7 +200,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
                     string[] values = Split(line, delimiter);
                     if (values.Length == rows.Fields.Length)
                     {
-                        rows.Values.Add(values);
+                        rows.Add(values, new KeyValuePair<string, int>(node.ID, rows.Values.Count));
                     }
                     else
                     {
@@ -200,11 +221,11 @@ namespace Elvizo.IXNEDEX.SAL.Services
                 throw new InvalidOperationException("The field '" + field + "' doesn't come into the stage '" + stageName + "'.");
             }
             Rows rows = new Rows(input.Fields);
-            foreach (string[] row in input.Values)
+            for (int row = 0; row < input.Values.Count; row++)
             {
-                string[] copy = (string[])row.Clone();
+                string[] copy = (string[])input.Values[row].Clone();
                 copy[index] = copy[index].ToUpperInvariant();
-                rows.Values.Add(copy);
+                rows.Add(copy, input.Origins[row]);
             }
             return rows;
         }
@@ -260,18 +281,30 @@ namespace Elvizo.IXNEDEX.SAL.Services
             return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
 
-        /// <summary>Rows that go through a channel: the fields' names and each row's values in their order.</summary>
-        private class Rows
+        /// <summary>
+        /// Rows that go through a channel: the fields' names, each row's values in their order and
+        /// the source row it came from (the source's ID and the row's place in its output).
+        /// </summary>
+        internal class Rows
         {
             public Rows(string[] fields)
             {
                 Fields = fields;
                 Values = new List<string[]>();
+                Origins = new List<KeyValuePair<string, int>>();
             }
 
             public string[] Fields { get; private set; }
 
             public List<string[]> Values { get; private set; }
+
+            public List<KeyValuePair<string, int>> Origins { get; private set; }
+
+            public void Add(string[] values, KeyValuePair<string, int> origin)
+            {
+                Values.Add(values);
+                Origins.Add(origin);
+            }
         }
     }
 }

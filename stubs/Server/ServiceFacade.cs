@@ -2,8 +2,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Security.Authentication;
 using System.Xml.Linq;
+using Elvizo.IXNEDEX.SAL.DataTypes;
 using Elvizo.IXNEDEX.SAL.Services;
 
 namespace Elvizo.IXNEDEX.SAL
@@ -41,6 +43,29 @@ namespace Elvizo.IXNEDEX.SAL
                 return ServerData.Load("encodings.xml", "encodings").Root.Elements("encoding")
                     .ToDictionary(e => (string)e.Attribute("client"), e => (string)e.Attribute("dotnet"), StringComparer.OrdinalIgnoreCase);
             }
+        }
+
+        /// <summary>
+        /// The web service's records as the client's data types: an array of the type of
+        /// SAL.DataTypes with the proxy type's name, each field or property copied to the
+        /// property of that name whatever its case.
+        /// </summary>
+        public object ConvertArrayToOM(Array proxies, Type proxyType)
+        {
+            Type type = typeof(Job).Assembly.GetType(typeof(Job).Namespace + "." + proxyType.Name, true);
+            Array converted = Array.CreateInstance(type, proxies.Length);
+            for (int i = 0; i < proxies.Length; i++)
+            {
+                object proxy = proxies.GetValue(i);
+                object item = Activator.CreateInstance(type);
+                foreach (FieldInfo field in proxyType.GetFields())
+                {
+                    PropertyInfo property = type.GetProperty(field.Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                    property.SetValue(item, field.GetValue(proxy));
+                }
+                converted.SetValue(item, i);
+            }
+            return converted;
         }
 
         /// <summary>The connection of the signed-in session; null before sign-in.</summary>

@@ -9,6 +9,7 @@ using Elvizo.IXNEDEX.ApplicationShell.Events;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.Events;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.Properties;
+using Settings = Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.Properties.Settings;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base;
 using Elvizo.IXNEDEX.Utilities;
 using log4net;

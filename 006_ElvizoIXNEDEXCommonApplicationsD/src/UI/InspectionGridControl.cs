@@ -13,6 +13,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
     using Infragistics.Win.UltraWinGrid;
 
     using Elvizo.IXNEDEX.Controls;
+    using UserControl = Elvizo.IXNEDEX.Controls.UserControl;
     using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.Data;
     using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.Properties;
     using Elvizo.IXNEDEX.Utilities;

@@ -8,7 +8,9 @@ using Elvizo.IXNEDEX.ApplicationShell.Docking;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.EmbeddedFlow;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.InspectionPoint;
+using Elvizo.IXNEDEX.Dataflows.BuiltIns;
 using Elvizo.IXNEDEX.Dataflows.Stages;
 using Elvizo.IXNEDEX.Dataflows.Events;
 using Elvizo.IXNEDEX.Managers.Views;
@@ -83,7 +85,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 new EventSubscription(typeof(RemoveChannelEvent), e => Delete(((RemoveChannelEvent)e).Channel)),
                 new EventSubscription(typeof(NewEmbeddedFlowEvent), OnNewEmbeddedFlow),
                 new EventSubscription(typeof(InspectionPointAddEvent), e => AddInspectionPoint(((InspectionPointAddEvent)e).Channel)),
-                new EventSubscription(typeof(RemoveInspectionPointEvent), e => RemoveInspectionPoint(((RemoveInspectionPointEvent)e).InspectionPoint))
+                new EventSubscription(typeof(RemoveInspectionPointEvent), e => RemoveInspectionPoint(((RemoveInspectionPointEvent)e).InspectionPoint)),
+                new EventSubscription(typeof(InspectionPointRenameEvent), OnInspectionPointRenamed),
+                new EventSubscription(typeof(ObjectMoveEvent), OnInspectionPointMove)
             });
             EventMediator = eventMediator;
             eventMediator.FireEvent(new BeforeOpenDataflowEvent());
@@ -122,6 +126,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         }
 
         public IFlowAccessMode AccessMode { get; private set; }
+
+        /// <summary>The Data inspection pane's controller of this flow (an embedded flow's, the flow holding it); null without the pane.</summary>
+        public InspectionViewController InspectionController { get; set; }
 
         /// <summary>The Validation pane, whose viewer shows the results of <see cref="Validate(bool)"/>.</summary>
         public IDockPane ValidationPane { get; set; }
@@ -292,6 +299,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             {
                 UIContainer.Dirty = true;
             }
+            if (InspectionController != null)
+            {
+                InspectionController.MarkInspectionDataStale();
+            }
             if (Root != null)
             {
                 Root.SetDirty(change);
@@ -326,6 +337,16 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             object model = Controller.ModelViewAssociation.GetAssociatedModelObject(deleted.CanvasObject);
             var channel = model as Channel;
             var node = model as IDataflowNode;
+            var point = model as InspectionPoint;
+            if (point != null)
+            {
+                Controller.ModelViewAssociation.RemoveAssociation((ICanvasInspectionPoint)deleted.CanvasObject, point);
+                if (InspectionController != null)
+                {
+                    InspectionController.OnInspectionPointDeleted(deleted.CanvasObject);
+                }
+                return;
+            }
             if (channel != null)
             {
                 RemoveChannel(channel, deleted.CanvasObject as ICanvasLink);
@@ -512,16 +533,93 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             canvasPoint.Initialize();
             Canvas.Add(canvasPoint);
             Controller.ModelViewAssociation.AddAssociation(canvasPoint, point);
+            if (InspectionController != null)
+            {
+                InspectionController.OnInspectionPointAdded(canvasPoint, channel);
+            }
         }
 
+        /// <summary>Takes the point off the canvas; the canvas's deletion takes it out of the Data inspection pane.</summary>
         private void RemoveInspectionPoint(InspectionPoint point)
         {
             var canvasPoint = Controller.ModelViewAssociation.GetAssociatedCanvasObject(point) as CanvasInspectionPoint;
             if (canvasPoint != null)
             {
-                Controller.ModelViewAssociation.RemoveAssociation(canvasPoint, point);
                 Canvas.Delete(canvasPoint);
             }
+        }
+
+        private void OnInspectionPointRenamed(IApplicationEvent applicationEvent)
+        {
+            var renamed = (InspectionPointRenameEvent)applicationEvent;
+            var point = Mine(applicationEvent) ? Controller.ModelViewAssociation.GetAssociatedModelObject(renamed.CanvasObject) as InspectionPoint : null;
+            if (point != null)
+            {
+                point.Name = renamed.NewName;
+                if (InspectionController != null)
+                {
+                    InspectionController.OnInspectionPointRenamed(renamed.OldName, renamed.NewName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// An inspection point dropped on a channel moves to the end of the channel that is nearer;
+        /// dropped elsewhere it stays where it was.
+        /// </summary>
+        private void OnInspectionPointMove(IApplicationEvent applicationEvent)
+        {
+            var move = (ObjectMoveEvent)applicationEvent;
+            var canvasPoint = Mine(applicationEvent) ? move.CanvasObject as CanvasInspectionPoint : null;
+            if (canvasPoint == null)
+            {
+                return;
+            }
+            move.Cancel = true;
+            var algorithms = new CanvasAlgorithms();
+            ICanvasLink link = Canvas.CanvasObjects.OfType<ICanvasLink>().FirstOrDefault(l => algorithms.IsInRegion(move.NewLocation, l));
+            var channel = link == null ? null : Controller.ModelViewAssociation.GetAssociatedModelObject(link) as Channel;
+            if (channel == null)
+            {
+                return;
+            }
+            PointF input = algorithms.GetInspectionPointPosition(link, true);
+            PointF output = algorithms.GetInspectionPointPosition(link, false);
+            bool isInput = Distance(move.NewLocation, input) < Distance(move.NewLocation, output);
+            canvasPoint.Move(link, isInput);
+            if (InspectionController != null)
+            {
+                InspectionController.OnInpsectionPointMoved(canvasPoint, channel);
+            }
+        }
+
+        private static double Distance(PointF a, PointF b)
+        {
+            return Math.Sqrt((a.X - b.X) * (a.X - b.X) + (a.Y - b.Y) * (a.Y - b.Y));
+        }
+
+        /// <summary>
+        /// Inspects the flow (an embedded flow's, the flow holding it) on the server: the Data
+        /// inspection pane shows the records that passed its inspection points.
+        /// </summary>
+        public void Inspect()
+        {
+            if (Root != null)
+            {
+                Root.Inspect();
+                return;
+            }
+            if (InspectionController == null)
+            {
+                return;
+            }
+            string[] inputs = Dataflow.Structure.Nodes.OfType<Input>().Select(i => i.Name).ToArray();
+            InspectionController.RunInpsection(new WebServiceProxies.Dataflow.DataflowDefinition
+            {
+                id = FlowID,
+                inputs = inputs.Length == 0 ? null : inputs,
+                definition = (DataflowDefinition)ToFlowDefinition()
+            }, null);
         }
 
         /// <summary>Whether the node or channel belongs to this flow.</summary>
@@ -564,6 +662,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         /// <summary>The toolbox shows the palettes of this flow's type.</summary>
         public override void OnGainedFocus()
         {
+            if (InspectionController != null)
+            {
+                InspectionController.OnGainedFocus(true);
+            }
             EventMediator.FireEvent(new ToolboxControlFilterEvent(Dataflow.Metadata.DataflowType));
             EventMediator.FireEvent(new UpdateDocumentTreeEvent(Controller));
         }
@@ -657,7 +759,13 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
 
         public override DockablePaneBase InspectControlPane
         {
-            set { }
+            set
+            {
+                if (InspectionController != null)
+                {
+                    InspectionController.InspectControlPane = value;
+                }
+            }
         }
 
         public override DockablePaneBase ValidateControlPane
@@ -716,6 +824,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         {
             // The canvas goes with the window that holds it.
             eventHelper.Dispose();
+            if (InspectionController != null && Root == null)
+            {
+                InspectionController.OnDispose();
+            }
         }
     }
 }

@@ -12,6 +12,12 @@ using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.EmbeddedFlow;
 using Elvizo.IXNEDEX.Dataflows.Stages;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Events;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.Events;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI;
+using Elvizo.IXNEDEX.ApplicationShell.Events.WindowEvents;
+using Elvizo.IXNEDEX.Managers.Help;
+using Infragistics.Win.UltraWinDock;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Flows;
@@ -57,7 +63,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 new EventSubscription(typeof(DataflowNodeVisualCueChangedEvent), e => { if (ActiveEditor != null) ActiveEditor.Context.UpdateVisualCue(((DataflowNodeVisualCueChangedEvent)e).ValidationResults); }),
                 new EventSubscription(typeof(OpenDataflowEvent), e => Open(((OpenDataflowEvent)e).DataflowID)),
                 new EventSubscription(typeof(GetEmbeddedFlowEvent), OnGetEmbeddedFlow),
-                new EventSubscription(typeof(UngroupEmbeddedFlowEvent), OnUngroupEmbeddedFlow)
+                new EventSubscription(typeof(UngroupEmbeddedFlowEvent), OnUngroupEmbeddedFlow),
+                new EventSubscription(typeof(RunInspectCurrentJobEvent), e => Inspect()),
+                new EventSubscription(typeof(ActiveViewLosingFocusEvent), OnLosingFocus)
             });
         }
 
@@ -75,6 +83,11 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
 
         /// <summary>The Validation pane, given to each dataflow's context.</summary>
         public IDockPane ValidationPane { get; set; }
+
+        /// <summary>The Data inspection pane, whose control each dataflow's inspection shows its records in.</summary>
+        public IDockPane InspectPane { get; set; }
+
+        public HelpManager HelpManager { get; set; }
 
         public IEventMediator EventMediator
         {
@@ -107,7 +120,53 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             {
                 context.ReadMetadata(definition);
             }
+            if (InspectPane != null)
+            {
+                context.InspectionController = new InspectionViewController
+                {
+                    InspectionView = (InspectionControl)InspectPane.Control,
+                    InspectionModel = new InspectionModel { EventMediator = EventMediator, InitialRun = true },
+                    EventMediator = EventMediator,
+                    HelpManager = HelpManager
+                };
+            }
             return context;
+        }
+
+        /// <summary>Inspects the active dataflow, with the Data inspection pane shown; false when no dataflow window is active.</summary>
+        public bool Inspect()
+        {
+            DataflowEditorForm active = ActiveEditor;
+            if (active != null)
+            {
+                InspectPane.Visible = true;
+                active.Context.Inspect();
+            }
+            return active != null;
+        }
+
+        /// <summary>The shell's docked pane of the Data inspection pane's control; null before the shell has docked it.</summary>
+        private DockablePaneBase InspectDockablePane
+        {
+            get
+            {
+                Control control = InspectPane == null ? null : InspectPane.Control;
+                while (control != null && !(control is DockableWindow))
+                {
+                    control = control.Parent;
+                }
+                return control == null ? null : ((DockableWindow)control).Owner.ControlPanes[InspectPane.Key];
+            }
+        }
+
+        /// <summary>The Data inspection pane keeps the grid layouts of the dataflow whose window is left.</summary>
+        private void OnLosingFocus(IApplicationEvent applicationEvent)
+        {
+            var form = ((ActiveViewLosingFocusEvent)applicationEvent).Form as DataflowEditorForm;
+            if (form != null && form.Context.InspectionController != null)
+            {
+                form.Context.InspectionController.OnLosingFocus();
+            }
         }
 
         public DataflowEditorForm New()
@@ -129,6 +188,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         private DataflowEditorForm Show(DataflowEditingContext context)
         {
             var form = new DataflowEditorForm(context);
+            context.InspectControlPane = InspectDockablePane;
             form.FormClosing += (s, e) => e.Cancel = !AskToSave(form);
             form.FormClosed += (s, e) => context.Dispose();
             FlowWindows.Track(form);
@@ -238,7 +298,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 {
                     CommonEditorDialogFactory = CommonEditorDialogFactory,
                     ContextMenuProvider = ContextMenuProvider,
-                    ValidationPane = ValidationPane
+                    ValidationPane = ValidationPane,
+                    InspectionController = root.InspectionController
                 };
                 Show(context).Text = root.FlowID + "/" + stage.Name;
             }

@@ -1,3 +1,4 @@
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.Events;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -64,6 +65,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                     break;
                 case "Run":
                     Run();
+                    break;
+                case "Inspect":
+                    dataflowEditor.EventMediator.FireEvent(new RunInspectCurrentJobEvent());
                     break;
                 case "Properties":
                     dataflowEditor.EventMediator.FireEvent(new ViewFlowPropertiesEvent());
