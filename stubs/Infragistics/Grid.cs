@@ -1066,12 +1066,21 @@ namespace Infragistics.Win.UltraWinGrid
     public class UltraGrid : Control, ISupportInitialize, ISelectionManager
     {
         internal readonly DataGridView View = new DataGridView();
+        private readonly Label captionLabel = new Label { Dock = DockStyle.Top, Height = 20, TextAlign = ContentAlignment.MiddleLeft, BackColor = SystemColors.ControlDark, ForeColor = SystemColors.ControlLightLight, Visible = false };
         private readonly Dictionary<object, UltraGridRow> rows = new Dictionary<object, UltraGridRow>(new SameObject());
         private object dataSource;
         private IBindingList bound;
         private int lastRow = -1;
         private bool binding;
         internal bool CancelRequested;
+
+        /// <summary>The grid's caption, shown above its rows unless empty or turned off by the layout's CaptionVisible.</summary>
+        protected override void OnTextChanged(EventArgs e)
+        {
+            captionLabel.Text = Text;
+            captionLabel.Visible = !string.IsNullOrEmpty(Text) && DisplayLayout.CaptionVisible != DefaultableBoolean.False;
+            base.OnTextChanged(e);
+        }
 
         public UltraGrid()
         {
@@ -1084,6 +1093,7 @@ namespace Infragistics.Win.UltraWinGrid
             View.BackgroundColor = SystemColors.Window;
             View.RowHeadersWidth = 24;
             Controls.Add(View);
+            Controls.Add(captionLabel);
             View.CellBeginEdit += OnCellBeginEdit;
             View.CellValidating += OnCellValidating;
             View.CellValueChanged += OnCellValueChanged;

@@ -259,13 +259,16 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             }
         }
 
-        /// <summary>A menu entry may change the flow (paste, group, ungroup): the flow is then marked changed and the document tree drawn again.</summary>
+        /// <summary>
+        /// A menu entry may change the flow (paste, group, ungroup): the flow is then marked changed
+        /// and the document tree drawn again. Inspection points are not part of the flow.
+        /// </summary>
         private void MarkDirtyAfter(IEnumerable<ActionItem> items)
         {
             foreach (ActionItem item in items ?? new ActionItem[0])
             {
                 ActionHandler action = item.ActionDelegate;
-                if (action != null)
+                if (action != null && (item.Key == null || !item.Key.Contains("InspectionPoint")))
                 {
                     item.ActionDelegate = () =>
                     {
