@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Data;
 using System.Collections.Specialized;
 using System.Drawing;
@@ -151,7 +152,15 @@ namespace Browser
             get {
                 return BuildFullPath();
             }
-            set {}
+            set {
+                // The path's last segment is the one level below the data source that the view
+                // browses, as OpenFolder keeps it.
+                dataSourcePath.Clear();
+                string last = (value ?? "").Split('/', '\\').LastOrDefault(p => p.Length > 0);
+                if (last != null) {
+                    dataSourcePath.Add(last);
+                }
+            }
         }
 
         public string FileName {
@@ -406,8 +415,7 @@ namespace Browser
             if (!IsRootDirectory()) {
                 RemoveLastPath(dataSourcePath);
             } else {
-                // This assignment does nothing, so at the root, going up only reloads the current
-                // view.
+                // At the root there is nothing above, so going up only reloads the current view.
                 FullPath = "";
             }
         }
@@ -589,14 +597,12 @@ namespace Browser
             if (e.NewSelections[0].IsRootLevelNode) {
                selectedHostNode = e.NewSelections[0];
                SelectedDataSource = selectedHostNode.Text;
-               // Assigning FullPath has no effect, since the setter is empty. The path stays
-               // whatever dataSourcePath holds.
+               // An empty path goes back to the data source's root.
                FullPath = "";
             } else {
                string Path = e.NewSelections[0].FullPath;
                // Child tree nodes build a path of the form "//" + the node's FullPath + the
-               // separator. The FullPath setter ignores the value, so the loaded path still comes
-               // from dataSourcePath.
+               // separator; the FullPath setter keeps its last segment.
                Path = "//"+Path+PathSeparator;
                FullPath = Path;
             }

@@ -1,6 +1,5 @@
 #region Using directives
 
-using Elvizo.IXNEDEX.Managers.Data;
 using System.Windows.Forms;
 
 #endregion

@@ -103,7 +103,7 @@ namespace Elvizo.ESDCommonUI
             {
                 // OK is turned off before the search, so an empty or unmatched path leaves it off.
                 // Only the AfterSelect handler turns it back on.
-                this.dialog.EnableButton(EditorButtons.OK, false);
+                this.dialog.EnableButton(Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.EditorButtons.OK, false);
             }
 
             if (string.IsNullOrEmpty(fieldPath) || nodes == null)
@@ -307,7 +307,7 @@ namespace Elvizo.ESDCommonUI
                 {
                     enable = this.selectableFieldPaths.Contains(fieldPath);
                 }
-                this.dialog.EnableButton(EditorButtons.OK, enable);
+                this.dialog.EnableButton(Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.EditorButtons.OK, enable);
             }
         }
     }

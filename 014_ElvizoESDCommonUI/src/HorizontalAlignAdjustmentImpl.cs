@@ -5,7 +5,7 @@ namespace Elvizo.ESDCommonUI
     using System.Drawing;
     using System.Linq;
     using System.Windows.Forms;
-    using ESD.Controls;
+    using Elvizo.IXNEDEX.Controls;
 
     using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
     using Label = System.Windows.Forms.Label;

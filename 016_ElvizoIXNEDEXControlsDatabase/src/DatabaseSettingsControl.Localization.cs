@@ -6,7 +6,6 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
-using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.Enumerations;
 
 namespace Elvizo.IXNEDEX.Controls.Database
 {

@@ -11,7 +11,6 @@ using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Shared;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource;
-using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.Enumerations;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.PreviewFile;
 using Elvizo.ESDCommonUI;
 
@@ -279,7 +278,7 @@ namespace Elvizo.IXNEDEX.Controls.Database
         private void FieldGrid_InitializeRow(object sender, Infragistics.Win.UltraWinGrid.InitializeRowEventArgs e)
         {
             // Rows of unsupported type are greyed out and disabled so the user cannot edit them.
-            if ((string)e.Row.Cells[FieldsColumn.TYPE].Value == UNSUPPORTED_TYPE)
+            if ((e.Row.Cells[FieldsColumn.TYPE].Value as string) == UNSUPPORTED_TYPE)
             {
                 e.Row.Appearance.ForeColor = SystemColors.GrayText;
                 e.Row.Activation = Activation.Disabled;
@@ -298,7 +297,7 @@ namespace Elvizo.IXNEDEX.Controls.Database
             if (cells == null) return;
             
             //Check if type is unsupported and if so cancel the operation.
-            if (cells.Contains(FieldsColumn.TYPE) && (string)row.Cells[FieldsColumn.TYPE].Value == UNSUPPORTED_TYPE)
+            if (cells.Contains(FieldsColumn.TYPE) && (row.Cells[FieldsColumn.TYPE].Value as string) == UNSUPPORTED_TYPE)
             {
                 e.Cancel = true;
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Data;
+using DataRow = System.Data.DataRow;
 using System.Windows.Forms;
 
 using Infragistics.Win.UltraWinGrid;
@@ -13,9 +14,10 @@ using Infragistics.Shared;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base;
-using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.Enumerations;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.PreviewFile;
 using Elvizo.IXNEDEX.CM;
+using MessageButtons = Elvizo.IXNEDEX.CM.MessageButtons;
+using MessageIcon = Elvizo.IXNEDEX.CM.MessageIcon;
 using Elvizo.IXNEDEX.Controls.Database.Properties;
 
 namespace Elvizo.IXNEDEX.Controls.Database
@@ -59,7 +61,7 @@ namespace Elvizo.IXNEDEX.Controls.Database
         private System.Windows.Forms.CheckBox noResultsCheckbox;
         protected System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel2;
-        private System.Windows.Forms.Button CreateTableButton;
+        protected System.Windows.Forms.Button CreateTableButton;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel3;
         private DatabaseSourceRuntimeUserControl SourceControl;
         private DatabaseSinkRuntimeControl SinkControl;
@@ -93,6 +95,7 @@ namespace Elvizo.IXNEDEX.Controls.Database
             FieldGrid.AfterCellUpdate += new CellEventHandler(FieldGrid_AfterCellUpdate);
 
             SinkControl.ContentChanged += new EventHandler(SinkControl_ContentChanged);
+            SourceControl.ContentChanged += (sender, e) => OnContentChanged();
 
             tabControl1.SelectedTabChanging += new SelectedTabChangingEventHandler(TabControl_SelectedTabChanging);
 
@@ -167,13 +170,13 @@ namespace Elvizo.IXNEDEX.Controls.Database
         }
 
 		/// <summary>
-		/// Auto-property with its own storage. ConnectionCombo_ValueChanged writes the protected
-		/// field selectedConnectionName, not this property, so the two can differ.
+		/// The protected field selectedConnectionName, which ConnectionCombo_ValueChanged keeps
+		/// as the connection chosen in the combo.
 		/// </summary>
 		public string SelectedConnectionName
         {
-            get;
-            set;
+            get { return selectedConnectionName; }
+            set { selectedConnectionName = value; }
         }
 
         public int SelectedItemType
@@ -416,7 +419,7 @@ namespace Elvizo.IXNEDEX.Controls.Database
         public UltraDataSource StageOptionsDataSource
         {
             get { return ultraDataSource1; }
-            set { ultraDataSource1 = value; }
+            set { ultraDataSource1 = value; dataflowOptionsUltraGrid.DataSource = value; }
         }
         
         public virtual void Initialize(IPlugInContext pluginContext)

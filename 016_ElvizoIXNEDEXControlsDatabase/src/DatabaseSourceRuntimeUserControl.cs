@@ -4,13 +4,10 @@ using Infragistics.Win.UltraWinEditors;
 using Elvizo.IXNEDEX.VisualQueryBuilder;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.PreviewFile;
-using Elvizo.IXNEDEX.VisualQueryBuilder.Generators;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
-using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base.Constants;
 using Infragistics.Win.UltraWinGrid;
 using Elvizo.IXNEDEX.CM;
-using Elvizo.IXNEDEX.Exceptions;
 using System.ComponentModel;
 
 namespace Elvizo.IXNEDEX.Controls.Database

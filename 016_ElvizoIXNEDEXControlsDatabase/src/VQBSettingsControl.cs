@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using DataRow = System.Data.DataRow;
 using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinTabControl;
@@ -51,6 +52,8 @@ namespace Elvizo.IXNEDEX.Controls.Database
             // instead.
             this.label2.Hide();
             this.TableBox.Hide();
+            // Hidden controls keep their cells in Mono's table layout, so they leave the table: the SQL box and Build SQL take their cells.
+            foreach (Control replaced in new Control[] { this.label2, this.TableBox, this.CreateTableButton }) this.tableLayoutPanel1.Controls.Remove(replaced);
 
             // Add the button which will call the VQB.
             this.btnBuildSQL = new Button();
@@ -187,7 +190,7 @@ namespace Elvizo.IXNEDEX.Controls.Database
         /// Return the validation result of selected connection name,use validation result object need Refrence k_ValidationResult
         /// </summary>
         /// <returns>result</returns>
-        public IValidationResult Validate()
+        public override IValidationResult Validate()
         {
             List<string> errorMessages = new List<string>();
             // Field selection is only checked when a connection is chosen; the keyword check runs
@@ -332,7 +335,7 @@ namespace Elvizo.IXNEDEX.Controls.Database
         /// <returns></returns>
         private bool IsKeywordUsedInQuery(string query)
         {          
-            string[] dfOptions = this.GetUserDataflowOptions(query);
+            string[] dfOptions = this.GetUserDataflowOptions(Regex.Replace(query, MIRAGE_DATAFLOW_OPTION_SINGLE_QUOTE, ""));
 
             if (dfOptions.Length == 1 && string.IsNullOrEmpty(dfOptions[0]))
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using DataRow = System.Data.DataRow;
 using System.Linq;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.PreviewFile;

@@ -16,7 +16,8 @@ namespace Infragistics.Win.UltraWinDock
     public enum DockedLocation { DockedLeft, DockedRight, DockedTop, DockedBottom, Floating }
     public enum DockedState { Docked, Floating }
     public enum ChildPaneStyle { Default, TabGroup }
-    public enum DragWindowStyle { TranslucentAlways }
+    public enum DragWindowStyle { TranslucentAlways, TransparentWindow }
+    public enum WindowStyle { SquareDockIndicators }
 
     public delegate void PaneButtonEventHandler(object sender, PaneButtonEventArgs e);
     public delegate void CancelablePaneButtonEventHandler(object sender, CancelablePaneButtonEventArgs e);
@@ -121,10 +122,17 @@ namespace Infragistics.Win.UltraWinDock
     public class DockableControlPane : DockablePaneBase
     {
         private Size minimumSize;
-        internal readonly Control Control;
         internal DockableWindow Window;
 
         public DockableControlPane(string key, string text, Control control) : base(key, text) { Control = control; }
+
+        /// <summary>A pane of a designer's layout, keyed by its ID, its control set afterwards.</summary>
+        public DockableControlPane(Guid id, Guid parentId, int index, Guid areaId, int areaIndex) : base(id.ToString(), string.Empty) { }
+
+        public Control Control { get; set; }
+
+        /// <summary>The control's bounds before it was docked; kept, not used to lay out.</summary>
+        public Rectangle OriginalControlBounds { get; set; }
 
         public Size Size { get; set; }
 
@@ -156,6 +164,14 @@ namespace Infragistics.Win.UltraWinDock
             List.Add(pane);
             area.Manager?.Render(area);
         }
+
+        public void AddRange(DockablePaneBase[] panes)
+        {
+            foreach (DockablePaneBase pane in panes)
+            {
+                Add(pane);
+            }
+        }
     }
 
     /// <summary>The panes docked at one edge (or floating together), split or as a tab group.</summary>
@@ -174,6 +190,11 @@ namespace Infragistics.Win.UltraWinDock
             DockedLocation = location;
             Panes = new DockablePanesCollection(this);
         }
+
+        public DockAreaPane(DockedLocation location, Guid id) : this(location) { }
+
+        /// <summary>The area docked after this one at the same edge; kept, areas dock in the order added.</summary>
+        public Guid DockedBefore { get; set; }
 
         public DockedLocation DockedLocation { get; private set; }
         public DockedState DockedState { get { return DockedLocation == DockedLocation.Floating ? DockedState.Floating : DockedState.Docked; } }
@@ -218,6 +239,14 @@ namespace Infragistics.Win.UltraWinDock
             area.Manager = manager;
             List.Add(area);
             manager.Render(area);
+        }
+
+        public void AddRange(DockAreaPane[] areas)
+        {
+            foreach (DockAreaPane area in areas)
+            {
+                Add(area);
+            }
         }
 
         public IEnumerator<DockAreaPane> GetEnumerator() { return List.GetEnumerator(); }
@@ -382,6 +411,9 @@ namespace Infragistics.Win.UltraWinDock
         public DefaultableBoolean UseOsThemes { get; set; }
         public bool UseDefaultContextMenus { get; set; }
         public DragWindowStyle DragWindowStyle { get; set; }
+        public WindowStyle WindowStyle { get; set; }
+        public bool CompressUnpinnedTabs { get; set; }
+        public bool ShowCloseButton { get; set; }
         public PaneSettings DefaultGroupSettings { get; private set; }
         public DockAreasCollection DockAreas { get; private set; }
 

@@ -573,6 +573,10 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>ColumnChooserButton: a click on the corner above the row selectors shows the column chooser.</summary>
         public RowSelectorHeaderStyle RowSelectorHeaderStyle { get { return rowSelectorHeader; } set { rowSelectorHeader = value; layout.Grid?.View.InvalidateCell(-1, -1); } }
         private RowSelectorHeaderStyle rowSelectorHeader;
+
+        /// <summary>Always or WhenUsingCheckEditor: the header of a check box column shows a check box that ticks or clears the column's cells.</summary>
+        public HeaderCheckBoxVisibility HeaderCheckBoxVisibility { get { return headerCheckBoxes; } set { headerCheckBoxes = value; layout.Grid?.View.Invalidate(); } }
+        private HeaderCheckBoxVisibility headerCheckBoxes;
     }
 
     /// <summary>The layout of a grid (or of a combo's list): bands, defaults (Override), fitting of columns and look.</summary>
@@ -1063,7 +1067,7 @@ namespace Infragistics.Win.UltraWinGrid
     /// BeforeSortChange and AfterSortChange. The user moving, resizing or hiding (in the column chooser) columns raises AfterColPosChanged,
     /// scrolling raises AfterRowRegionScroll (AfterCardsScroll in card view); a mouse-up on a row goes to the selection strategy
     /// SelectionStrategyFilter gives for it.</summary>
-    public class UltraGrid : Control, ISupportInitialize, ISelectionManager
+    public partial class UltraGrid : Control, ISupportInitialize, ISelectionManager
     {
         internal readonly DataGridView View = new DataGridView();
         private readonly Label captionLabel = new Label { Dock = DockStyle.Top, Height = 20, TextAlign = ContentAlignment.MiddleLeft, BackColor = SystemColors.ControlDark, ForeColor = SystemColors.ControlLightLight, Visible = false };
@@ -1123,6 +1127,7 @@ namespace Infragistics.Win.UltraWinGrid
             View.CellMouseUp += OnCellMouseUp;
             View.MouseClick += OnViewMouseClick;
             View.CellPainting += OnCornerPainting;
+            HookHeaderCheckBoxes();
             ActiveRowScrollRegion = DisplayLayout.RowScrollRegions[0];
             ApplyLayout();
         }
@@ -1633,7 +1638,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         private void OnHeaderClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (e.Button != MouseButtons.Left || e.ColumnIndex < 0 || DisplayLayout.Override.HeaderClickAction == HeaderClickAction.Select) return;
+            if (ToggleHeaderCheckBox(e) || e.Button != MouseButtons.Left || e.ColumnIndex < 0 || DisplayLayout.Override.HeaderClickAction == HeaderClickAction.Select) return;
             UltraGridColumn column = Band.Columns.List.FirstOrDefault(c => c.View == View.Columns[e.ColumnIndex]);
             if (column == null) return;
             SortedColumnsCollection sorted = new SortedColumnsCollection();
@@ -1690,7 +1695,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (binding || e.RowIndex < 0 || e.ColumnIndex < 0) return;
+            if (binding || togglingHeader || e.RowIndex < 0 || e.ColumnIndex < 0) return;
             UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
             if (cell == null || Equals(cell.Value, editStart)) return;
             editStart = cell.Value;

@@ -8,7 +8,7 @@ using Npgsql;
 
 namespace Elvizo.IXNEDEX.SAL.Services
 {
-    public class DataSourceService
+    public partial class DataSourceService
     {
         private const string File = "connections.xml";
 

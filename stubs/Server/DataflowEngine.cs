@@ -14,7 +14,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
     /// Runs the nodes of a dataflow once each, a node after the nodes its channels come from, an
     /// embedded flow's nodes inside its stage; counts the rows read, written and refused.
     /// </summary>
-    internal class DataflowEngine
+    internal partial class DataflowEngine
     {
         private readonly List<StageDescriptor> descriptors;
 

@@ -9,7 +9,7 @@ using Elvizo.IXNEDEX.SAL.DataTypes;
 
 namespace Elvizo.IXNEDEX.SAL.Services
 {
-    public class DataflowService : IDataflowService
+    public partial class DataflowService : IDataflowService
     {
         private const string Extension = ".dflow.xml";
         private static readonly XmlSerializer flowSerializer = new XmlSerializer(typeof(DataflowDefinition));

@@ -25,6 +25,8 @@ namespace Elvizo.IXNEDEX.SAL
 
         public DataSourceService DataSourceService { get; } = new DataSourceService();
 
+        public JdbcDataSourceService JdbcDataSourceService { get; } = new JdbcDataSourceService();
+
         public IProcessflowService ProcessflowService { get; } = new ProcessflowService();
 
         public IDataflowService DataFlowService { get; } = new DataflowService();
@@ -34,6 +36,8 @@ namespace Elvizo.IXNEDEX.SAL
         public AclService AclService { get; } = new AclService();
 
         public JobService JobService { get; } = new JobService();
+
+        public ConversionService ConversionService { get; } = new ConversionService();
 
         /// <summary>The .NET encoding name of each file encoding of the server's clients (encodings.xml), by the server's name for it.</summary>
         public static IDictionary<string, string> ClientCodingDictionary
@@ -84,7 +88,7 @@ namespace Elvizo.IXNEDEX.SAL
     }
 
     /// <summary>The address and user of the signed-in session.</summary>
-    public class Connection
+    public partial class Connection
     {
         public string ConfigurationHost { get; set; }
 

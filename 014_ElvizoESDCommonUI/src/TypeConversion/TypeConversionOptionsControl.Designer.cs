@@ -383,7 +383,7 @@ namespace Elvizo.ESDCommonUI.TypeConversion
             // mainTableLayoutPanel
             // 
             resources.ApplyResources(this.mainTableLayoutPanel, "mainTableLayoutPanel");
-            this.mainTableLayoutPanel.Controls.Add(this.bevelLebelNullHandling, 0, 8);
+            this.mainTableLayoutPanel.Controls.Add(this.bevelLebelNullHandling, 0, 9);
             this.mainTableLayoutPanel.Controls.Add(this.failDataFlowRadioButton, 0, 2);
             this.mainTableLayoutPanel.Controls.Add(this.panel1, 0, 5);
             this.mainTableLayoutPanel.Controls.Add(this.failRecordRadioButton, 0, 3);
@@ -393,11 +393,11 @@ namespace Elvizo.ESDCommonUI.TypeConversion
             this.mainTableLayoutPanel.Controls.Add(this.labelFailuresDescription, 0, 1);
             this.mainTableLayoutPanel.Controls.Add(this.labelPatternsDescription, 0, 7);
             this.mainTableLayoutPanel.Controls.Add(this.dataTypeFormatEditor, 0, 8);
-            this.mainTableLayoutPanel.Controls.Add(this.label7, 0, 9);
-            this.mainTableLayoutPanel.Controls.Add(this.FailForStringCheckBox, 0, 10);
-            this.mainTableLayoutPanel.Controls.Add(this.FailForBooleanCheckBox, 0, 11);
-            this.mainTableLayoutPanel.Controls.Add(this.FailForNumericCheckBox, 0, 12);
-            this.mainTableLayoutPanel.Controls.Add(this.FailForDateCheckBox, 0, 13);
+            this.mainTableLayoutPanel.Controls.Add(this.label7, 0, 10);
+            this.mainTableLayoutPanel.Controls.Add(this.FailForStringCheckBox, 0, 11);
+            this.mainTableLayoutPanel.Controls.Add(this.FailForBooleanCheckBox, 0, 12);
+            this.mainTableLayoutPanel.Controls.Add(this.FailForNumericCheckBox, 0, 13);
+            this.mainTableLayoutPanel.Controls.Add(this.FailForDateCheckBox, 0, 14);
             this.mainTableLayoutPanel.Name = "mainTableLayoutPanel";
             // 
             // bevelLebelNullHandling

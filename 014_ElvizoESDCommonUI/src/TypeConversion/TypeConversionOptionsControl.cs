@@ -380,8 +380,9 @@ namespace Elvizo.ESDCommonUI.TypeConversion
 
         protected void RadioButton_CheckedChanged(object sender, EventArgs e)
         {
-            // The default-value fields can be edited only while UseDefaultValue is chosen.
-            panel1.Enabled = useDefaultValueRadioButton.Checked;
+            // The default-value fields can be edited only while UseDefaultValue is chosen, with modify
+            // permission and not ReadOnly.
+            panel1.Enabled = useDefaultValueRadioButton.Checked && HasModifyPermission && !IsReadOnly;
             OnContentChanged(sender, e);
         }
 
@@ -459,6 +460,11 @@ namespace Elvizo.ESDCommonUI.TypeConversion
             timeEditor.Enabled = readOnlyPermission;
             dateTimeEditor.Enabled = readOnlyPermission;
             dataTypeFormatEditor.Enabled = readOnlyPermission;
+            panel1.Enabled = readOnlyPermission && useDefaultValueRadioButton.Checked;
+            FailForStringCheckBox.Enabled = readOnlyPermission;
+            FailForBooleanCheckBox.Enabled = readOnlyPermission;
+            FailForNumericCheckBox.Enabled = readOnlyPermission;
+            FailForDateCheckBox.Enabled = readOnlyPermission;
         }
 
         #endregion

@@ -212,12 +212,12 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context
                     // A trim value outside these two cases leaves the service trim at its default.
                     switch (sort.Trim)
                     {
-                        case Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.PreviewFile.TrimType.None:
+                        case Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.PreviewFile.TrimType.none:
                             {
                                 retVal[count].trim = trimType.None;
                                 break;
                             }
-                        case Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.PreviewFile.TrimType.LeadingAndTrailing:
+                        case Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.PreviewFile.TrimType.all:
                             {
                                 retVal[count].trim = trimType.LeadingAndTrailing;
                                 break;
@@ -364,10 +364,17 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context
                 retVal = new List<DataSourceItem>();
                 foreach (Elvizo.IXNEDEX.SAL.DataTypes.DataSourceItem item in dataSourceItemCollection)
                 {
-                    // Service item types not listed below map to Unknown.
+                    // Service item types not listed below map to Unknown; catalogs and containers
+                    // stay folders that the database browser opens.
                     Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource.DataSourceItemType type = Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource.DataSourceItemType.Unknown;
                     switch (item.type)
                     {
+                        case Elvizo.IXNEDEX.SAL.DataTypes.DataSourceItem.DataSourceItemType.Catalog:
+                            type = Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource.DataSourceItemType.Catalog;
+                            break;
+                        case Elvizo.IXNEDEX.SAL.DataTypes.DataSourceItem.DataSourceItemType.Container:
+                            type = Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource.DataSourceItemType.Container;
+                            break;
                         case Elvizo.IXNEDEX.SAL.DataTypes.DataSourceItem.DataSourceItemType.Schema:
                             type = Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource.DataSourceItemType.Schema;
                             break;

@@ -28,7 +28,7 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context
         /// Options may be null, in which case null is sent. The filter list holds the columns to
         /// keep; when it is null, every column is dropped from each row.
         /// </summary>
-        public ICollection<DataSet> PreviewStage(string stageName, string settings, ICollection<Interfaces.PreviewStage.MapEntry> options, ICollection<DataTable> inputData, ICollection<string> filterColumns)
+        public ICollection<DataSet> PreviewStage(string stageName, string settings, ICollection<PlugInSDK.Interfaces.PreviewStage.MapEntry> options, ICollection<DataTable> inputData, ICollection<string> filterColumns)
         {
             if (DataflowService == null)
             {
@@ -45,7 +45,7 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context
         /// A null collection passes through as null. An empty collection becomes an empty array, so
         /// the two cases stay distinct for the service.
         /// </summary>
-        static MapEntry[] ConvertMapEntryOptions(ICollection<Interfaces.PreviewStage.MapEntry> options)
+        static MapEntry[] ConvertMapEntryOptions(ICollection<PlugInSDK.Interfaces.PreviewStage.MapEntry> options)
         {
             if (options == null)
             {

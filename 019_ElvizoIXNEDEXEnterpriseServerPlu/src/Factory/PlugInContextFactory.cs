@@ -27,9 +27,23 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Factory
         {
             var context = new PlugInContext();
             context.Services[typeof(IDialog)] = new DialogImpl(commonEditorDialogFactory);
+            context.Services[typeof(IPlugInLog)] = new PlugInLogImpl();
             context.Services[typeof(IViewState)] = viewState;
             context.Services[typeof(ViewStateImpl)] = viewState;
             context.Services[typeof(IServerConnectionInfo)] = serverConnectionInfo;
+            context.Services[typeof(Interfaces.DataSource.IDataSourceService)] = new DataSourceServiceImpl();
+            context.Services[typeof(IFieldFactory)] = new FieldFactoryImpl();
+            context.Services[typeof(IResource)] = new ResourceImpl();
+            context.Services[typeof(Interfaces.ProductResourceConfiguration.IProductResourceConfigurationService)] = new ProductResourceConfigurationServiceImpl();
+            if (stageModel == null)
+            {
+                // Without a stage there are no ports and no dataflow options.
+                NullPortInfoImpl noPorts = new NullPortInfoImpl();
+                context.Services[typeof(IPortInfo)] = noPorts;
+                context.Services[typeof(IStageDataflowOptions)] = noPorts;
+            }
+            context.Services[typeof(Interfaces.PreviewFile.IPreviewFileService)] = new PreviewFileServiceImpl();
+            context.Services[typeof(Interfaces.PreviewStage.IPreviewStageService)] = new PreviewStageServiceImpl();
             return context;
         }
 

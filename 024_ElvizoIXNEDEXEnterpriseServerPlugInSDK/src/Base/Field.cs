@@ -25,5 +25,11 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base
         public IFieldType FieldType { get; set; }
 
         public bool Required { get; set; }
+
+        /// <summary>The name of the field's type; null without a type.</summary>
+        public string Type
+        {
+            get { return FieldType == null ? null : FieldType.Name; }
+        }
     }
 }

@@ -4,7 +4,7 @@ using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base
 {
     /// <summary>A field type of one value, such as "string" or "integer".</summary>
-    public class SimpleFieldType : IFieldType
+    public class SimpleFieldType : FieldType
     {
         public SimpleFieldType()
         {
@@ -14,8 +14,6 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base
         {
             Name = name;
         }
-
-        public string Name { get; set; }
 
         /// <summary>The name of the field type of values of a .NET type: "boolean", "double", "float", "integer", "long", or "string" for any other.</summary>
         public static string GetNameFor(Type type)

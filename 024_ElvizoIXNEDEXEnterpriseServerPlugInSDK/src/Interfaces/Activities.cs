@@ -53,5 +53,8 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces
         bool Valid { get; }
 
         IList<string> Messages { get; }
+
+        /// <summary>Adds the other result's messages; gives the result appended to.</summary>
+        IValidationResult Append(IValidationResult other);
     }
 }

@@ -57,6 +57,8 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces
     public interface IPlugInLog
     {
         void Debug(string message);
+
+        void Error(string message, global::System.Exception exception);
     }
 
     /// <summary>A field of a port or record.</summary>
@@ -67,6 +69,9 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces
         IFieldType FieldType { get; set; }
 
         bool Required { get; set; }
+
+        /// <summary>The name of the field's type.</summary>
+        string Type { get; }
     }
 
     /// <summary>The type of a field, by name.</summary>

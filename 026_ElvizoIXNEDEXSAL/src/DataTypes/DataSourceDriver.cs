@@ -16,6 +16,17 @@ namespace Elvizo.IXNEDEX.SAL.DataTypes
 
         public DriverOptionsCollection ConnectionStringOptions { get; set; } = new DriverOptionsCollection();
 
+        /// <summary>Whether connections of this driver may only be read.</summary>
+        public bool ReadOnly { get; set; }
+
+        /// <summary>The class of the driver that the server loads.</summary>
+        public string JdbcDriverClassName { get; set; }
+
+        /// <summary>The URL of a connection, with a token per connection-string option.</summary>
+        public string ConnectionStringTemplate { get; set; }
+
+        public List<DataSourceDriverURL> DriverUrls { get; set; } = new List<DataSourceDriverURL>();
+
         /// <summary>Orders drivers by ID; 0 for the same driver, and any driver comes after none.</summary>
         public int CompareTo(DataSourceDriver other)
         {
@@ -29,6 +40,15 @@ namespace Elvizo.IXNEDEX.SAL.DataTypes
         public string Name { get; set; }
 
         public bool Required { get; set; }
+
+        /// <summary>The token that stands for the option's value in the connection-string template.</summary>
+        public string Token { get; set; }
+    }
+
+    /// <summary>A URL of a driver.</summary>
+    public class DataSourceDriverURL
+    {
+        public string Url { get; set; }
     }
 
     public class DriverOptionsCollection : List<DriverOption>

@@ -8,6 +8,18 @@ namespace Elvizo.IXNEDEX.SAL.DataTypes
         public string name;
 
         public string value;
+
+        public string Name
+        {
+            get { return name; }
+            set { name = value; }
+        }
+
+        public string Value
+        {
+            get { return this.value; }
+            set { this.value = value; }
+        }
     }
 
     public class DefinitionPropertyCollection : List<DefinitionProperty>

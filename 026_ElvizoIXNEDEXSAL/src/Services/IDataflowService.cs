@@ -31,5 +31,11 @@ namespace Elvizo.IXNEDEX.SAL.Services
 
         /// <summary>Stores the dataflow of an exported text under its ID and returns the ID; throws ArgumentException when the text is not a dataflow.</summary>
         string ImportDataflow(string text);
+
+        /// <summary>
+        /// Runs a stage of the archives, by its name, on sample records given to its input ports;
+        /// gives the records of each of its output ports (none for a stage without outputs).
+        /// </summary>
+        WebServiceProxies.Dataflow.PreviewData[] PreviewStage(string stageName, string settings, WebServiceProxies.Dataflow.MapEntry[] options, WebServiceProxies.Dataflow.PreviewData[] inputData);
     }
 }

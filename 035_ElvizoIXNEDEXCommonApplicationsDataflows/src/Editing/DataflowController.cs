@@ -4,6 +4,9 @@ using Elvizo.IXNEDEX.Dataflows;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
 {
+    // The namespace Common.Applications.Dataflow (of the preview types) hides the model's Dataflow here.
+    using Dataflow = Elvizo.IXNEDEX.Dataflows.Dataflow;
+
     /// <summary>
     /// One dataflow shown on a canvas: the flow (for an embedded flow, its parent flow too), its
     /// canvas, and which canvas object shows which object of the flow.

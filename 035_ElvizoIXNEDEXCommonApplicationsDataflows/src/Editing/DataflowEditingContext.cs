@@ -42,6 +42,9 @@ using MessageBox = Elvizo.IXNEDEX.CM.MessageBox;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
 {
+    // The namespace Common.Applications.Dataflow (of the preview types) hides the model's Dataflow here.
+    using Dataflow = Elvizo.IXNEDEX.Dataflows.Dataflow;
+
     /// <summary>
     /// One open dataflow: its model and its canvas kept in step through its controller. Stages,
     /// reports and the built-in input and output dropped from the toolbox join the flow; a link

@@ -33,6 +33,9 @@ using MessageBox = Elvizo.IXNEDEX.CM.MessageBox;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
 {
+    // The namespace Common.Applications.Dataflow (of the preview types) hides the model's Dataflow here.
+    using Dataflow = Elvizo.IXNEDEX.Dataflows.Dataflow;
+
     /// <summary>
     /// The dataflow designer's commands (new, open, save, close, properties, export) on the active
     /// dataflow window, and the settings of its stages, reports and channels, shown in the common

@@ -16,6 +16,9 @@ using Elvizo.IXNEDEX.Common.Applications.Dataflows.Events;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu.Actions
 {
+    // The namespace Common.Applications.Dataflow (of the preview types) hides the model's Dataflow here.
+    using Dataflow = Elvizo.IXNEDEX.Dataflows.Dataflow;
+
     /// <summary>
     /// Class to handle the actions performed by the items in the context menu that is displayed when the user 
     /// right clicks on the node.

@@ -15,6 +15,9 @@ using Elvizo.IXNEDEX.SAL.DataTypes;
 
 namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.Clipboard
 {
+    // The namespace Common.Applications.Dataflow (of the preview types) hides the model's Dataflow here.
+    using Dataflow = Elvizo.IXNEDEX.Dataflows.Dataflow;
+
     /// <summary>
     /// Copies stages, with the channels between them, and pastes them as new stages into a flow
     /// and onto its canvas. The copy is kept as the text of the stages' definition, one for the

@@ -1,12 +1,11 @@
 using System;
 using System.Windows.Forms;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
-using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.Enums;
-using Elvizo.IXNEDEX.EnterpriseServer.Common;
-using Elvizo.IXNEDEX.Logging;
 using log4net;
 using Elvizo.IXNEDEX.CM;
 using Elvizo.ESDCommonUI;
+using EditorButton = Elvizo.ESDCommonUI.EditorButton;
+using EditorButtons = Elvizo.ESDCommonUI.EditorButtons;
 using VisualQueryBuilder.Properties;
 
 namespace Elvizo.IXNEDEX.VisualQueryBuilder

@@ -10,6 +10,8 @@ using Elvizo.IXNEDEX.VisualQueryBuilder.Properties;
 using log4net;
 using System.Windows.Forms;
 using Exception = System.Exception;
+using TreeView = System.Windows.Forms.TreeView;
+using Resources = Elvizo.IXNEDEX.VisualQueryBuilder.Properties.Resources;
 using Elvizo.IXNEDEX.CM;
 using AutoSyntaxProvider = ActiveDatabaseSoftware.ActiveQueryBuilder.AutoSyntaxProvider;
 using Field = Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.PreviewFile.Field;
@@ -674,7 +676,7 @@ namespace Elvizo.IXNEDEX.VisualQueryBuilder
         private List<DataSourceItem> GetSchemaObjects(string connectionInfo, Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.IPlugInContext Context)
         {
             List<DataSourceItem> schemaList = null;
-            string[] connArray = connectionInfo.Split(Resources.Comma.ToCharArray());
+            string[] connArray = connectionInfo.Split(Resources.ConnectionInfoSplitter.ToCharArray());
             string strCatalog = string.Empty;
             string strPath = string.Empty;
             try
