@@ -199,7 +199,7 @@ namespace Elvizo.IXNEDEX.Tests
 
             UltraTreeNode[] nodes = Flatten(ControlsOf<UltraTree>(stages).Single().Nodes).ToArray();
             UltraTreeNode samples = nodes.Single(n => n.Text == "samples");
-            Assert.Equal(new[] { "Database Sink", "Database Source", "Database SQL Source", "Read Sample Rows", "Uppercase Field", "Write Rows" }, samples.Nodes.Cast<UltraTreeNode>().Select(n => n.Text).OrderBy(t => t));
+            Assert.Equal(new[] { "Database Sink", "Database Source", "Database SQL Source", "Delimited File Source", "Pick Field Path", "Read Sample Rows", "Uppercase Field", "Write Rows" }, samples.Nodes.Cast<UltraTreeNode>().Select(n => n.Text).OrderBy(t => t));
             Assert.Contains(nodes, n => n.Text == "Input");
             Assert.Contains(nodes, n => n.Text == "Output");
             var reports = (ToolboxTreeControl)toolbox.ReportTreeControl;

@@ -64,7 +64,7 @@ namespace Elvizo.IXNEDEX.Tests
             Assert.StartsWith("Elvizo IXNEDEX", shell.Text);
             Assert.True(shell.IsMdiContainer);
             Assert.Equal(new[] { "FileMenu", "ViewMenu", "ToolsMenu" }, shell.MainMenu.Tools.Select(t => t.Key));
-            Assert.Equal(new[] { "NewProcessFlow", "NewDataflow", "OpenFlow", "SaveFlow", "CloseFlow", "ValidateFlow", "RunFlow", "InspectFlow", "FlowProperties", "ExportFlow", "ImportFlow", "Notifications", "Exit" }, ((IPopupTool)shell.MainMenu.Tools[0]).Tools.Cast<ITool>().Select(t => t.Key));
+            Assert.Equal(new[] { "NewProcessFlow", "NewDataflow", "OpenFlow", "SaveFlow", "CloseFlow", "ValidateFlow", "RunFlow", "InspectFlow", "TypeConversion", "FlowProperties", "ExportFlow", "ImportFlow", "Notifications", "Exit" }, ((IPopupTool)shell.MainMenu.Tools[0]).Tools.Cast<ITool>().Select(t => t.Key));
             Assert.Equal(new[] { "ViewAnalysis" }, shell.Toolbar.Tools.Select(t => t.Key));
             Assert.Equal(AnalysisPane.ANALYSIS_PANE_KEY, shell.FindDockPaneByKey(AnalysisPane.ANALYSIS_PANE_KEY).Key);
             Assert.Equal("ToolboxDockPane", shell.FindDockPaneByKey("ToolboxDockPane").Key);

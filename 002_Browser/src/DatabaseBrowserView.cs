@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Linq;
 using System.Data;
 using System.Collections.Specialized;
 using System.Drawing;
@@ -153,12 +152,13 @@ namespace Browser
                 return BuildFullPath();
             }
             set {
-                // The path's last segment is the one level below the data source that the view
-                // browses, as OpenFolder keeps it.
+                // The path below the data source is kept as one entry, as OpenFolder keeps it; a
+                // tree node's path begins with the data source's node, which is left out.
                 dataSourcePath.Clear();
-                string last = (value ?? "").Split('/', '\\').LastOrDefault(p => p.Length > 0);
-                if (last != null) {
-                    dataSourcePath.Add(last);
+                string path = value ?? "";
+                path = path.Substring(path.IndexOf('\\') + 1).TrimEnd('/');
+                if (path.Trim('/').Length > 0) {
+                    dataSourcePath.Add(path);
                 }
             }
         }
@@ -602,7 +602,7 @@ namespace Browser
             } else {
                string Path = e.NewSelections[0].FullPath;
                // Child tree nodes build a path of the form "//" + the node's FullPath + the
-               // separator; the FullPath setter keeps its last segment.
+               // separator; the FullPath setter keeps the path below the data source's node.
                Path = "//"+Path+PathSeparator;
                FullPath = Path;
             }

@@ -29,6 +29,9 @@ namespace Elvizo.IXNEDEX.Dataflows
 
         public string Name { get; set; }
 
+        /// <summary>The flow the node is in; null until it is added to one.</summary>
+        public Dataflow ParentDataflow { get; internal set; }
+
         public IDataflowPort[] InputPorts { get; set; }
 
         public IDataflowPort[] OutputPorts { get; set; }

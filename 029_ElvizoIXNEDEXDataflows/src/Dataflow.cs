@@ -14,7 +14,7 @@ namespace Elvizo.IXNEDEX.Dataflows
         public Dataflow()
         {
             Metadata = new DataflowMetadata();
-            Structure = new DataflowStructure();
+            Structure = new DataflowStructure(this);
             Reports = new DataflowReports();
         }
 
@@ -37,6 +37,9 @@ namespace Elvizo.IXNEDEX.Dataflows
         public string ID { get; set; }
 
         public DataflowType DataflowType { get; set; }
+
+        /// <summary>How the flow's stages convert values between types.</summary>
+        public SAL.DataTypes.ConversionMetadata ConversionMetadata { get; set; }
     }
 
     /// <summary>The nodes (stages and built-in input and output) of a dataflow and its channels.</summary>
@@ -44,6 +47,12 @@ namespace Elvizo.IXNEDEX.Dataflows
     {
         private readonly List<IDataflowNode> nodes = new List<IDataflowNode>();
         private readonly List<Channel> channels = new List<Channel>();
+        private readonly Dataflow dataflow;
+
+        public DataflowStructure(Dataflow dataflow)
+        {
+            this.dataflow = dataflow;
+        }
 
         public IDataflowNode[] Nodes
         {
@@ -55,9 +64,15 @@ namespace Elvizo.IXNEDEX.Dataflows
             get { return channels.ToArray(); }
         }
 
+        /// <summary>Adds a node; a stage, built-in or report node knows the flow it is in.</summary>
         public void AddNode(IDataflowNode node)
         {
             nodes.Add(node);
+            var flowNode = node as AbstractDataflowNode;
+            if (flowNode != null)
+            {
+                flowNode.ParentDataflow = dataflow;
+            }
         }
 
         public void RemoveNode(IDataflowNode node)

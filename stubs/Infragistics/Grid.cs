@@ -1815,6 +1815,8 @@ namespace Infragistics.Win.UltraWinGrid
             set
             {
                 base.DataSource = value;
+                // A bound list leaves no row chosen until the user or Value chooses one.
+                SelectedIndex = -1;
                 UltraGridBand band = DisplayLayout.Bands[0];
                 band.Columns.List.Clear();
                 if (value != null)

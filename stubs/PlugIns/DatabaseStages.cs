@@ -192,6 +192,8 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
         {
             MetaData = metaData;
             Access = access;
+            SetSinkSourceControl(access == DataSourceAccess.Write);
+            SetWhereClauseVisible(access != DataSourceAccess.Write);
         }
 
         public DatabaseSettingsMetaData MetaData { get; private set; }
@@ -200,7 +202,7 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
 
         protected override Browser.DataBaseBrowserResult OpenDatabaseBrowser()
         {
-            Browser.DataBaseBrowserResult result = Browser.Browser.OpenDatabaseBrowser("/" + SchemaOf(SelectedItem), SelectedConnectionName, Access, Context);
+            Browser.DataBaseBrowserResult result = Browser.Browser.OpenDatabaseBrowser("/" + SchemaOf(SelectedItem) + "/TABLE", SelectedConnectionName, Access, Context);
             if (result != null)
             {
                 MetaData.SelectedConnectionName = SelectedConnectionName;
@@ -212,12 +214,13 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             return result;
         }
 
-        /// <summary>The schema of a table's name, or else the first schema of the connection.</summary>
+        /// <summary>The schema of a table's path ("/schema/TABLE/name"), or else the first schema of the connection.</summary>
         private string SchemaOf(string item)
         {
-            if (!string.IsNullOrEmpty(item) && item.Contains("."))
+            string[] parts = (item ?? string.Empty).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length > 1)
             {
-                return item.Substring(0, item.IndexOf('.'));
+                return parts[0];
             }
             IDataSourceService service = Context == null ? null : Context.GetInterface<IDataSourceService>();
             List<DataSourceItem> schemas = service == null || string.IsNullOrEmpty(SelectedConnectionName) ? null : service.FindDataSourceItems(SelectedConnectionName, string.Empty, string.Empty, DataSourceAccess.Read);
@@ -296,7 +299,6 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
                     control = new DatabaseStageControl(metaData, IsSink ? DataSourceAccess.Write : DataSourceAccess.Read) { Size = new Size(640, 480) };
                     control.Initialize(Context);
                     control.SupportedTypes = DatabaseFieldTypes.All;
-                    control.SetSinkSourceControl(IsSink);
                     control.ContentChanged += OnContentChanged;
                 }
                 return control;

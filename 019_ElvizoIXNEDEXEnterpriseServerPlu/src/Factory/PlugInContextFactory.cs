@@ -35,6 +35,10 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Factory
             context.Services[typeof(IFieldFactory)] = new FieldFactoryImpl();
             context.Services[typeof(IResource)] = new ResourceImpl();
             context.Services[typeof(Interfaces.ProductResourceConfiguration.IProductResourceConfigurationService)] = new ProductResourceConfigurationServiceImpl();
+            var stage = stageModel as Adapters.PlugInModelStageAdapter;
+            context.Services[typeof(IDataflowTypeConversionOptions)] = stage == null
+                ? (IDataflowTypeConversionOptions)new NullDataflowTypeConversionOptions()
+                : new DataflowTypeConversionOptions(() => (stage.DataflowNode as Dataflows.AbstractDataflowNode)?.ParentDataflow?.Metadata.ConversionMetadata);
             if (stageModel == null)
             {
                 // Without a stage there are no ports and no dataflow options.

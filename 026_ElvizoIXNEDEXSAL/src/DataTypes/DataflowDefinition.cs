@@ -29,5 +29,8 @@ namespace Elvizo.IXNEDEX.SAL.DataTypes
         public ChannelDefinition[] Channels { get; set; }
 
         public ReportDefinition[] Reports { get; set; }
+
+        /// <summary>How the flow's stages convert values between types; none kept for an embedded flow.</summary>
+        public ConversionMetadata ConversionMetadata { get; set; }
     }
 }

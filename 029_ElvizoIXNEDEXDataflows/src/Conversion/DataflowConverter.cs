@@ -118,6 +118,7 @@ namespace Elvizo.IXNEDEX.Dataflows.Conversion
         {
             Dataflow dataflow = new Dataflow();
             dataflow.Metadata.ID = definition.ID;
+            dataflow.Metadata.ConversionMetadata = definition.ConversionMetadata;
             DataflowType type;
             if (Enum.TryParse(definition.DataflowType, out type))
             {
@@ -250,6 +251,7 @@ namespace Elvizo.IXNEDEX.Dataflows.Conversion
             {
                 ID = dataflow.Metadata.ID,
                 DataflowType = dataflow.Metadata.DataflowType.ToString(),
+                ConversionMetadata = dataflow.Metadata.ConversionMetadata,
                 Nodes = dataflow.Structure.Nodes.OfType<AbstractDataflowNode>().Select(ToNodeDefinition).ToArray(),
                 Reports = dataflow.Reports.Nodes.Select(report =>
                 {

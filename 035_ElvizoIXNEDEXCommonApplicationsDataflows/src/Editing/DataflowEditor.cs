@@ -18,6 +18,9 @@ using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI;
 using Elvizo.IXNEDEX.ApplicationShell.Events.WindowEvents;
 using Elvizo.IXNEDEX.Managers.Help;
 using Infragistics.Win.UltraWinDock;
+using Elvizo.ESDCommonUI.TypeConversion;
+using Elvizo.IXNEDEX.SAL.BaseClient.Shared;
+using IValidationResult = Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.IValidationResult;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Flows;
@@ -112,6 +115,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         public DataflowEditingContext CreateContext(DataflowDefinition definition, IFlowAccessMode accessMode)
         {
             Dataflow dataflow = definition == null ? new Dataflow() : Converter.ToDataflow(definition);
+            if (dataflow.Metadata.ConversionMetadata == null)
+            {
+                dataflow.Metadata.ConversionMetadata = new ConversionMetadataFactory(ServiceFacade.Instance.ConversionService).Create();
+            }
             var context = new DataflowEditingContext(dataflow, Converter, ChannelFactory, EventMediator, accessMode)
             {
                 CommonEditorDialogFactory = CommonEditorDialogFactory,
@@ -134,6 +141,42 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 };
             }
             return context;
+        }
+
+        /// <summary>
+        /// Shows the type conversion options of the active dataflow (an embedded flow's, the flow
+        /// holding it) in the editor dialog: OK keeps valid options with the flow, to be saved with
+        /// it; an invalid value is refused with its message. False when no dataflow window is active.
+        /// </summary>
+        public bool EditTypeConversionOptions()
+        {
+            DataflowEditorForm active = ActiveEditor;
+            if (active == null)
+            {
+                return false;
+            }
+            DataflowEditingContext context = active.Context.Root ?? active.Context;
+            var control = new TypeConversionOptionsControl();
+            control.Initialize();
+            control.LoadData(context.Dataflow.Metadata.ConversionMetadata, !context.Canvas.IsReadOnly);
+            using (CommonEditorDialog dialog = CommonEditorDialogFactory.CreateCommonEditorDialog(control, "Type Conversion Options", EditorButtons.OKCancel))
+            {
+                dialog.ButtonClicked += (s, e) =>
+                {
+                    IValidationResult result = e.ButtonClicked == EditorResult.OK ? control.ValidationResult : null;
+                    if (result != null && !result.Valid)
+                    {
+                        MessageBox.Show(string.Join(Environment.NewLine, result.Messages), "Type Conversion Options", MessageButtons.OK, MessageIcon.Warning);
+                        e.Cancel = true;
+                    }
+                };
+                if (dialog.ShowDialog() == DialogResult.OK && !context.Canvas.IsReadOnly)
+                {
+                    context.Dataflow.Metadata.ConversionMetadata = control.SaveData();
+                    context.ViewSaved(null);
+                }
+            }
+            return true;
         }
 
         /// <summary>Inspects the active dataflow, with the Data inspection pane shown; false when no dataflow window is active.</summary>

@@ -69,6 +69,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 case "Inspect":
                     dataflowEditor.EventMediator.FireEvent(new RunInspectCurrentJobEvent());
                     break;
+                case "TypeConversion":
+                    dataflowEditor.EditTypeConversionOptions();
+                    break;
                 case "Properties":
                     dataflowEditor.EventMediator.FireEvent(new ViewFlowPropertiesEvent());
                     break;

@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Elvizo.ESDCommonUI;
+using Elvizo.ESDCommonUI.TypeConversion;
+using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing;
+using Elvizo.IXNEDEX.Controls.Database;
+using Elvizo.IXNEDEX.Dataflows.Conversion;
+using Elvizo.IXNEDEX.Dataflows.Stages;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.PreviewFile;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Factory;
+using Elvizo.IXNEDEX.Flows.FlowAccess;
+using Elvizo.IXNEDEX.SAL;
+using Elvizo.IXNEDEX.SAL.DataTypes;
+using Elvizo.IXNEDEX.VisualQueryBuilder;
+using Npgsql;
+using Spring.Context;
+using Xunit;
+using DataSourceConnection = Elvizo.IXNEDEX.SAL.DataTypes.DataSourceConnection;
+using DefinitionProperty = Elvizo.IXNEDEX.SAL.DataTypes.DefinitionProperty;
+using DataRow = System.Data.DataRow;
+using Field = Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base.Field;
+
+namespace Elvizo.IXNEDEX.Tests
+{
+    /// <summary>
+    /// The database, SQL and delimited file stages of the server's archive (made by the program's
+    /// converter, as a dropped stage is), the controls and dialogs they use, on a table made in the
+    /// local PostgreSQL; type conversion options and field paths.
+    /// </summary>
+    public class DatabaseStageTests : IDisposable
+    {
+        private const string Connection = "TestStageDb";
+        private const string Table = "test_stage_customers";
+        private const string Database = "Host=localhost;Port=5432;Username=ixnedex;Password=ixnedex;Database=ixnedex";
+
+        private readonly IApplicationContext context = (IApplicationContext)ConfigurationManager.GetSection("spring/context");
+        private readonly DataflowConverter converter;
+
+        public DatabaseStageTests()
+        {
+            ServiceFacade.Instance.SignIn("localhost", "8080", "admin", "ixnedex", false);
+            converter = (DataflowConverter)context.GetObject("DataflowConverter");
+            Sql("DROP TABLE IF EXISTS public." + Table);
+            Sql("CREATE TABLE public." + Table + " (id integer PRIMARY KEY, name text, city text)");
+            Sql("INSERT INTO public." + Table + " VALUES (1, 'Ann Lee', 'Springfield'), (2, 'Bo Chan', 'Riverton'), (3, 'Cy Dee', 'Lakeside')");
+            if (ServiceFacade.Instance.DataSourceService.GetConnectionByName(Connection) == null)
+            {
+                var connection = new DataSourceConnection { Name = Connection, Options = new DefinitionPropertyCollection() };
+                connection.DataSourceDriver = ServiceFacade.Instance.DataSourceService.GetDataSourceDrivers().Single(d => d.Name == "PostgreSQL");
+                foreach (string[] option in new[] { new[] { "username", "ixnedex" }, new[] { "password", "ixnedex" }, new[] { "host", "localhost" }, new[] { "port", "5432" }, new[] { "database", "ixnedex" } })
+                {
+                    connection.Options.Add(new DefinitionProperty { name = option[0], value = option[1] });
+                }
+                ServiceFacade.Instance.DataSourceService.CreateConnection(connection);
+            }
+        }
+
+        public void Dispose()
+        {
+            ServiceFacade.Instance.DataSourceService.DeleteConnection(Connection);
+            Sql("DROP TABLE IF EXISTS public." + Table);
+        }
+
+        private static void Sql(string sql)
+        {
+            using (var database = new NpgsqlConnection(Database))
+            {
+                database.Open();
+                using (var command = new NpgsqlCommand(sql, database))
+                {
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+
+        /// <summary>A stage of the archive as the program makes a dropped one, its view loaded; gives its settings control.</summary>
+        private T Settings<T>(string stageName, out Stage stage) where T : Control
+        {
+            stage = converter.CreateStage(stageName);
+            stage.View.Initialize(stage.Model);
+            Control control = stage.View.Control;
+            return control as T ?? Descendants(control).OfType<T>().First();
+        }
+
+        private static object Call(object target, string method, params object[] arguments)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, arguments);
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+        }
+
+        private static DataGridView PreviewGrid(Control control)
+        {
+            return Descendants(control).OfType<FilePreview>().Single().Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c))).OfType<DataGridView>().Single();
+        }
+
+        [Fact]
+        public void TheDatabaseSourceBrowsesTheSchemasTablesTakesTheTablesTypedFieldsAndPreviewsItsRows()
+        {
+            Stage stage;
+            DatabaseSettingsControl control = Settings<DatabaseSettingsControl>("DatabaseSource", out stage);
+            Assert.Contains(Connection, (List<string>)control.ConnectionComboDataSource);
+            control.ConnectionComboValue = Connection;
+
+            var browsed = new Browser.BrowserDatabaseData { ConnectionName = Connection, Context = control.Context, Access = DataSourceAccess.Read, Path = "//public/TABLE" };
+            Controls.FileBrowser.BrowserDataItem item = browsed.GetDataItems().Single(i => i.Name.Value == Table);
+            Assert.False(item.IsDirectory);
+            var metaData = (DatabaseSettingsMetaData)control.GetType().GetProperty("MetaData").GetValue(control);
+            metaData.SelectedItem = item.CreatedBy.Value;
+            metaData.LoadDatabase();
+            control.SelectedItem = item.CreatedBy.Value;
+
+            Assert.Equal(new[] { "id:integer", "name:string", "city:string" }, control.FieldTable.Rows.Cast<DataRow>().Select(r => r[DatabaseSettingsControl.FieldsColumn.DATABASE_FIELDS] + ":" + r[DatabaseSettingsControl.FieldsColumn.TYPE]));
+            Assert.Equal(new[] { "No field is included." }, control.Validate().Messages);
+            foreach (DataRow row in control.FieldTable.Rows)
+            {
+                row[DatabaseSettingsControl.FieldsColumn.INCLUDE] = true;
+            }
+            Assert.True(control.Validate().Valid);
+
+            Call(control, "RefreshViewer");
+            Assert.Equal(new[] { "Ann Lee", "Bo Chan", "Cy Dee" }, PreviewGrid(control).Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[1].Value)));
+
+            stage.View.SaveChanges();
+            Assert.Equal(new[] { "id", "name", "city" }, stage.GetOutputFields(stage.OutputPorts[0].ID).Cast<IField>().Select(f => f.Name));
+        }
+
+        [Fact]
+        public void TheSettingsRefuseAMissingConnectionTableOrFieldAndTheSinksConflictingRules()
+        {
+            Stage stage;
+            DatabaseSettingsControl control = Settings<DatabaseSettingsControl>("DatabaseSink", out stage);
+
+            Assert.Equal(new[] { "No connection is selected.", "No table is selected.", "No field is included." }, control.Validate().Messages);
+
+            control.OutputMode = 1;
+            control.TruncateTable = true;
+            control.DropTable = true;
+            IList<string> messages = control.Validate().Messages;
+            Assert.Contains("Update can't be used with Truncate.", messages);
+            Assert.Contains("Truncate can't be used with Drop table.", messages);
+            Assert.Contains("Update can't be used with Drop table.", messages);
+        }
+
+        [Fact]
+        public void TheSqlSourceParsesItsStatementIntoItsPartsAndFieldsWithoutTheLicensedBuilder()
+        {
+            Stage stage;
+            VQBSettingsControl control = Settings<VQBSettingsControl>("DatabaseSqlSource", out stage);
+            control.ConnectionComboValue = Connection;
+            control.SQLStatement = "SELECT id, name FROM " + Table + " WHERE id > 1";
+
+            var result = (VisualQueryBuilderResult)Call(control, "Parse");
+
+            Assert.False(ServiceFacade.Instance.ServerService.IsFeatureLicensed("VisualQueryBuilder"));
+            Assert.Equal("id, name", result.SelectList);
+            Assert.Equal(Table, result.FromClause);
+            Assert.Equal("id > 1", result.WhereClause);
+            Assert.Equal(new[] { "id", "name" }, control.FieldTable.Rows.Cast<DataRow>().Select(r => r[DatabaseSettingsControl.FieldsColumn.STAGE_FIELDS]));
+
+            control.SQLStatement = "SELECT #{internal_fields} FROM " + Table;
+            Assert.Contains(control.Validate().Messages, m => m.Contains("internal_fields"));
+        }
+
+        [Fact]
+        public void TheFilePreviewSplitsADelimitedFileByItsSeparatorAndAFixedWidthFileByItsFields()
+        {
+            Stage stage;
+            Control control = Settings<Control>("DelimitedFileSource", out stage);
+            var preview = Descendants(control).OfType<FilePreview>().Single();
+
+            preview.DataSource = new CSVStreamDataSourceReaderConfiguration { Path = "input/customers.csv", DelimiterAsHex = "2c", TextQualifierAsHex = "22", SkipFirstRow = true, Fields = new EnterpriseServer.PlugInSDK.Interfaces.PreviewFile.Field[0] };
+            Assert.Equal(new[] { "id", "name", "city" }, PreviewGrid(control).Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+            Assert.Equal(2, PreviewGrid(control).Rows.Count);
+
+            preview.DataSource = new CSVStreamDataSourceReaderConfiguration { Path = "input/customers.csv", DelimiterAsHex = "3b", TextQualifierAsHex = "22", SkipFirstRow = true, Fields = new EnterpriseServer.PlugInSDK.Interfaces.PreviewFile.Field[0] };
+            Assert.Single(PreviewGrid(control).Columns);
+
+            string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "server-data", "files", "input", "test-fixed.txt");
+            File.WriteAllText(data, "001AnnX002Bo Y");
+            try
+            {
+                preview.DataSource = new FWStreamDataSourceReaderConfiguration
+                {
+                    Path = "input/test-fixed.txt",
+                    RecordLength = 7,
+                    Fields = new EnterpriseServer.PlugInSDK.Interfaces.PreviewFile.Field[] { new FWField { Name = "id", StartPosition = 1, Length = 3 }, new FWField { Name = "name", StartPosition = 4, Length = 3 }, new FWField { Name = "flag", StartPosition = 7, Length = 1 } }
+                };
+                Assert.Equal(new[] { "002", "Bo", "Y" }, PreviewGrid(control).Rows[1].Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value).Trim()));
+            }
+            finally
+            {
+                File.Delete(data);
+            }
+        }
+
+        [Fact]
+        public void TypeConversionOptionsStartFromTheServersDefaultsRefuseAnInvalidValueAndAreKeptWithTheFlow()
+        {
+            var editor = (DataflowEditor)context.GetObject("DataflowEditor");
+            DataflowEditingContext editing = editor.CreateContext(null, new FullAccess());
+            editing.FlowID = "TestConversion";
+            var control = new TypeConversionOptionsControl();
+            control.Initialize();
+            control.LoadData(editing.Dataflow.Metadata.ConversionMetadata, true);
+            Assert.Equal("0", editing.Dataflow.Metadata.ConversionMetadata.DefaultIntegerValue);
+            ((RadioButton)control.Controls.Find("useDefaultValueRadioButton", true).Single()).Checked = true;
+            Control integer = control.Controls.Find("integerUltraMaskedEdit", true).Single();
+
+            integer.Text = "9999999999";
+            Assert.Equal(new[] { TypeConversionMessage("InvalidIntegerValueMsg") }, control.ValidationResult.Messages);
+
+            integer.Text = "1234";
+            Assert.True(control.ValidationResult.Valid);
+            editing.Dataflow.Metadata.ConversionMetadata = control.SaveData();
+            DataflowDefinition definition = (DataflowDefinition)editing.ToFlowDefinition();
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(DataflowDefinition));
+            var text = new StringWriter();
+            serializer.Serialize(text, definition);
+            var reopened = editor.CreateContext((DataflowDefinition)serializer.Deserialize(new StringReader(text.ToString())), new FullAccess());
+            Assert.Equal("1234", reopened.Dataflow.Metadata.ConversionMetadata.DefaultIntegerValue);
+        }
+
+        private static string TypeConversionMessage(string key)
+        {
+            return (string)typeof(TypeConversionOptionsControl).Assembly.GetType("Elvizo.ESDCommonUI.TypeConversion.TypeConversionResource")
+                .GetProperty(key, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+        }
+
+        [Fact]
+        public void TheFieldPathControlGivesThePathOfANestedField()
+        {
+            IPlugInContext plugInContext = PlugInContextFactory.Create(null, new ViewStateImpl(false, true), (CommonEditorDialogFactory)context.GetObject("CommonEditorDialogFactory"), (IEventMediator)context.GetObject("EventMediator"));
+            IFieldSchemaPathControl paths = plugInContext.GetInterface<IFieldFactory>().CreateFieldSchemaPathControl();
+            paths.Initialize();
+            paths.Add(new Field("A", new SchemaFieldType { Name = "AType", Fields = new IField[] { new Field("B", new SimpleFieldType("string")) } }));
+
+            paths.SelectedFieldPath = "A/B";
+
+            Assert.Equal("A/B", paths.SelectedFieldPath);
+        }
+    }
+}
