@@ -42,6 +42,7 @@ namespace Elvizo.IXNEDEX.Tests
     {
         private const string Connection = "TestStageDb";
         private const string Table = "test_stage_customers";
+        private const string CreatedTable = "test_stage_created";
         private const string Database = "Host=localhost;Port=5432;Username=ixnedex;Password=ixnedex;Database=ixnedex";
 
         private readonly IApplicationContext context = (IApplicationContext)ConfigurationManager.GetSection("spring/context");
@@ -70,6 +71,7 @@ namespace Elvizo.IXNEDEX.Tests
         {
             ServiceFacade.Instance.DataSourceService.DeleteConnection(Connection);
             Sql("DROP TABLE IF EXISTS public." + Table);
+            Sql("DROP TABLE IF EXISTS public." + CreatedTable);
         }
 
         private static void Sql(string sql)
@@ -154,6 +156,30 @@ namespace Elvizo.IXNEDEX.Tests
             Assert.Contains("Update can't be used with Truncate.", messages);
             Assert.Contains("Truncate can't be used with Drop table.", messages);
             Assert.Contains("Update can't be used with Drop table.", messages);
+        }
+
+        [Fact]
+        public void TheSinksCreateTableMakesATableOfTheFieldsThatComeInAndSelectsIt()
+        {
+            Stage stage;
+            DatabaseSettingsControl control = Settings<DatabaseSettingsControl>("DatabaseSink", out stage);
+            control.ConnectionComboValue = Connection;
+            control.GetType().GetProperty("InputFields").SetValue(control, (Func<System.Collections.IList>)(() => new System.Collections.ArrayList { new Field("code", new SimpleFieldType("integer")), new Field("label", new SimpleFieldType("string")) }));
+            var answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.OfType<CommonEditorDialog>().FirstOrDefault();
+                if (dialog == null) return;
+                answer.Stop();
+                Descendants(dialog).OfType<TextBox>().First().Text = CreatedTable;
+                Descendants(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            };
+            answer.Start();
+
+            typeof(DatabaseSettingsControl).GetMethod("CreateTable_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { control, EventArgs.Empty });
+
+            Assert.Equal("/public/TABLE/" + CreatedTable, control.SelectedItem);
+            Assert.Equal(new[] { "code:integer", "label:string" }, control.FieldTable.Rows.Cast<DataRow>().Select(r => r[DatabaseSettingsControl.FieldsColumn.DATABASE_FIELDS] + ":" + r[DatabaseSettingsControl.FieldsColumn.TYPE]));
         }
 
         [Fact]

@@ -1102,7 +1102,8 @@ namespace Infragistics.Win.UltraWinGrid
             View.CellValidating += OnCellValidating;
             View.CellValueChanged += OnCellValueChanged;
             View.CurrentCellDirtyStateChanged += OnCheckBoxClicked;
-            View.HandleCreated += (s, e) => { if (!activatedByCode) View.CurrentCell = null; };
+            // The view binds again after its handle is made and makes the first cell current; a grid has no active cell until one is clicked or set.
+            View.HandleCreated += (s, e) => View.BeginInvoke((Action)(() => { if (!activatedByCode) View.CurrentCell = null; }));
             View.CurrentCellChanged += OnCurrentCellChanged;
             View.ColumnHeaderMouseClick += OnHeaderClick;
             View.CellClick += OnCellClick;
@@ -1347,7 +1348,7 @@ namespace Infragistics.Win.UltraWinGrid
             set
             {
                 int i = value == null ? -1 : value.ViewIndex;
-                activatedByCode = true;
+                activatedByCode = i >= 0;
                 if (i < 0) { View.CurrentCell = null; return; }
                 DataGridViewCell cell = View.Rows[i].Cells.Cast<DataGridViewCell>().FirstOrDefault(c => c.Visible);
                 if (cell != null) View.CurrentCell = cell;
@@ -1361,7 +1362,7 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 DataGridViewCell cell = value?.ViewCell;
                 if (value != null && (cell == null || !cell.Visible)) return;
-                activatedByCode = true;
+                activatedByCode = cell != null;
                 if (!inCellChange) { View.CurrentCell = cell; return; }
                 if (IsHandleCreated) BeginInvoke((Action)(() => View.CurrentCell = cell));
             }

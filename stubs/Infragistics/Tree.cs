@@ -256,6 +256,7 @@ namespace Infragistics.Win.UltraWinTree
         public new event AfterNodeSelectEventHandler AfterSelect;
         public event UIElementEventHandler MouseEnterElement;
         private UltraTreeNode textUnderMouse;
+        private TreeNode keptNode;
 
         /// <summary>The tree's element: ElementFromPoint gives a node's text element within its selectable area.</summary>
         public UIElement UIElement { get { return new TreeUIElement(this); } }
@@ -263,7 +264,14 @@ namespace Infragistics.Win.UltraWinTree
 
         public Override Override { get; private set; }
         public new TreeNodesCollection Nodes { get { return roots ?? (roots = new TreeNodesCollection(base.Nodes, () => this)); } }
-        public UltraTreeNode ActiveNode { get { return SelectedNode as UltraTreeNode; } set { SelectedNode = value; } }
+        public UltraTreeNode ActiveNode { get { return (IsHandleCreated ? SelectedNode : SelectedNode ?? keptNode) as UltraTreeNode; } set { keptNode = null; SelectedNode = value; } }
+
+        /// <summary>The TreeView forgets its selected node with its handle (when a dialog closes); the tree's active node stays.</summary>
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            keptNode = SelectedNode;
+            base.OnHandleDestroyed(e);
+        }
         public DefaultableBoolean UseFlatMode { get; set; }
         public DefaultableBoolean UseOsThemes { get; set; }
 

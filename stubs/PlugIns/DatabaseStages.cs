@@ -12,10 +12,14 @@ using Elvizo.IXNEDEX.Controls.Database;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.System;
 using Elvizo.IXNEDEX.SAL;
 using Elvizo.IXNEDEX.Utilities;
 using Elvizo.IXNEDEX.VisualQueryBuilder;
 using DataRow = System.Data.DataRow;
+using EditorButton = Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.EditorButton;
+using EditorButtons = Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.EditorButtons;
+using EditorResult = Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.EditorResult;
 using Field = Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.PreviewFile.Field;
 
 namespace Elvizo.IXNEDEX.PlugIns.Stages
@@ -152,8 +156,24 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
     }
 
     /// <summary>Writes the rows that come in to the included fields of a table of a database connection.</summary>
-    public class DatabaseSinkModel : DatabaseStageModel
+    public class DatabaseSinkModel : DatabaseStageModel, IStageCompatibility
     {
+        /// <summary>The stage in its dataflow, set by the host.</summary>
+        public ClientInterfaces.IDataflowNode DataflowNode { get; set; }
+
+        /// <summary>The fields that come into the input port, the columns of a table made for them.</summary>
+        public IList InputFields
+        {
+            get
+            {
+                if (DataflowNode == null || DataflowNode.InputPorts == null || DataflowNode.InputPorts.Length == 0)
+                {
+                    return new ArrayList();
+                }
+                return DataflowNode.GetInputFields(DataflowNode.InputPorts[0].ID) ?? new ArrayList();
+            }
+        }
+
         /// <summary>The input takes whatever fields come to it.</summary>
         public override IList GetInputMetadata(int portIndex)
         {
@@ -199,6 +219,35 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
         public DatabaseSettingsMetaData MetaData { get; private set; }
 
         public DataSourceAccess Access { get; private set; }
+
+        /// <summary>The fields that come into a sink: the columns of a table it creates.</summary>
+        public Func<IList> InputFields { get; set; }
+
+        /// <summary>
+        /// Asks the new table's name and makes it in the connection's schema, a column per field
+        /// that comes in; its fields then come into the field grid.
+        /// </summary>
+        protected override Browser.DataBaseBrowserResult OpenCreateTableDialog()
+        {
+            var name = new TextBox { Width = 280 };
+            using (ICommonEditorDialog dialog = Context.GetInterface<IDialog>().CreateEditorDialog(name, "New table name", EditorButtons.OKCancel, EditorButton.OK, EditorButton.Cancel))
+            {
+                if (dialog.ShowDialog() != EditorResult.OK || name.Text.Trim().Length == 0 || string.IsNullOrEmpty(SelectedConnectionName))
+                {
+                    return null;
+                }
+            }
+            string entity = "/" + SchemaOf(SelectedItem) + "/TABLE/" + name.Text.Trim();
+            Field[] fields = (InputFields == null ? new ArrayList() : InputFields()).OfType<IField>()
+                .Select(f => (Field)new JdbcField { Name = f.Name, JdbcName = f.Name, Type = f.FieldType is SimpleFieldType ? ((SimpleFieldType)f.FieldType).Name : "string", Supported = true }).ToArray();
+            Context.GetInterface<IDataSourceService>().createDataSourceEntity(new JdbcDataSourceWriterConfiguration { DataSourceConnectionName = SelectedConnectionName, DatabaseEntity = entity, Fields = fields });
+            MetaData.SelectedConnectionName = SelectedConnectionName;
+            MetaData.SelectedItem = entity;
+            MetaData.SelectedItemType = (int)DataSourceItemType.Table;
+            SelectedItemType = (int)DataSourceItemType.Table;
+            MetaData.LoadDatabase();
+            return new Browser.DataBaseBrowserResult { path = entity, type = (int)DataSourceItemType.Table };
+        }
 
         protected override Browser.DataBaseBrowserResult OpenDatabaseBrowser()
         {
@@ -296,7 +345,8 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
                 if (control == null)
                 {
                     metaData = new DatabaseSettingsMetaData { Context = Context, SupportedTypes = DatabaseFieldTypes.All };
-                    control = new DatabaseStageControl(metaData, IsSink ? DataSourceAccess.Write : DataSourceAccess.Read) { Size = new Size(640, 480) };
+                    control = new DatabaseStageControl(metaData, IsSink ? DataSourceAccess.Write : DataSourceAccess.Read) { Size = new Size(640, 480), MinimumSize = new Size(640, 480) };
+                    control.InputFields = () => (Model as DatabaseSinkModel)?.InputFields ?? new ArrayList();
                     control.Initialize(Context);
                     control.SupportedTypes = DatabaseFieldTypes.All;
                     control.ContentChanged += OnContentChanged;
@@ -505,7 +555,7 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
                 if (control == null)
                 {
                     metaData = new VQBSettingsMetaData { Context = Context, SupportedTypes = DatabaseFieldTypes.All };
-                    control = new DatabaseSqlControl(metaData, ServiceFacade.Instance.ServerService.IsFeatureLicensed("VisualQueryBuilder")) { Size = new Size(640, 480) };
+                    control = new DatabaseSqlControl(metaData, ServiceFacade.Instance.ServerService.IsFeatureLicensed("VisualQueryBuilder")) { Size = new Size(640, 480), MinimumSize = new Size(640, 480) };
                     control.Initialize(Context);
                     control.SupportedTypes = DatabaseFieldTypes.All;
                     control.SetSinkSourceControl(false);

@@ -301,13 +301,11 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             IFieldSchemaPathControl pathControl = Context.GetInterface<IFieldFactory>().CreateFieldSchemaPathControl();
             pathControl.Initialize();
             pathControl.Add(fields);
-            if (!string.IsNullOrEmpty(pathBox.Text))
-            {
-                pathControl.SelectedFieldPath = pathBox.Text;
-            }
             using (ICommonEditorDialog dialog = Context.GetInterface<IDialog>().CreateEditorDialog((Control)pathControl, "Field Path", EditorButtons.OKCancel, EditorButton.OK, EditorButton.Cancel))
             {
+                // With the dialog set, selecting the current path leaves OK off until a node with a path is selected.
                 pathControl.Dialog = dialog;
+                pathControl.SelectedFieldPath = pathBox.Text;
                 if (dialog.ShowDialog() != EditorResult.OK)
                 {
                     return null;

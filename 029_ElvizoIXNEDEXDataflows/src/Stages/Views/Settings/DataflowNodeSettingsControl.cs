@@ -3,7 +3,8 @@ using System.Windows.Forms;
 namespace Elvizo.IXNEDEX.Dataflows.Stages.Views.Settings
 {
     /// <summary>
-    /// Hosts the settings control of a dataflow node (or of an activity), filling it.
+    /// Hosts the settings control of a dataflow node (or of an activity), filling it, at least as
+    /// large as the hosted control's minimum size.
     /// </summary>
     public class DataflowNodeSettingsControl : UserControl
     {
@@ -24,6 +25,7 @@ namespace Elvizo.IXNEDEX.Dataflows.Stages.Views.Settings
                 if (innerControl != null)
                 {
                     Size = innerControl.Size;
+                    MinimumSize = innerControl.MinimumSize;
                     innerControl.Dock = DockStyle.Fill;
                     Controls.Add(innerControl);
                 }
