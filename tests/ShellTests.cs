@@ -63,7 +63,7 @@ namespace Elvizo.IXNEDEX.Tests
             // repeats the name ("Elvizo IXNEDEX - Elvizo IXNEDEX"); .NET shows the name alone.
             Assert.StartsWith("Elvizo IXNEDEX", shell.Text);
             Assert.True(shell.IsMdiContainer);
-            Assert.Equal(new[] { "FileMenu", "ViewMenu", "ToolsMenu" }, shell.MainMenu.Tools.Select(t => t.Key));
+            Assert.Equal(new[] { "FileMenu", "ViewMenu", "AnalysisMenu", "ToolsMenu" }, shell.MainMenu.Tools.Select(t => t.Key));
             Assert.Equal(new[] { "NewProcessFlow", "NewDataflow", "OpenFlow", "SaveFlow", "CloseFlow", "ValidateFlow", "RunFlow", "InspectFlow", "TypeConversion", "FlowProperties", "ExportFlow", "ImportFlow", "Notifications", "Exit" }, ((IPopupTool)shell.MainMenu.Tools[0]).Tools.Cast<ITool>().Select(t => t.Key));
             Assert.Equal(new[] { "ViewAnalysis" }, shell.Toolbar.Tools.Select(t => t.Key));
             Assert.Equal(AnalysisPane.ANALYSIS_PANE_KEY, shell.FindDockPaneByKey(AnalysisPane.ANALYSIS_PANE_KEY).Key);
@@ -73,7 +73,7 @@ namespace Elvizo.IXNEDEX.Tests
         }
 
         [Fact]
-        public void ThePlugInToolsOfTheViewArchivesJoinTheToolsMenuOnceTheMainWindowHasLoaded()
+        public void ThePlugInAndAnalysisToolsOfTheViewArchivesJoinTheirMenusOnceTheMainWindowHasLoaded()
         {
             ServiceFacade.Instance.SignIn("localhost", "8080", "admin", "ixnedex", false);
             var context = (IApplicationContext)ConfigurationManager.GetSection("spring/context");
@@ -85,6 +85,7 @@ namespace Elvizo.IXNEDEX.Tests
             Assert.Equal(new[] { "Options", "HelpOptions", "DBConnectionManagerView", "FieldDelimiterView", "LineSeparatorView", "TextQualifierView" }, toolsMenu.Tools.Cast<ITool>().Select(t => t.Key));
             Assert.Equal("Field Delimiters", toolsMenu.Tools.Cast<ITool>().ElementAt(3).Caption);
             Assert.True(context.ContainsObjectDefinition("FieldDelimiterModel"));
+            Assert.Equal(new[] { "Job History", "Process Flow History" }, ((IPopupTool)context.GetObject("AnalysisMenu")).Tools.Cast<ITool>().Select(t => t.Caption));
         }
 
         [Fact]

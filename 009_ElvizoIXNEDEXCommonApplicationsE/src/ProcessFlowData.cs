@@ -107,8 +107,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Execution.History
                 processFlowRow.ProcessFlowID = ConvertToNonNullString(status.ProcessFlowId);
                 processFlowRow.StartedBy = ConvertToNonNullString(status.StartedBy);
                 processFlowRow.State = ConvertToNonNullString(status.State);
-                // A missing start or finish time is shown as the current local time when the row
-                // is loaded, not as blank.
+                // A missing start or finish time (e.g. of a run still going) is left null, not
+                // shown as the time of the load.
                 processFlowRow.Started = GetTime(status.Started);
                 processFlowRow.Finished = GetTime(status.Finished);
                 processFlowRow.Comments = GetProcessFlowComments(status.Comments);
@@ -164,12 +164,12 @@ namespace Elvizo.IXNEDEX.Common.Applications.Execution.History
             return retVal;
         }
         /// <summary>
-        /// A null time is replaced by DateTime.Now, so the displayed value changes from one load to
-        /// the next.
+        /// A null time stays null, so the row shows no time for it rather than the time of the
+        /// load.
         /// </summary>
-        private DateTime GetTime(DateTime? inputTime)
+        private DateTime? GetTime(DateTime? inputTime)
         {
-            DateTime retVal = DateTime.Now;
+            DateTime? retVal = null;
 
             if (inputTime.HasValue)
             {

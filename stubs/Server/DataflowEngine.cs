@@ -32,6 +32,9 @@ namespace Elvizo.IXNEDEX.SAL.Services
         /// <summary>Rows a stage refused.</summary>
         public int Refused { get; private set; }
 
+        /// <summary>The files the sinks wrote, by their path on the file server.</summary>
+        public List<string> Files { get; } = new List<string>();
+
         /// <summary>When set, the rows that went through each channel are kept here, by the channel's ID.</summary>
         public Dictionary<string, Rows> Channels { get; set; }
 
@@ -233,7 +236,8 @@ namespace Elvizo.IXNEDEX.SAL.Services
         /// <summary>Writes the rows, comma-delimited with a header row, to the file of &lt;write-rows file&gt; on the default file server.</summary>
         private Rows WriteRows(string stageName, XElement settings, Rows input)
         {
-            string path = FileServerService.LocalPath(DefaultServer(), Required(stageName, settings, "file"));
+            string file = Required(stageName, settings, "file");
+            string path = FileServerService.LocalPath(DefaultServer(), file);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             StringBuilder text = new StringBuilder();
             text.AppendLine(string.Join(",", input.Fields.Select(Quote)));
@@ -243,6 +247,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
             }
             File.WriteAllText(path, text.ToString());
             Written += input.Values.Count;
+            Files.Add(file);
             return null;
         }
 

@@ -131,7 +131,8 @@ namespace Elvizo.IXNEDEX.SAL.Services
         /// <summary>
         /// Validates the dataflow, then runs it in-process and keeps the run as a job: processed are
         /// the rows the sources read, succeeded the rows the sinks wrote, failed the rows a stage
-        /// refused. A stage that can't do its work fails the job with its message.
+        /// refused; each file a sink wrote is a "delimited" resource bundle of the job. A stage that
+        /// can't do its work fails the job with its message.
         /// </summary>
         public string RunDataflow(DataflowDefinition definition)
         {
@@ -155,6 +156,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
             job.Processed = engine.Read;
             job.Succeeded = engine.Written;
             job.Failed = engine.Refused;
+            JobService.AddBundles(job, "delimited", engine.Files);
             jobs.Finish(job, failure);
             return job.ID;
         }

@@ -143,6 +143,7 @@ namespace Elvizo.IXNEDEX.SAL.AuthorizedServices
                 job.Processed = engine.Read;
                 job.Succeeded = engine.Written;
                 job.Failed = engine.Refused;
+                JobService.AddBundles(job, "delimited", engine.Files);
                 ServiceFacade.Instance.JobService.Finish(job, failure);
                 var channels = new XElement("channels", engine.Channels.Select(c => new XElement("channel", new XAttribute("id", c.Key),
                     new XElement("post_transform_data_maps", Records(c.Value)),

@@ -188,7 +188,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
                     case JobActivityType:
                         return RunJob(settings, job);
                     case CopyFileActivityType:
-                        return CopyFiles(settings);
+                        return CopyFiles(settings, job);
                     default:
                         return "failed: the server has no engine for the activity type '" + activity.ActivityType + "'";
                 }
@@ -199,7 +199,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
             }
         }
 
-        /// <summary>Runs the dataflow named by the jobName option, adding its counts to the job; without such a dataflow nothing is run.</summary>
+        /// <summary>Runs the dataflow named by the jobName option, adding its counts and resource bundles to the job; without such a dataflow nothing is run.</summary>
         private static string RunJob(XElement settings, Job job)
         {
             string jobName = settings == null ? null : settings.Elements("option").Where(o => (string)o.Attribute("name") == "jobName").Select(o => (string)o.Attribute("value")).FirstOrDefault();
@@ -217,6 +217,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
             job.Processed += run.Processed;
             job.Succeeded += run.Succeeded;
             job.Failed += run.Failed;
+            job.resourceBundles = job.resourceBundles.Concat(run.resourceBundles).ToArray();
             if (run.Status != "succeeded")
             {
                 return "failed: the dataflow '" + jobName + "' (job " + run.ID + ") failed: " + run.Message;
@@ -227,9 +228,10 @@ namespace Elvizo.IXNEDEX.SAL.Services
         /// <summary>
         /// Copies the files of the default file server that match the pattern of &lt;copy-file
         /// overwrite pattern&gt; (a path whose file name may hold * and ?) into its copies/ folder;
-        /// a copy that is there already fails the activity unless overwrite is set.
+        /// a copy that is there already fails the activity unless overwrite is set. Each copy made is a
+        /// "copy" resource bundle of the job.
         /// </summary>
-        private static string CopyFiles(XElement settings)
+        private static string CopyFiles(XElement settings, Job job)
         {
             string pattern = settings == null ? null : (string)settings.Attribute("pattern");
             if (string.IsNullOrWhiteSpace(pattern))
@@ -257,6 +259,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
                     return "failed: " + CopyFolder + "/" + Path.GetFileName(file) + " is there already and overwrite is off";
                 }
                 File.Copy(file, copy, true);
+                JobService.AddBundles(job, "copy", new[] { CopyFolder + "/" + Path.GetFileName(file) });
             }
             return "succeeded: copied " + files.Length + " file(s) to " + CopyFolder + "/";
         }

@@ -127,8 +127,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Analysis.Manager
 		/// </summary>
 		private void InitializeEventSubscriptions()
 		{
-			// No subscriptions are registered, so the helper is only used to reach the mediator.
+			// A tool's menu entry fires ShowExternalToolEvent with the tool's key.
 			IEventSubscription[] eventSubscriptions = new IEventSubscription[]{
+				new EventSubscription(typeof(ShowExternalToolEvent), new EventFiredHandler(OnShowExternalToolEvent))
 			};
 			this.eventHelper = new EventHelper(eventSubscriptions);
 			this.eventHelper.EventMediator = this.EventMediator;
@@ -269,6 +270,16 @@ namespace Elvizo.IXNEDEX.Common.Applications.Analysis.Manager
 		}
 
 		#region Event handlers
+
+		/// <summary>
+		/// Opens the tool of the event's key in a new tab, or selects the tab it already has.
+		/// </summary>
+		private void OnShowExternalToolEvent(IApplicationEvent applicationEvent)
+		{
+			string toolKey = ((ShowExternalToolEvent)applicationEvent).ToolKey;
+			this.OpenExternalTool(toolKey, this.CreateExternalTool(toolKey));
+		}
+
 		private void analysisControl_HelpRequested(object sender, EventArgs e)
 		{
 			log.Debug("HelpRequested");

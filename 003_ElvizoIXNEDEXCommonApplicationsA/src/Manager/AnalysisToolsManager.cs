@@ -5,7 +5,6 @@ using Elvizo.IXNEDEX.Common.Applications.Analysis;
 using Elvizo.IXNEDEX.Common.Applications.Console;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Factory;
-using Elvizo.IXNEDEX.SAL.Collection.AgentUtilities;
 using Elvizo.ESDCommonUI;
 using Spring.Context;
 using Spring.Objects.Factory;

@@ -2,6 +2,7 @@ using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.Events;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using Common.Applications.Analysis.Interfaces;
 using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Tools;
 using Elvizo.IXNEDEX.CM;
@@ -34,6 +35,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             this.dataflowEditor = dataflowEditor;
             this.command = command;
         }
+
+        /// <summary>Told of each job that Run submits, so that the open analysis tools learn of its end.</summary>
+        public IAnalysisToolController AnalysisToolController { get; set; }
 
         public override void OnClick(object sender)
         {
@@ -105,6 +109,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             RunResults results = context == null ? null : context.Run();
             if (results != null && results.Success)
             {
+                AnalysisToolController?.OnJobSubmitted(results.ExecutionID);
                 MessageBox.Show(Describe(results.ExecutionID, ServiceFacade.Instance.JobService.GetJob(results.ExecutionID)), "Run", MessageButtons.OK, MessageIcon.Information);
             }
         }

@@ -1,9 +1,11 @@
 using System.Windows.Forms;
+using Common.Applications.Analysis.Interfaces;
 using Common.Applications.Console;
 using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Events;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.ApplicationShell.Tools;
+using Elvizo.IXNEDEX.Common.Applications.Analysis.Manager;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Factory;
@@ -15,7 +17,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Console
 {
     /// <summary>
     /// Puts the plug-in tools of the server's view archives into the tools menu once the main
-    /// window has loaded, and opens a tool's view over its model in the editor dialog.
+    /// window has loaded, and opens a tool's view over its model in the editor dialog; puts their
+    /// analysis tools into the analysis menu, each showing its tool in the Analysis pane.
     /// </summary>
     public class PlugInManager : IApplicationContextAware
     {
@@ -45,14 +48,29 @@ namespace Elvizo.IXNEDEX.Common.Applications.Console
         /// <summary>The menu that the tools join.</summary>
         public PopupMenu ToolsMenu { get; set; }
 
+        /// <summary>The menu that the analysis tools join.</summary>
+        public PopupMenu AnalysisMenu { get; set; }
+
+        /// <summary>The View menu's Analysis button: its dock manager holds the pane that the analysis tools open in.</summary>
+        public DockWindowButton AnalysisPaneButton { get; set; }
+
         private void OnMainFormLoadEvent(IApplicationEvent applicationEvent)
         {
             foreach (EDMenuToolDefinition definition in ConsoleFileHelper.GetPlugInToolMenuDefinitions(ViewArchiveRetriever.ViewArchives))
             {
                 log.DebugFormat("Plug-in tool {0}: model {1}, view {2}", definition.Caption, definition.ModelDefinition, definition.ViewDefinition);
-                ToolsMenu.Tools.Add(new ApplicationShell.Tools.Button(new PlugInToolResponder(this, definition), definition.ViewDefinition, definition.Caption, definition.Image));
+                ToolsMenu.Tools.Add(new ApplicationShell.Tools.Button(new ClickResponder(() => OpenTool(definition)), definition.ViewDefinition, definition.Caption, definition.Image));
             }
             eventHelper.FireEvent(new RefreshToolEvent(ToolsMenu));
+
+            // The tools' controller is made once signed in, as its tools manager reads the archives.
+            var analysis = (IAnalysisToolController)ApplicationContext.GetObject("AnalysisToolController");
+            analysis.AnalysisPane = AnalysisPaneButton.DockManager?.PaneFromKey(AnalysisPaneButton.DockPaneKey);
+            foreach (EDMenuToolDefinition definition in ConsoleFileHelper.GetAnalysisToolMenuDefinitions(ViewArchiveRetriever.ViewArchives))
+            {
+                AnalysisMenu.Tools.Add(new ApplicationShell.Tools.Button(new ClickResponder(() => eventHelper.FireEvent(new ShowExternalToolEvent(definition.AnalysisToolDefinition))), definition.AnalysisToolDefinition, definition.Caption, definition.Image));
+            }
+            eventHelper.FireEvent(new RefreshToolEvent(AnalysisMenu));
         }
 
         /// <summary>Makes the tool's model and view, shows the view in the editor dialog, and stores it into the model on OK.</summary>
@@ -74,20 +92,19 @@ namespace Elvizo.IXNEDEX.Common.Applications.Console
             }
         }
 
-        private class PlugInToolResponder : NullToolResponder
+        /// <summary>A menu entry's click: opens a plug-in tool, or shows an analysis tool in the Analysis pane.</summary>
+        private class ClickResponder : NullToolResponder
         {
-            private readonly PlugInManager manager;
-            private readonly EDMenuToolDefinition definition;
+            private readonly System.Action click;
 
-            public PlugInToolResponder(PlugInManager manager, EDMenuToolDefinition definition)
+            public ClickResponder(System.Action click)
             {
-                this.manager = manager;
-                this.definition = definition;
+                this.click = click;
             }
 
             public override void OnClick(object sender)
             {
-                manager.OpenTool(definition);
+                click();
             }
         }
     }

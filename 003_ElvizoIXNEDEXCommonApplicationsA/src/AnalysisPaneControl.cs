@@ -1,0 +1,32 @@
+using System;
+using System.Windows.Forms;
+
+namespace Elvizo.IXNEDEX.Common.Applications.Analysis
+{
+    /// <summary>
+    /// The Analysis pane's content: a tab per open tool, keyed by the tool's key.
+    /// </summary>
+    public class AnalysisPaneControl : UserControl
+    {
+        private readonly TabControl tabControl = new TabControl { Dock = DockStyle.Fill };
+
+        public AnalysisPaneControl()
+        {
+            tabControl.SelectedIndexChanged += (s, e) => TabChanged?.Invoke(this, EventArgs.Empty);
+            Controls.Add(tabControl);
+        }
+
+        /// <summary>Raised when another tab is selected, or the last one goes.</summary>
+        public event EventHandler TabChanged;
+
+        public TabControl TabControl
+        {
+            get { return tabControl; }
+        }
+
+        public TabControl.TabPageCollection TabPages
+        {
+            get { return tabControl.TabPages; }
+        }
+    }
+}
