@@ -1,11 +1,15 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
+using Elvizo.IXNEDEX.Common.Applications.Analysis;
+using Elvizo.IXNEDEX.Common.Applications.Analysis.Manager;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Execution.History;
 using Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing;
@@ -26,7 +30,7 @@ namespace Elvizo.IXNEDEX.Tests
 {
     /// <summary>
     /// The Job History and Process Flow History tools (009) over runs made through the editors and
-    /// the server stand-in.
+    /// the server stand-in; the Analysis pane's tabs and the job monitor (003).
     /// </summary>
     public class HistoryTests : IDisposable
     {
@@ -83,6 +87,58 @@ namespace Elvizo.IXNEDEX.Tests
         {
             grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[column].Value) == key).Cells[0];
             return (DataGridView)grid.Parent.Parent.Controls.Find(table, true).Single();
+        }
+
+        private class Observer : IJobResultObserver
+        {
+            public readonly List<string> Jobs = new List<string>();
+            public readonly ManualResetEventSlim Notified = new ManualResetEventSlim();
+
+            public void Notify(JobResult result)
+            {
+                lock (Jobs) Jobs.Add(result.id);
+                Notified.Set();
+            }
+        }
+
+        [Fact]
+        public void AnAnalysisToolOpensInOneTabThatItsMenuEntrySelectsAgainAndThePaneClosesTabByTab()
+        {
+            var pane = (AnalysisPaneControl)context.GetObject("AnalysisPaneControl");
+            context.GetObject("AnalysisToolController");
+
+            mediator.FireEvent(new ShowExternalToolEvent("JobHistory"));
+            mediator.FireEvent(new ShowExternalToolEvent("ProcessFlowHistory"));
+            mediator.FireEvent(new ShowExternalToolEvent("JobHistory"));
+
+            Assert.Equal(new[] { "JobHistory", "ProcessFlowHistory" }, pane.TabPages.Cast<TabPage>().Select(t => t.Name));
+            Assert.Equal("JobHistory", pane.TabControl.SelectedTab.Name);
+            var closing = (Elvizo.IXNEDEX.Controls.IDockCloseStrategy)context.GetObject("AnalysisViewController");
+            Assert.False(closing.CanClose());
+            Assert.Equal(new[] { "ProcessFlowHistory" }, pane.TabPages.Cast<TabPage>().Select(t => t.Name));
+            Assert.True(closing.CanClose());
+            Assert.Empty(pane.TabPages);
+        }
+
+        [Fact]
+        public void TheJobMonitorTellsTheObserversOfASucceededJobAndDropsAFailedOne()
+        {
+            string succeeded = Dataflow("TestHistoryMonitored").Run().ExecutionID;
+            DataflowEditingContext broken = Dataflow("TestHistoryBroken");
+            ((Elvizo.IXNEDEX.Dataflows.Stages.Models.IStageSettingsModel)broken.Dataflow.Structure.Nodes.OfType<Elvizo.IXNEDEX.Dataflows.Stages.Stage>().Single(n => n.Name == "ReadSampleRows").Model).Settings = "<read-sample-rows file=\"input/customers.csv.missing\" />";
+            ServiceFacade.Instance.DataFlowService.SaveDataflow((DataflowDefinition)broken.ToFlowDefinition());
+            string failed = broken.Run().ExecutionID;
+            Assert.Equal("failed", ServiceFacade.Instance.JobService.GetJobStatus(failed));
+            var monitor = new JobMonitor();
+            Observer told = new Observer(), dropped = new Observer();
+
+            monitor.AddJobToMonitor(failed, new List<IJobResultObserver> { dropped });
+            monitor.AddJobToMonitor(succeeded, new List<IJobResultObserver> { told });
+            monitor.Invoke();
+
+            Assert.True(told.Notified.Wait(5000));
+            Assert.Equal(new[] { succeeded }, told.Jobs);
+            Assert.Empty(dropped.Jobs);
         }
 
         [Fact]

@@ -28,5 +28,16 @@ namespace Elvizo.IXNEDEX.Common.Applications.Analysis
         {
             get { return tabControl.TabPages; }
         }
+
+        /// <summary>F1 asks for help on the selected tool (Mono sends no help message of its own).</summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.F1)
+            {
+                OnHelpRequested(new HelpEventArgs(MousePosition));
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
     }
 }
