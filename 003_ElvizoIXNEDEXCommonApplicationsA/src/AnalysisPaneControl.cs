@@ -13,6 +13,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Analysis
         public AnalysisPaneControl()
         {
             tabControl.SelectedIndexChanged += (s, e) => TabChanged?.Invoke(this, EventArgs.Empty);
+            // Mono's TabControl selects another tab without telling or showing it when the selected one goes.
+            tabControl.ControlRemoved += (s, e) => { if (IsHandleCreated) BeginInvoke((Action)ShowSelectedTab); };
             Controls.Add(tabControl);
         }
 
@@ -27,6 +29,14 @@ namespace Elvizo.IXNEDEX.Common.Applications.Analysis
         public TabControl.TabPageCollection TabPages
         {
             get { return tabControl.TabPages; }
+        }
+
+        /// <summary>Selects the selected tab again, which shows it and tells of it.</summary>
+        private void ShowSelectedTab()
+        {
+            int selected = tabControl.SelectedIndex;
+            tabControl.SelectedIndex = -1;
+            tabControl.SelectedIndex = selected;
         }
 
         /// <summary>F1 asks for help on the selected tool (Mono sends no help message of its own).</summary>
