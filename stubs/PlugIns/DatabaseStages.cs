@@ -320,11 +320,15 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
         }
     }
 
-    /// <summary>The view of a table stage: the database settings control on the stage's configuration.</summary>
-    public abstract class DatabaseStageView : BaseView, IValidate
+    /// <summary>
+    /// The view of a database stage: its settings control, made on first use, on the stage's
+    /// connection and fields; read-only with the view, validated and disposed with it.
+    /// </summary>
+    public abstract class DatabaseSettingsView<TControl, TMetaData> : BaseView, IValidate
+        where TControl : DatabaseSettingsControl
+        where TMetaData : DatabaseSettingsMetaData, new()
     {
-        private DatabaseStageControl control;
-        private DatabaseSettingsMetaData metaData;
+        private TControl control;
 
         public override Control Control
         {
@@ -336,17 +340,21 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             get { return (DatabaseStageModel)Model; }
         }
 
-        protected abstract bool IsSink { get; }
+        protected TMetaData MetaData { get; private set; }
 
-        private DatabaseStageControl EditControl
+        /// <summary>The stage's own control on the metadata, before it is given the context.</summary>
+        protected abstract TControl CreateControl(TMetaData metaData);
+
+        protected TControl EditControl
         {
             get
             {
                 if (control == null)
                 {
-                    metaData = new DatabaseSettingsMetaData { Context = Context, SupportedTypes = DatabaseFieldTypes.All };
-                    control = new DatabaseStageControl(metaData, IsSink ? DataSourceAccess.Write : DataSourceAccess.Read) { Size = new Size(640, 480), MinimumSize = new Size(640, 480) };
-                    control.InputFields = () => (Model as DatabaseSinkModel)?.InputFields ?? new ArrayList();
+                    MetaData = new TMetaData { Context = Context, SupportedTypes = DatabaseFieldTypes.All };
+                    control = CreateControl(MetaData);
+                    control.Size = new Size(640, 480);
+                    control.MinimumSize = new Size(640, 480);
                     control.Initialize(Context);
                     control.SupportedTypes = DatabaseFieldTypes.All;
                     control.ContentChanged += OnContentChanged;
@@ -357,39 +365,16 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
 
         protected override void OnLoadFromModel()
         {
-            DatabaseStageControl edit = EditControl;
+            TControl edit = EditControl;
             JdbcDataSourceReaderConfiguration config = StageModel.Configuration;
-            edit.ConnectionComboDataSource = metaData.GetConnectionNames;
-            metaData.LoadData(config);
-            edit.FieldTable = metaData.FieldTable;
+            edit.ConnectionComboDataSource = MetaData.GetConnectionNames;
+            MetaData.LoadData(config);
+            edit.FieldTable = MetaData.FieldTable;
             edit.SelectedConnectionName = config.DataSourceConnectionName;
             if (config.DataSourceConnectionName != null)
             {
                 edit.ConnectionComboValue = config.DataSourceConnectionName;
             }
-            edit.SelectedItem = config.DatabaseEntity;
-            edit.SelectedItemType = config.DatabaseEntityType;
-            edit.WhereClause = config.WhereClause;
-            edit.OutputMode = StageModel.OutputMode;
-            edit.TruncateTable = StageModel.TruncateTable;
-            edit.DropTable = StageModel.DropTable;
-            edit.BatchCommitThreshold = StageModel.BatchCommitThreshold;
-            edit.CommitBatchCount = StageModel.CommitBatchCount;
-        }
-
-        protected override void OnStoreToModel()
-        {
-            DatabaseStageControl edit = EditControl;
-            metaData.SelectedConnectionName = edit.SelectedConnectionName;
-            metaData.SelectedItem = edit.SelectedItem;
-            metaData.SelectedItemType = edit.SelectedItemType;
-            metaData.WhereClause = edit.WhereClause;
-            StageModel.Configuration = metaData.SaveData();
-            StageModel.OutputMode = edit.OutputMode;
-            StageModel.TruncateTable = edit.TruncateTable;
-            StageModel.DropTable = edit.DropTable;
-            StageModel.BatchCommitThreshold = edit.BatchCommitThreshold;
-            StageModel.CommitBatchCount = edit.CommitBatchCount;
         }
 
         protected override void OnReadOnlyChanged(object sender, EventArgs e)
@@ -413,6 +398,50 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
                 control.Dispose();
                 control = null;
             }
+        }
+    }
+
+    /// <summary>The view of a table stage: the database settings control on the stage's configuration.</summary>
+    public abstract class DatabaseStageView : DatabaseSettingsView<DatabaseStageControl, DatabaseSettingsMetaData>
+    {
+        protected abstract bool IsSink { get; }
+
+        protected override DatabaseStageControl CreateControl(DatabaseSettingsMetaData metaData)
+        {
+            return new DatabaseStageControl(metaData, IsSink ? DataSourceAccess.Write : DataSourceAccess.Read)
+            {
+                InputFields = () => (Model as DatabaseSinkModel)?.InputFields ?? new ArrayList()
+            };
+        }
+
+        protected override void OnLoadFromModel()
+        {
+            base.OnLoadFromModel();
+            DatabaseStageControl edit = EditControl;
+            JdbcDataSourceReaderConfiguration config = StageModel.Configuration;
+            edit.SelectedItem = config.DatabaseEntity;
+            edit.SelectedItemType = config.DatabaseEntityType;
+            edit.WhereClause = config.WhereClause;
+            edit.OutputMode = StageModel.OutputMode;
+            edit.TruncateTable = StageModel.TruncateTable;
+            edit.DropTable = StageModel.DropTable;
+            edit.BatchCommitThreshold = StageModel.BatchCommitThreshold;
+            edit.CommitBatchCount = StageModel.CommitBatchCount;
+        }
+
+        protected override void OnStoreToModel()
+        {
+            DatabaseStageControl edit = EditControl;
+            MetaData.SelectedConnectionName = edit.SelectedConnectionName;
+            MetaData.SelectedItem = edit.SelectedItem;
+            MetaData.SelectedItemType = edit.SelectedItemType;
+            MetaData.WhereClause = edit.WhereClause;
+            StageModel.Configuration = MetaData.SaveData();
+            StageModel.OutputMode = edit.OutputMode;
+            StageModel.TruncateTable = edit.TruncateTable;
+            StageModel.DropTable = edit.DropTable;
+            StageModel.BatchCommitThreshold = edit.BatchCommitThreshold;
+            StageModel.CommitBatchCount = edit.CommitBatchCount;
         }
     }
 
@@ -444,6 +473,7 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             MetaData = metaData;
             Licensed = licensed;
             SetLicense(licensed);
+            SetSinkSourceControl(false);
         }
 
         public VQBSettingsMetaData MetaData { get; private set; }
@@ -533,51 +563,17 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
     }
 
     /// <summary>The view of the SQL source: the SQL settings control, licensed as the server says.</summary>
-    public class DatabaseSqlSourceView : BaseView, IValidate
+    public class DatabaseSqlSourceView : DatabaseSettingsView<DatabaseSqlControl, VQBSettingsMetaData>
     {
-        private DatabaseSqlControl control;
-        private VQBSettingsMetaData metaData;
-
-        public override Control Control
+        protected override DatabaseSqlControl CreateControl(VQBSettingsMetaData metaData)
         {
-            get { return EditControl; }
-        }
-
-        private DatabaseStageModel StageModel
-        {
-            get { return (DatabaseStageModel)Model; }
-        }
-
-        private DatabaseSqlControl EditControl
-        {
-            get
-            {
-                if (control == null)
-                {
-                    metaData = new VQBSettingsMetaData { Context = Context, SupportedTypes = DatabaseFieldTypes.All };
-                    control = new DatabaseSqlControl(metaData, ServiceFacade.Instance.ServerService.IsFeatureLicensed("VisualQueryBuilder")) { Size = new Size(640, 480), MinimumSize = new Size(640, 480) };
-                    control.Initialize(Context);
-                    control.SupportedTypes = DatabaseFieldTypes.All;
-                    control.SetSinkSourceControl(false);
-                    control.ContentChanged += OnContentChanged;
-                }
-                return control;
-            }
+            return new DatabaseSqlControl(metaData, ServiceFacade.Instance.ServerService.IsFeatureLicensed("VisualQueryBuilder"));
         }
 
         protected override void OnLoadFromModel()
         {
-            DatabaseSqlControl edit = EditControl;
-            JdbcDataSourceReaderConfiguration config = StageModel.Configuration;
-            edit.ConnectionComboDataSource = metaData.GetConnectionNames;
-            metaData.LoadData(config);
-            edit.FieldTable = metaData.FieldTable;
-            edit.SelectedConnectionName = config.DataSourceConnectionName;
-            if (config.DataSourceConnectionName != null)
-            {
-                edit.ConnectionComboValue = config.DataSourceConnectionName;
-            }
-            edit.SQLStatement = config.SQLStatement ?? string.Empty;
+            base.OnLoadFromModel();
+            EditControl.SQLStatement = StageModel.Configuration.SQLStatement ?? string.Empty;
         }
 
         protected override void OnStoreToModel()
@@ -587,32 +583,9 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             {
                 edit.Parse();
             }
-            metaData.SelectedConnectionName = edit.SelectedConnectionName;
-            metaData.SQLStatement = edit.SQLStatement;
-            StageModel.Configuration = metaData.SaveData();
-        }
-
-        protected override void OnReadOnlyChanged(object sender, EventArgs e)
-        {
-            IViewState viewState = sender as IViewState;
-            if (viewState != null && control != null)
-            {
-                control.ReadOnly = viewState.IsReadOnly;
-            }
-        }
-
-        public IValidationResult Validate()
-        {
-            return EditControl.Validate();
-        }
-
-        protected override void OnDispose()
-        {
-            if (control != null)
-            {
-                control.Dispose();
-                control = null;
-            }
+            MetaData.SelectedConnectionName = edit.SelectedConnectionName;
+            MetaData.SQLStatement = edit.SQLStatement;
+            StageModel.Configuration = MetaData.SaveData();
         }
     }
 
