@@ -48,6 +48,29 @@ namespace Elvizo.IXNEDEX.SAL.Services
         }
 
         /// <summary>
+        /// Runs the flow as the job: the rows read, written and refused and the files the sinks
+        /// wrote ("delimited" resource bundles) go into the job, which ends as succeeded, or failed
+        /// with the message of a stage that couldn't do its work.
+        /// </summary>
+        public void RunAs(Job job, DataflowDefinition definition)
+        {
+            string failure = null;
+            try
+            {
+                Run(definition);
+            }
+            catch (Exception ex) when (ex is InvalidOperationException || ex is IOException || ex is ArgumentException || ex is System.Xml.XmlException || ex is UnauthorizedAccessException)
+            {
+                failure = ex.Message;
+            }
+            job.Processed = Read;
+            job.Succeeded = Written;
+            job.Failed = Refused;
+            JobService.AddBundles(job, "delimited", Files);
+            ServiceFacade.Instance.JobService.Finish(job, failure);
+        }
+
+        /// <summary>
         /// Runs the nodes of a flow; inside an embedded flow's stage (the owner) the rows of its
         /// input ports leave by internal channels. Gives the rows that reach the owner's output ports.
         /// </summary>

@@ -143,21 +143,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
             }
             JobService jobs = ServiceFacade.Instance.JobService;
             Job job = jobs.Start(definition.ID, "Dataflow");
-            DataflowEngine engine = new DataflowEngine(GetStageDescriptors());
-            string failure = null;
-            try
-            {
-                engine.Run(definition);
-            }
-            catch (Exception ex) when (ex is InvalidOperationException || ex is IOException || ex is ArgumentException || ex is System.Xml.XmlException || ex is UnauthorizedAccessException)
-            {
-                failure = ex.Message;
-            }
-            job.Processed = engine.Read;
-            job.Succeeded = engine.Written;
-            job.Failed = engine.Refused;
-            JobService.AddBundles(job, "delimited", engine.Files);
-            jobs.Finish(job, failure);
+            new DataflowEngine(GetStageDescriptors()).RunAs(job, definition);
             return job.ID;
         }
 

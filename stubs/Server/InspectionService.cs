@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Web.Services.Protocols;
-using System.Xml;
 using System.Xml.Linq;
 using Elvizo.IXNEDEX.SAL.DataTypes;
 using Elvizo.IXNEDEX.SAL.Services;
@@ -131,24 +130,11 @@ namespace Elvizo.IXNEDEX.SAL.AuthorizedServices
                     Channels = new Dictionary<string, DataflowEngine.Rows>(),
                     LocalFiles = sent
                 };
-                string failure = null;
-                try
-                {
-                    engine.Run(flow);
-                }
-                catch (Exception ex) when (ex is InvalidOperationException || ex is IOException || ex is ArgumentException || ex is XmlException || ex is UnauthorizedAccessException)
-                {
-                    failure = ex.Message;
-                }
-                job.Processed = engine.Read;
-                job.Succeeded = engine.Written;
-                job.Failed = engine.Refused;
-                JobService.AddBundles(job, "delimited", engine.Files);
-                ServiceFacade.Instance.JobService.Finish(job, failure);
+                engine.RunAs(job, flow);
                 var channels = new XElement("channels", engine.Channels.Select(c => new XElement("channel", new XAttribute("id", c.Key),
                     new XElement("post_transform_data_maps", Records(c.Value)),
                     new XElement("pre_transform_data_maps", Records(c.Value)))));
-                var comments = new XElement("comments", failure == null ? null : new XElement("comment", failure));
+                var comments = new XElement("comments", job.Message == null ? null : new XElement("comment", job.Message));
                 Directory.CreateDirectory(Path.GetDirectoryName(previewPath));
                 new XElement("dataflow_data", channels, new XElement("state", job.Status), comments).Save(previewPath);
             }
