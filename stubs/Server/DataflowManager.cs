@@ -1,6 +1,4 @@
 // Stand-in for the server's internal dataflow store: the dataflows of flows/<id>.dflow.xml in its data folder, read by id.
-using System.IO;
-using System.Xml.Serialization;
 using Elvizo.IXNEDEX.SAL.DataTypes;
 
 namespace Elvizo.IXNEDEX.SAL.Services.Internal
@@ -10,15 +8,7 @@ namespace Elvizo.IXNEDEX.SAL.Services.Internal
         /// <summary>The dataflow with the id; null when the server has none.</summary>
         public DataflowDefinition get(string id)
         {
-            string file = ServerData.FlowFile(id, ".dflow.xml");
-            if (!File.Exists(file))
-            {
-                return null;
-            }
-            using (var stream = File.OpenRead(file))
-            {
-                return (DataflowDefinition)new XmlSerializer(typeof(DataflowDefinition)).Deserialize(stream);
-            }
+            return ServiceFacade.Instance.DataFlowService.GetDataflow(id);
         }
     }
 }

@@ -11,51 +11,27 @@ namespace Elvizo.IXNEDEX.SAL.Services
 {
     public partial class DataflowService : IDataflowService
     {
-        private const string Extension = ".dflow.xml";
-        private static readonly XmlSerializer flowSerializer = new XmlSerializer(typeof(DataflowDefinition));
+        private static readonly FlowStore<DataflowDefinition> flows = new FlowStore<DataflowDefinition>(".dflow.xml", "dataflow");
         private static readonly XmlSerializer descriptorsSerializer = new XmlSerializer(typeof(StageDescriptor[]));
 
         public string ExportDataflowByID(string id)
         {
-            string file = ServerData.FlowFile(id, Extension);
-            if (!File.Exists(file))
-            {
-                throw new ArgumentException("There is no dataflow '" + id + "'.");
-            }
-            return File.ReadAllText(file);
+            return flows.Export(id);
         }
 
         public string[] GetDataflowIDs()
         {
-            string folder = Path.Combine(ServerData.Folder, "flows");
-            if (!Directory.Exists(folder))
-            {
-                return new string[0];
-            }
-            return Directory.GetFiles(folder, "*" + Extension)
-                .Select(f => Path.GetFileName(f))
-                .Select(f => f.Substring(0, f.Length - Extension.Length))
-                .OrderBy(id => id, StringComparer.OrdinalIgnoreCase)
-                .ToArray();
+            return flows.GetIDs();
         }
 
         public DataflowDefinition GetDataflow(string id)
         {
-            string file = ServerData.FlowFile(id, Extension);
-            if (!File.Exists(file))
-            {
-                return null;
-            }
-            using (FileStream stream = File.OpenRead(file))
-            {
-                return (DataflowDefinition)flowSerializer.Deserialize(stream);
-            }
+            return flows.Get(id);
         }
 
         /// <summary>Stores the flow; the stored flow's creator and creation date stay, the signed-in user and now become its last change.</summary>
         public void SaveDataflow(DataflowDefinition definition)
         {
-            string file = ServerData.FlowFile(definition.ID, Extension);
             string user = ServiceFacade.Instance.Connection?.UserName;
             DateTime now = DateTime.Now;
             DataflowDefinition stored = GetDataflow(definition.ID);
@@ -63,11 +39,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
             definition.CreatedDate = stored != null ? stored.CreatedDate : now;
             definition.LastModifiedBy = user;
             definition.LastModifiedDate = now;
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            using (FileStream stream = File.Create(file))
-            {
-                flowSerializer.Serialize(stream, definition);
-            }
+            flows.Write(definition);
         }
 
         /// <summary>
@@ -150,19 +122,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
         /// <summary>Stores the dataflow of an exported text under its own ID, over a stored one with that ID.</summary>
         public string ImportDataflow(string text)
         {
-            DataflowDefinition definition;
-            try
-            {
-                using (var reader = new StringReader(text ?? string.Empty))
-                {
-                    definition = (DataflowDefinition)flowSerializer.Deserialize(reader);
-                }
-                ServerData.FlowFile(definition.ID, Extension);
-            }
-            catch (Exception ex) when (ex is InvalidOperationException || ex is ArgumentException)
-            {
-                throw new ArgumentException("The file is not a dataflow: " + (ex.InnerException ?? ex).Message, ex);
-            }
+            DataflowDefinition definition = flows.Read(text);
             SaveDataflow(definition);
             return definition.ID;
         }

@@ -12,13 +12,12 @@ namespace Elvizo.IXNEDEX.SAL.Services
 {
     public class ProcessflowService : IProcessflowService
     {
-        private const string Extension = ".pflow.xml";
         /// <summary>The type of the activity that runs a job (the program's ActivityInfoMap.JOB_CONSOLE_ITEM_NAME).</summary>
         private const string JobActivityType = "com.g1.dcg.server.processflow.activities.job.JobActivity";
         private const string CopyFileActivityType = "Elvizo.IXNEDEX.PlugIns.Activities.CopyFileActivity";
         /// <summary>The folder of the default file server that Copy File copies into.</summary>
         private const string CopyFolder = "copies";
-        private static readonly XmlSerializer flowSerializer = new XmlSerializer(typeof(ProcessFlowDefinition));
+        private static readonly FlowStore<ProcessFlowDefinition> flows = new FlowStore<ProcessFlowDefinition>(".pflow.xml", "process flow");
         private static readonly XmlSerializer descriptorsSerializer = new XmlSerializer(typeof(ActivityDescriptor[]));
 
         /// <summary>Whether flows/exposed.xml lists the flow; no flow is exposed until something adds it there.</summary>
@@ -30,45 +29,22 @@ namespace Elvizo.IXNEDEX.SAL.Services
 
         public string ExportProcessFlowByID(string id)
         {
-            string file = ServerData.FlowFile(id, Extension);
-            if (!File.Exists(file))
-            {
-                throw new ArgumentException("There is no process flow '" + id + "'.");
-            }
-            return File.ReadAllText(file);
+            return flows.Export(id);
         }
 
         public string[] GetProcessFlowIDs()
         {
-            string folder = Path.Combine(ServerData.Folder, "flows");
-            if (!Directory.Exists(folder))
-            {
-                return new string[0];
-            }
-            return Directory.GetFiles(folder, "*" + Extension)
-                .Select(f => Path.GetFileName(f))
-                .Select(f => f.Substring(0, f.Length - Extension.Length))
-                .OrderBy(id => id, StringComparer.OrdinalIgnoreCase)
-                .ToArray();
+            return flows.GetIDs();
         }
 
         public ProcessFlowDefinition GetProcessFlow(string id)
         {
-            string file = ServerData.FlowFile(id, Extension);
-            if (!File.Exists(file))
-            {
-                return null;
-            }
-            using (FileStream stream = File.OpenRead(file))
-            {
-                return (ProcessFlowDefinition)flowSerializer.Deserialize(stream);
-            }
+            return flows.Get(id);
         }
 
         /// <summary>Stores the flow; the stored flow's creator and creation date stay, the signed-in user and now become its last change.</summary>
         public void SaveProcessFlow(ProcessFlowDefinition definition)
         {
-            string file = ServerData.FlowFile(definition.ID, Extension);
             string user = ServiceFacade.Instance.Connection?.UserName;
             DateTime now = DateTime.Now;
             ProcessFlowDefinition stored = GetProcessFlow(definition.ID);
@@ -76,11 +52,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
             definition.CreatedDate = stored != null ? stored.CreatedDate : now;
             definition.LastModifiedBy = user;
             definition.LastModifiedDate = now;
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            using (FileStream stream = File.Create(file))
-            {
-                flowSerializer.Serialize(stream, definition);
-            }
+            flows.Write(definition);
         }
 
         /// <summary>
@@ -267,25 +239,8 @@ namespace Elvizo.IXNEDEX.SAL.Services
         /// <summary>Stores the flow of an exported text under its own ID, as it is, over a stored one with that ID.</summary>
         public string ImportProcessFlow(string text)
         {
-            ProcessFlowDefinition definition;
-            string file;
-            try
-            {
-                using (var reader = new StringReader(text ?? string.Empty))
-                {
-                    definition = (ProcessFlowDefinition)flowSerializer.Deserialize(reader);
-                }
-                file = ServerData.FlowFile(definition.ID, Extension);
-            }
-            catch (Exception ex) when (ex is InvalidOperationException || ex is ArgumentException)
-            {
-                throw new ArgumentException("The file is not a process flow: " + (ex.InnerException ?? ex).Message, ex);
-            }
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            using (FileStream stream = File.Create(file))
-            {
-                flowSerializer.Serialize(stream, definition);
-            }
+            ProcessFlowDefinition definition = flows.Read(text);
+            flows.Write(definition);
             return definition.ID;
         }
 
