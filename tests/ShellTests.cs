@@ -86,6 +86,21 @@ namespace Elvizo.IXNEDEX.Tests
             Assert.Equal("Field Delimiters", toolsMenu.Tools.Cast<ITool>().ElementAt(3).Caption);
             Assert.True(context.ContainsObjectDefinition("FieldDelimiterModel"));
             Assert.Equal(new[] { "Job History", "Process Flow History" }, ((IPopupTool)context.GetObject("AnalysisMenu")).Tools.Cast<ITool>().Select(t => t.Caption));
+
+            // Field Delimiters opens its tool on the model and view the container wraps, closed with OK.
+            string[] listed = null;
+            var answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.OfType<Elvizo.ESDCommonUI.CommonEditorDialog>().FirstOrDefault();
+                if (dialog == null) return;
+                answer.Stop();
+                listed = ((ListBox)dialog.Controls.Find("listBoxSeparators", true).Single()).Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                ((System.Windows.Forms.Button)dialog.Controls.Find("OK", true).Single()).PerformClick();
+            };
+            answer.Start();
+            toolsMenu.Tools.Cast<ITool>().ElementAt(3).OnClick(null);
+            Assert.NotEmpty(listed);
         }
 
         [Fact]

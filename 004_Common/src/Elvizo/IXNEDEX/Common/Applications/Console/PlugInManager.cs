@@ -7,6 +7,7 @@ using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.ApplicationShell.Tools;
 using Elvizo.IXNEDEX.Common.Applications.Analysis.Manager;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
+using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Adapters;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Factory;
 using Elvizo.IXNEDEX.SAL;
@@ -76,8 +77,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Console
         /// <summary>Makes the tool's model and view, shows the view in the editor dialog, and stores it into the model on OK.</summary>
         private void OpenTool(EDMenuToolDefinition definition)
         {
-            var model = (IPlugInModel)ApplicationContext.GetObject(definition.ModelDefinition);
-            var view = (IPlugInView)ApplicationContext.GetObject(definition.ViewDefinition);
+            // The container hands the plug-in's objects back wrapped in the host's adapters.
+            object made = ApplicationContext.GetObject(definition.ModelDefinition), shown = ApplicationContext.GetObject(definition.ViewDefinition);
+            var model = (made as PlugInModelAdapter)?.PlugInModel ?? (IPlugInModel)made;
+            var view = (shown as PlugInViewAdapter)?.PlugInView ?? (IPlugInView)shown;
             var connection = ServiceFacade.Instance.Connection;
             IPlugInContext context = PlugInContextFactory.Create(null, new ServerConnectionInfoImpl(connection.UserName, connection.ConfigurationHost, connection.ConfigurationPort), new ViewStateImpl(false, true), CommonEditorDialogFactory, EventMediator);
             model.Initialize(context);
