@@ -255,6 +255,25 @@ namespace Elvizo.IXNEDEX.Tests
         }
 
         [Fact]
+        public void ADroppedStageAndANewPointTakeAFreeNameAndARenameToAnEmptyOrTakenNameIsRefused()
+        {
+            DataflowEditingContext editing = Design();
+            CanvasNode second = editing.Add(((DataflowConverter)context.GetObject("DataflowConverter")).CreateStage("WriteRows"), new PointF(300, 140));
+            Assert.Equal("WriteRows_1", second.Text);
+            mediator.FireEvent(new RenameObjectEvent(second, ""));
+            mediator.FireEvent(new RenameObjectEvent(second, "ReadSampleRows"));
+            Assert.Equal("WriteRows_1", second.Text);
+            Assert.Equal(new[] { "ReadSampleRows", "UppercaseField", "WriteRows", "WriteRows_1" }, editing.Dataflow.Structure.Nodes.OfType<Stage>().Select(s => s.Name));
+
+            Run(editing, ChannelInto(editing, "UppercaseField"), "Channel.AddInspectionPoint");
+            Run(editing, ChannelInto(editing, "WriteRows"), "Channel.AddInspectionPoint");
+            object first = editing.Controller.ModelViewAssociation.GetAssociatedModelObject(editing.Canvas.CanvasObjects.OfType<CanvasInspectionPoint>().First());
+            Run(editing, first, Menu(editing, first).Single().Key);
+            Run(editing, ChannelInto(editing, "WriteRows"), "Channel.AddInspectionPoint");
+            Assert.Equal(new[] { "Inspection Point 2", "Inspection Point 2_1" }, editing.Canvas.CanvasObjects.OfType<CanvasInspectionPoint>().Select(p => p.Text));
+        }
+
+        [Fact]
         public void DeletingAChannelFromItsMenuTakesItOutOfTheFlowAndOffTheCanvas()
         {
             DataflowEditingContext editing = Design();

@@ -134,6 +134,22 @@ namespace Elvizo.IXNEDEX.Tests
         }
 
         [Fact]
+        public void ADroppedActivityTakesAFreeNameAndARenameToAnEmptyOrTakenNameIsRefused()
+        {
+            ProcessFlowEditingContext editing = openHelper.NewProcessFlow();
+            editing.AddActivity("Copy File", new PointF(0, 0));
+            CanvasNode second = editing.AddActivity("Copy File", new PointF(100, 0));
+            Assert.Equal("Copy File_1", second.Text);
+
+            var mediator = (IEventMediator)context.GetObject("EventMediator");
+            mediator.FireEvent(new RenameObjectEvent(second, ""));
+            mediator.FireEvent(new RenameObjectEvent(second, "Copy File"));
+            Assert.Equal("Copy File_1", second.Text);
+            mediator.FireEvent(new RenameObjectEvent(second, "Copy back"));
+            Assert.Equal(new[] { "Copy File", "Copy back" }, editing.Flow.Structure.OfType<Activity>().Select(a => a.Name));
+        }
+
+        [Fact]
         public void DeletingAnActivityOnTheCanvasRemovesItAndItsTransitionsFromTheFlow()
         {
             ProcessFlowEditingContext editing = openHelper.NewProcessFlow();

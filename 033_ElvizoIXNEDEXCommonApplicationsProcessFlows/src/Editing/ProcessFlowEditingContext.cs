@@ -7,6 +7,7 @@ using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Docking;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Events;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.Clipboard;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.NodeSpecs;
 using Elvizo.IXNEDEX.Common.Applications.Editing;
 using Elvizo.IXNEDEX.Common.Applications.Editing.Flows.Properties;
@@ -190,9 +191,11 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
             return new ICanvasObject[] { AddActivity(spec.Name, location) };
         }
 
+        /// <summary>Adds the named activity under a name no other activity of the flow holds, and draws it at the place.</summary>
         public CanvasNode AddActivity(string name, PointF location)
         {
             Activity activity = activityFactory.Create(name);
+            activity.Name = StageCopier.UniqueName(activity.Name, Flow.Structure.OfType<Activity>().Select(a => a.Name).ToList());
             Flow.Structure.Add(activity);
             SetDirty(ChangeTypes.ObjectAddedOrRemoved);
             return AddNode(activity, location);
@@ -300,7 +303,16 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
         {
             var renamed = (ObjectRenamedEvent)applicationEvent;
             IProcessFlowObject flowObject;
-            if (Mine(applicationEvent) && objects.TryGetValue(renamed.CanvasObject, out flowObject) && flowObject is IViewable)
+            if (!Mine(applicationEvent) || !objects.TryGetValue(renamed.CanvasObject, out flowObject))
+            {
+                return;
+            }
+            // An empty name, or one another activity holds, is refused: the canvas keeps the old one.
+            if (string.IsNullOrEmpty(renamed.NewName) || Flow.Structure.FindByName(renamed.NewName) != null)
+            {
+                renamed.Cancel = true;
+            }
+            else if (flowObject is IViewable)
             {
                 ((IViewable)flowObject).Name = renamed.NewName;
                 SetDirty(ChangeTypes.ObjectRenamed);

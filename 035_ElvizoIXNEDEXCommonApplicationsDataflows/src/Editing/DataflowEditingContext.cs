@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Elvizo.ESDCommonUI;
 using Elvizo.IXNEDEX.ApplicationShell.Docking;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
+using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.Clipboard;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.ContextMenu;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.EmbeddedFlow;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection;
@@ -201,9 +202,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             return new ICanvasObject[] { Add(node, location) };
         }
 
-        /// <summary>Adds a node to the flow (a report to its reports) and draws it at the place.</summary>
+        /// <summary>Adds a node to the flow (a report to its reports) under a name no other node holds, and draws it at the place.</summary>
         public CanvasNode Add(AbstractDataflowNode node, PointF location)
         {
+            node.Name = StageCopier.UniqueName(node.Name, NodeNames());
             if (node is Report)
             {
                 Dataflow.Reports.Add((Report)node);
@@ -416,11 +418,22 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             }
         }
 
+        /// <summary>The names of the flow's nodes and reports.</summary>
+        private HashSet<string> NodeNames()
+        {
+            return new HashSet<string>(Dataflow.Structure.Nodes.OfType<AbstractDataflowNode>().Concat(Dataflow.Reports.Nodes).Select(n => n.Name));
+        }
+
+        /// <summary>A node takes its new name, unless the name is empty or another node holds it: then the canvas keeps the old one.</summary>
         private void OnObjectRenamed(IApplicationEvent applicationEvent)
         {
             var renamed = (ObjectRenamedEvent)applicationEvent;
             var node = Mine(applicationEvent) ? Controller.ModelViewAssociation.GetAssociatedModelObject(renamed.CanvasObject) as AbstractDataflowNode : null;
-            if (node != null)
+            if (node != null && (string.IsNullOrEmpty(renamed.NewName) || NodeNames().Contains(renamed.NewName)))
+            {
+                renamed.Cancel = true;
+            }
+            else if (node != null)
             {
                 node.Name = renamed.NewName;
                 SetDirty(ChangeTypes.ObjectRenamed);
@@ -533,8 +546,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             {
                 return;
             }
-            int number = Canvas.CanvasObjects.OfType<CanvasInspectionPoint>().Count() + 1;
-            var point = new InspectionPoint { Name = "Inspection Point " + number };
+            List<string> names = Canvas.CanvasObjects.OfType<CanvasInspectionPoint>().Select(p => p.Text).ToList();
+            var point = new InspectionPoint { Name = StageCopier.UniqueName("Inspection Point " + (names.Count + 1), names) };
             var canvasPoint = new CanvasInspectionPoint(link, false, point.Name, EventMediator);
             canvasPoint.Initialize();
             Canvas.Add(canvasPoint);

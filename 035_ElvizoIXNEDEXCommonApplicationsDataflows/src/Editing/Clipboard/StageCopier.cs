@@ -69,8 +69,8 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.Clipboard
             }
         }
 
-        /// <summary>The name, or when it is used already the name with the first free number after it.</summary>
-        private static string UniqueName(string name, ICollection<string> usedNames)
+        /// <summary>The name, or when it is used already the name with the first free number after it (pasted, dropped and inspection-point names alike).</summary>
+        public static string UniqueName(string name, ICollection<string> usedNames)
         {
             if (name == null || !usedNames.Contains(name))
             {
