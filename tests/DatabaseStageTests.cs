@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -10,6 +11,7 @@ using Elvizo.ESDCommonUI;
 using Elvizo.ESDCommonUI.TypeConversion;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing;
+using Elvizo.IXNEDEX.Controls.Canvas.Objects;
 using Elvizo.IXNEDEX.Controls.Database;
 using Elvizo.IXNEDEX.Dataflows.Conversion;
 using Elvizo.IXNEDEX.Dataflows.Stages;
@@ -36,7 +38,7 @@ namespace Elvizo.IXNEDEX.Tests
     /// <summary>
     /// The database, SQL and delimited file stages of the server's archive (made by the program's
     /// converter, as a dropped stage is), the controls and dialogs they use, on a table made in the
-    /// local PostgreSQL; type conversion options and field paths.
+    /// local PostgreSQL; type conversion options and field paths; runs of flows of these stages.
     /// </summary>
     public class DatabaseStageTests : IDisposable
     {
@@ -47,6 +49,7 @@ namespace Elvizo.IXNEDEX.Tests
 
         private readonly IApplicationContext context = (IApplicationContext)ConfigurationManager.GetSection("spring/context");
         private readonly DataflowConverter converter;
+        private readonly List<string> files = new List<string>();
 
         public DatabaseStageTests()
         {
@@ -72,18 +75,46 @@ namespace Elvizo.IXNEDEX.Tests
             ServiceFacade.Instance.DataSourceService.DeleteConnection(Connection);
             Sql("DROP TABLE IF EXISTS public." + Table);
             Sql("DROP TABLE IF EXISTS public." + CreatedTable);
+            files.ForEach(File.Delete);
         }
 
-        private static void Sql(string sql)
+        /// <summary>Runs the statement; gives the first column of the rows it gives.</summary>
+        private static List<string> Sql(string sql)
         {
             using (var database = new NpgsqlConnection(Database))
             {
                 database.Open();
                 using (var command = new NpgsqlCommand(sql, database))
+                using (NpgsqlDataReader reader = command.ExecuteReader())
                 {
-                    command.ExecuteNonQuery();
+                    var values = new List<string>();
+                    while (reader.Read())
+                    {
+                        values.Add(Convert.ToString(reader.GetValue(0)));
+                    }
+                    return values;
                 }
             }
+        }
+
+        /// <summary>Runs, as File › Run does, a dataflow of the stages (name, then settings), each linked to the next; gives its job.</summary>
+        private Job Run(params string[] stages)
+        {
+            DataflowEditingContext editing = ((DataflowEditor)context.GetObject("DataflowEditor")).CreateContext(null, new FullAccess());
+            editing.FlowID = "TestStageRun";
+            CanvasNode previous = null;
+            for (int i = 0; i < stages.Length; i += 2)
+            {
+                CanvasNode node = editing.Add(FlowCommandTests.Configured(converter.CreateStage(stages[i]), stages[i + 1]), new PointF(10 + 80 * i, 20));
+                if (previous != null)
+                {
+                    FlowCommandTests.Link((IEventMediator)context.GetObject("EventMediator"), editing, previous, node);
+                }
+                previous = node;
+            }
+            string id = editing.Run().ExecutionID;
+            files.Add(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "server-data", "jobs", id + ".xml"));
+            return ServiceFacade.Instance.JobService.GetJob(id);
         }
 
         /// <summary>A stage of the archive as the program makes a dropped one, its view loaded; gives its settings control.</summary>
@@ -278,6 +309,42 @@ namespace Elvizo.IXNEDEX.Tests
             paths.SelectedFieldPath = "A/B";
 
             Assert.Equal("A/B", paths.SelectedFieldPath);
+        }
+
+        [Fact]
+        public void ARunWritesTheSourcesRowsWhereItsWhereTextHoldsIntoTheSinksTableAndFailsWithTheDatabasesMessageOnceTheTableIsGone()
+        {
+            Sql("CREATE TABLE public." + CreatedTable + " (code integer, label text)");
+            Sql("INSERT INTO public." + CreatedTable + " VALUES (2, 'old')");
+            string source = "<database connection='" + Connection + "' entity='/public/TABLE/" + Table + "' where='id &gt; 1'><field name='code' jdbc-name='id' type='integer' /><field name='label' jdbc-name='name' type='string' /></database>";
+            string sink = "<database connection='" + Connection + "' entity='/public/TABLE/" + CreatedTable + "' output-mode='2' commit-batch-count='2'><field name='code' jdbc-name='code' type='integer' primary-key='true' /><field name='label' jdbc-name='label' type='string' /></database>";
+
+            Job job = Run("DatabaseSource", source, "DatabaseSink", sink);
+
+            Assert.Equal("succeeded", job.Status);
+            Assert.Equal(new[] { 2, 2, 0 }, new[] { job.Processed, job.Succeeded, job.Failed });
+            Assert.Equal(new[] { "2 Bo Chan", "3 Cy Dee" }, Sql("SELECT code || ' ' || label FROM public." + CreatedTable + " ORDER BY code"));
+
+            Sql("DROP TABLE public." + CreatedTable);
+            job = Run("DatabaseSource", source, "DatabaseSink", sink);
+
+            Assert.Equal("failed", job.Status);
+            Assert.Contains("\"public.test_stage_created\" does not exist", job.Message);
+        }
+
+        [Fact]
+        public void ARunPicksTheFieldOfEachRowOfADelimitedFileSplitAsItsPreviewSplitsIt()
+        {
+            string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "server-data", "files", "input", "test-stage-run.txt");
+            string output = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "server-data", "files", "output", "test-stage-run.csv");
+            files.AddRange(new[] { data, output });
+            File.WriteAllText(data, "id;name;city\n1;\"Lee; Ann\";Springfield\n2;Bo;Riverton;extra\n3;Cy, Dee;Lakeside\n");
+
+            Job job = Run("DelimitedFileSource", "<delimited-file file='input/test-stage-run.txt' delimiter=';' />", "PickFieldPath", "<pick-field-path path='name' />", "WriteRows", "<write-rows file='output/test-stage-run.csv' />");
+
+            Assert.Equal("succeeded", job.Status);
+            Assert.Equal(new[] { 3, 2, 1 }, new[] { job.Processed, job.Succeeded, job.Failed });
+            Assert.Equal(new[] { "name", "Lee; Ann", "\"Cy, Dee\"" }, File.ReadAllLines(output));
         }
     }
 }

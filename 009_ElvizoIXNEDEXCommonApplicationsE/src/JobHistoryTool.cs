@@ -5,14 +5,15 @@ namespace Elvizo.IXNEDEX.Common.Applications.Execution.History
 {
     /// <summary>
     /// The "Job History" analysis tool (Spring id "JobHistory"): the server's jobs that produced
-    /// files ("delimited" files that sinks wrote, "copy" files that Copy File made), newest first,
-    /// with their counts, times, user, status and comment, and the selected job's files below.
+    /// files or tables ("delimited" files that sinks wrote, "table"s that database sinks wrote,
+    /// "copy" files that Copy File made), newest first, with their counts, times, user, status and
+    /// comment, and the selected job's files and tables below.
     /// The filter box above keeps the jobs whose name, user, status or comment holds its text.
     /// </summary>
     public class JobHistoryTool : HistoryTool
     {
         private readonly JobData jobData;
-        private readonly ResourceBasedJobHistoryStrategy strategy = new ResourceBasedJobHistoryStrategy { ResourceTypes = new[] { "delimited", "copy" } };
+        private readonly ResourceBasedJobHistoryStrategy strategy = new ResourceBasedJobHistoryStrategy { ResourceTypes = new[] { "delimited", "table", "copy" } };
         private readonly FilterTextControl filter = new FilterTextControl { Name = "filter", Dock = DockStyle.Fill };
 
         public JobHistoryTool() : this(new JobData())

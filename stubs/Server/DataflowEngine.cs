@@ -1,4 +1,4 @@
-// Stand-in for the server's dataflow engine: runs a dataflow in-process, each stage of the sample archive by its type name, on the default file server's files.
+// Stand-in for the server's dataflow engine: runs a dataflow in-process, each stage of the sample archive by its type name, on the default file server's files and the databases of the server's connections.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,6 +7,10 @@ using System.Text;
 using System.Xml.Linq;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Services;
 using Elvizo.IXNEDEX.SAL.DataTypes;
+using Elvizo.IXNEDEX.WebServiceProxies.JdbcDataSource;
+using CSVStreamDataSourceReaderConfiguration = Elvizo.IXNEDEX.WebServiceProxies.FileServerRuntime.CSVStreamDataSourceReaderConfiguration;
+using PreviewRecord = Elvizo.IXNEDEX.WebServiceProxies.FileServerRuntime.PreviewRecord;
+using JdbcField = Elvizo.IXNEDEX.WebServiceProxies.JdbcDataSource.JdbcField;
 
 namespace Elvizo.IXNEDEX.SAL.Services
 {
@@ -35,6 +39,9 @@ namespace Elvizo.IXNEDEX.SAL.Services
         /// <summary>The files the sinks wrote, by their path on the file server.</summary>
         public List<string> Files { get; } = new List<string>();
 
+        /// <summary>The tables the database sinks wrote, as their connection and path.</summary>
+        public List<string> Tables { get; } = new List<string>();
+
         /// <summary>When set, the rows that went through each channel are kept here, by the channel's ID.</summary>
         public Dictionary<string, Rows> Channels { get; set; }
 
@@ -48,9 +55,9 @@ namespace Elvizo.IXNEDEX.SAL.Services
         }
 
         /// <summary>
-        /// Runs the flow as the job: the rows read, written and refused and the files the sinks
-        /// wrote ("delimited" resource bundles) go into the job, which ends as succeeded, or failed
-        /// with the message of a stage that couldn't do its work.
+        /// Runs the flow as the job: the rows read, written and refused and the files and tables the
+        /// sinks wrote ("delimited" and "table" resource bundles) go into the job, which ends as
+        /// succeeded, or failed with the message of a stage (or its database) that couldn't do its work.
         /// </summary>
         public void RunAs(Job job, DataflowDefinition definition)
         {
@@ -59,7 +66,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
             {
                 Run(definition);
             }
-            catch (Exception ex) when (ex is InvalidOperationException || ex is IOException || ex is ArgumentException || ex is System.Xml.XmlException || ex is UnauthorizedAccessException)
+            catch (Exception ex) when (ex is InvalidOperationException || ex is IOException || ex is ArgumentException || ex is System.Xml.XmlException || ex is UnauthorizedAccessException || ex is System.Data.Common.DbException)
             {
                 failure = ex.Message;
             }
@@ -67,6 +74,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
             job.Succeeded = Written;
             job.Failed = Refused;
             JobService.AddBundles(job, "delimited", Files);
+            JobService.AddBundles(job, "table", Tables);
             ServiceFacade.Instance.JobService.Finish(job, failure);
         }
 
@@ -177,6 +185,19 @@ namespace Elvizo.IXNEDEX.SAL.Services
                 case "WriteRows":
                     output = WriteRows(node.Name, settings, input);
                     break;
+                case "DatabaseSource":
+                case "DatabaseSqlSource":
+                    output = DatabaseSource(node, settings);
+                    break;
+                case "DatabaseSink":
+                    output = DatabaseSink(node.Name, settings, input);
+                    break;
+                case "DelimitedFileSource":
+                    output = DelimitedFileSource(node, settings);
+                    break;
+                case "PickFieldPath":
+                    output = PickFieldPath(node.Name, settings, input);
+                    break;
                 case "RowCountReport":
                     output = null;
                     break;
@@ -240,17 +261,12 @@ namespace Elvizo.IXNEDEX.SAL.Services
         /// <summary>The rows with the field of &lt;uppercase-field field&gt; in upper case; the field must come in.</summary>
         private static Rows UppercaseField(string stageName, XElement settings, Rows input)
         {
-            string field = Required(stageName, settings, "field");
-            int index = Array.IndexOf(input.Fields, field);
-            if (index < 0)
-            {
-                throw new InvalidOperationException("The field '" + field + "' doesn't come into the stage '" + stageName + "'.");
-            }
+            int index = FieldIndex(stageName, input, Required(stageName, settings, "field"));
             Rows rows = new Rows(input.Fields);
             for (int row = 0; row < input.Values.Count; row++)
             {
                 string[] copy = (string[])input.Values[row].Clone();
-                copy[index] = copy[index].ToUpperInvariant();
+                copy[index] = copy[index]?.ToUpperInvariant();
                 rows.Add(copy, input.Origins[row]);
             }
             return rows;
@@ -272,6 +288,132 @@ namespace Elvizo.IXNEDEX.SAL.Services
             Written += input.Values.Count;
             Files.Add(file);
             return null;
+        }
+
+        /// <summary>
+        /// The rows of a database stage's table (&lt;database connection entity where&gt; with its
+        /// included &lt;field&gt;s, where the Where text holds) or of its SELECT (sql), all of them,
+        /// read as the preview reads them; the fields are named as the columns read, or as the
+        /// settings' fields when no row comes.
+        /// </summary>
+        private Rows DatabaseSource(DataflowNodeDefinition node, XElement settings)
+        {
+            JdbcField[] fields = JdbcFields(settings);
+            DataRow[] records = ServiceFacade.Instance.JdbcDataSourceService.ReadJdbcRecords(new JdbcDataSourceReaderConfiguration
+            {
+                dataSourceConnectionName = Required(node.Name, settings, "connection"),
+                databaseEntity = (string)settings.Attribute("entity"),
+                whereClause = (string)settings.Attribute("where"),
+                sqlStatement = (string)settings.Attribute("sql"),
+                fields = new DataSourceConfigurationFields { Items = fields },
+                maxRows = int.MaxValue
+            });
+            Rows rows = new Rows(records.Length > 0 ? records[0].columnNames : fields.Select(f => f.name).ToArray());
+            foreach (DataRow record in records)
+            {
+                Read++;
+                rows.Add(record.values, new KeyValuePair<string, int>(node.ID, rows.Values.Count));
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// Writes the rows into the table of a database sink's settings (&lt;database connection
+        /// entity output-mode truncate drop batch-commit-threshold commit-batch-count&gt;), each
+        /// included &lt;field&gt; from the field of its name that comes in; a row that an update
+        /// finds no row for is refused.
+        /// </summary>
+        private Rows DatabaseSink(string stageName, XElement settings, Rows input)
+        {
+            JdbcField[] fields = JdbcFields(settings);
+            int[] map = fields.Select(f => FieldIndex(stageName, input, f.name)).ToArray();
+            var config = new JdbcDataSourceWriterConfiguration
+            {
+                dataSourceConnectionName = Required(stageName, settings, "connection"),
+                databaseEntity = Required(stageName, settings, "entity"),
+                fields = new DataSourceConfigurationFields { Items = fields },
+                outputMode = (int)settings.Attribute("output-mode"),
+                truncateTable = (bool)settings.Attribute("truncate"),
+                dropTable = (bool)settings.Attribute("drop"),
+                batchCommitThreshold = (int)settings.Attribute("batch-commit-threshold"),
+                commitBatchCount = (int)settings.Attribute("commit-batch-count")
+            };
+            int before = Written;
+            ServiceFacade.Instance.JdbcDataSourceService.WriteJdbcRecords(config, input.Values.Select(row => map.Select(i => row[i]).ToArray()), written => Written += written);
+            Refused += input.Values.Count - (Written - before);
+            Tables.Add(config.dataSourceConnectionName + config.databaseEntity);
+            return null;
+        }
+
+        /// <summary>The included &lt;field name jdbc-name type width primary-key&gt;s of a database stage's settings.</summary>
+        private static JdbcField[] JdbcFields(XElement settings)
+        {
+            return settings.Elements("field").Select(f => new JdbcField
+            {
+                name = (string)f.Attribute("name"),
+                jdbcName = (string)f.Attribute("jdbc-name"),
+                type = (string)f.Attribute("type"),
+                width = (int?)f.Attribute("width") ?? 0,
+                primaryKey = (bool?)f.Attribute("primary-key") ?? false
+            }).ToArray();
+        }
+
+        /// <summary>
+        /// The records of &lt;delimited-file file delimiter header&gt;'s file of the default file
+        /// server, split as its preview splits them (a value in double quotes may hold the
+        /// delimiter); the first record names the fields when header is set, else they are Field1,
+        /// Field2, …; a record with another count of values is refused.
+        /// </summary>
+        private Rows DelimitedFileSource(DataflowNodeDefinition node, XElement settings)
+        {
+            string delimiter = (string)settings.Attribute("delimiter") ?? ",";
+            PreviewRecord[] records = new FileServerRuntimeService().ParseRecords(new CSVStreamDataSourceReaderConfiguration
+            {
+                url = "esfile:///" + Required(node.Name, settings, "file"),
+                delimiterAsHex = ((int)delimiter[0]).ToString("x2"),
+                textQualifierAsHex = "22",
+                maxRows = int.MaxValue
+            }).records;
+            bool header = (bool?)settings.Attribute("header") ?? true;
+            int count = records.Length == 0 ? 0 : records[0].values.Length;
+            Rows rows = new Rows(header && count > 0 ? records[0].values.Select(v => v.Trim()).ToArray() : Enumerable.Range(1, count).Select(i => "Field" + i).ToArray());
+            foreach (PreviewRecord record in records.Skip(header ? 1 : 0))
+            {
+                Read++;
+                if (record.values.Length == count)
+                {
+                    rows.Add(record.values, new KeyValuePair<string, int>(node.ID, rows.Values.Count));
+                }
+                else
+                {
+                    Refused++;
+                }
+            }
+            return rows;
+        }
+
+        /// <summary>The value at the path of &lt;pick-field-path path&gt; of each row, the one field of the rows that leave; the path must come in.</summary>
+        private static Rows PickFieldPath(string stageName, XElement settings, Rows input)
+        {
+            string path = Required(stageName, settings, "path");
+            int index = FieldIndex(stageName, input, path);
+            Rows rows = new Rows(new[] { path });
+            for (int row = 0; row < input.Values.Count; row++)
+            {
+                rows.Add(new[] { input.Values[row][index] }, input.Origins[row]);
+            }
+            return rows;
+        }
+
+        /// <summary>The place of the field among the fields that come into the stage; throws when it doesn't come in.</summary>
+        private static int FieldIndex(string stageName, Rows input, string field)
+        {
+            int index = Array.IndexOf(input.Fields, field);
+            if (index < 0)
+            {
+                throw new InvalidOperationException("The field '" + field + "' doesn't come into the stage '" + stageName + "'.");
+            }
+            return index;
         }
 
         private static string DefaultServer()
@@ -302,7 +444,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
 
         private static string Quote(string value)
         {
-            if (value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+            if (value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
             {
                 return value;
             }

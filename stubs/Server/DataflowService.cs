@@ -103,8 +103,8 @@ namespace Elvizo.IXNEDEX.SAL.Services
         /// <summary>
         /// Validates the dataflow, then runs it in-process and keeps the run as a job: processed are
         /// the rows the sources read, succeeded the rows the sinks wrote, failed the rows a stage
-        /// refused; each file a sink wrote is a "delimited" resource bundle of the job. A stage that
-        /// can't do its work fails the job with its message.
+        /// refused; each file a sink wrote is a "delimited" resource bundle of the job, each table a
+        /// "table" one. A stage that can't do its work fails the job with its message.
         /// </summary>
         public string RunDataflow(DataflowDefinition definition)
         {

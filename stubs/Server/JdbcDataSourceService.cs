@@ -1,4 +1,4 @@
-// Stand-in for the server's database reader service: the SELECT of a database reader's configuration, its rows, and the tables that writers create, run through Npgsql.
+// Stand-in for the server's database reader service: the SELECT of a database reader's configuration, its rows, the tables that writers create and the rows they write, run through Npgsql.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using Elvizo.IXNEDEX.WebServiceProxies.JdbcDataSource;
 using Npgsql;
+using NpgsqlTypes;
 
 namespace Elvizo.IXNEDEX.SAL.Services
 {
@@ -120,6 +121,70 @@ namespace Elvizo.IXNEDEX.SAL.Services
                 IEnumerable<string> columns = fields.Select(f => DataSourceService.Quote(ColumnName(f)) + " " + DatabaseType(f) + (f.primaryKey ? " PRIMARY KEY" : f.required ? " NOT NULL" : string.Empty));
                 Execute(database, "CREATE TABLE " + entity.Sql + " (" + string.Join(", ", columns) + ")");
                 return 1;
+            }
+        }
+
+        /// <summary>
+        /// Writes the rows (a value per field of the writer configuration, null for NULL) into its
+        /// table by its output mode: 0 inserts, 1 updates the rows whose primary-key fields hold
+        /// the row's values, 2 updates or else inserts. The table is made again first when the
+        /// configuration drops it, or emptied when it truncates it; batchCommitThreshold rows go
+        /// into a commit, commitBatchCount rows into one command. Tells each commit's count of
+        /// rows written (an update that finds no row writes none); throws with the database's message.
+        /// </summary>
+        public void WriteJdbcRecords(JdbcDataSourceWriterConfiguration config, IEnumerable<string[]> rows, Action<int> committed)
+        {
+            EntityPath entity = EntityPath.Parse(config.databaseEntity);
+            JdbcField[] fields = config.fields != null && config.fields.Items != null ? config.fields.Items : new JdbcField[0];
+            if (config.outputMode != 0 && !fields.Any(f => f.primaryKey))
+            {
+                throw new ArgumentException("Update needs a field marked primary key.");
+            }
+            if (config.dropTable)
+            {
+                createDataSourceEntity(config);
+            }
+            Func<string, string> statement = prefix =>
+            {
+                string[] values = fields.Select((f, i) => "@" + prefix + i).ToArray();
+                string[] set = fields.Select((f, i) => DataSourceService.Quote(ColumnName(f)) + " = " + values[i]).ToArray();
+                string insert = "INSERT INTO " + entity.Sql + " (" + string.Join(", ", fields.Select(f => DataSourceService.Quote(ColumnName(f)))) + ") SELECT " + string.Join(", ", values);
+                string update = "UPDATE " + entity.Sql + " SET " + string.Join(", ", set) + " WHERE " + string.Join(" AND ", set.Where((s, i) => fields[i].primaryKey));
+                return config.outputMode == 0 ? insert : config.outputMode == 1 ? update : "WITH updated AS (" + update + " RETURNING 1) " + insert + " WHERE NOT EXISTS (SELECT 1 FROM updated)";
+            };
+            List<string[]> all = rows.ToList();
+            int commitSize = Math.Max(1, config.batchCommitThreshold);
+            int batchSize = Math.Max(1, config.commitBatchCount);
+            using (NpgsqlConnection database = dataSources.Open(dataSources.Connection(config.dataSourceConnectionName)))
+            {
+                if (config.truncateTable)
+                {
+                    Execute(database, "TRUNCATE TABLE " + entity.Sql);
+                }
+                for (int start = 0; start < all.Count; start += commitSize)
+                {
+                    List<string[]> commit = all.GetRange(start, Math.Min(commitSize, all.Count - start));
+                    using (NpgsqlTransaction transaction = database.BeginTransaction())
+                    {
+                        int written = 0;
+                        for (int first = 0; first < commit.Count; first += batchSize)
+                        {
+                            List<string[]> batch = commit.GetRange(first, Math.Min(batchSize, commit.Count - first));
+                            using (NpgsqlCommand command = new NpgsqlCommand(string.Join("; ", batch.Select((r, i) => statement("r" + i + "_"))), database, transaction))
+                            {
+                                for (int r = 0; r < batch.Count; r++)
+                                {
+                                    // Sent untyped, so that the database reads each value as its column's type.
+                                    command.Parameters.AddRange(batch[r].Select((v, i) => new NpgsqlParameter("r" + r + "_" + i, NpgsqlDbType.Unknown) { Value = (object)v ?? DBNull.Value }).ToArray());
+                                }
+                                command.ExecuteNonQuery();
+                                written += config.outputMode == 2 ? batch.Count : command.Statements.Count(s => s.Rows > 0);
+                            }
+                        }
+                        transaction.Commit();
+                        committed(written);
+                    }
+                }
             }
         }
 
