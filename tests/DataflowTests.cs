@@ -5,6 +5,7 @@ using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Elvizo.ESDCommonUI;
@@ -29,6 +30,7 @@ using Elvizo.IXNEDEX.Flows.FlowAccess;
 using Elvizo.IXNEDEX.Managers.Views;
 using Elvizo.IXNEDEX.SAL;
 using Elvizo.IXNEDEX.SAL.DataTypes;
+using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using Northwoods.Go;
 using Spring.Context;
@@ -114,9 +116,15 @@ namespace Elvizo.IXNEDEX.Tests
             return actionable == null ? new ActionItem[0] : actionable.Actions;
         }
 
+        /// <summary>Right-clicks the target (a node, a channel, a point, a selection or the canvas) as the canvas reports it, and chooses the entry of the menu the canvas shows.</summary>
         private void Run(DataflowEditingContext editing, object target, string key)
         {
-            Menu(editing, target).Single(a => a.Key == key).ActionDelegate();
+            var selection = target as ICanvasObject[];
+            mediator.FireEvent(target == editing.Canvas
+                ? new CanvasContextClickedEvent(editing.Canvas.ID, Point.Empty, editing.Canvas.PointClicked, null)
+                : (IApplicationEvent)new ObjectContextClickedEvent(editing.Canvas.ID, selection == null ? Drawn(editing, target) : selection[0], Point.Empty, PointF.Empty, selection));
+            var menu = (PopupMenuTool)typeof(CanvasControl).GetField("contextMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editing.Canvas);
+            ((ActionHandler)menu.Tools[key].SharedProps.Tag)();
         }
 
         /// <summary>The source and transform with the channel between them, as a selection on the canvas.</summary>
@@ -350,11 +358,14 @@ namespace Elvizo.IXNEDEX.Tests
         {
             DataflowEditingContext editing = Design();
             string[] ids = editing.Dataflow.Structure.Nodes.Select(n => n.ID).Concat(editing.Dataflow.Structure.Channels.Select(c => c.ID)).ToArray();
+            editing.Dirty = false;
 
             Run(editing, SourceAndTransform(editing, true), "Selection.Copy");
+            Assert.False(editing.Dirty);
             editing.Canvas.PointClicked = new Point(50, 200);
             Run(editing, editing.Canvas, "Canvas.Paste");
 
+            Assert.True(editing.Dirty);
             List<Stage> pasted = ((StageClipboardHelper)context.GetObject("StageClipboardHelper")).PastedStages;
             Assert.Equal(2, pasted.Count);
             Assert.Equal(5, editing.Dataflow.Structure.Nodes.Length);

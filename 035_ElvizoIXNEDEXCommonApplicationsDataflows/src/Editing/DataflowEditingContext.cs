@@ -263,11 +263,13 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         }
 
         /// <summary>
-        /// A menu entry may change the flow (paste, group, ungroup): the flow is then marked changed
-        /// and the document tree drawn again. Inspection points are not part of the flow.
+        /// A menu entry may change the flow (paste, group, ungroup): when it has added or removed
+        /// nodes or channels, the flow is marked changed and the document tree drawn again.
+        /// Inspection points are not part of the flow.
         /// </summary>
         private void MarkDirtyAfter(IEnumerable<ActionItem> items)
         {
+            Func<object[]> objects = () => Dataflow.Structure.Nodes.Cast<object>().Concat(Dataflow.Structure.Channels).Concat(Dataflow.Reports.Nodes).ToArray();
             foreach (ActionItem item in items ?? new ActionItem[0])
             {
                 ActionHandler action = item.ActionDelegate;
@@ -275,9 +277,13 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
                 {
                     item.ActionDelegate = () =>
                     {
+                        object[] before = objects();
                         action();
-                        SetDirty(ChangeTypes.ObjectAddedOrRemoved);
-                        EventMediator.FireEvent(new UpdateDocumentTreeEvent(Controller));
+                        if (!before.SequenceEqual(objects()))
+                        {
+                            SetDirty(ChangeTypes.ObjectAddedOrRemoved);
+                            EventMediator.FireEvent(new UpdateDocumentTreeEvent(Controller));
+                        }
                     };
                 }
                 MarkDirtyAfter(item.ActionItems);
