@@ -67,10 +67,10 @@ namespace Elvizo.IXNEDEX.Tests
             }
         }
 
-        /// <summary>A new dataflow with ReadSampleRows (reading customers.csv) → UppercaseField → WriteRows, linked.</summary>
-        private DataflowEditingContext Design()
+        /// <summary>A new dataflow (or the given one, of a window) with ReadSampleRows (reading customers.csv) → UppercaseField → WriteRows, linked.</summary>
+        private DataflowEditingContext Design(DataflowEditingContext editing = null)
         {
-            DataflowEditingContext editing = editor.CreateContext(null, new FullAccess());
+            editing = editing ?? editor.CreateContext(null, new FullAccess());
             var converter = (DataflowConverter)context.GetObject("DataflowConverter");
             Stage source = converter.CreateStage("ReadSampleRows");
             ((IStageSettingsModel)source.Model).Settings = SourceSettings;
@@ -351,6 +351,26 @@ namespace Elvizo.IXNEDEX.Tests
             Assert.Equal(new[] { "ReadSampleRows", "UppercaseField" }, embedded.ChildDataflow.Structure.Nodes.OfType<Stage>().Select(n => n.Name).OrderBy(n => n));
             Stage sink = StageOf(editing, "WriteRows");
             Assert.Equal(new[] { "id", "name", "city" }, Names(sink.GetInputFields(sink.InputPorts[0].ID)));
+        }
+
+        [Fact]
+        public void UngroupingAnEmbeddedFlowPutsItsStagesBackAndClosesItsWindow()
+        {
+            context.GetObject("MainForm");
+            DataflowEditorForm form = editor.New();
+            DataflowEditingContext editing = Design(form.Context);
+            Run(editing, SourceAndTransform(editing, true), "Selection.Embed");
+            Stage embedded = editing.Dataflow.Structure.Nodes.OfType<Stage>().Single(s => s.IsEmbeddedFlow);
+            Func<DataflowEditorForm[]> embeddedWindows = () => form.MdiParent.MdiChildren.OfType<DataflowEditorForm>().Where(f => f.Context.Root == editing).ToArray();
+            Run(editing, embedded, "Stage.OpenEmbeddedFlow");
+            Assert.Single(embeddedWindows());
+
+            Run(editing, embedded, "Stage.UngroupEmbeddedFlow");
+
+            Assert.Empty(embeddedWindows());
+            Assert.Equal(new[] { "ReadSampleRows", "UppercaseField", "WriteRows" }, editing.Dataflow.Structure.Nodes.OfType<Stage>().Select(s => s.Name).OrderBy(n => n));
+            form.Dirty = false;
+            form.Close();
         }
 
         [Fact]

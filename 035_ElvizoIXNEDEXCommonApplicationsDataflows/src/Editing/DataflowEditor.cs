@@ -351,13 +351,18 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             }
         }
 
-        /// <summary>Puts an embedded flow's stages back into the flow that holds it, in place of its stage.</summary>
+        /// <summary>Puts an embedded flow's stages back into the flow that holds it, in place of its stage; the embedded flow's window closes.</summary>
         private void OnUngroupEmbeddedFlow(IApplicationEvent applicationEvent)
         {
             var ungroup = (UngroupEmbeddedFlowEvent)applicationEvent;
             DataflowEditingContext root = ContextHolding(ungroup.Stage);
             if (root != null)
             {
+                foreach (DataflowEditorForm open in Editors.Where(e => e.Context.Dataflow == ungroup.Stage.ChildDataflow))
+                {
+                    open.Dirty = false;
+                    open.Close();
+                }
                 using (var child = new DataflowEditingContext(ungroup.Stage.ChildDataflow, root, Converter, ChannelFactory, EventMediator, root.AccessMode))
                 {
                     EmbeddedFlowUngroupConverter.Convert(ungroup.Stage, ungroup.Controller, child.Controller, null);
