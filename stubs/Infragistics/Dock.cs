@@ -556,14 +556,14 @@ namespace Infragistics.Win.UltraWinDock
             (pane as DockableControlPane)?.Control?.Focus();
         }
 
-        /// <summary>Keeps the sizes the user gave areas and panes.</summary>
+        /// <summary>Keeps the sizes the user gave areas and panes (a pane that fills what the others leave keeps the size it had beside them).</summary>
         private void Capture()
         {
             foreach (DockAreaPane area in DockAreas.List.Where(a => a.Rendered && a.Host != null))
             {
                 if (area.FloatForm != null) { if (area.FloatForm.Visible) area.Size = area.FloatForm.ClientSize; }
                 else if (area.ControlPanes.Any(p => !p.Closed)) area.Size = area.Host.Size;
-                foreach (DockableControlPane pane in area.ControlPanes.Where(p => !p.Closed && p.Window != null && p.Window.Parent != null))
+                foreach (DockableControlPane pane in area.ControlPanes.Where(p => !p.Closed && p.Window != null && p.Window.Parent != null && p.Window.Dock != DockStyle.Fill))
                 {
                     pane.Size = pane.Window.Size;
                 }
