@@ -128,7 +128,7 @@ namespace Infragistics.Win.UltraWinTree
 
         public NodeEnumerator GetEnumerator() { return new NodeEnumerator(nodes.Cast<UltraTreeNode>().Concat(hidden)); }
 
-        /// <summary>A hidden node leaves the TreeView's nodes but stays in the collection; shown again, it goes back.</summary>
+        /// <summary>A hidden node leaves the TreeView's nodes but stays in the collection; shown again, it goes back. The tree's selection stays.</summary>
         internal void VisibleChanged(UltraTreeNode node)
         {
             if (node.Visible && hidden.Remove(node))
@@ -139,9 +139,15 @@ namespace Infragistics.Win.UltraWinTree
             }
             else if (!node.Visible && nodes.Contains(node))
             {
-                nodes.Remove(node);
+                KeepingSelection(() => nodes.Remove(node));
                 hidden.Add(node);
             }
+        }
+
+        /// <summary>Changes the TreeView's nodes with no AfterSelect: the tree's selected node stays selected (none, once it has left the tree).</summary>
+        private void KeepingSelection(Action change)
+        {
+            if (tree() == null) change(); else tree().KeepSelection(change);
         }
         IEnumerator<UltraTreeNode> IEnumerable<UltraTreeNode>.GetEnumerator() { return GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
@@ -157,10 +163,7 @@ namespace Infragistics.Win.UltraWinTree
             Comparison<TreeNode> compare = comparer != null ? (Comparison<TreeNode>)((a, b) => comparer.Compare(a, b)) : (a, b) => string.Compare(a.Text, b.Text, StringComparison.CurrentCulture);
             sorted = sorted.OrderBy(n => n, Comparer<TreeNode>.Create(sort == SortType.Descending ? (a, b) => compare(b, a) : compare)).ToList();
             if (sorted.SequenceEqual(nodes.Cast<TreeNode>())) return;
-            TreeNode selected = tree()?.SelectedNode;
-            nodes.Clear();
-            nodes.AddRange(sorted.ToArray());
-            if (selected != null && tree() != null && selected.TreeView == tree()) tree().SelectedNode = selected;
+            KeepingSelection(() => { nodes.Clear(); nodes.AddRange(sorted.ToArray()); });
         }
     }
 
@@ -325,6 +328,20 @@ namespace Infragistics.Win.UltraWinTree
             UltraTreeNode node = e.Node as UltraTreeNode;
             if (node != null && !node.IsSelectable) e.Cancel = true;
             base.OnBeforeSelect(e);
+        }
+
+        /// <summary>Runs a change of the TreeView's nodes, which selects other nodes as it goes, raising no AfterSelect; then selects again the node that was selected, if it is still in the tree.</summary>
+        internal void KeepSelection(Action change)
+        {
+            TreeNode selected = SelectedNode;
+            bool was = selecting;
+            selecting = true;
+            try
+            {
+                change();
+                SelectedNode = selected != null && selected.TreeView == this ? selected : null;
+            }
+            finally { selecting = was; }
         }
 
         protected override void OnAfterSelect(TreeViewEventArgs e)
