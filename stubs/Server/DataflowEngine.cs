@@ -243,16 +243,7 @@ namespace Elvizo.IXNEDEX.SAL.Services
                     {
                         continue;
                     }
-                    Read++;
-                    string[] values = Split(line, delimiter);
-                    if (values.Length == rows.Fields.Length)
-                    {
-                        rows.Add(values, new KeyValuePair<string, int>(node.ID, rows.Values.Count));
-                    }
-                    else
-                    {
-                        Refused++;
-                    }
+                    Take(rows, Split(line, delimiter), node.ID);
                 }
                 return rows;
             }
@@ -379,17 +370,23 @@ namespace Elvizo.IXNEDEX.SAL.Services
             Rows rows = new Rows(header && count > 0 ? records[0].values.Select(v => v.Trim()).ToArray() : Enumerable.Range(1, count).Select(i => "Field" + i).ToArray());
             foreach (PreviewRecord record in records.Skip(header ? 1 : 0))
             {
-                Read++;
-                if (record.values.Length == count)
-                {
-                    rows.Add(record.values, new KeyValuePair<string, int>(node.ID, rows.Values.Count));
-                }
-                else
-                {
-                    Refused++;
-                }
+                Take(rows, record.values, node.ID);
             }
             return rows;
+        }
+
+        /// <summary>A record a source read: one of the rows when it has a value per field, else refused.</summary>
+        private void Take(Rows rows, string[] values, string nodeId)
+        {
+            Read++;
+            if (values.Length == rows.Fields.Length)
+            {
+                rows.Add(values, new KeyValuePair<string, int>(nodeId, rows.Values.Count));
+            }
+            else
+            {
+                Refused++;
+            }
         }
 
         /// <summary>The value at the path of &lt;pick-field-path path&gt; of each row, the one field of the rows that leave; the path must come in.</summary>
