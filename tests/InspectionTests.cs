@@ -196,6 +196,25 @@ namespace Elvizo.IXNEDEX.Tests
         }
 
         [Fact]
+        public void APointEditedToAnotherPointsNameOrToNoNameKeepsItsNameAndAFreeNameRenamesItsGridAlone()
+        {
+            DataflowEditingContext editing = Design("Names", "<read-sample-rows file=\"input/customers.csv\" delimiter=\",\" />");
+            CanvasInspectionPoint downstream = AddPoint(editing, "WriteRows");
+            CanvasInspectionPoint upstream = AddPoint(editing, "UppercaseField");
+            editing.Inspect();
+            string upName = upstream.Text;
+
+            upstream.TopLabel.DoEdit(null, upName, downstream.Text);
+            upstream.TopLabel.DoEdit(null, upName, "");
+            Assert.Equal(upName, upstream.Text);
+            Assert.Equal(new[] { upName, downstream.Text }, new[] { Pane.GridOneTitle, Pane.GridTwoTitle });
+
+            upstream.TopLabel.DoEdit(null, upName, "Upper");
+            Assert.Equal(new[] { "Upper", downstream.Text }, new[] { Pane.GridOneTitle, Pane.GridTwoTitle });
+            Assert.Equal("Upper", ((Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.InspectionPoint.InspectionPoint)editing.Controller.ModelViewAssociation.GetAssociatedModelObject(upstream)).Name);
+        }
+
+        [Fact]
         public void TheRecordsOfAFileOnThisMachineAreSentToTheServerAndInspected()
         {
             string file = Path.Combine(folder, "local.csv");

@@ -430,16 +430,28 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             return new HashSet<string>(Dataflow.Structure.Nodes.OfType<AbstractDataflowNode>().Concat(Dataflow.Reports.Nodes).Select(n => n.Name));
         }
 
+        /// <summary>The names of the inspection points on the canvas.</summary>
+        private List<string> PointNames()
+        {
+            return Canvas.CanvasObjects.OfType<CanvasInspectionPoint>().Select(p => Controller.ModelViewAssociation.GetAssociatedModelObject(p)).OfType<InspectionPoint>().Select(p => p.Name).ToList();
+        }
+
+        /// <summary>Refuses a rename to an empty name or to one of the names taken: the canvas then keeps the old one.</summary>
+        private static bool Refused(AbstractObjectRenamedEvent renamed, ICollection<string> taken)
+        {
+            if (string.IsNullOrEmpty(renamed.NewName) || taken.Contains(renamed.NewName))
+            {
+                renamed.Cancel = true;
+            }
+            return renamed.Cancel;
+        }
+
         /// <summary>A node takes its new name, unless the name is empty or another node holds it: then the canvas keeps the old one.</summary>
         private void OnObjectRenamed(IApplicationEvent applicationEvent)
         {
             var renamed = (ObjectRenamedEvent)applicationEvent;
             var node = Mine(applicationEvent) ? Controller.ModelViewAssociation.GetAssociatedModelObject(renamed.CanvasObject) as AbstractDataflowNode : null;
-            if (node != null && (string.IsNullOrEmpty(renamed.NewName) || NodeNames().Contains(renamed.NewName)))
-            {
-                renamed.Cancel = true;
-            }
-            else if (node != null)
+            if (node != null && !Refused(renamed, NodeNames()))
             {
                 node.Name = renamed.NewName;
                 SetDirty(ChangeTypes.ObjectRenamed);
@@ -574,11 +586,12 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             }
         }
 
+        /// <summary>A point takes its new name, unless the name is empty or another point of the flow holds it: then the canvas keeps the old one.</summary>
         private void OnInspectionPointRenamed(IApplicationEvent applicationEvent)
         {
             var renamed = (InspectionPointRenameEvent)applicationEvent;
             var point = Mine(applicationEvent) ? Controller.ModelViewAssociation.GetAssociatedModelObject(renamed.CanvasObject) as InspectionPoint : null;
-            if (point != null)
+            if (point != null && !Refused(renamed, PointNames()))
             {
                 point.Name = renamed.NewName;
                 if (InspectionController != null)
