@@ -15,6 +15,7 @@ using Elvizo.IXNEDEX.Controls.Canvas.Objects;
 using Elvizo.IXNEDEX.Controls.Database;
 using Elvizo.IXNEDEX.Dataflows.Conversion;
 using Elvizo.IXNEDEX.Dataflows.Stages;
+using Elvizo.IXNEDEX.Dataflows.Stages.Models;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Base;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces;
 using Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Interfaces.DataSource;
@@ -97,8 +98,8 @@ namespace Elvizo.IXNEDEX.Tests
             }
         }
 
-        /// <summary>Runs, as File › Run does, a dataflow of the stages (name, then settings), each linked to the next; gives its job.</summary>
-        private Job Run(params string[] stages)
+        /// <summary>A dataflow of the stages (name, then settings), each linked to the next, as the canvas makes it.</summary>
+        private DataflowEditingContext Design(params string[] stages)
         {
             DataflowEditingContext editing = ((DataflowEditor)context.GetObject("DataflowEditor")).CreateContext(null, new FullAccess());
             editing.FlowID = "TestStageRun";
@@ -112,7 +113,13 @@ namespace Elvizo.IXNEDEX.Tests
                 }
                 previous = node;
             }
-            string id = editing.Run().ExecutionID;
+            return editing;
+        }
+
+        /// <summary>Runs, as File › Run does, a dataflow of the stages (name, then settings), each linked to the next; gives its job.</summary>
+        private Job Run(params string[] stages)
+        {
+            string id = Design(stages).Run().ExecutionID;
             files.Add(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "server-data", "jobs", id + ".xml"));
             return ServiceFacade.Instance.JobService.GetJob(id);
         }
@@ -196,6 +203,30 @@ namespace Elvizo.IXNEDEX.Tests
             DatabaseSettingsControl control = Settings<DatabaseSettingsControl>("DatabaseSink", out stage);
             control.ConnectionComboValue = Connection;
             control.GetType().GetProperty("InputFields").SetValue(control, (Func<System.Collections.IList>)(() => new System.Collections.ArrayList { new Field("code", new SimpleFieldType("integer")), new Field("label", new SimpleFieldType("string")) }));
+
+            CreateTable(control);
+
+            Assert.Equal("/public/TABLE/" + CreatedTable, control.SelectedItem);
+            Assert.Equal(new[] { "code:integer", "label:string" }, control.FieldTable.Rows.Cast<DataRow>().Select(r => r[DatabaseSettingsControl.FieldsColumn.DATABASE_FIELDS] + ":" + r[DatabaseSettingsControl.FieldsColumn.TYPE]));
+        }
+
+        [Fact]
+        public void CreateTableWithNoFieldComingInShowsTheRefusalAndMakesNoTable()
+        {
+            Stage stage;
+            DatabaseSettingsControl control = Settings<DatabaseSettingsControl>("DatabaseSink", out stage);
+            control.ConnectionComboValue = Connection;
+
+            List<string> shown = FlowCommandTests.Answering(() => CreateTable(control));
+
+            Assert.Equal(new[] { "A table needs at least one field." }, shown);
+            Assert.Empty(Sql("SELECT 1 FROM pg_tables WHERE tablename = '" + CreatedTable + "'"));
+            Assert.True(string.IsNullOrEmpty(control.SelectedItem));
+        }
+
+        /// <summary>The Create table button, the new table's name given in its dialog.</summary>
+        private static void CreateTable(DatabaseSettingsControl control)
+        {
             var answer = new Timer { Interval = 100 };
             answer.Tick += (s, e) =>
             {
@@ -206,11 +237,7 @@ namespace Elvizo.IXNEDEX.Tests
                 Descendants(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
             };
             answer.Start();
-
             typeof(DatabaseSettingsControl).GetMethod("CreateTable_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { control, EventArgs.Empty });
-
-            Assert.Equal("/public/TABLE/" + CreatedTable, control.SelectedItem);
-            Assert.Equal(new[] { "code:integer", "label:string" }, control.FieldTable.Rows.Cast<DataRow>().Select(r => r[DatabaseSettingsControl.FieldsColumn.DATABASE_FIELDS] + ":" + r[DatabaseSettingsControl.FieldsColumn.TYPE]));
         }
 
         [Fact]
@@ -345,6 +372,18 @@ namespace Elvizo.IXNEDEX.Tests
             Assert.Equal("succeeded", job.Status);
             Assert.Equal(new[] { 3, 2, 1 }, new[] { job.Processed, job.Succeeded, job.Failed });
             Assert.Equal(new[] { "name", "Lee; Ann", "\"Cy, Dee\"" }, File.ReadAllLines(output));
+        }
+
+        [Fact]
+        public void TheStageAfterPickFieldPathIsOfferedThePickedFieldAloneAndNoneBeforeAPathIsPicked()
+        {
+            DataflowEditingContext editing = Design("ReadSampleRows", "<read-sample-rows file='input/customers.csv' delimiter=',' />", "PickFieldPath", "<pick-field-path path='city' />", "DatabaseSink", "");
+            Stage pick = editing.Dataflow.Structure.Nodes.OfType<Stage>().Single(s => s.Name == "PickFieldPath");
+            Stage sink = editing.Dataflow.Structure.Nodes.OfType<Stage>().Single(s => s.Name == "DatabaseSink");
+
+            Assert.Equal(new[] { "city:string" }, sink.GetInputFields(sink.InputPorts[0].ID).Cast<IField>().Select(f => f.Name + ":" + ((SimpleFieldType)f.FieldType).Name));
+            ((IStageSettingsModel)pick.Model).Settings = null;
+            Assert.Empty(sink.GetInputFields(sink.InputPorts[0].ID));
         }
     }
 }

@@ -225,7 +225,8 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
 
         /// <summary>
         /// Asks the new table's name and makes it in the connection's schema, a column per field
-        /// that comes in; its fields then come into the field grid.
+        /// that comes in; its fields then come into the field grid. The server's refusal is shown
+        /// as an error, and no table is made.
         /// </summary>
         protected override Browser.DataBaseBrowserResult OpenCreateTableDialog()
         {
@@ -240,7 +241,15 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             string entity = "/" + SchemaOf(SelectedItem) + "/TABLE/" + name.Text.Trim();
             Field[] fields = (InputFields == null ? new ArrayList() : InputFields()).OfType<IField>()
                 .Select(f => (Field)new JdbcField { Name = f.Name, JdbcName = f.Name, Type = f.FieldType is SimpleFieldType ? ((SimpleFieldType)f.FieldType).Name : "string", Supported = true }).ToArray();
-            Context.GetInterface<IDataSourceService>().createDataSourceEntity(new JdbcDataSourceWriterConfiguration { DataSourceConnectionName = SelectedConnectionName, DatabaseEntity = entity, Fields = fields });
+            try
+            {
+                Context.GetInterface<IDataSourceService>().createDataSourceEntity(new JdbcDataSourceWriterConfiguration { DataSourceConnectionName = SelectedConnectionName, DatabaseEntity = entity, Fields = fields });
+            }
+            catch (Exception ex)
+            {
+                Elvizo.IXNEDEX.CM.MessageBox.ShowError(ex.Message);
+                return null;
+            }
             MetaData.SelectedConnectionName = SelectedConnectionName;
             MetaData.SelectedItem = entity;
             MetaData.SelectedItemType = (int)DataSourceItemType.Table;

@@ -219,7 +219,7 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
 
     /// <summary>
     /// The settings text is &lt;pick-field-path path&gt;: the path ("A/B") of a field among the
-    /// fields that come in, null until one is picked. The rows pass on unchanged.
+    /// fields that come in, null until one is picked. The rows leave with that field alone.
     /// </summary>
     public class PickFieldPathModel : BaseModel, IStageSettings, IDynamicMetadata, IConsumableMetadata, IStageCompatibility
     {
@@ -247,10 +247,10 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             }
         }
 
-        /// <summary>The output passes on the fields that come in.</summary>
+        /// <summary>The output gives the picked field alone, not the fields that come in.</summary>
         public bool ConsumeInput
         {
-            get { return false; }
+            get { return true; }
         }
 
         public IList GetInputMetadata(int portIndex)
@@ -258,9 +258,16 @@ namespace Elvizo.IXNEDEX.PlugIns.Stages
             return null;
         }
 
+        /// <summary>The field that comes in at the path, as a run gives it; no field while no path is picked.</summary>
         public IList GetOutputMetadata(int portIndex)
         {
-            return new ArrayList();
+            var fields = new ArrayList();
+            IField picked = string.IsNullOrEmpty(Path) ? null : InputFields.FirstOrDefault(f => f.Name == Path);
+            if (picked != null)
+            {
+                fields.Add(new Field(picked));
+            }
+            return fields;
         }
 
         public override object Clone()
