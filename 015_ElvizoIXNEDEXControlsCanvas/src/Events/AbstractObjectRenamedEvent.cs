@@ -69,5 +69,15 @@ namespace Elvizo.IXNEDEX.Controls.Canvas.Events
         }
 
         #endregion
+
+        /// <summary>Cancels a rename to an empty name or to a taken one (the canvas then keeps the old name); tells whether the rename is cancelled.</summary>
+        public bool CancelIfEmptyOrTaken(Predicate<string> taken)
+        {
+            if (string.IsNullOrEmpty(NewName) || taken(NewName))
+            {
+                Cancel = true;
+            }
+            return Cancel;
+        }
     }
 }

@@ -308,11 +308,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing
                 return;
             }
             // An empty name, or one another activity holds, is refused: the canvas keeps the old one.
-            if (string.IsNullOrEmpty(renamed.NewName) || Flow.Structure.FindByName(renamed.NewName) != null)
-            {
-                renamed.Cancel = true;
-            }
-            else if (flowObject is IViewable)
+            if (!renamed.CancelIfEmptyOrTaken(name => Flow.Structure.FindByName(name) != null) && flowObject is IViewable)
             {
                 ((IViewable)flowObject).Name = renamed.NewName;
                 SetDirty(ChangeTypes.ObjectRenamed);

@@ -436,22 +436,12 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             return Canvas.CanvasObjects.OfType<CanvasInspectionPoint>().Select(p => Controller.ModelViewAssociation.GetAssociatedModelObject(p)).OfType<InspectionPoint>().Select(p => p.Name).ToList();
         }
 
-        /// <summary>Refuses a rename to an empty name or to one of the names taken: the canvas then keeps the old one.</summary>
-        private static bool Refused(AbstractObjectRenamedEvent renamed, ICollection<string> taken)
-        {
-            if (string.IsNullOrEmpty(renamed.NewName) || taken.Contains(renamed.NewName))
-            {
-                renamed.Cancel = true;
-            }
-            return renamed.Cancel;
-        }
-
         /// <summary>A node takes its new name, unless the name is empty or another node holds it: then the canvas keeps the old one.</summary>
         private void OnObjectRenamed(IApplicationEvent applicationEvent)
         {
             var renamed = (ObjectRenamedEvent)applicationEvent;
             var node = Mine(applicationEvent) ? Controller.ModelViewAssociation.GetAssociatedModelObject(renamed.CanvasObject) as AbstractDataflowNode : null;
-            if (node != null && !Refused(renamed, NodeNames()))
+            if (node != null && !renamed.CancelIfEmptyOrTaken(NodeNames().Contains))
             {
                 node.Name = renamed.NewName;
                 SetDirty(ChangeTypes.ObjectRenamed);
@@ -564,7 +554,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
             {
                 return;
             }
-            List<string> names = Canvas.CanvasObjects.OfType<CanvasInspectionPoint>().Select(p => p.Text).ToList();
+            List<string> names = PointNames();
             var point = new InspectionPoint { Name = StageCopier.UniqueName("Inspection Point " + (names.Count + 1), names) };
             var canvasPoint = new CanvasInspectionPoint(link, false, point.Name, EventMediator);
             canvasPoint.Initialize();
@@ -591,7 +581,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing
         {
             var renamed = (InspectionPointRenameEvent)applicationEvent;
             var point = Mine(applicationEvent) ? Controller.ModelViewAssociation.GetAssociatedModelObject(renamed.CanvasObject) as InspectionPoint : null;
-            if (point != null && !Refused(renamed, PointNames()))
+            if (point != null && !renamed.CancelIfEmptyOrTaken(PointNames().Contains))
             {
                 point.Name = renamed.NewName;
                 if (InspectionController != null)
