@@ -266,6 +266,7 @@ namespace Browser
                 // that loses the original.
                 if (e.Message.Contains("Item count exceeds maximum")) {
                     log.Error("Item count error", e);
+                    dataItems = null;
                     Elvizo.IXNEDEX.CM.MessageBox.ShowError(BrowserResource.ItemCountError);
                 } else {
                     throw new Exception(BrowserResource.UnableOpenDBError);
@@ -517,9 +518,9 @@ namespace Browser
 
         void dataItemsGrid_AfterSortChange(object sender, BandEventArgs e)
         {
-            // dataItems is null until GetDataItems has succeeded, and this line would throw on a
-            // sort before the first load.
-            if (dataItems.Length != 0) {
+            // dataItems is null until GetDataItems has succeeded, so a sort before a load does
+            // nothing.
+            if (dataItems != null && dataItems.Length != 0) {
                 // bSortColumn1 is set only by BeforeSortChange when Name was clicked. siColumn1
                 // holds the last NameSorted direction, so each Name click toggles it, and None is
                 // treated as Descending so the first click gives Ascending.
@@ -617,8 +618,11 @@ namespace Browser
         {
             filename = "";
             if (IsCellActive()) {
-                // IsObjectDirectory reads cellIndex, which is set by the last grid click. A
-                // double-click fires Click first, so it is set by then.
+                // IsObjectDirectory reads cellIndex, which is taken here from the active cell,
+                // so a row reached with the keyboard is used as well.
+                cellIndex = (int)browserForm.dataItemsGrid.ActiveCell.Tag;
+                dataItem = dataItems[cellIndex];
+                FileID = dataItem.Id;
                 if (!IsObjectDirectory()){
                     filename = dataItem.CreatedBy.Value;
                     OpenFile();
