@@ -43,7 +43,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Analysis
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (flowID == null ? 0 : flowID.GetHashCode()) ^ isJob.GetHashCode();
         }
 
     }
