@@ -64,9 +64,9 @@ namespace Elvizo.IXNEDEX.Common.Applications.Analysis
 
         private void MonitorJobs()
         {
-            try
+            while (true)
             {
-                while (true)
+                try
                 {
                     if (this.observerMap.Count > 0)
                     {
@@ -130,7 +130,14 @@ namespace Elvizo.IXNEDEX.Common.Applications.Analysis
                                 {
                                     log.Debug("notifying observer " + observer);
                                     // Observers run on the monitor thread, not the UI thread.
-                                    observer.Notify(job);
+                                    try
+                                    {
+                                        observer.Notify(job);
+                                    }
+                                    catch (Exception obsEx)
+                                    {
+                                        log.Error("Error in JobMonitor, observer failed on notify", obsEx);
+                                    }
                                 }
                                 //remove from this.observerMap here since the job is complete
                                 lock (this.observerMap)
@@ -140,14 +147,13 @@ namespace Elvizo.IXNEDEX.Common.Applications.Analysis
                             }
                         }
                     }
-                    Thread.Sleep(CHECK_INTERVAL);
                 }
-            }
-            catch (Exception ex)
-            {
-                // Any exception ends polling for good, and no job is checked again until Invoke
-                // runs again.
-                log.Error("Error in JobMonitor, error in monitor loop, monitor loop will exit!", ex);
+                catch (Exception ex)
+                {
+                    // An exception ends only the current pass; polling resumes after the interval.
+                    log.Error("Error in JobMonitor, error in monitor loop", ex);
+                }
+                Thread.Sleep(CHECK_INTERVAL);
             }
         }
     }
