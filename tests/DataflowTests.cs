@@ -393,6 +393,24 @@ namespace Elvizo.IXNEDEX.Tests
         }
 
         [Fact]
+        public void UngroupingPutsBackTheOutsideChannelsOfAGroupWhoseFirstPortsAreUnlinked()
+        {
+            context.GetObject("MainForm");
+            DataflowEditorForm form = editor.New();
+            DataflowEditingContext editing = Design(form.Context);
+            var converter = (DataflowConverter)context.GetObject("DataflowConverter");
+            CanvasNode spare = editing.Add(converter.CreateStage("UppercaseField"), new PointF(150, 0));
+            Run(editing, new[] { spare, Drawn(editing, StageOf(editing, "UppercaseField")) }, "Selection.Embed");
+            Stage embedded = editing.Dataflow.Structure.Nodes.OfType<Stage>().Single(s => s.IsEmbeddedFlow);
+
+            Run(editing, embedded, "Stage.UngroupEmbeddedFlow");
+
+            Assert.Equal(new[] { "ReadSampleRows>UppercaseField", "UppercaseField>WriteRows" }, editing.Dataflow.Structure.Channels.Select(c => ((Stage)c.FromPort.DataflowNode).Name + ">" + ((Stage)c.ToPort.DataflowNode).Name).OrderBy(n => n));
+            form.Dirty = false;
+            form.Close();
+        }
+
+        [Fact]
         public void TwoLinkedStagesCopiedAndPastedComeAsANewLinkedPairWithUniqueNames()
         {
             DataflowEditingContext editing = Design();

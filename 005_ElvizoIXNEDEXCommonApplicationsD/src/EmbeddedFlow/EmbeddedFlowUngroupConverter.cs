@@ -222,14 +222,19 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.EmbeddedFlow
                         continue;
                     }
 
-                    // portIdx advances only after a successful rewire. If free ports outnumber the
-                    // embedded inputs, indexing past the end throws IndexOutOfRangeException.
+                    // portIdx advances once per free port. Free ports beyond the embedded inputs
+                    // are left unconnected.
+                    if (portIdx >= inputports.Length)
+                    {
+                        return;
+                    }
                     IDataflowPort inputport = inputports[portIdx];
                     IDataflowChannel inputchannel = inputport.Channel;
                     if (inputchannel == null)
                     {
-                        // An unconnected embedded port does not advance portIdx, so the next free
-                        // port retries the same embedded port.
+                        // An unconnected embedded port leaves this free port unconnected and
+                        // moves on to the next embedded port.
+                        ++portIdx;
                         continue;
                     }
 
@@ -281,10 +286,15 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.EmbeddedFlow
                         continue;
                     }
 
+                    if (portIdx >= outputports.Length)
+                    {
+                        return;
+                    }
                     IDataflowPort outputport = outputports[portIdx];
                     IDataflowChannel outputchannel = outputport.Channel;
                     if (outputchannel == null)
                     {
+                        ++portIdx;
                         continue;
                     }
 
@@ -300,8 +310,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Editing.EmbeddedFlow
                         canvaslink.FromCanvasPort =
                             controller.ModelViewAssociation.GetAssociatedCanvasObject(port) as ICanvasPort;
 
-                    // This follows the same pairing rule as the inputs: the index moves only after
-                    // a channel has been moved.
+                    // This follows the same pairing rule as the inputs: the index moves once per free port.
                     ++portIdx;
                 }
             }
