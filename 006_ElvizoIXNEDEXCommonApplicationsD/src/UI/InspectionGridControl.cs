@@ -488,7 +488,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
             {
                 ultraGrid1.ActiveRow = firstVisibleRow;
                 // Adds to any existing selection; nothing is deselected first.
-                ultraGrid1.Rows[firstVisibleRow.Index].Selected = true;
+                firstVisibleRow.Selected = true;
             }
         }
 
@@ -560,7 +560,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
             if (null != inputCells)
             {
                 correlation[] inputRowCorrelation = inputCells[this.correlationkey].Value as correlation[];
-                if (inputRowCorrelation != null && IsCorrelatedRow(inputRowCorrelation, outputRowCorrelations))
+                if (inputRowCorrelation != null && outputRowCorrelations != null && IsCorrelatedRow(inputRowCorrelation, outputRowCorrelations))
                 {
                     isMatched = true;
                     HighlightCorrelatedField(inputCells, outputCells, upstreamColumnCollection);
@@ -614,7 +614,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
                         if ( null != sourceRow.Cells )
                         {
                             correlation[] sourceCorrelation = sourceRow.Cells[this.correlationkey].Value as correlation[];
-                            if (IsCorrelatedRow(sourceCorrelation, targetCorrelation))
+                            if (sourceCorrelation != null && targetCorrelation != null && IsCorrelatedRow(sourceCorrelation, targetCorrelation))
                             {
                                 // German: Zeile Index; the greater, the lower
                                 targetRow[this.sortColumnKey] = sourceRow.Index;
@@ -664,7 +664,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
                             {
                                 correlation[] cellCorrelations = row.Cells[this.correlationkey].Value as correlation[];
                                 // German: Correlierte Stelle finden und scrollen
-                                if (IsCorrelatedRow(fromRowCorrelations, cellCorrelations))
+                                if (cellCorrelations != null && IsCorrelatedRow(fromRowCorrelations, cellCorrelations))
                                 {
                                     // Region 0 is the only one, since the designer sets
                                     // MaxRowScrollRegions to 1. The first correlated data row is
@@ -694,7 +694,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
                     if ( null != row.Cells )
                     {
                         correlation[] cellCorrelations = row.Cells[this.correlationkey].Value as correlation[];
-                        if (IsCorrelatedRow(fromRowCorrelations, cellCorrelations))
+                        if (fromRowCorrelations != null && cellCorrelations != null && IsCorrelatedRow(fromRowCorrelations, cellCorrelations))
                         {
                             ultraGrid1.Rows.FirstVisibleCardRow = row;
                             break;
@@ -1221,7 +1221,10 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
                             {
                                 // Add's second argument is the descending flag, so false adds the
                                 // column ascending.
-                                e.Band.SortedColumns.Add(sortColumnKey, false);
+                                if ( e.Band.Columns.Exists(sortColumnKey) )
+                                {
+                                    e.Band.SortedColumns.Add(sortColumnKey, false);
+                                }
                             }
                             else
                             {
