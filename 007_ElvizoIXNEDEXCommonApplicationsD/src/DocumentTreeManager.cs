@@ -86,11 +86,11 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Toolbox
             // controller is dereferenced after the null-conditional check, so a null controller
             // throws here.
             Elvizo.IXNEDEX.Dataflows.Dataflow dataflow = (controller?.Parentflow) ?? controller.Dataflow;//parentflow may be used here
-            IDataflowNode[] dataflowNodes = dataflow?.Structure?.Nodes;
+            IDataflowNode[] dataflowNodes = dataflow?.Structure?.Nodes ?? new IDataflowNode[0];
 
             var nodes = PopulateNodes(dataflowNodes);
-            // PopulateReportNodes iterates the array directly, so a null report list throws.
-            PopulateReportNodes(nodes, dataflow?.Reports?.Nodes);
+            // PopulateReportNodes iterates the array directly, so a missing report list is passed as empty.
+            PopulateReportNodes(nodes, dataflow?.Reports?.Nodes ?? new Report[0]);
             return nodes.Where(n => n != null).ToArray();
         }
 
