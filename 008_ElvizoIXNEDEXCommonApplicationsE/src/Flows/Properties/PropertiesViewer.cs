@@ -60,6 +60,11 @@ namespace Elvizo.IXNEDEX.Common.Applications.Editing.Flows.Properties
 			CheckVersionVisible();
 
 			GetValues();
+
+			if (Created)
+			{
+				checkPropertiesChanged = versionValue.Enabled;
+			}
 		}
 
 		private void CheckVersionVisible()
