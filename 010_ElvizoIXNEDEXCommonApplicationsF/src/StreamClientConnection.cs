@@ -132,7 +132,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.FileProcessor
                     // stream does not stop the response stream from closing.
                     try
                     {
-                        if (req.GetResponse() != null)
+                        if (req.HaveResponse && req.GetResponse() != null)
                         {
                             Stream response = req.GetResponse().GetResponseStream();
                             if (response != null)
