@@ -113,6 +113,7 @@ namespace Elvizo.IXNEDEX.Tests
             Assert.Null(Separator.GetStringFromHex("10000"));
             Assert.True(Separator.IsHexValid("007C"));
             Assert.False(Separator.IsHexValid("00ZZ"));
+            Assert.False(Separator.IsHexValid("123456789"));
             Assert.Equal("Tab ( U+0009 )", new Separator("Tab", "\t").ToString());
         }
 

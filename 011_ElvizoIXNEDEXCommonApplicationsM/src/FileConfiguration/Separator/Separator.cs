@@ -333,13 +333,18 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Separa
             int integerHex = -1;
             try
             {
-                // Only FormatException is caught. An overflowing input or a null argument is not
-                // handled here.
+                // Malformed, overflowing or empty input leaves the result at -1.
                 integerHex = Convert.ToInt32(hex, 16);
             }
             catch (FormatException)
             {
                 // FormatException can be safely ignored.
+            }
+            catch (OverflowException)
+            {
+            }
+            catch (ArgumentOutOfRangeException)
+            {
             }
 
             return integerHex;
