@@ -192,7 +192,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Separa
 		}
 
 		/// <summary>
-		/// GetBytes is called on the string passed in, not on the character it encodes in hex. Only
+		/// GetBytes is called on the characters that the hex string encodes, four digits each. Only
 		/// the first matching encoding is tested. A null or empty argument returns false.
 		/// </summary>
 		public bool ExistsInEncoding(string unicodeValueHex, string desiredEncoding)
@@ -213,7 +213,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Separa
 				{
 					try
 					{
-						encoding.GetBytes(unicodeValueHex);
+						encoding.GetBytes(HexToString(unicodeValueHex));
 						return true;
 					}
 					catch (EncoderFallbackException)
@@ -224,6 +224,16 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Separa
 			}
 
 			return false;
+		}
+
+		private static string HexToString(string hex)
+		{
+			StringBuilder builder = new StringBuilder();
+			for (int ndx = 0; ndx < hex.Length; ndx += 4)
+			{
+				builder.Append((char)Convert.ToInt32(hex.Substring(ndx, Math.Min(4, hex.Length - ndx)), 16));
+			}
+			return builder.ToString();
 		}
 
 		public bool IsSeparatorAvailable(string selectedSeparatorUnicodeValueHex)
