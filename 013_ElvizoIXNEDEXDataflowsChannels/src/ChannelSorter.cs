@@ -133,9 +133,13 @@ namespace Elvizo.IXNEDEX.Dataflows.Channels
             {
                 // A node with several outputs is a branching point, so the search stops there
                 // rather than continuing upstream.
-                if (port.Channel.FromPort == null || (port.DataflowNode.OutputPorts != null && port.DataflowNode.OutputPorts.Length > 1))
+                if (port.Channel.FromPort == null)
                 {
                     node = port.DataflowNode;
+                }
+                else if (port.Channel.FromPort.DataflowNode.OutputPorts != null && port.Channel.FromPort.DataflowNode.OutputPorts.Length > 1)
+                {
+                    node = port.Channel.FromPort.DataflowNode;
                 }
                 else
                 {
