@@ -24,6 +24,7 @@ namespace Elvizo.ESDCommonUI
         }
         public DatabaseBrowserControl()
         {
+            InitializeComponent();
         }
     }
 }

@@ -27,6 +27,7 @@ namespace Elvizo.ESDCommonUI
 
 		public DatabaseBrowserDialog()
 		{
+			InitializeComponent();
 		}
 	}
 }
