@@ -308,6 +308,8 @@ namespace Elvizo.IXNEDEX.Tests
             integer.Text = "9999999999";
             Assert.Equal(new[] { TypeConversionMessage("InvalidIntegerValueMsg") }, control.ValidationResult.Messages);
 
+            integer.Text = "-5";
+            Assert.True(control.ValidationResult.Valid);
             integer.Text = "1234";
             Assert.True(control.ValidationResult.Valid);
             editing.Dataflow.Metadata.ConversionMetadata = control.SaveData();

@@ -99,13 +99,25 @@ namespace Elvizo.ESDCommonUI.TypeConversion
                 {
                     dateEditor.Date = Date.Parse(metadata.DefaultDateValue);
                 }
+                else
+                {
+                    dateEditor.Date = null;
+                }
                 if (!string.IsNullOrEmpty(metadata.DefaultDateTimeValue))
                 {
                     dateTimeEditor.DateTime = DateTime.Parse(metadata.DefaultDateTimeValue);
                 }
+                else
+                {
+                    dateTimeEditor.DateTime = null;
+                }
                 if (!string.IsNullOrEmpty(metadata.DefaultTimeValue))
                 {
                     timeEditor.Time = Time.Parse(metadata.DefaultTimeValue);
+                }
+                else
+                {
+                    timeEditor.Time = null;
                 }
                 dataTypeFormatEditor.LocaleDescriptors = metadata.LocaleDescriptors;
                 // A locale matches only when Country, Language and Variant are all equal. With no
@@ -158,8 +170,8 @@ namespace Elvizo.ESDCommonUI.TypeConversion
                 // The masked text carries group separators, so AllowThousands with the current
                 // culture is needed. For example, "1,234,567" in en-US becomes 1234567, which is
                 // stored as "1234567".
-                data.DefaultIntegerValue = int.Parse(integerUltraMaskedEdit.Value.ToString(), NumberStyles.AllowThousands, CultureInfo.CurrentCulture).ToString(CultureInfo.InvariantCulture);
-                data.DefaultLongValue = long.Parse(longUltraMaskedEdit.Value.ToString(), NumberStyles.AllowThousands, CultureInfo.CurrentCulture).ToString(CultureInfo.InvariantCulture);
+                data.DefaultIntegerValue = int.Parse(integerUltraMaskedEdit.Value.ToString(), NumberStyles.AllowThousands | NumberStyles.AllowLeadingSign, CultureInfo.CurrentCulture).ToString(CultureInfo.InvariantCulture);
+                data.DefaultLongValue = long.Parse(longUltraMaskedEdit.Value.ToString(), NumberStyles.AllowThousands | NumberStyles.AllowLeadingSign, CultureInfo.CurrentCulture).ToString(CultureInfo.InvariantCulture);
                 data.DefaultStringValue = stringTextBox.Text;
 
                 // Date values are stored in the internal formatter's form, not the UI pattern. An
@@ -337,7 +349,7 @@ namespace Elvizo.ESDCommonUI.TypeConversion
                 int integerValue;
                 // This check must stay aligned with the int.Parse call in SaveData. If the styles
                 // or culture differ, a value could pass here and still throw on save.
-                if (!int.TryParse(integerUltraMaskedEdit.Value.ToString(), NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out integerValue))
+                if (!int.TryParse(integerUltraMaskedEdit.Value.ToString(), NumberStyles.AllowThousands | NumberStyles.AllowLeadingSign, CultureInfo.CurrentCulture, out integerValue))
                 {
                     result.Messages.Add(TypeConversionResource.InvalidIntegerValueMsg);
                     integerErrorProvider.SetError(integerUltraMaskedEdit, TypeConversionResource.InvalidIntegerValueMsg);
@@ -347,7 +359,7 @@ namespace Elvizo.ESDCommonUI.TypeConversion
                     integerErrorProvider.SetError(integerUltraMaskedEdit, string.Empty);
                 }
                 long longValue;
-                if (!long.TryParse(longUltraMaskedEdit.Value.ToString(), NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out longValue))
+                if (!long.TryParse(longUltraMaskedEdit.Value.ToString(), NumberStyles.AllowThousands | NumberStyles.AllowLeadingSign, CultureInfo.CurrentCulture, out longValue))
                 {
                     result.Messages.Add(TypeConversionResource.InvalidLongValueMsg);
                     longErrorProvider.SetError(longUltraMaskedEdit, TypeConversionResource.InvalidLongValueMsg);
