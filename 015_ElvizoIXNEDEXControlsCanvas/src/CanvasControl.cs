@@ -812,7 +812,7 @@ namespace Elvizo.IXNEDEX.Controls.Canvas
                             if (childSubGraph != null)
                             {
                                 // Send to sub graph
-                                SelectCanvasSubGraph(childSubGraph, path.Substring(segments[0].Length));
+                                SelectCanvasSubGraph(childSubGraph, path.Substring(segments[0].Length + pathSeparator.Length));
                             }
                         }
                     }
