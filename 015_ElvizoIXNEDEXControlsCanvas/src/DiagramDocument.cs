@@ -96,7 +96,7 @@ namespace Elvizo.IXNEDEX.Controls.Canvas
         public void MakeTopLevel(GoNode node)
         {
             // Earlier top-level nodes go back to the default layer before the new one is promoted.
-            foreach (GoNode topLevelItem in topLevelLayer)
+            foreach (GoNode topLevelItem in topLevelLayer.CopyArray())
             {
                 this.DefaultLayer.Add(topLevelItem);
             }

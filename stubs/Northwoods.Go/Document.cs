@@ -121,6 +121,11 @@ namespace Northwoods.Go
                 Remove(obj);
         }
 
+        public GoObject[] CopyArray()
+        {
+            return Items.ToArray();
+        }
+
         /// <summary>Enumerates a snapshot, so objects may leave the layer during the loop.</summary>
         public IEnumerator<GoObject> GetEnumerator()
         {
