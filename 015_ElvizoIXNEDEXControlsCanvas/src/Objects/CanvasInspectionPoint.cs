@@ -111,7 +111,10 @@ namespace Elvizo.IXNEDEX.Controls.Canvas.Objects
             // The label is created before UpdatePosition and SetImage so the node is complete when
             // it is first placed.
             this.TopLabel = CreateLabel(false, this.label);
-            this.TopLabel.Editable = true;
+            if (this.TopLabel != null)
+            {
+                this.TopLabel.Editable = true;
+            }
 
             this.Editable = false;
             this.Movable = true;
