@@ -143,9 +143,8 @@ namespace Elvizo.IXNEDEX.Controls.Canvas.Objects
             int newI, object newVal, RectangleF newRect)
         {
             base.OnLinkChanged(l, subhint, oldI, oldVal, oldRect, newI, newVal, newRect);
-            // Reports link removal only for application links; DiagramDocument is read without a
-            // null check here.
-            if (subhint == RemovedLinkHint && l is ICanvasLink)
+            // Reports link removal only for application links while the port is in a diagram document.
+            if (subhint == RemovedLinkHint && l is ICanvasLink && DiagramDocument != null)
                 FireEvent(new LinkRemovedEvent(DiagramDocument.ID, l as ICanvasLink, this));
         }
 
