@@ -177,6 +177,10 @@ namespace Elvizo.IXNEDEX.Tests
 
             stage.View.SaveChanges();
             Assert.Equal(new[] { "id", "name", "city" }, stage.GetOutputFields(stage.OutputPorts[0].ID).Cast<IField>().Select(f => f.Name));
+
+            metaData.SelectedItem = item.CreatedBy.Value + "_gone";
+            metaData.LoadDatabase();
+            Assert.Empty(control.FieldTable.Rows);
         }
 
         [Fact]

@@ -254,8 +254,8 @@ namespace Elvizo.IXNEDEX.Controls.Database
                     this.InitializeDataSourceService();
 
                     // InitializeDataSourceService leaves the service null when Context is null, so
-                    // this call can throw; the catch below logs the failure and leaves
-                    // selectedDataBase as it was.
+                    // this call can throw; the catch below logs the failure and clears
+                    // selectedDataBase and the grid.
                     this.selectedDataBase = dataSourceService.GetEntityMetaData(this.SelectedConnectionName, this.selectedItem);
                 }
                 catch (Exception ex)
@@ -267,10 +267,12 @@ namespace Elvizo.IXNEDEX.Controls.Database
                         PlugInLog = this.Context.GetInterface<IPlugInLog>();
                     }
                     PlugInLog.Error(string.Format(Elvizo.IXNEDEX.Controls.Database.Properties.Resources.MetaDataGetErrorMsg, selectedItem), ex);
+                    this.selectedDataBase = null;
+                    this.fieldTable.Clear();
                 }
 
-                // On a failed lookup selectedDataBase keeps its earlier value, so the grid can be
-                // rebuilt from the previous entity rather than left untouched.
+                // On a failed lookup selectedDataBase is cleared along with the grid, so no
+                // fields from the previous entity are kept.
                 if (selectedDataBase != null)
                 {
                     this.UpdateFieldTable();
