@@ -197,10 +197,10 @@ namespace Elvizo.IXNEDEX.Flows.FlowEvents.Framework
 		/// <param name="flowEvent">Flow event to fire.</param>
 		public void FireEvents(IFlowEvent flowEvent)
 		{
-			// Handlers run in subscription order. Adding or removing a subscription for the same
-			// type from inside a handler changes the list during enumeration and throws
-			// InvalidOperationException, which this catch does not cover.
-			foreach(FlowEventFiredHandler evHandler in this)
+			// Handlers run in subscription order. The loop runs over a copy, so a subscription
+			// added or removed for the same type from inside a handler takes effect on the next
+			// fire.
+			foreach(FlowEventFiredHandler evHandler in this.ToArray())
 			{
 				// Each handler is wrapped on its own so one failing handler is logged and the
 				// remaining handlers still run.
