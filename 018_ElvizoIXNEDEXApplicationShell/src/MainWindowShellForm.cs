@@ -938,9 +938,9 @@ namespace Elvizo.IXNEDEX.ApplicationShell
             ActiveViewClosingEvent viewClosingEvent = new ActiveViewClosingEvent(e.Tab.Form);
             eventHelper.FireEvent(viewClosingEvent);
             e.Cancel |= viewClosingEvent.Cancel;
-            // Set even when a listener cancels the close. From here until TabClosed, any
+            // Set only when no listener cancels the close. From here until TabClosed, any
             // TabSelected goes down the deferred path.
-            tabIsClosing = true;
+            tabIsClosing = !e.Cancel;
             // Zeroed here so the deferred completion can tell whether focus was announced by
             // another path during the close.
             numGainedFocusEventsFiredSinceClose = 0;
