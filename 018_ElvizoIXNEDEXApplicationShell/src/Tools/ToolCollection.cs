@@ -19,13 +19,14 @@ namespace Elvizo.IXNEDEX.ApplicationShell.Tools
 			get { return this.List[index] as ITool; }
 			set
 			{
-				// The old tool's key at this index stays in the hash, so the replaced key remains
-				// taken and still resolves to the old tool.
-				if(toolHash.Contains(value.Key))
+				// The old tool's key at this index is released, so the new tool may reuse it.
+				ITool oldTool = this.List[index] as ITool;
+				if(toolHash.Contains(value.Key) && !Object.Equals(value.Key, oldTool.Key))
 				{
 					throw new ArgumentException(String.Format(MainWindowShellResource.DuplicateKeyFoundMsg, value.Key), "tool");
 				}
 
+				toolHash.Remove(oldTool.Key);
 				toolHash[value.Key] = value;
 				this.List[index] = value;
 			}
@@ -125,6 +126,18 @@ namespace Elvizo.IXNEDEX.ApplicationShell.Tools
 			}
 
 			return tools;
+		}
+
+		protected override void OnClearComplete()
+		{
+			toolHash.Clear();
+		}
+
+		protected override void OnRemoveComplete(int index, object value)
+		{
+			ITool tool = value as ITool;
+			if(tool != null)
+				toolHash.Remove(tool.Key);
 		}
 
 	}
