@@ -362,6 +362,7 @@ namespace Elvizo.IXNEDEX.ApplicationShell
                     if (tool is IPopupTool)
                     {
                         IPopupTool popupTool = tool as IPopupTool;
+                        (uiTool as PopupMenuTool).Tools.Clear();
                         IterateRefreshTools(popupTool.Tools, uiTool as PopupMenuTool);
                     }
 
