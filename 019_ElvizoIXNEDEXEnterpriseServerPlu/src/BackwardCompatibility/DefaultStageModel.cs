@@ -61,7 +61,7 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.BackwardCompatibilit
         {
             DefaultStageModel clone = new DefaultStageModel();
             clone.settings = this.settings;
-            clone.options = new NameValueCollection(this.options);
+            clone.options = this.options == null ? null : new NameValueCollection(this.options);
             return clone;
         }
 
