@@ -200,9 +200,8 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context
             // exception being thrown.
             if (fieldElement != null)
             {
-                // This overload reads no "required" element, so a field loaded from a string keeps
-                // the default Required value of Field; the XElement overload is the one that reads
-                // it.
+                // This overload reads the "required" element the same way as the XElement
+                // overload; a missing element leaves the default Required value of Field.
                 XElement nameElement = fieldElement.Element(NAME);
                 if (nameElement == null)
                 {
@@ -215,6 +214,12 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context
 
                 // Return a new Field with the given name and the deserialized FieldType
                 field = new Field(nameElement.Value, fieldType);
+
+                XElement requiredElement = fieldElement.Element(REQUIRED);
+                if (requiredElement != null)
+                {
+                    field.Required = Convert.ToBoolean(requiredElement.Value);
+                }
             }
             return field;
         }
