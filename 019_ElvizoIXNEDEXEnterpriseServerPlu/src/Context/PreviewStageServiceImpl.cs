@@ -26,7 +26,7 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context
 
         /// <summary>
         /// Options may be null, in which case null is sent. The filter list holds the columns to
-        /// keep; when it is null, every column is dropped from each row.
+        /// leave out; when it is null, every column is kept in each row.
         /// </summary>
         public ICollection<DataSet> PreviewStage(string stageName, string settings, ICollection<PlugInSDK.Interfaces.PreviewStage.MapEntry> options, ICollection<DataTable> inputData, ICollection<string> filterColumns)
         {
@@ -105,9 +105,9 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Context
                         var deList = new List<WebServiceProxies.Dataflow.DataEntry>();
                         foreach (DataColumn col in dataIn.Columns)
                         {
-                            // A column is sent only when the filter list exists and does not name
-                            // it. With a null filter list, every row map ends up empty.
-                            if (filterColumns != null && !filterColumns.Contains(col.ColumnName))
+                            // A column is sent unless the filter list exists and names it.
+                            // With a null filter list, every column is sent.
+                            if (filterColumns == null || !filterColumns.Contains(col.ColumnName))
                             {
                                 var de = new WebServiceProxies.Dataflow.DataEntry
                                            {
