@@ -28,9 +28,9 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Data
 
 					// Schema comes from one preview item only.
 					PreviewDataSchema.CreateSchema(gridDataSet, data);
-					// All items are passed, not just the current one, so every dataset gets rows
-					// from every item; names missing from this item's schema are skipped.
-					PopulateData(gridDataSet, outputData);
+					// Only the current item is passed, so each dataset gets rows from its own item;
+					// names missing from this item's schema are skipped.
+					PopulateData(gridDataSet, new[] { data });
 
 					datasetList.Add(gridDataSet);
 				}
