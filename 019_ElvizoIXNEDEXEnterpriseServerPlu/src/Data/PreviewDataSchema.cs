@@ -284,13 +284,12 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Data
 			}
 
 			indexes.Add(IndexKey + parentField);
-			// Parent lookup compares only the last path segment and takes the first match, so
-			// repeated names under different parents may pick an unintended chain.
+			// Parent lookup compares the full dash-joined path key, as stored in ParentField.
 			var matchingItem = (from pair in allFieldsTable
 								let e = new { pair, tableName = pair.Key }
 								let index = e.tableName.LastIndexOfAny(new[] { '-' })
 								let tableName = index > 0 ? e.tableName.Substring(index + 1) : e.tableName
-								where parentField.Equals(tableName)
+								where parentField.Equals(e.tableName)
 								select e.pair).FirstOrDefault();
 
 			// A default pair means no match; the chain then ends with the indexes gathered so far.
