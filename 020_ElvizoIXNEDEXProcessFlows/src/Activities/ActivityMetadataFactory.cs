@@ -179,7 +179,8 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities
         {
             bool unconfig = false;
 
-            if (activityInfo.Descriptor.ActivityMetadata.RequireConfig &&
+            if (activityInfo.Descriptor.ActivityMetadata != null &&
+                activityInfo.Descriptor.ActivityMetadata.RequireConfig &&
                 String.IsNullOrEmpty(activityDefinition.Settings))
             {
                 unconfig = true;
