@@ -372,7 +372,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView
 				}
 
 				IActivityOptions activityOptions = model.InnerModel as IActivityOptions;
-				if (activityOptions != null)
+				if (activityOptions != null && genericOptions != null)
 				{
 					activityOptions.Options = propertySet;
 				}
