@@ -59,9 +59,8 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView
             }
             innerView = activityView;
             innerViewDirty = false;
-            // The handler only raises a flag; the inner view's dirtiness is never reset here, so
-            // after the first change SaveChanges keeps firing ViewChangedEvent on every later
-            // save.
+            // The handler only raises a flag; SaveChanges clears it once the inner view has
+            // stored its data.
             innerView.ContentChanged += new EventHandler(this.innerView_ContentChanged);
             // A fresh GUID per instance, so save and revert events addressed to one open view are
             // ignored by every other wrapper.
@@ -302,6 +301,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView
                     EventMediator.FireEvent(new ViewChangedEvent(id));
                 }
             }
+            innerViewDirty = false;
         }
 
         private void OnSaveViewEvent(IApplicationEvent applicationEvent)
@@ -323,7 +323,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView
 
         private void SetActivityVariables()
         {
-            if (wrapperModel != null)
+            if (wrapperModel != null && control != null)
             {
                 InputVariablesController inputController = control.InputVariablesController;
                 OutputVariablesController outputController = control.OutputVariablesController;
