@@ -139,7 +139,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.ControlFiles
 
             // Duplicates are checked only against the synchronizer, which holds the names of files
             // added through Add.
-            bool isDuplicateName = this.synchronizer.Contains(newName);
+            bool isDuplicateName = !newName.Equals( controlFile.Name ) && this.synchronizer.Contains(newName);
 
             if ( isDuplicateName )
             {
