@@ -182,10 +182,13 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.ControlFiles.UI
 		/// sets the control disabled.</param>
 		public void SetEnabled(bool enabled)
 		{
-			// Read-only mode only disables Add here. The Modify and Remove buttons check
-			// isReadOnly whenever the selection changes.
+			// Read-only mode disables all buttons here. Add also follows the controller's rule,
+			// and Modify and Remove follow the current selection.
 			isReadOnly = !enabled;
-			addButton.Enabled = enabled;
+			addButton.Enabled = enabled && (controller == null || controller.AllowAdd);
+			removeButton.Enabled = false;
+			UpdateModifyButton();
+			UpdateRemoveButton();
 		}
 
 		/// <summary>
