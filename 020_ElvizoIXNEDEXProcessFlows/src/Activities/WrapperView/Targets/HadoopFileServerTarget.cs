@@ -123,12 +123,13 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.Targets
                     webHDFS = ( string.Compare( uri.Scheme, WEBHDFS_STRING ) == 0 );
                     if ( webHDFS )
                     {
-                        webHDFSUrl = string.Format( "{0}://{1}:{2}{3}{4}",
+                        webHDFSUrl = string.Format( "{0}://{1}:{2}{3}{4}{5}",
                             uri.Scheme,
                             uri.Host,
                             uri.Port,
+                            uri.AbsolutePath.TrimEnd( '/' ),
                             Path,
-                            uri.PathAndQuery );
+                            uri.Query );
                         break;
                     }
                 }
@@ -161,8 +162,15 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.Targets
         public override object Clone()
         {
             // The clone goes through the constructor again, so it repeats the server lookup and
-            // keeps the same ID.
-            return new HadoopFileServerTarget( this.Host, this.Port, this.machineName, this.Path, this.ID );
+            // keeps the same ID; a target built from a full URL keeps its URL and text.
+            HadoopFileServerTarget clone = new HadoopFileServerTarget( this.Host, this.Port, this.machineName, this.Path, this.ID );
+            if ( string.IsNullOrEmpty( this.machineName ) )
+            {
+                clone.webHDFS = this.webHDFS;
+                clone.webHDFSUrl = this.webHDFSUrl;
+                clone.text = this.text;
+            }
+            return clone;
         }
     }
 }
