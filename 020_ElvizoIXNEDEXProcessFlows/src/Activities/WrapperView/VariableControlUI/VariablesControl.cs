@@ -520,7 +520,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.VariableControlUI
 
         /// <summary>
         /// Remove is enabled only with a non-empty selection containing no static variables; in
-        /// read-only mode the button is left in its current state.
+        /// read-only mode the button is disabled.
         /// </summary>
         private void UpdateRemoveButton()
         {
@@ -535,6 +535,10 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.VariableControlUI
                     enable &= !av.IsStatic;
                 }
                 removeButton.Enabled = enable;
+            }
+            else
+            {
+                removeButton.Enabled = false;
             }
         }
 
