@@ -1301,12 +1301,19 @@ namespace Elvizo.IXNEDEX.VisualQueryBuilder
                     }
                     else
                     {
-                        strFieldPrecision = queryBuilder.QueryStatistics.UsedDatabaseObjectFields[count].MetadataField.Precision.ToString();
-                        strFieldScale = queryBuilder.QueryStatistics.UsedDatabaseObjectFields[count].MetadataField.Scale.ToString();
-
-                        if (queryBuilder.QueryStatistics.UsedDatabaseObjectFields[count].MetadataField.FieldTypeName != null && queryBuilder.QueryStatistics.UsedDatabaseObjectFields[count].MetadataField.FieldTypeName.Equals("unsupported"))
+                        strFieldPrecision = "10";
+                        strFieldScale = "0";
+                        int fieldIndex = objStatisticsOutputColumnListStatistics[count].MetadataObject.Items.Fields.FindIndex(objStatisticsOutputColumnListStatistics[count].FieldName);
+                        if (fieldIndex != -1)
                         {
-                            structSelectListStatistics[count].strFieldType = "unsupported";
+                            MetadataField objField = objStatisticsOutputColumnListStatistics[count].MetadataObject.Items.Fields[fieldIndex];
+                            strFieldPrecision = objField.Precision.ToString();
+                            strFieldScale = objField.Scale.ToString();
+
+                            if (objField.FieldTypeName != null && objField.FieldTypeName.Equals("unsupported"))
+                            {
+                                structSelectListStatistics[count].strFieldType = "unsupported";
+                            }
                         }
                     }
                 }
@@ -1359,9 +1366,9 @@ namespace Elvizo.IXNEDEX.VisualQueryBuilder
             //Update AQB with SQLTextEditor SQL if user updated SQL in the editor
             if (queryBuilder.SQL.CompareTo(sqlTextEditor.SqlText) != 0)
             {
-                queryBuilder.SQL = sqlTextEditor.SqlText;
                 try
                 {
+                    queryBuilder.SQL = sqlTextEditor.SqlText;
                     UpdateMetaData(false, sqlTextEditor.SqlText);
                 }
                 catch (Exception ex)
