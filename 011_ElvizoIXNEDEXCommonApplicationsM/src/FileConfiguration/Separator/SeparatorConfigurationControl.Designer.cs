@@ -60,6 +60,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Separa
 			// 
 			resources.ApplyResources(this.textBoxCode, "textBoxCode");
 			this.textBoxCode.Name = "textBoxCode";
+			this.textBoxCode.Leave += new System.EventHandler(this.textBoxCode_Leave);
 			// 
 			// buttonCharacterMap
 			// 
