@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Elvizo.IXNEDEX.Tests
 {
-    /// <summary>015: the canvas of the flow editors, made and used as a flow editor does.</summary>
+    /// <summary>The canvas of the flow editors, made and used as a flow editor does.</summary>
     public class CanvasTests
     {
         private readonly EventMediator mediator = new EventMediator();

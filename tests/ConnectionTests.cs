@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Elvizo.IXNEDEX.Tests
 {
-    /// <summary>011: the database connections page against the local PostgreSQL.</summary>
+    /// <summary>The database connections page against the local PostgreSQL.</summary>
     public class ConnectionTests : IDisposable
     {
         private const string Name = "ConnectionTests";

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Elvizo.IXNEDEX.Tests
 {
-    /// <summary>017: the flows' access modes and their own event mediator.</summary>
+    /// <summary>The flows' access modes and their own event mediator.</summary>
     public class FlowTests
     {
         private class StepEvent : IFlowEvent

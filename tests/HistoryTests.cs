@@ -29,8 +29,8 @@ using Xunit;
 namespace Elvizo.IXNEDEX.Tests
 {
     /// <summary>
-    /// The Job History and Process Flow History tools (009) over runs made through the editors and
-    /// the server stand-in; the Analysis pane's tabs and the job monitor (003).
+    /// The Job History and Process Flow History tools over runs made through the editors and
+    /// the server stand-in; the Analysis pane's tabs and the job monitor.
     /// </summary>
     public class HistoryTests : IDisposable
     {

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Elvizo.IXNEDEX.Tests
 {
-    /// <summary>014's editor dialog and 011's options and file configuration.</summary>
+    /// <summary>The editor dialog, and the options and file configuration pages.</summary>
     public class ManagementTests
     {
         private class SizedContent : UserControl

@@ -32,7 +32,7 @@ using Xunit;
 namespace Elvizo.IXNEDEX.Tests
 {
     /// <summary>
-    /// 020 with the process-flow editor: flows designed on the canvas through the program's own
+    /// The process flows with their editor: flows designed on the canvas through the program's own
     /// objects (App.config), saved to the server stand-in and opened again.
     /// </summary>
     public class ProcessFlowTests : IDisposable

@@ -20,7 +20,7 @@ using Xunit;
 
 namespace Elvizo.IXNEDEX.Tests
 {
-    /// <summary>018: the main window as the configuration builds it.</summary>
+    /// <summary>The main window as the configuration builds it.</summary>
     public class ShellTests
     {
         private class DownServers : IRemoteServersInfoMap

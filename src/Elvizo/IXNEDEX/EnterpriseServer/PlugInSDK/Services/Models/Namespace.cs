@@ -1,4 +1,4 @@
-// 019's PlugInModelBuilder imports this namespace; none of its types is named by a caller yet.
+// The plug-in SDK's PlugInModelBuilder imports this namespace; none of its types is named by a caller yet.
 namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Services.Models
 {
 }
