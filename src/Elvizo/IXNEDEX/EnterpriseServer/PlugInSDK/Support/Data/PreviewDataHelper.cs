@@ -311,7 +311,7 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Data
 		}
 
 		/// <summary>
-		/// Tr4anslate Base Field types to Server Runtime types.
+		/// Translate Base Field types to Server Runtime types.
 		/// </summary>
 		/// <param name="fieldsMetadata">List of base field types.</param>
 		/// <returns>List of runtime field types.</returns>

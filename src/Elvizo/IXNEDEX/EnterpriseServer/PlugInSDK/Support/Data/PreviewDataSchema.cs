@@ -287,8 +287,6 @@ namespace Elvizo.IXNEDEX.EnterpriseServer.PlugInSDK.Support.Data
 			// Parent lookup compares the full dash-joined path key, as stored in ParentField.
 			var matchingItem = (from pair in allFieldsTable
 								let e = new { pair, tableName = pair.Key }
-								let index = e.tableName.LastIndexOfAny(new[] { '-' })
-								let tableName = index > 0 ? e.tableName.Substring(index + 1) : e.tableName
 								where parentField.Equals(e.tableName)
 								select e.pair).FirstOrDefault();
 
