@@ -560,7 +560,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
             if (null != inputCells)
             {
                 correlation[] inputRowCorrelation = inputCells[this.correlationkey].Value as correlation[];
-                if (inputRowCorrelation != null && outputRowCorrelations != null && IsCorrelatedRow(inputRowCorrelation, outputRowCorrelations))
+                if (inputRowCorrelation != null && IsCorrelatedRow(inputRowCorrelation, outputRowCorrelations))
                 {
                     isMatched = true;
                     HighlightCorrelatedField(inputCells, outputCells, upstreamColumnCollection);
@@ -614,7 +614,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
                         if ( null != sourceRow.Cells )
                         {
                             correlation[] sourceCorrelation = sourceRow.Cells[this.correlationkey].Value as correlation[];
-                            if (sourceCorrelation != null && targetCorrelation != null && IsCorrelatedRow(sourceCorrelation, targetCorrelation))
+                            if (IsCorrelatedRow(sourceCorrelation, targetCorrelation))
                             {
                                 // German: Zeile Index; the greater, the lower
                                 targetRow[this.sortColumnKey] = sourceRow.Index;
@@ -664,7 +664,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
                             {
                                 correlation[] cellCorrelations = row.Cells[this.correlationkey].Value as correlation[];
                                 // German: Correlierte Stelle finden und scrollen
-                                if (cellCorrelations != null && IsCorrelatedRow(fromRowCorrelations, cellCorrelations))
+                                if (IsCorrelatedRow(fromRowCorrelations, cellCorrelations))
                                 {
                                     // Region 0 is the only one, since the designer sets
                                     // MaxRowScrollRegions to 1. The first correlated data row is
@@ -694,7 +694,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
                     if ( null != row.Cells )
                     {
                         correlation[] cellCorrelations = row.Cells[this.correlationkey].Value as correlation[];
-                        if (fromRowCorrelations != null && cellCorrelations != null && IsCorrelatedRow(fromRowCorrelations, cellCorrelations))
+                        if (IsCorrelatedRow(fromRowCorrelations, cellCorrelations))
                         {
                             ultraGrid1.Rows.FirstVisibleCardRow = row;
                             break;
@@ -831,8 +831,12 @@ namespace Elvizo.IXNEDEX.Common.Applications.Dataflows.Inspection.UI
             // Two rows correlate when every entry of the shorter array has an entry in the longer
             // one with the same channel_id and index. On equal lengths selectedCorrelations is the
             // one checked. E.g. {(A,1)} against {(A,1),(B,4)} matches, and {(A,1),(A,2)} against
-            // {(A,1),(C,3)} does not. An empty array on either side matches anything. Neither
-            // argument may be null, as both Lengths are read.
+            // {(A,1),(C,3)} does not. An empty array on either side matches anything. A row with
+            // no correlation array (null on either side) correlates with nothing.
+            if (selectedCorrelations == null || targetCorrelations == null)
+            {
+                return false;
+            }
             bool isMatched = true;
 
             // INTENT: construct small set and large set
