@@ -186,7 +186,6 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.ControlFiles.UI
 			// and Modify and Remove follow the current selection.
 			isReadOnly = !enabled;
 			addButton.Enabled = enabled && (controller == null || controller.AllowAdd);
-			removeButton.Enabled = false;
 			UpdateModifyButton();
 			UpdateRemoveButton();
 		}
@@ -522,8 +521,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.ControlFiles.UI
 
 		private void UpdateRemoveButton()
 		{
-			// In read-only mode the Remove button is left as it is. SetController has already
-			// disabled it.
+			// In read-only mode the Remove button is disabled.
 			if (!isReadOnly)
 			{
 				bool removeEnabled = listView.SelectedItems.Count > 0;
@@ -532,6 +530,10 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.ControlFiles.UI
 					GetControlFile(item);
 				}
 				removeButton.Enabled = removeEnabled;
+			}
+			else
+			{
+				removeButton.Enabled = false;
 			}
 		}
 
