@@ -213,7 +213,7 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Separa
 				{
 					try
 					{
-						encoding.GetBytes(HexToString(unicodeValueHex));
+						encoding.GetBytes(new ESD.Common.Applications.Management.FileConfiguration.Separator.Separator { UnicodeValuesHex = unicodeValueHex }.UnicodeValues);
 						return true;
 					}
 					catch (EncoderFallbackException)
@@ -224,16 +224,6 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.FileConfiguration.Separa
 			}
 
 			return false;
-		}
-
-		private static string HexToString(string hex)
-		{
-			StringBuilder builder = new StringBuilder();
-			for (int ndx = 0; ndx < hex.Length; ndx += 4)
-			{
-				builder.Append((char)Convert.ToInt32(hex.Substring(ndx, Math.Min(4, hex.Length - ndx)), 16));
-			}
-			return builder.ToString();
 		}
 
 		public bool IsSeparatorAvailable(string selectedSeparatorUnicodeValueHex)
