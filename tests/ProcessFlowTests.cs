@@ -166,6 +166,20 @@ namespace Elvizo.IXNEDEX.Tests
         }
 
         [Fact]
+        public void TheUpstreamActivitiesOfAFlowThatLoopsBackAreEachListedOnce()
+        {
+            ProcessFlowEditingContext editing = openHelper.NewProcessFlow();
+            CanvasNode job = editing.AddActivity("Run Job", new PointF(0, 0));
+            CanvasNode copy = editing.AddActivity("Copy File", new PointF(100, 0));
+            Link(editing, job, copy);
+            Link(editing, copy, job);
+
+            List<Activity> upstream = ActivityOf(editing, "Copy File").Metadata.ActivityWrapperModel.ActivityBrowser.BrowseUpstreamActivities();
+
+            Assert.Equal(new[] { "Run Job", "Copy File" }, upstream.Select(a => a.Name));
+        }
+
+        [Fact]
         public void TheActivitiesThatReferToARemovedVariableAnswerItsUsageCheckAndLoseTheReference()
         {
             ProcessFlowEditingContext editing = openHelper.NewProcessFlow();

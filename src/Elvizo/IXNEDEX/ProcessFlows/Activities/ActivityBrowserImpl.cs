@@ -44,9 +44,8 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities
                     if (knownActivity == null)
                     {
                         activities.Add(inputTransition.FromActivity);
+                        Recurse(activities, inputTransition.FromActivity);
                     }
-
-                    Recurse(activities, inputTransition.FromActivity);
                 }
             }
         }
