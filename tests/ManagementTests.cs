@@ -63,6 +63,31 @@ namespace Elvizo.IXNEDEX.Tests
         }
 
         [Fact]
+        public void TheEditorDialogMakesTheButtonsItIsAskedForAndEnablesOKPastAnUntaggedCheckBox()
+        {
+            var helped = new CommonEditorDialog(new SizedContent(), "Test", EditorButtons.OKCancel | EditorButtons.Help);
+            Assert.Equal(new[] { "OK", "Cancel", "Help" }, Descendants(helped).OfType<System.Windows.Forms.Button>().Select(b => b.Name));
+            helped.AddCheckBox(new CheckBox(), 0);
+            helped.EnableButton(EditorButtons.OK, false);
+            Assert.False(Descendants(helped).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "OK").Enabled);
+
+            var closing = new CommonEditorDialog(new SizedContent(), "Test", EditorButtons.OK | EditorButtons.Close);
+            Assert.Equal("Close", ((System.Windows.Forms.Button)closing.CancelButton).Name);
+        }
+
+        [Fact]
+        public void AButtonEquivalentIsOfferedToTheHandlersOnceAndEndsTheDialogAsThatButton()
+        {
+            var dialog = new CommonEditorDialog(new SizedContent(), "Test", EditorButtons.OKCancel);
+            int offered = 0;
+            dialog.ButtonClicked += (s, e) => offered++;
+            dialog.Shown += (s, e) => dialog.OnButtonEquivalent(dialog, new CommonEditorEventArg(false, EditorResult.OK));
+
+            Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+            Assert.Equal(1, offered);
+        }
+
+        [Fact]
         public void AFieldDelimiterIsAddedModifiedAndRemovedOnTheServer()
         {
             var semicolon = new Separator("Test semicolon", ";");

@@ -110,7 +110,7 @@ namespace Elvizo.ESDCommonUI
             EditorButton cancelButton = EditorButton.None;
 
             // Set the default accept and cancel buttons
-            if ((Buttons &= ~EditorButtons.Help) == (EditorButtons.OK | EditorButtons.Cancel))
+            if ((Buttons & ~EditorButtons.Help) == (EditorButtons.OK | EditorButtons.Cancel))
             {
                 acceptButton = EditorButton.Button1;
                 cancelButton = EditorButton.Button2;
@@ -122,11 +122,10 @@ namespace Elvizo.ESDCommonUI
             else if ((Buttons & ~EditorButtons.Help) == (EditorButtons.OK | EditorButtons.Close))
             {
                 acceptButton = EditorButton.Button1;
-                cancelButton = EditorButton.Button3;
+                cancelButton = EditorButton.Button2;
             }
 
-            // The first test above cleared Help in Buttons itself, so a Help button is created
-            // here only when helpManager reports help for the control.
+            // Help is kept in Buttons, so without a help manager the flag creates a Help button.
             this.SetDialogOptions(Control, Title, Buttons, acceptButton, cancelButton, helpManager);
         }
 
@@ -686,7 +685,7 @@ namespace Elvizo.ESDCommonUI
             // throws.
             for (int i = 0; i < this.buttonPanel.Controls.Count; i++)
             {
-                if ((EditorResult)this.buttonPanel.Controls[i].Tag == result)
+                if (result.Equals(this.buttonPanel.Controls[i].Tag))
                 {
                     this.buttonPanel.Controls[i].Enabled = enabled;
                     return;
@@ -698,16 +697,13 @@ namespace Elvizo.ESDCommonUI
 
         /// <summary>
         /// Ends the dialog with args.ButtonClicked as if that button were pressed, unless a
-        /// ButtonClicked handler vetoes it.
+        /// ButtonClicked handler vetoes it in FormClosing, which offers the button to them once.
         /// </summary>
         public void OnButtonEquivalent(object sender, CommonEditorEventArg args)
         {
             log.Debug("OnAcceptAction");
-            if (!this.OnButtonClicked(new CommonEditorEventArg(false, args.ButtonClicked)))
-            {
-                this.result = args.ButtonClicked;
-                this.Close();
-            }
+            this.result = args.ButtonClicked;
+            this.Close();
         }
 
         private void CommonEditorDialog_FormClosed(object sender, FormClosedEventArgs e)
