@@ -172,6 +172,13 @@ namespace Elvizo.IXNEDEX.Tests
             mediator.FireEvent(new RefreshVersionsEvent());
             Assert.Equal(new[] { null, "1.0.1", "1.0.0" }, presenter.ViewModel.Versions.Select(v => v.IsWorkingCopy ? null : v.Name));
             Assert.Equal(new[] { "1.0.1", "1.0.0" }, ((IVersionManager)context.GetObject("VersionManager")).GetVersionHistory(form.FlowID, "Dataflow").Select(v => v.Name));
+
+            mediator.FireEvent(new DockPaneChangedEvent(new VersionsPane { Visible = false }));
+            var hidden = new AddVersionEvent(form.Context.ToFlowDefinition(), "hidden");
+            mediator.FireEvent(hidden);
+            var again = new AddVersionEvent(form.Context.ToFlowDefinition(), "again");
+            mediator.FireEvent(again);
+            Assert.Equal(new[] { "1.0.2", "1.0.3" }, new[] { hidden.Version.Name, again.Version.Name });
         }
 
         /// <summary>

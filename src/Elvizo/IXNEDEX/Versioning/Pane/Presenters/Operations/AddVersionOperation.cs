@@ -35,9 +35,10 @@ namespace Elvizo.IXNEDEX.Versioning.Pane.Presenters.Operations
         public override void DoExecute(IApplicationEvent applicationEvent)
         {
             var evt = (AddVersionEvent)applicationEvent;
-            // The new version's name is derived from the current list through VersionFactory and
-            // its ToString.
-            var previousVersion = versionFactory.Create(viewModel.Versions);
+            // The new version's name is derived from the flow's stored versions through
+            // VersionFactory and its ToString, as the pane may be hidden or show another flow.
+            var previousVersion = versionFactory.Create(versionHistoryFactory.Create(versionManager.GetVersionHistory(
+                evt.FlowDefinition.ID, evt.FlowDefinition is DataflowDefinition ? "Dataflow" : "ProcessFlow")));
             var flowDefinition = evt.FlowDefinition;
             var newVersion = CreateVersion(flowDefinition, previousVersion.ToString(), evt.Comment);
             // The created version is written back into the event so whoever fired it can read the
