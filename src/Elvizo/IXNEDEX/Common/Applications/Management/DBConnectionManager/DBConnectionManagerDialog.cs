@@ -40,13 +40,12 @@ namespace Elvizo.IXNEDEX.Common.Applications.Management.DBConnectionManager
             // Both tables must exist before LoadData, which fills and binds them.
             CreateOptionsTable();
             CreateDriversTable();
-            LoadData();
 
-		    // These grid handlers are attached after LoadData has bound the options table. Their
-		    // effect shows on rows added later, such as when the driver selection reloads the
-		    // options.
+		    // These grid handlers are attached before LoadData, so the option rows it adds for the
+		    // connection's driver are masked too, as are those of a later driver selection.
 		    OptionsGrid.AfterRowActivate += OptionsGrid_AfterRowActivate;
 		    OptionsGrid.InitializeRow += OptionsGrid_InitializeRow;
+            LoadData();
         }
 
         #endregion
