@@ -5,6 +5,7 @@ using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Elvizo.IXNEDEX.ApplicationShell.Events.Framework;
 using Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing;
 using Elvizo.IXNEDEX.Common.Applications.ProcessFlows.Editing.Opening;
@@ -177,6 +178,40 @@ namespace Elvizo.IXNEDEX.Tests
             List<Activity> upstream = ActivityOf(editing, "Copy File").Metadata.ActivityWrapperModel.ActivityBrowser.BrowseUpstreamActivities();
 
             Assert.Equal(new[] { "Run Job", "Copy File" }, upstream.Select(a => a.Name));
+        }
+
+        [Fact]
+        public void RevertingAnActivitysViewDiscardsTheEditsOfItsSettingsAndVariables()
+        {
+            ProcessFlowEditingContext editing = openHelper.NewProcessFlow();
+            editing.AddActivity("Copy File", new PointF(0, 0));
+            Activity copy = ActivityOf(editing, "Copy File");
+            var input = new InputActivityVariable { Name = "Input1" };
+            copy.Metadata.ActivityWrapperModel.ActivityVariables.Add(input);
+            Elvizo.IXNEDEX.Managers.Views.IView view = copy.View;
+            view.Initialize(copy.Model);
+            var wrapper = (ActivityWrapperControl)view.Control;
+
+            wrapper.InnerControl.Controls.OfType<CheckBox>().Single().Checked = true;
+            var host = new Form();
+            host.Controls.Add(wrapper);
+            host.Show();
+            var tabs = (TabControl)wrapper.Controls.Find("tabControl", true).Single();
+            tabs.SelectedIndex = 1;
+            var inputs = wrapper.Controls.Find("inputVariablesControl", true).Single();
+            ((ListView)inputs.Controls.Find("listView", true).Single()).Items[0].Selected = true;
+            var confirm = new Timer { Interval = 100 };
+            confirm.Tick += (s, e) => Application.OpenForms.Cast<Form>().Last().DialogResult = DialogResult.Yes;
+            confirm.Start();
+            ((Button)inputs.Controls.Find("removeButton", true).Single()).PerformClick();
+            confirm.Stop();
+            Assert.DoesNotContain(input, wrapper.InputVariablesController.ActivityVariables);
+            view.Revert();
+
+            Assert.False(view.Dirty);
+            view.SaveChanges();
+            Assert.Contains(input, copy.Metadata.ActivityWrapperModel.ActivityVariables);
+            host.Dispose();
         }
 
         [Fact]

@@ -268,6 +268,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView
 			// Options are only loaded into the generic editor. A custom inner control gets nothing
 			// from this call.
 			LoadOptions(wrapperModel, innerControl as GenericOptionsControl);
+			gridDirty = false;
 			inputVariablesController.ActivityBrowser = wrapperModel.ActivityBrowser;
 
 			//if our model has control files, 

@@ -248,9 +248,13 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView
             log.Debug("Revert");
             if (innerView != null && wrapperModel != null)
             {
-                // Only the inner view is reloaded; the wrapper control's variable and control-file
-                // edits are not reset here.
+                // The wrapper control's variables, control files and options are reloaded too.
                 innerView.LoadFromModel(wrapperModel.InnerModel);
+                if (control != null)
+                {
+                    control.LoadData(wrapperModel);
+                }
+                innerViewDirty = false;
             }
             
         }

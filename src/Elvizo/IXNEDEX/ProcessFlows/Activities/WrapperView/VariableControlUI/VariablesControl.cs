@@ -504,6 +504,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.VariableControlUI
 
             UpdateModifyButton();
             UpdateRemoveButton();
+            this.dirty = false;
         }
 
         private void UpdateModifyButton()

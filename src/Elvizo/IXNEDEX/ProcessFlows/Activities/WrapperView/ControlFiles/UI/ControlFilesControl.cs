@@ -503,6 +503,7 @@ namespace Elvizo.IXNEDEX.ProcessFlows.Activities.WrapperView.ControlFiles.UI
 			}
 			UpdateModifyButton();
 			UpdateRemoveButton();
+			dirty = false;
 		}
 
 		private void UpdateModifyButton()
