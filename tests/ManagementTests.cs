@@ -140,6 +140,13 @@ namespace Elvizo.IXNEDEX.Tests
             Assert.False(Separator.IsHexValid("00ZZ"));
             Assert.False(Separator.IsHexValid("123456789"));
             Assert.Equal("Tab ( U+0009 )", new Separator("Tab", "\t").ToString());
+
+            var dialog = new SeparatorConfigurationControl();
+            dialog.PrepareToAdd();
+            Control code = dialog.Controls.Find("textBoxCode", true).Single();
+            code.Text = "003B";
+            typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(code, new object[] { EventArgs.Empty });
+            Assert.Equal(";", dialog.Separator);
         }
 
         [Fact]
